@@ -1,0 +1,211 @@
+using System.Collections.Generic;
+using cytarel.elm.data;
+using cytarel.elm.data.common;
+using cytarel.elm.data.data.ElmDetail;
+using cytarel.elm.transmitter.gui.views.data;
+using cytarel.elm.transmitter.gui.views.Properties;
+
+namespace cytarel.elm.transmitter.gui.views.common
+{
+    /// <summary>
+    /// Builds the per-institution status list of a submitted job for display.
+    /// </summary>
+    public static class CompanyTable
+    {
+        public static JobStatus ParseJob(DeclareSalaryRequest request, DeclareSalaryResponse response)
+        {
+            CustomerIdentificationType institutions = request.SalaryDeclaration.Company.Institutions;
+            JobType job = request.Job;
+            Dictionary<string, string> map = GetTable(job, institutions);
+            JobStatus js = ParseJob(job, institutions, map);
+            // With no response, JobKey and DeclarationId stay null.
+            js.JobKey = response?.JobKey.EmptyIfNull();
+            js.DeclarationId = response?.ResponseContext?.DeclarationID.EmptyIfNull();
+            return js;
+        }
+
+        /// <summary>
+        /// The order of the calls is the order receivers appear in the list.
+        /// </summary>
+        private static JobStatus ParseJob(JobType job, CustomerIdentificationType institutions, Dictionary<string, string> map)
+        {
+            JobStatus js = new JobStatus();
+
+            js.LoadReceiversFrom(job.Addressees.AHVAVS, InstitutionType.Avs, map);
+            js.LoadReceiversFrom(job.Addressees.FAKCAF, InstitutionType.Familyfund, map);
+            js.LoadReceiversFrom(job.Addressees.UVGLAA, InstitutionType.Suva, map);
+            js.LoadReceiversFrom(job.Addressees.UVGZLAAC, InstitutionType.ZurichInsurance, map);
+            js.LoadReceiversFrom(job.Addressees.KTGAMC, InstitutionType.Losego, map);
+            js.LoadReceiversFrom(job.Addressees.BVGLPP, InstitutionType.Bvg, map);
+            js.LoadReceiversFrom(job.Addressees.TaxAtSource, InstitutionType.Canton, map);
+            js.LoadReceiversFrom(job.Addressees.TaxCrossborder, InstitutionType.Crossborder, map);
+            // Tax and statistics have no institution reference, so each adds one fixed entry when
+            // present.
+            if (job.Addressees.Tax != null)
+            {
+                ReceiverStatus state = new ReceiverStatus()
+                    {
+                        Typ = InstitutionType.Steuerprovider,
+                        Companyname = Resources.Steuern
+                    };
+                js.Institutions.ReceiverStates.Add(state);
+            }
+            if (job.Addressees.Statistic != null)
+            {
+                ReceiverStatus state = new ReceiverStatus()
+                    {
+                        Typ = InstitutionType.Statistik,
+                        Companyname = Resources.Statistik
+                    };
+                js.Institutions.ReceiverStates.Add(state);
+            }
+            return js;
+        }
+
+        /// <summary>
+        /// Maps each institutionIDRef in the job to a display name taken from the company's
+        /// institutions.
+        /// </summary>
+        private static Dictionary<string, string> GetTable(JobType job, CustomerIdentificationType institutions)
+        {
+            Dictionary<string, string> map = new Dictionary<string, string>();
+
+            ProcessControlsMultiType(map, job.Addressees.AHVAVS, InstitutionType.Avs, institutions);
+            ProcessControlsMultiType(map, job.Addressees.UVGLAA, InstitutionType.Suva, institutions);
+            ProcessControlsMultiType(map, job.Addressees.UVGZLAAC, InstitutionType.ZurichInsurance, institutions);
+            ProcessControlsMultiType(map, job.Addressees.KTGAMC, InstitutionType.Losego, institutions);
+            ProcessControlsMultiType(map, job.Addressees.BVGLPP, InstitutionType.Bvg, institutions);
+            ProcessControlsMultiType(map, job.Addressees.FAKCAF, InstitutionType.Familyfund, institutions);
+            ProcessControlsMultiType(map, job.Addressees.TaxAtSource, InstitutionType.Canton, institutions);
+            ProcessControlsMultiType(map, job.Addressees.TaxCrossborder, InstitutionType.Crossborder, institutions);
+
+            return map;
+        }
+
+        private static void ProcessControlsMultiType(Dictionary<string, string> map, ControlsMultiType[] items, InstitutionType id, CustomerIdentificationType institutions)
+        {
+            if (items == null)
+            {
+                return;
+            }
+            foreach (ControlsMultiType item in items)
+            {
+                string idref = item.institutionIDRef;
+                string name = GetInstitution(idref, id, institutions);
+                // Indexer assignment lets a reference that repeats keep the last name instead of
+                // throwing; a name may be null when no match is found.
+                map[idref] = name;
+            }
+        }
+
+        private static string GetInstitution(string idref, InstitutionType type, CustomerIdentificationType institutions)
+        {
+            switch (type)
+            {
+                case InstitutionType.Avs:
+                    if (institutions.AHVAVS != null)
+                    {
+                        foreach (AHVAVSCustomerIdentificationType item in institutions.AHVAVS)
+                        {
+                            if (item.institutionID == idref)
+                            {
+                                // Example: branch number 12 gives the Ausgleichskasse resource
+                                // followed by " 12".
+                                return Resources.Ausgleichskasse + ' ' + item.AKCCBranchNumber;
+                            }
+                        }
+                    }
+                    break;
+                case InstitutionType.Suva:
+                    if (institutions.UVGLAA != null)
+                    {
+                        foreach (BaseCustomerIdentificationMultiType item in institutions.UVGLAA)
+                        {
+                            if (item.institutionID == idref)
+                            {
+                                return item.InsuranceCompanyName;
+                            }
+                        }
+                        // An unmatched reference still gets the Suva name, but only when the
+                        // company lists UVG institutions at all.
+                        return Resources.Suva;
+                    }
+                    break;
+                case InstitutionType.ZurichInsurance:
+                    if (institutions.UVGZLAAC != null)
+                    {
+                        foreach (BaseCustomerIdentificationMultiType item in institutions.UVGZLAAC)
+                        {
+                            if (item.institutionID == idref)
+                            {
+                                return item.InsuranceCompanyName;
+                            }
+                        }
+                    }
+                    break;
+                case InstitutionType.Losego:
+                    if (institutions.KTGAMC != null)
+                    {
+                        foreach (BaseCustomerIdentificationMultiType item in institutions.KTGAMC)
+                        {
+                            if (item.institutionID == idref)
+                            {
+                                return item.InsuranceCompanyName;
+                            }
+                        }
+                    }
+                    break;
+                case InstitutionType.Bvg:
+                    if (institutions.BVGLPP != null)
+                    {
+                        foreach (BVGLPPCustomerIdentificationMultiType item in institutions.BVGLPP)
+                        {
+                            if (item.institutionID == idref)
+                            {
+                                return item.InsuranceCompanyName;
+                            }
+                        }
+                    }
+                    break;
+                case InstitutionType.Familyfund:
+                    if (institutions.FAKCAF != null)
+                    {
+                        foreach (FAKCAFCustomerIdentificationType item in institutions.FAKCAF)
+                        {
+                            if (item.institutionID == idref)
+                            {
+                                return Resources.Familienausgleichskasse + ' ' + item.FAKCAFBranchNumber;
+                            }
+                        }
+                    }
+                    break;
+                case InstitutionType.Canton:
+                    if (institutions.TaxAtSource != null)
+                    {
+                        foreach (TaxAtSourceCustomerIdentificationType item in institutions.TaxAtSource)
+                        {
+                            if (item.institutionID == idref)
+                            {
+                                return Resources.Kanton + ' ' + item.CantonID;
+                            }
+                        }
+                    }
+                    break;
+                case InstitutionType.Crossborder:
+                    if (institutions.TaxCrossborder != null)
+                    {
+                        foreach (TaxAtSourceCustomerIdentificationType item in institutions.TaxCrossborder)
+                        {
+                            if (item.institutionID == idref)
+                            {
+                                return Resources.Kanton + ' ' + item.CantonID;
+                            }
+                        }
+                    }
+                    break;
+            }
+            // Unknown types and unmatched references yield null.
+            return null;
+        }
+    }
+}

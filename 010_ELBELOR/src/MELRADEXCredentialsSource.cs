@@ -1,0 +1,12 @@
+namespace ELBELOR
+{
+    /// <summary>
+    /// Unknown is 0, which is the default value.
+    /// </summary>
+    public enum MELRADEXCredentialsSource
+    {
+        Unknown,
+        AutoLogin,
+        LoginDialog,
+    }
+}

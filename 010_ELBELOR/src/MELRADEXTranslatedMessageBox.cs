@@ -1,0 +1,10 @@
+namespace ELBELOR
+{
+    /// <summary>
+    /// Plain managed enum with no interop identity.
+    /// </summary>
+    public enum MELRADEXTranslatedMessageBox
+    {
+        AutoLogin,
+    }
+}

@@ -1,0 +1,13 @@
+namespace DravaLio.ApplicationInsights
+{
+    /// <summary>
+    /// Target telemetry resource; Undefiniert is the value after ClearApplicationInformations.
+    /// </summary>
+    public enum AIRessource
+    {
+        Undefiniert,
+        Development,
+        Testing,
+        Production
+    }
+}
