@@ -92,7 +92,7 @@ namespace DravaLio.ApplicationInsights
 
         public void ClearMandantInformations()
         {
-            this.aiTelemetry.TelemetryProperties.ClearMandantOpenInformations();
+            this.aiTelemetry.TelemetryProperties.ClearMandantInformations();
         }
 
         public void TrackReportEvent(string eventName,
