@@ -291,6 +291,7 @@ namespace Belvara.Auftrag
         {
             m_pModule = pModule;
             m_Data = new MandantData.Preisliste_kunde(m_pModule.GetDatabase());
+            m_BaseData = m_Data;
         }
 	}
 	/// <summary>
@@ -311,6 +312,7 @@ namespace Belvara.Auftrag
         {
             m_pModule = pModule;
             m_Data = new MandantData.Preisliste_artikel(m_pModule.GetDatabase());
+            m_BaseData = m_Data;
         }
 	}
 	/// <summary>
@@ -326,6 +328,7 @@ namespace Belvara.Auftrag
         {
             m_pModule = pModule;
             m_Data = new MandantData.Preisliste(m_pModule.GetDatabase());
+            m_BaseData = m_Data;
         }
 	}
 	/// <summary>
