@@ -1,10 +1,8 @@
 using Belvara.Components;
 using Belvara.Components.Database;
-using Belvara.Components.Reflection;
-using Belvara.Components.Tracking;
+using Belvara.Components.Validation.Rule;
 using Belvara.Components.Validation;
 using Belvara.DataModel.DataDictionary;
-using Belvara.Tools;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -43,7 +41,7 @@ namespace Belvara.Business.Domain
         /// <summary>
         /// This fixes the subledger to Debitor for every instance of this class.
         /// </summary>
-        public override NebenbuecherTyp NebenbuecherTyp => NebenbuecherTyp.Debitor;
+        public override NebenbuecherTyp NebenbuecherTyp => NebenbuecherTyp.Debitoren;
 
         public override IDomainObject DeepCopy()
         {

@@ -4,7 +4,6 @@ using Belvara.Components.Validation;
 using Belvara.Components.Validation.Rule;
 using Belvara.Components.Utility;
 using Belvara.DataModel.DataDictionary;
-using Belvara.DataModel.Singleton;
 using System;
 using System.Collections.Generic;
 using System.Data;

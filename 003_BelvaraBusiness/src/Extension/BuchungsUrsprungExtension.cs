@@ -11,39 +11,39 @@ namespace Belvara.Business.Extension
 	public static class BuchungsUrsprungExtension
 	{
 		/// <summary>
-		/// Origins other than Debi and Kredi yield DbTableType.None rather than throwing, so
-		/// callers must check for None.
+		/// Origins other than Debi and Kredi yield DbTableType.Unbekannt rather than throwing, so
+		/// callers must check for Unbekannt.
 		/// </summary>
 		public static DbTableType OPTableType (this BuchungsUrsprung buchungsUrsprung)
 		{
 			switch (buchungsUrsprung)
 			{
-				case BuchungsUrsprung.Debi:
-					return DbTableType.OffeneDebiPosten;
+				case BuchungsUrsprung.Debitorenbuchhaltung:
+					return DbTableType.OffenerPostenDebitor;
 
-				case BuchungsUrsprung.Kredi:
-					return DbTableType.OffeneKrediPosten;
+				case BuchungsUrsprung.Kreditorenbuchhaltung:
+					return DbTableType.OffenerPostenKreditor;
 
 				default:
-					return DbTableType.None;
+					return DbTableType.Unbekannt;
 			}
 		}
 
 		/// <summary>
-		/// As with OPTableType, any other origin returns DbTableType.None.
+		/// As with OPTableType, any other origin returns DbTableType.Unbekannt.
 		/// </summary>
 		public static DbTableType PKTableType (this BuchungsUrsprung buchungsUrsprung)
 		{
 			switch (buchungsUrsprung)
 			{
-				case BuchungsUrsprung.Debi:
+				case BuchungsUrsprung.Debitorenbuchhaltung:
 					return DbTableType.PersonenkontoDebitor;
 				
-				case BuchungsUrsprung.Kredi:
+				case BuchungsUrsprung.Kreditorenbuchhaltung:
 					return DbTableType.PersonenkontoKreditor;
 
 				default:
-					return DbTableType.None;
+					return DbTableType.Unbekannt;
 			}
 		}
 		
@@ -51,17 +51,17 @@ namespace Belvara.Business.Extension
 		{
 			switch (buchungsUrsprung)
 			{
-				case BuchungsUrsprung.Debi:
-					return NebenbuecherTyp.Debi;
+				case BuchungsUrsprung.Debitorenbuchhaltung:
+					return NebenbuecherTyp.Debitoren;
 
-				case BuchungsUrsprung.Kredi:
-					return NebenbuecherTyp.Kredi;
+				case BuchungsUrsprung.Kreditorenbuchhaltung:
+					return NebenbuecherTyp.Kreditoren;
 
 				// Any origin without a sub-ledger is rejected through ThrowUnhandledEnumValue; the
 				// return after it only satisfies the compiler.
 				default:
 					ExceptionUtility.ThrowUnhandledEnumValue (buchungsUrsprung, typeof (BuchungsUrsprungExtension));
-					return NebenbuecherTyp.Debi;
+					return NebenbuecherTyp.Debitoren;
 			}
 		}
 
@@ -69,16 +69,16 @@ namespace Belvara.Business.Extension
 		{
 			switch (nebenbuecherTyp)
 			{
-				case NebenbuecherTyp.Debi:
-					return BuchungsUrsprung.Debi;
+				case NebenbuecherTyp.Debitoren:
+					return BuchungsUrsprung.Debitorenbuchhaltung;
 
-				case NebenbuecherTyp.Kredi:
-					return BuchungsUrsprung.Kredi;
+				case NebenbuecherTyp.Kreditoren:
+					return BuchungsUrsprung.Kreditorenbuchhaltung;
 
 				// The return after the throw helper only satisfies the compiler.
 				default:
 					ExceptionUtility.ThrowUnhandledEnumValue(nebenbuecherTyp, typeof(BuchungsUrsprungExtension));
-					return BuchungsUrsprung.Debi;
+					return BuchungsUrsprung.Debitorenbuchhaltung;
 			}
 		}
 	}

@@ -18,7 +18,7 @@ namespace Belvara.Business.Extension
         /// </summary>
         public static bool IstDebitor(this DebitorKreditor debitorKreditor)
         {
-            if (debitorKreditor == DebitorKreditor.Debitor)
+            if (debitorKreditor == DebitorKreditor.Debitoren)
             {
                 return true;
             }
@@ -30,7 +30,7 @@ namespace Belvara.Business.Extension
         /// </summary>
         public static bool IstKreditor(this DebitorKreditor debitorKreditor)
         {
-            if (debitorKreditor == DebitorKreditor.Kreditor)
+            if (debitorKreditor == DebitorKreditor.Kreditoren)
             {
                 return true;
             }
@@ -59,16 +59,14 @@ namespace Belvara.Business.Extension
         /// </summary>
         public static Type ToBankverbindungType(this DebitorKreditor debitorKreditor)
         {
-            // Maps to the runtime type of the bank connection record. The Kreditor branch names
-            // BankverbindungenKredi, not BankverbindungKredi, which is the type the other methods
-            // in this class create.
+            // Maps to the runtime type of the bank connection record.
             switch (debitorKreditor)
             {
-                case DebitorKreditor.Debitor:
+                case DebitorKreditor.Debitoren:
                     return typeof(BankverbindungDebi);
 
-                case DebitorKreditor.Kreditor:
-                    return typeof(BankverbindungenKredi);
+                case DebitorKreditor.Kreditoren:
+                    return typeof(BankverbindungKredi);
 
                 // Any value other than Debitor or Kreditor throws. The return after the call is
                 // never reached and only satisfies the compiler.
@@ -87,9 +85,9 @@ namespace Belvara.Business.Extension
             // DbTableType.Unbekannt, so callers must check for that value.
             switch (debitorKreditor)
             {
-                case DebitorKreditor.Debitor:
+                case DebitorKreditor.Debitoren:
                     return DbTableType.BankverbindungDebi;
-                case DebitorKreditor.Kreditor:
+                case DebitorKreditor.Kreditoren:
                     return DbTableType.BankverbindungKredi;
 
                 default:
@@ -104,16 +102,16 @@ namespace Belvara.Business.Extension
         {
             switch (debitorKreditor)
             {
-                case DebitorKreditor.Debitor:
-                    return NebenbuecherTyp.OPDebitor;
+                case DebitorKreditor.Debitoren:
+                    return NebenbuecherTyp.Debitoren;
                 
-                case DebitorKreditor.Kreditor:
-                    return NebenbuecherTyp.OPKreditor;
+                case DebitorKreditor.Kreditoren:
+                    return NebenbuecherTyp.Kreditoren;
 
                 // The helper always throws, so the OPDebitor return is never used as a fallback.
                 default:
                     ThrowNotSupportedDebitorKreditorType(debitorKreditor);
-                    return NebenbuecherTyp.OPDebitor;
+                    return NebenbuecherTyp.Debitoren;
             }
         }
 
@@ -125,10 +123,10 @@ namespace Belvara.Business.Extension
             // Unsupported values yield DbTableType.Unbekannt instead of throwing.
             switch (debitorKreditor)
             {
-                case DebitorKreditor.Debitor:
-                    return DbTableType.OPDebitor;
-                case DebitorKreditor.Kreditor:
-                    return DbTableType.OPKreditor;
+                case DebitorKreditor.Debitoren:
+                    return DbTableType.OffenerPostenDebitor;
+                case DebitorKreditor.Kreditoren:
+                    return DbTableType.OffenerPostenKreditor;
 
                 default:
                     return DbTableType.Unbekannt;
@@ -144,10 +142,10 @@ namespace Belvara.Business.Extension
             // from the record class, not from the DbTableTypeExtension cache.
             switch (debitorKreditor)
             {
-                case DebitorKreditor.Debitor:
+                case DebitorKreditor.Debitoren:
                     return new DbColumnProvider(DbTableType.BankverbindungDebi, new BankverbindungDebi().ColumnList);
 
-                case DebitorKreditor.Kreditor:
+                case DebitorKreditor.Kreditoren:
                     return new DbColumnProvider(DbTableType.BankverbindungKredi, new BankverbindungKredi().ColumnList);
 
                 default:
@@ -435,15 +433,15 @@ namespace Belvara.Business.Extension
             // Creates a new account with neutral defaults: not a one-time account, not inactive,
             // and for Debitoren no dunning locks or e-mail dunning.
             Personenkonto personenkonto = null;
-            if (debitorKreditor == DebitorKreditor.Debitor)
+            if (debitorKreditor == DebitorKreditor.Debitoren)
             {
                 personenkonto = new PersonenkontoDebi();
-                personenkonto.NebenbuecherTyp = NebenbuecherTyp.OPDebitor;
+                personenkonto.NebenbuecherTyp = NebenbuecherTyp.Debitoren;
             }
-            else if (debitorKreditor == DebitorKreditor.Kreditor)
+            else if (debitorKreditor == DebitorKreditor.Kreditoren)
             {
                 personenkonto = new PersonenkontoKredi();
-                personenkonto.NebenbuecherTyp = NebenbuecherTyp.OPKreditor;
+                personenkonto.NebenbuecherTyp = NebenbuecherTyp.Kreditoren;
             }
             else
             {
@@ -456,7 +454,7 @@ namespace Belvara.Business.Extension
             {
                 personenkonto.TableProperties = debitorKreditor.ToPersonenkontoDbTableProperties();
                 personenkonto.IstEinmalPersonenkonto = false;
-                if (debitorKreditor == DebitorKreditor.Debitor)
+                if (debitorKreditor == DebitorKreditor.Debitoren)
                 {
                     ((PersonenkontoDebi)personenkonto).IstKeineMahngebuehr = false;
                     ((PersonenkontoDebi)personenkonto).IstKeineMahnungen = false;
@@ -473,15 +471,13 @@ namespace Belvara.Business.Extension
         /// </summary>
         public static Type ToPersonenkontoType(this DebitorKreditor debitorKreditor)
         {
-            // The Kreditor branch returns PersonenkontenKredi. The rest of this class instantiates
-            // PersonenkontoKredi.
             switch (debitorKreditor)
             {
-                case DebitorKreditor.Debitor:
+                case DebitorKreditor.Debitoren:
                     return typeof(PersonenkontoDebi);
 
-                case DebitorKreditor.Kreditor:
-                    return typeof(PersonenkontenKredi);
+                case DebitorKreditor.Kreditoren:
+                    return typeof(PersonenkontoKredi);
 
                 default:
                     ThrowNotSupportedDebitorKreditorType(debitorKreditor);
@@ -498,11 +494,11 @@ namespace Belvara.Business.Extension
             // without throwing.
             switch (debitorKreditor)
             {
-                case DebitorKreditor.Debitor:
-                    return DbTableType.DebPkontoNormal;
+                case DebitorKreditor.Debitoren:
+                    return DbTableType.PersonenkontoDebitor;
 
-                case DebitorKreditor.Kreditor:
-                    return DbTableType.KrediPkontoNormal;
+                case DebitorKreditor.Kreditoren:
+                    return DbTableType.PersonenkontoKreditor;
             }
 
             return DbTableType.Unbekannt;
@@ -515,11 +511,11 @@ namespace Belvara.Business.Extension
         {
             if (debitorKreditor.IstDebitor())
             {
-                return new DbTableProperties(DbTableType.DebPkontoNormal);
+                return new DbTableProperties(DbTableType.PersonenkontoDebitor);
             }
             else if (debitorKreditor.IstKreditor())
             {
-                return new DbTableProperties(DbTableType.KrediPkontoNormal);
+                return new DbTableProperties(DbTableType.PersonenkontoKreditor);
             }
 
             ThrowNotSupportedDebitorKreditorType(debitorKreditor);

@@ -2,7 +2,6 @@ using Belvara.Business.Domain;
 using Belvara.Components.Extension;
 using Belvara.Components.Utility;
 using System;
-using Properties = Belvara.DataModel.Properties;
 
 namespace Belvara.Business.Extension
 {

@@ -13,7 +13,7 @@ namespace Belvara.DAL.Database.SqlGenerator
         {
             ISqlGenerator returnValue = null;
 
-            if (dbAccess.DbmsType == DbmsType.SqlClient)
+            if (dbAccess.DbmsType == DbmsType.MsSqlServer)
             {
                 returnValue = new SqlSqlGenerator(dbAccess);
             }
@@ -29,7 +29,7 @@ namespace Belvara.DAL.Database.SqlGenerator
         {
             ISqlGenerator returnValue = null;
 
-            if (mandateConfiguration.DbmsType == DbmsType.SqlClient)
+            if (mandateConfiguration.DbmsType == DbmsType.MsSqlServer)
             {
                 TableNameManager tableNameManager = new TableNameManager(
                     mandateConfiguration.MandateFiscalYear,

@@ -1,22 +1,18 @@
-using Belvara.Business.Allgemein;
 using Belvara.Business.Domain;
 using Belvara.Business.ExternalAddress;
 using Belvara.Components;
 using Belvara.Components.Database;
 using Belvara.Components.Utility;
 using Belvara.DAL;
-using Belvara.DAL.Database.DateQueries;
 using Belvara.DAL.Database.Finder.Common;
 using Belvara.DAL.Database.Writer.Common;
 using Belvara.DAL.DbAccess;
 using Belvara.DAL.Finder;
-using Belvara.DAL.Statistics.Queries;
 using Belvara.DAL.Writer;
 using Belvara.Business.Extension;
 using System;
 using Belvara.Business.Properties;
 using System.Linq;
-using Belvara.Business.OpenFinance;
 
 namespace Belvara.Business.BuecherNeuAufbauen
 {
@@ -67,7 +63,7 @@ namespace Belvara.Business.BuecherNeuAufbauen
         /// <param name="pkset">PersonenKonto</param>
         /// <param name="isKreditor">Gibt an, ob es sich bei diesem PersonenKonto um ein Kreditorenkonto handelt.</param>
         /// <returns>true, falls das PersonenKonto unwirksame Daten enthielt und aktualisiert wurde, sonst false.</returns>
-        public bool SyncPersonenKonto(PersonenKonto pkset, bool isKreditor)
+        public bool SyncPersonenKonto(Personenkonto pkset, bool isKreditor)
         {
             // The account type is derived from KontoIsHaben before anything is counted, because
             // the sign of the current-year balance and the carried-forward formula below both
@@ -279,7 +275,7 @@ namespace Belvara.Business.BuecherNeuAufbauen
         /// <param name="pkset">PersonenKonto</param>
         /// <param name="isKreditor">Gibt an, ob es sich bei diesem PersonenKonto um ein Kreditorenkonto handelt.</param>
         /// <returns>true, falls das PersonenKonto unwirksame Daten enthielt und aktualisiert wurde, sonst false.</returns>
-        public bool SyncPersonenKontoAdress(PersonenKonto pkset, bool isKreditor)
+        public bool SyncPersonenKontoAdress(Personenkonto pkset, bool isKreditor)
         {
             bool hasChanges = false;
             // A missing address is first looked up in the external source. If it is still not
@@ -346,7 +342,7 @@ namespace Belvara.Business.BuecherNeuAufbauen
         /// </summary>
         /// <param name="pkset">PersonenKonto</param>
         /// <returns>true, falls das PersonenKonto unwirksame Daten enthielt und aktualisiert wurde, sonst false.</returns>
-        public bool SyncAdress(PersonenKonto pkset)
+        public bool SyncAdress(Personenkonto pkset)
         {
             bool hasChanges = false;
 
@@ -407,7 +403,7 @@ namespace Belvara.Business.BuecherNeuAufbauen
         /// </summary>
         /// <param name="personenkonto"></param>
         /// <param name="istKreditor"></param>
-        public void KorrigiereInkonsistenteStandardBankverbindung(PersonenKonto personenkonto, bool istKreditor)
+        public void KorrigiereInkonsistenteStandardBankverbindung(Personenkonto personenkonto, bool istKreditor)
         {
             // Creates the standard bank details for the account and reports it, so every call
             // shows up in the log.
@@ -437,7 +433,7 @@ namespace Belvara.Business.BuecherNeuAufbauen
         /// <param name="personenkonto">Personenkonto</param>
         /// <param name="istKreditor">Gibt an, ob es sich bei diesem PersonenKonto um ein Kreditorenkonto handelt.</param>
         /// <returns></returns>
-        internal bool KorrigiereInkonsistenteKontaktInfo(PersonenKonto personenkonto, bool istKreditor)
+        internal bool KorrigiereInkonsistenteKontaktInfo(Personenkonto personenkonto, bool istKreditor)
         {
             bool hasChanges = false;
 
@@ -451,11 +447,11 @@ namespace Belvara.Business.BuecherNeuAufbauen
             KontaktTyp kontaktTyp = KontaktTyp.Unbekannt;
             if (istKreditor == false)
             {
-                kontaktTyp = KontaktTyp.Debitor;
+                kontaktTyp = KontaktTyp.Kundenkontakt;
             }
             else
             {
-                kontaktTyp = KontaktTyp.Kreditor;
+                kontaktTyp = KontaktTyp.Lieferantenkontakt;
             }
             var kontakt = kontaktFinder.FindByAdresseID(personenkonto.AdresseID, kontaktTyp);
             if (kontakt != null)
@@ -502,9 +498,9 @@ namespace Belvara.Business.BuecherNeuAufbauen
         /// </summary>
         /// <param name="personenkonto">Personenkonto</param>
         /// <param name="istKreditor">Gibt an, ob es sich bei diesem PersonenKonto um ein Kreditorenkonto handelt.</param>
-        public void UpdatePersonenkonto(PersonenKonto personenkonto, bool istKreditor)
+        public void UpdatePersonenkonto(Personenkonto personenkonto, bool istKreditor)
         {
-            var tableProperties = istKreditor ? new DbTableProperties(DbTableType.Kreditoren) : new DbTableProperties(DbTableType.Debitoren);
+            var tableProperties = istKreditor ? new DbTableProperties(DbTableType.PersonenkontoKreditor) : new DbTableProperties(DbTableType.PersonenkontoDebitor);
             var personenkontoWriter = DalObjectFactory.CreateDatabaseDomainObjectWriter(model.DbAccess);
 
             //Daten persistieren

@@ -1,5 +1,6 @@
 using System;
 using Belvara.Business.Domain;
+using Belvara.Components;
 using Belvara.Components.Business;
 using Belvara.Components.DatumZeit;
 using Belvara.Components.Exception;

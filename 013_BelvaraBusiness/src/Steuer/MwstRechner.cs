@@ -1,4 +1,5 @@
 using Belvara.Business.Domain;
+using Belvara.Components;
 using Belvara.Components.Business;
 using Belvara.Components.DatumZeit;
 using Belvara.Components.Exception;

@@ -27,7 +27,7 @@ namespace Belvara.Business.Steuer
         /// </summary>
         public static decimal SteuerBetragMitRunden(decimal betrag, Steuersatz steuersatz, bool fuenferRundung)
         {
-            return SteuerBetragMitRunden(betrag, steuersatz, fuenferRundung, BesteuerungsArt.Voll);
+            return SteuerBetragMitRunden(betrag, steuersatz, fuenferRundung, BesteuerungsArt.NachVereinnahmtenEntgelten);
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace Belvara.Business.Steuer
 
         public static decimal SteuerBetragOhneRunden(decimal betrag, Steuersatz steuersatz)
         {
-            return SteuerBetragOhneRunden(betrag, steuersatz, BesteuerungsArt.Voll);
+            return SteuerBetragOhneRunden(betrag, steuersatz, BesteuerungsArt.NachVereinnahmtenEntgelten);
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace Belvara.Business.Steuer
 
         public static decimal SteuerBetragAusBruttoBetragMitRunden(decimal bruttoBetrag, Steuersatz steuersatz, bool fuenferRundung)
         {
-            return SteuerBetragAusBruttoBetragMitRunden(bruttoBetrag, steuersatz, fuenferRundung, BesteuerungsArt.Voll);
+            return SteuerBetragAusBruttoBetragMitRunden(bruttoBetrag, steuersatz, fuenferRundung, BesteuerungsArt.NachVereinnahmtenEntgelten);
         }
 
         public static decimal SteuerBetragAusBruttoBetragOhneRunden(decimal bruttoBetrag, Steuersatz steuersatz, BesteuerungsArt besteuerungsArt)
@@ -102,7 +102,7 @@ namespace Belvara.Business.Steuer
 
         public static decimal SteuerBetragAusBruttoBetragOhneRunden(decimal bruttoBetrag, Steuersatz steuersatz)
         {
-            return SteuerBetragAusBruttoBetragOhneRunden(bruttoBetrag, steuersatz, BesteuerungsArt.Voll);
+            return SteuerBetragAusBruttoBetragOhneRunden(bruttoBetrag, steuersatz, BesteuerungsArt.NachVereinnahmtenEntgelten);
         }
 
         public static decimal SteuerBetragAusNettoBetragOhneRunden(decimal nettoBetrag, Steuersatz steuersatz, BesteuerungsArt besteuerungsArt)
@@ -146,12 +146,12 @@ namespace Belvara.Business.Steuer
 
         public static decimal SteuerBetragAusNettoBetragMitRunden(decimal nettoBetrag, Steuersatz steuersatz, bool fuenferRundung)
         {
-            return SteuerBetragAusNettoBetragMitRunden(nettoBetrag, steuersatz, fuenferRundung, BesteuerungsArt.Voll);
+            return SteuerBetragAusNettoBetragMitRunden(nettoBetrag, steuersatz, fuenferRundung, BesteuerungsArt.NachVereinnahmtenEntgelten);
         }
 
         public static decimal SteuerBetragAusNettoBetragOhneRunden(decimal nettoBetrag, Steuersatz steuersatz)
         {
-            return SteuerBetragAusNettoBetragOhneRunden(nettoBetrag, steuersatz, BesteuerungsArt.Voll);
+            return SteuerBetragAusNettoBetragOhneRunden(nettoBetrag, steuersatz, BesteuerungsArt.NachVereinnahmtenEntgelten);
         }
 
         /// <summary>
@@ -192,12 +192,12 @@ namespace Belvara.Business.Steuer
 
         public static decimal NettoBetragAusSteuerBetragMitRunden(decimal steuerBetrag, Steuersatz steuersatz, bool fuenferRundung)
         {
-            return NettoBetragAusSteuerBetragMitRunden(steuerBetrag, steuersatz, fuenferRundung, BesteuerungsArt.Voll);
+            return NettoBetragAusSteuerBetragMitRunden(steuerBetrag, steuersatz, fuenferRundung, BesteuerungsArt.NachVereinnahmtenEntgelten);
         }
 
         public static decimal NettoBetragAusSteuerBetragOhneRunden(decimal steuerBetrag, Steuersatz steuersatz)
         {
-            return NettoBetragAusSteuerBetragOhneRunden(steuerBetrag, steuersatz, BesteuerungsArt.Voll);
+            return NettoBetragAusSteuerBetragOhneRunden(steuerBetrag, steuersatz, BesteuerungsArt.NachVereinnahmtenEntgelten);
         }
 
         /// <summary>
@@ -210,10 +210,10 @@ namespace Belvara.Business.Steuer
 
             switch (besteuerungsArt)
             {
-                case BesteuerungsArt.Voll:
+                case BesteuerungsArt.NachVereinnahmtenEntgelten:
                     result = steuersatz.SteuersatzFaktor;
                     break;
-                case BesteuerungsArt.Pauschal:
+                case BesteuerungsArt.Pauschalbesteuert:
                     result = steuersatz.PauschalSteuersatzFaktor;
                     break;
                 default:

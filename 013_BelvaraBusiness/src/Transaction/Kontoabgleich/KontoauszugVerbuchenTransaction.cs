@@ -1,5 +1,4 @@
 using Belvara.Business.Domain;
-using Belvara.Business.Exceptions;
 using Belvara.Business.Transaction.Helper;
 using Belvara.Business.Waehrung;
 using Belvara.Components;

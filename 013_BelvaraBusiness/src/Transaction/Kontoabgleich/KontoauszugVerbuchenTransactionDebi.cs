@@ -24,7 +24,7 @@ namespace Belvara.Business.Transaction.Kontoabgleich
         /// <param name="positionDetailIDs">Die DetailPositionsliste</param>
         /// <param name="opRestschuldVerbuchen">der Modus für die Differenzen die bei den Debitorischen Offenen Posten bleiben</param>
         public KontoauszugVerbuchenTransactionDebi(MandateConfiguration mandateConfiguration, System.Collections.Generic.List<string> positionDetailIDs, OpRestschuldVerbuchen opRestschuldVerbuchen)
-            : base(mandateConfiguration, positionDetailIDs, opRestschuldVerbuchen, NebenbuecherTyp.Debitor)
+            : base(mandateConfiguration, positionDetailIDs, opRestschuldVerbuchen, NebenbuecherTyp.Debitoren)
         {
         }
 
@@ -33,7 +33,7 @@ namespace Belvara.Business.Transaction.Kontoabgleich
         /// the list constructor.
         /// </summary>
         public KontoauszugVerbuchenTransactionDebi(MandateConfiguration mandateConfiguration, string positionDetailID, string openItemId, OpRestschuldVerbuchen opRestschuldVerbuchen)
-            : base(mandateConfiguration, positionDetailID, openItemId, opRestschuldVerbuchen, NebenbuecherTyp.Debitor)
+            : base(mandateConfiguration, positionDetailID, openItemId, opRestschuldVerbuchen, NebenbuecherTyp.Debitoren)
         {
         }
 
