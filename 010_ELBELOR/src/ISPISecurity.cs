@@ -5,7 +5,6 @@ namespace ELBELOR
     /// renumbered or reused.
     /// </summary>
     [global::System.Runtime.InteropServices.Guid("98B84862-AF89-4009-9C9F-388F5118B184")]
-    [global::System.Runtime.InteropServices.TypeIdentifier]
     [global::System.Runtime.InteropServices.ComImport]
     public interface ISPISecurity
     {

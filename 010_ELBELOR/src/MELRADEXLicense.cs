@@ -3,7 +3,6 @@ namespace ELBELOR
     /// <summary>
     /// The negative values are not licence editions; only 1 through 6 name one.
     /// </summary>
-    [global::System.Runtime.InteropServices.TypeIdentifier("ACAA0076-6CD2-4F1F-A0C1-C6BFAD9E81E6", "ELBELOR.MELRADEXLicense")]
     public enum MELRADEXLicense
     {
         Calculate = -2,

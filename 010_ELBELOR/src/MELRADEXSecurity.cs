@@ -937,7 +937,7 @@ namespace ELBELOR
 					SENTINEL_STATUS_CODE licenceTypeStatusCode = ElbeLorToolsWrapper.GetFeatureLicenceType(out licenceType);
 					Log.Info("License type check: {0}; Feature license type: {1}", licenceTypeStatusCode.ToString(), licenceType.ToString());
 
-					if (licenceTypeStatusCode == SENTINEL_STATUS_CODE.VLS_OK)
+					if (licenceTypeStatusCode == SENTINEL_STATUS_CODE.LS_SUCCESS)
 					{
 						var iAux = (int)licenceType;
 						sRz = iAux.ToString();

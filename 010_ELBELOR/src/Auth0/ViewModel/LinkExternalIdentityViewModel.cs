@@ -225,7 +225,7 @@ namespace ELBELOR.Auth0.ViewModel
 
             // Only the cloud identity type is supported; any other type throws, so the dialog
             // cannot be built for it.
-            if (melradexExternalIdentityType == MELRADEXExternalIdentityType.MELRADEXExternalIdentityInfonicaCloudIdentity)
+            if (melradexExternalIdentityType == MELRADEXExternalIdentityType.MELRADEXExternalIdentityJalnevelCloudIdentity)
             {
                 this.cytarelLoginService = new CytarelLoginService(this.OutputLogger, this.melradexAuth0EnvironmentType);
             }

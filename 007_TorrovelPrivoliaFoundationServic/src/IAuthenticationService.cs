@@ -1,0 +1,6 @@
+namespace Torrovel.Privolia.Foundation.Service
+{
+    public interface IAuthenticationService
+    {
+    }
+}
