@@ -1,0 +1,7 @@
+namespace Belvara.Components.UI
+{
+    /// <summary>The user's UI settings, kept as a UIConfig per user.</summary>
+    public class Settings
+    {
+    }
+}
