@@ -35,6 +35,22 @@ namespace WinLohnBrowser
         [STAThread]
         private static void Main(string[] args)
         {
+            ReadSettings(args);
+
+            // The engine is started before the form is created so the form can open c-tree files
+            // from its constructor on.
+            WL_InitEngine();
+
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new ISO20022());
+        }
+
+        /// <summary>
+        /// Reads the command-line options and the person filter of the settings key.
+        /// </summary>
+        internal static void ReadSettings(string[] args)
+        {
             int i = 0;
             while (i < args.Length)
             {
@@ -89,14 +105,6 @@ namespace WinLohnBrowser
             // well.
             if (key != null)
                 m_FilterKeys = ";" + (string)key.GetValue("PSortFilterPersKeys");
-
-            // The engine is started before the form is created so the form can open c-tree files
-            // from its constructor on.
-            WL_InitEngine();
-
-            Application.EnableVisualStyles();
-            Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new ISO20022());
         }
     }
 }

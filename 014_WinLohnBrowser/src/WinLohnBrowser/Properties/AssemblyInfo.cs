@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("WinLohnBrowser.Tests")]
+[assembly: InternalsVisibleTo("CTreeDemoClient")]
