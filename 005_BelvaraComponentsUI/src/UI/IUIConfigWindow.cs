@@ -10,5 +10,4 @@ namespace Belvara.Components.UI
         /// <summary>Copies the window's current UI state into its data context before it is saved.</summary>
         void SaveUISettingsToDataContext();
     }
-
 }

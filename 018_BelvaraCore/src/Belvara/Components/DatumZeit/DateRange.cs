@@ -5,8 +5,8 @@ namespace Belvara.Components.DatumZeit
 {
     /// <summary>
     /// A range of calendar days, both ends included. The UTC form used in the database holds the
-    /// first day and the day after the last day (exclusive), each at midnight with kind Utc.
-    /// DateTime.MinValue and DateTime.MaxValue.Date mark open ends.
+    /// local midnight of the first day and of the day after the last day (exclusive), as UTC
+    /// instants. DateTime.MinValue and DateTime.MaxValue.Date mark open ends.
     /// </summary>
     public class DateRange
     {
@@ -25,10 +25,10 @@ namespace Belvara.Components.DatumZeit
             get { return new DateRange(DateTime.MinValue, DateTime.MaxValue); }
         }
 
-        /// <summary>From UTC bounds: von included, bis excluded. Example: 2024-01-05 to 2024-03-15 gives 5 January to 14 March.</summary>
+        /// <summary>From UTC bounds: von included, bis excluded. Example: the local midnights of 5 January and 15 March give 5 January to 14 March.</summary>
         public static DateRange FromUtcDates(DateTime vonUtc, DateTime bisUtc)
         {
-            return new DateRange(vonUtc, bisUtc.AddTicks(-1));
+            return new DateRange(vonUtc.ToLocalTime(), bisUtc.ToLocalTime().AddTicks(-1));
         }
 
         public bool IstNachUntenOffen
@@ -53,11 +53,11 @@ namespace Belvara.Components.DatumZeit
             }
         }
 
-        /// <summary>The UTC bounds of the range (bis excluded); an open upper end gives DateTime.MaxValue.</summary>
+        /// <summary>The UTC bounds of the range (bis excluded); open ends give DateTime.MinValue and DateTime.MaxValue.</summary>
         public void GetReweDatesUTC(out DateTime vonUtc, out DateTime bisUtc)
         {
-            vonUtc = DateTime.SpecifyKind(VonDatum, DateTimeKind.Utc);
-            bisUtc = IstNachObenOffen ? DateTime.SpecifyKind(DateTime.MaxValue, DateTimeKind.Utc) : DateTime.SpecifyKind(BisDatum.AddDays(1), DateTimeKind.Utc);
+            vonUtc = IstNachUntenOffen ? DateTime.SpecifyKind(DateTime.MinValue, DateTimeKind.Utc) : DateTime.SpecifyKind(VonDatum, DateTimeKind.Local).ToUniversalTime();
+            bisUtc = IstNachObenOffen ? DateTime.SpecifyKind(DateTime.MaxValue, DateTimeKind.Utc) : DateTime.SpecifyKind(BisDatum.AddDays(1), DateTimeKind.Local).ToUniversalTime();
         }
 
         public bool IsDateInRange(DateTime datum)
