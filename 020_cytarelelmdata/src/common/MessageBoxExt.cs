@@ -1,0 +1,39 @@
+using System;
+using System.Windows;
+
+namespace cytarel.elm.data.common
+{
+    /// <summary>
+    /// Message boxes under the program's title.
+    /// </summary>
+    public static class MessageBoxExt
+    {
+        private static string _title = string.Empty;
+
+        public static void SetTitle(string title) => _title = title ?? string.Empty;
+
+        /// <summary>
+        /// A null caption shows the program's title.
+        /// </summary>
+        public static MessageBoxResult Show(string text, string caption, MessageBoxButton buttons, MessageBoxImage image) =>
+            MessageBox.Show(text, caption ?? _title, buttons, image);
+
+        public static MessageBoxResult Show(Exception e) =>
+            Show(e.Message, null, MessageBoxButton.OK, MessageBoxImage.Error);
+
+        public static MessageBoxResult ShowError(string text) =>
+            Show(text, null, MessageBoxButton.OK, MessageBoxImage.Error);
+    }
+
+    /// <summary>
+    /// Shows the wait cursor until disposed.
+    /// </summary>
+    public sealed class WaitCursor : IDisposable
+    {
+        private readonly System.Windows.Input.Cursor _previous = System.Windows.Input.Mouse.OverrideCursor;
+
+        public WaitCursor() => System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
+
+        public void Dispose() => System.Windows.Input.Mouse.OverrideCursor = _previous;
+    }
+}
