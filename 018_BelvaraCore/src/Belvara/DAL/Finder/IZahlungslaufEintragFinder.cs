@@ -1,0 +1,8 @@
+namespace Belvara.DAL.Finder
+{
+    public interface IZahlungslaufEintragFinder
+    {
+        /// <summary>The number of entries of the payment run (Zahlungslauf) with this number.</summary>
+        int ZahlungslaufAnzahlOp(int zahlungslaufNummer);
+    }
+}
