@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using cytarel.elm.data;
 using cytarel.elm.data.common;
-using cytarel.elm.data.data.ElmDetail;
+using static cytarel.elm.data.data.ElmDetail;
 using cytarel.elm.transmitter.gui.views.data;
 using cytarel.elm.transmitter.gui.views.Properties;
 
@@ -31,21 +31,21 @@ namespace cytarel.elm.transmitter.gui.views.common
         {
             JobStatus js = new JobStatus();
 
-            js.LoadReceiversFrom(job.Addressees.AHVAVS, InstitutionType.Avs, map);
-            js.LoadReceiversFrom(job.Addressees.FAKCAF, InstitutionType.Familyfund, map);
-            js.LoadReceiversFrom(job.Addressees.UVGLAA, InstitutionType.Suva, map);
-            js.LoadReceiversFrom(job.Addressees.UVGZLAAC, InstitutionType.ZurichInsurance, map);
-            js.LoadReceiversFrom(job.Addressees.KTGAMC, InstitutionType.Losego, map);
-            js.LoadReceiversFrom(job.Addressees.BVGLPP, InstitutionType.Bvg, map);
-            js.LoadReceiversFrom(job.Addressees.TaxAtSource, InstitutionType.Canton, map);
-            js.LoadReceiversFrom(job.Addressees.TaxCrossborder, InstitutionType.Crossborder, map);
+            js.LoadReceiversFrom(job.Addressees.AHVAVS, InstitutionType.AHV, map);
+            js.LoadReceiversFrom(job.Addressees.FAKCAF, InstitutionType.FAK, map);
+            js.LoadReceiversFrom(job.Addressees.UVGLAA, InstitutionType.UVG, map);
+            js.LoadReceiversFrom(job.Addressees.UVGZLAAC, InstitutionType.UVGZ, map);
+            js.LoadReceiversFrom(job.Addressees.KTGAMC, InstitutionType.KTG, map);
+            js.LoadReceiversFrom(job.Addressees.BVGLPP, InstitutionType.BVG, map);
+            js.LoadReceiversFrom(job.Addressees.TaxAtSource, InstitutionType.QST, map);
+            js.LoadReceiversFrom(job.Addressees.TaxCrossborder, InstitutionType.TaxCrossborder, map);
             // Tax and statistics have no institution reference, so each adds one fixed entry when
             // present.
             if (job.Addressees.Tax != null)
             {
                 ReceiverStatus state = new ReceiverStatus()
                     {
-                        Typ = InstitutionType.Steuerprovider,
+                        Typ = InstitutionType.TAX,
                         Companyname = Resources.Steuern
                     };
                 js.Institutions.ReceiverStates.Add(state);
@@ -70,14 +70,14 @@ namespace cytarel.elm.transmitter.gui.views.common
         {
             Dictionary<string, string> map = new Dictionary<string, string>();
 
-            ProcessControlsMultiType(map, job.Addressees.AHVAVS, InstitutionType.Avs, institutions);
-            ProcessControlsMultiType(map, job.Addressees.UVGLAA, InstitutionType.Suva, institutions);
-            ProcessControlsMultiType(map, job.Addressees.UVGZLAAC, InstitutionType.ZurichInsurance, institutions);
-            ProcessControlsMultiType(map, job.Addressees.KTGAMC, InstitutionType.Losego, institutions);
-            ProcessControlsMultiType(map, job.Addressees.BVGLPP, InstitutionType.Bvg, institutions);
-            ProcessControlsMultiType(map, job.Addressees.FAKCAF, InstitutionType.Familyfund, institutions);
-            ProcessControlsMultiType(map, job.Addressees.TaxAtSource, InstitutionType.Canton, institutions);
-            ProcessControlsMultiType(map, job.Addressees.TaxCrossborder, InstitutionType.Crossborder, institutions);
+            ProcessControlsMultiType(map, job.Addressees.AHVAVS, InstitutionType.AHV, institutions);
+            ProcessControlsMultiType(map, job.Addressees.UVGLAA, InstitutionType.UVG, institutions);
+            ProcessControlsMultiType(map, job.Addressees.UVGZLAAC, InstitutionType.UVGZ, institutions);
+            ProcessControlsMultiType(map, job.Addressees.KTGAMC, InstitutionType.KTG, institutions);
+            ProcessControlsMultiType(map, job.Addressees.BVGLPP, InstitutionType.BVG, institutions);
+            ProcessControlsMultiType(map, job.Addressees.FAKCAF, InstitutionType.FAK, institutions);
+            ProcessControlsMultiType(map, job.Addressees.TaxAtSource, InstitutionType.QST, institutions);
+            ProcessControlsMultiType(map, job.Addressees.TaxCrossborder, InstitutionType.TaxCrossborder, institutions);
 
             return map;
         }
@@ -102,7 +102,7 @@ namespace cytarel.elm.transmitter.gui.views.common
         {
             switch (type)
             {
-                case InstitutionType.Avs:
+                case InstitutionType.AHV:
                     if (institutions.AHVAVS != null)
                     {
                         foreach (AHVAVSCustomerIdentificationType item in institutions.AHVAVS)
@@ -116,7 +116,7 @@ namespace cytarel.elm.transmitter.gui.views.common
                         }
                     }
                     break;
-                case InstitutionType.Suva:
+                case InstitutionType.UVG:
                     if (institutions.UVGLAA != null)
                     {
                         foreach (BaseCustomerIdentificationMultiType item in institutions.UVGLAA)
@@ -131,7 +131,7 @@ namespace cytarel.elm.transmitter.gui.views.common
                         return Resources.Suva;
                     }
                     break;
-                case InstitutionType.ZurichInsurance:
+                case InstitutionType.UVGZ:
                     if (institutions.UVGZLAAC != null)
                     {
                         foreach (BaseCustomerIdentificationMultiType item in institutions.UVGZLAAC)
@@ -143,7 +143,7 @@ namespace cytarel.elm.transmitter.gui.views.common
                         }
                     }
                     break;
-                case InstitutionType.Losego:
+                case InstitutionType.KTG:
                     if (institutions.KTGAMC != null)
                     {
                         foreach (BaseCustomerIdentificationMultiType item in institutions.KTGAMC)
@@ -155,7 +155,7 @@ namespace cytarel.elm.transmitter.gui.views.common
                         }
                     }
                     break;
-                case InstitutionType.Bvg:
+                case InstitutionType.BVG:
                     if (institutions.BVGLPP != null)
                     {
                         foreach (BVGLPPCustomerIdentificationMultiType item in institutions.BVGLPP)
@@ -167,7 +167,7 @@ namespace cytarel.elm.transmitter.gui.views.common
                         }
                     }
                     break;
-                case InstitutionType.Familyfund:
+                case InstitutionType.FAK:
                     if (institutions.FAKCAF != null)
                     {
                         foreach (FAKCAFCustomerIdentificationType item in institutions.FAKCAF)
@@ -179,7 +179,7 @@ namespace cytarel.elm.transmitter.gui.views.common
                         }
                     }
                     break;
-                case InstitutionType.Canton:
+                case InstitutionType.QST:
                     if (institutions.TaxAtSource != null)
                     {
                         foreach (TaxAtSourceCustomerIdentificationType item in institutions.TaxAtSource)
@@ -191,7 +191,7 @@ namespace cytarel.elm.transmitter.gui.views.common
                         }
                     }
                     break;
-                case InstitutionType.Crossborder:
+                case InstitutionType.TaxCrossborder:
                     if (institutions.TaxCrossborder != null)
                     {
                         foreach (TaxAtSourceCustomerIdentificationType item in institutions.TaxCrossborder)

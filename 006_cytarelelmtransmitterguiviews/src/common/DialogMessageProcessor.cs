@@ -226,11 +226,11 @@ namespace cytarel.elm.transmitter.gui.views.common
 					d.ItemElementName = ItemChoiceType11.BVGLPP;
 					d.Item = LoadBvg( detail, institutions.BVGLPP );
 					break;
-				case InstitutionType.Fak:
+				case InstitutionType.FAK:
 					d.ItemElementName = ItemChoiceType11.FAKCAF;
 					d.Item = LoadFakingFak( detail, institutions.FAKCAF );
 					break;
-				case InstitutionType.Ktg:
+				case InstitutionType.KTG:
 					d.ItemElementName = ItemChoiceType11.KTGAMC;
 					d.Item = LoadKtg( detail, institutions.KTGAMC );
 					break;
@@ -238,25 +238,25 @@ namespace cytarel.elm.transmitter.gui.views.common
 					d.ItemElementName = ItemChoiceType11.Statistic;
 					d.Item = LoadStatistik( detail, institutions.Statistic );
 					break;
-				case InstitutionType.Qst:
+				case InstitutionType.QST:
 					d.ItemElementName = ItemChoiceType11.TaxAtSource;
 					d.Item = LoadQst( detail, institutions.TaxAtSource );
 					break;
 				// Cross-border tax at source goes through LoadQst and matches against the
 				// TaxCrossborder entries instead of TaxAtSource.
-				case InstitutionType.QstBR:
+				case InstitutionType.TaxCrossborder:
 					d.ItemElementName = ItemChoiceType11.TaxCrossborder;
 					d.Item = LoadQst( detail, institutions.TaxCrossborder );
 					break;
-				case InstitutionType.Steuer:
+				case InstitutionType.TAX:
 					d.ItemElementName = ItemChoiceType11.Tax;
 					d.Item = LoadTax( detail );
 					break;
-				case InstitutionType.Uvg:
+				case InstitutionType.UVG:
 					d.ItemElementName = ItemChoiceType11.UVGLAA;
 					d.Item = LoadUvg( detail, institutions.UVGLAA );
 					break;
-				case InstitutionType.UvgZ:
+				case InstitutionType.UVGZ:
 					d.ItemElementName = ItemChoiceType11.UVGZLAAC;
 					d.Item = LoadUvgz( detail, institutions.UVGZLAAC );
 					break;

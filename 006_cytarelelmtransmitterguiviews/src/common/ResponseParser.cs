@@ -106,7 +106,7 @@ namespace cytarel.elm.transmitter.gui.views.common {
                     }
 
                     break;
-                case InstitutionType.BFS:
+                case InstitutionType.Statistik:
                     if (!ParseBfsResponse(psnoti, receiver)) {
                         success = false;
                     }
@@ -118,7 +118,7 @@ namespace cytarel.elm.transmitter.gui.views.common {
                     }
 
                     break;
-                case InstitutionType.Grenzgang:
+                case InstitutionType.TaxCrossborder:
                     if (!ParseTaxCrossborderResponse(psnoti, receiver)) {
                         success = false;
                     }
@@ -178,17 +178,17 @@ namespace cytarel.elm.transmitter.gui.views.common {
                 // makes the result false.
                 if (state.ItemElementName == ItemChoiceType10.Error) {
                     var tresp = new SafeErrorResponseType((ErrorResponseType) state.Item);
-                    receiver.Status = ResponseState.ERROR;
+                    receiver.Status = ResponseState.Error;
                     receiver.ErrorMessage = tresp.EndUserInformation;
                     success = false;
                 }
 
                 if (state.ItemElementName == ItemChoiceType10.Processing) {
-                    receiver.Status = ResponseState.PROCESS;
+                    receiver.Status = ResponseState.Processing;
                 }
 
                 if (state.ItemElementName == ItemChoiceType10.MinimalResponseState) {
-                    receiver.Status = ResponseState.SENT;
+                    receiver.Status = ResponseState.Validating;
                 }
 
                 if (state.ItemElementName == ItemChoiceType10.Success) {
@@ -196,7 +196,7 @@ namespace cytarel.elm.transmitter.gui.views.common {
                     // Success with a code other than OK or OKWaCo leaves the receiver state as it
                     // was. Unlike the other branches, the response code itself is not stored here.
                     if (tresp.ResponseState.Code == ResponseCodeType.OK || tresp.ResponseState.Code == ResponseCodeType.OKWaCo) {
-                        receiver.Status = ResponseState.PLAUSIBLE;
+                        receiver.Status = ResponseState.Accepted;
                         receiver.ResponseId = tresp.AddresseeContext.ResponseID;
                         receiver.RequestId = tresp.AddresseeContext.RequestID;
                         receiver.TransDate = tresp.AddresseeContext.TransmissionDate;
@@ -220,17 +220,17 @@ namespace cytarel.elm.transmitter.gui.views.common {
             var success = true;
             if (state.ItemElementName == ItemChoiceType9.Error) {
                 var tresp = new SafeErrorResponseType((ErrorResponseType) state.Item);
-                receiver.Status = ResponseState.ERROR;
+                receiver.Status = ResponseState.Error;
                 receiver.ErrorMessage = tresp.EndUserInformation;
                 success = false;
             }
 
             if (state.ItemElementName == ItemChoiceType9.Processing) {
-                receiver.Status = ResponseState.PROCESS;
+                receiver.Status = ResponseState.Processing;
             }
 
             if (state.ItemElementName == ItemChoiceType9.MinimalResponseState) {
-                receiver.Status = ResponseState.SENT;
+                receiver.Status = ResponseState.Validating;
             }
 
             if (state.ItemElementName == ItemChoiceType9.Success) {
@@ -238,7 +238,7 @@ namespace cytarel.elm.transmitter.gui.views.common {
                 // dieses muss erst von der CompletionAndResulType geholt werden.
                 var tresp = (SuccessResponseType) state.Item;
                 if (tresp.ResponseState.Code == ResponseCodeType.OK || tresp.ResponseState.Code == ResponseCodeType.OKWaCo) {
-                    receiver.Status = ResponseState.PLAUSIBLE;
+                    receiver.Status = ResponseState.Accepted;
                     receiver.ResponseId = tresp.AddresseeContext.ResponseID;
                     receiver.RequestId = tresp.AddresseeContext.RequestID;
                     receiver.TransDate = tresp.AddresseeContext.TransmissionDate;
@@ -310,7 +310,7 @@ namespace cytarel.elm.transmitter.gui.views.common {
                 if (s.ItemElementName == ItemChoiceType9.Error) {
                     var tresp = new SafeErrorResponseType((ErrorResponseType) s.Item);
                     if (s.institutionIDRef == receiver.Idref) {
-                        receiver.Status = ResponseState.ERROR;
+                        receiver.Status = ResponseState.Error;
                         receiver.ErrorMessage = tresp.EndUserInformation;
                         success = false;
                     }
@@ -319,11 +319,11 @@ namespace cytarel.elm.transmitter.gui.views.common {
                 // Equals is called on institutionIDRef, so a null id on a processing or minimal
                 // entry throws. The exception ends up in the catch of ParseResponseStatus.
                 if (s.ItemElementName == ItemChoiceType9.Processing && s.institutionIDRef.Equals(receiver.Idref)) {
-                    receiver.Status = ResponseState.PROCESS;
+                    receiver.Status = ResponseState.Processing;
                 }
 
                 if (s.ItemElementName == ItemChoiceType9.MinimalResponseState && s.institutionIDRef.Equals(receiver.Idref)) {
-                    receiver.Status = ResponseState.SENT;
+                    receiver.Status = ResponseState.Validating;
                 }
 
                 // When several entries match the same receiver, the last one in list order decides
@@ -332,7 +332,7 @@ namespace cytarel.elm.transmitter.gui.views.common {
                     var tresp = (SuccessResponseType) s.Item;
                     if (tresp.ResponseState.Code == ResponseCodeType.OK || tresp.ResponseState.Code == ResponseCodeType.OKWaCo) {
                         if (s.institutionIDRef == receiver.Idref) {
-                            receiver.Status = ResponseState.PLAUSIBLE;
+                            receiver.Status = ResponseState.Accepted;
                             receiver.ResponseId = tresp.AddresseeContext.ResponseID;
                             receiver.RequestId = tresp.AddresseeContext.RequestID;
                             receiver.TransDate = tresp.AddresseeContext.TransmissionDate;

@@ -893,7 +893,7 @@ namespace cytarel.elm.transmitter.gui.views.common
 
         dbList.Add(dbItem);
 
-        if (ze.Typ == ElmDetail.InstitutionType.EMA)
+        if (ze.Typ == ElmDetail.InstitutionType.EventRegion)
         {
           if (ze.ResponseState == ResponseCodeType.NoError ||
             (ze.ResponseState == ResponseCodeType.Info && elmItem.IsTestLauf))
@@ -921,7 +921,7 @@ namespace cytarel.elm.transmitter.gui.views.common
     {
       string id;
       Institution.Search type;
-      if (receiver.Typ == ElmDetail.InstitutionType.EMA)
+      if (receiver.Typ == ElmDetail.InstitutionType.EventRegion)
       {
         id = receiver.Kanton;
         type = Institution.Search.Kanton;

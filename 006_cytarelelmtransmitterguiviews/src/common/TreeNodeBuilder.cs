@@ -148,20 +148,20 @@ namespace cytarel.elm.transmitter.gui.views.common
             // Status
             switch (state.Status)
             {
-                case ElmDetail.ResponseState.Validierung:
+                case ElmDetail.ResponseState.Validating:
                     AddNode(node, Resources.Validierung, type);
                     break;
 
-                case ElmDetail.ResponseState.IBearbeitung:
+                case ElmDetail.ResponseState.Processing:
                     AddNode(node, Resources.InBearbeitung, type);
                     break;
 
-                case ElmDetail.ResponseState.Akzeptiert:
+                case ElmDetail.ResponseState.Accepted:
                     TreeNode nodeSuccess = GetSuccessNode(state, type);
                     node.Items.Add(nodeSuccess);
                     break;
 
-                case ElmDetail.ResponseState.Fehler:
+                case ElmDetail.ResponseState.Error:
                     TreeNode nodeError = AddNode(node, Resources.Error, type, true);
                     // The error branch is added even when there is no message, showing only the
                     // error title.
@@ -174,11 +174,11 @@ namespace cytarel.elm.transmitter.gui.views.common
 
                 // Delayed and ignored states use fixed icons here, while GetTreeNodeType gives
                 // them ItemType.None for the company node.
-                case ElmDetail.ResponseState.Verzoegerung:
+                case ElmDetail.ResponseState.Delayed:
                     AddNode(node, Resources.Verzoegerung, TreeNode.ItemType.Question);
                     break;
 
-                case ElmDetail.ResponseState.Ignoriert:
+                case ElmDetail.ResponseState.Ignored:
                     AddNode(node, Resources.Ignoriert, TreeNode.ItemType.Exclamation);
                     break;
             }
@@ -277,19 +277,19 @@ namespace cytarel.elm.transmitter.gui.views.common
 
             switch (state)
             {
-                case ElmDetail.ResponseState.Validierung:
+                case ElmDetail.ResponseState.Validating:
                     type = TreeNode.ItemType.Question;
                     break;
 
-                case ElmDetail.ResponseState.IBearbeitung:
+                case ElmDetail.ResponseState.Processing:
                     type = TreeNode.ItemType.Exclamation;
                     break;
 
-                case ElmDetail.ResponseState.Akzeptiert:
+                case ElmDetail.ResponseState.Accepted:
                     type = TreeNode.ItemType.Accepted;
                     break;
 
-                case ElmDetail.ResponseState.Fehler:
+                case ElmDetail.ResponseState.Error:
                     type = TreeNode.ItemType.Stop;
                     break;
 

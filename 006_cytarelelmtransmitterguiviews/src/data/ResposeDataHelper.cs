@@ -40,7 +40,7 @@ namespace cytarel.elm.transmitter.gui.views.data
         {
             if (dlg.Item is UVGLAADialogType uvgLaaType)
             {
-                Typ = InstitutionType.Uvg;
+                Typ = InstitutionType.UVG;
                 var success = uvgLaaType.Item as UVGLAASuccessDialogType;
                 Success = success;
                 Processing = uvgLaaType.Item as UVGLAAProcessingType;
@@ -54,7 +54,7 @@ namespace cytarel.elm.transmitter.gui.views.data
             }
             else if (dlg.Item is UVGZLAACDialogType uvgzLaaType)
             {
-                Typ = InstitutionType.UvgZ;
+                Typ = InstitutionType.UVGZ;
                 var success = uvgzLaaType.Item as UVGZLAACSuccessDialogType;
                 Success = success;
                 Processing = uvgzLaaType.Item as UVGZLAACProcessingType;
@@ -69,7 +69,7 @@ namespace cytarel.elm.transmitter.gui.views.data
             {
                 // Both tax-at-source variants share one dialog type. The element name is the only
                 // thing that distinguishes DE from cross-border.
-                Typ = dlg.ItemElementName == ItemChoiceType26.taxAtSourceDialogDE ? InstitutionType.TaxDe : InstitutionType.TaxCrossborder;
+                Typ = dlg.ItemElementName == ItemChoiceType26.taxAtSourceDialogDE ? InstitutionType.QST : InstitutionType.TaxCrossborder;
                 var success = taxAtSource.Item as TaxAtSourceSuccessDialogType;
                 Success = success;
                 Processing = taxAtSource.Item as TaxAtSourceProcessingType;
@@ -82,7 +82,7 @@ namespace cytarel.elm.transmitter.gui.views.data
             }
             else if (dlg.Item is TaxDialogType taxType)
             {
-                Typ = InstitutionType.Tax;
+                Typ = InstitutionType.TAX;
                 var success = taxType.Item as TaxSuccessDialogType;
                 Success = success;
                 Processing = taxType.Item as TaxProcessingType;
@@ -109,7 +109,7 @@ namespace cytarel.elm.transmitter.gui.views.data
             }
             else if (dlg.Item is KTGAMCDialogType ktgType)
             {
-                Typ = InstitutionType.Ktg;
+                Typ = InstitutionType.KTG;
                 var success = ktgType.Item as KTGAMCSuccessDialogType;
                 Success = success;
                 Processing = ktgType.Item as KTGAMCProcessingType;
@@ -123,7 +123,7 @@ namespace cytarel.elm.transmitter.gui.views.data
             }
             else if (dlg.Item is FAKCAFDialogType fakType)
             {
-                Typ = InstitutionType.Fak;
+                Typ = InstitutionType.FAK;
                 var success = fakType.Item as FAKCAFSuccessDialogType;
                 Success = success;
                 Processing = fakType.Item as FAKCAFProcessingType;
@@ -137,7 +137,7 @@ namespace cytarel.elm.transmitter.gui.views.data
             }
             else if (dlg.Item is BVGLPPDialogType bvgType)
             {
-                Typ = InstitutionType.Bvg;
+                Typ = InstitutionType.BVG;
                 var success = bvgType.Item as BVGLPPSuccessDialogType;
                 Success = success;
                 Processing = bvgType.Item as BVGLPPProcessingType;
@@ -151,7 +151,7 @@ namespace cytarel.elm.transmitter.gui.views.data
             }
             else if (dlg.Item is AHVAVSDialogType ahvType)
             {
-                Typ = InstitutionType.Ahv;
+                Typ = InstitutionType.AHV;
                 var success = ahvType.Item as AHVAVSSuccessDialogType;
                 Success = success;
                 Processing = ahvType.Item as AHVAVSProcessingType;
@@ -351,23 +351,23 @@ namespace cytarel.elm.transmitter.gui.views.data
         /// and Qst by TaxDe.
         /// </summary>
         [XmlIgnore]
-        public AggregatedReceiver Ahv => Aggregate(InstitutionType.Ahv);
+        public AggregatedReceiver Ahv => Aggregate(InstitutionType.AHV);
         [XmlIgnore]
-        public AggregatedReceiver Uvg => Aggregate(InstitutionType.Uvg);
+        public AggregatedReceiver Uvg => Aggregate(InstitutionType.UVG);
         [XmlIgnore]
-        public AggregatedReceiver UvgZ => Aggregate(InstitutionType.UvgZ);
+        public AggregatedReceiver UvgZ => Aggregate(InstitutionType.UVGZ);
         [XmlIgnore]
-        public AggregatedReceiver Fak => Aggregate(InstitutionType.Fak);
+        public AggregatedReceiver Fak => Aggregate(InstitutionType.FAK);
         [XmlIgnore]
-        public AggregatedReceiver Bvg => Aggregate(InstitutionType.Bvg);
+        public AggregatedReceiver Bvg => Aggregate(InstitutionType.BVG);
         [XmlIgnore]
-        public AggregatedReceiver Law => Aggregate(InstitutionType.Tax);
+        public AggregatedReceiver Law => Aggregate(InstitutionType.TAX);
         [XmlIgnore]
-        public AggregatedReceiver Qst => Aggregate(InstitutionType.TaxDe);
+        public AggregatedReceiver Qst => Aggregate(InstitutionType.QST);
         [XmlIgnore]
         public AggregatedReceiver Statistik => Aggregate(InstitutionType.Statistik);
         [XmlIgnore]
-        public AggregatedReceiver Ktg => Aggregate(InstitutionType.Ktg);
+        public AggregatedReceiver Ktg => Aggregate(InstitutionType.KTG);
         [XmlIgnore]
         public AggregatedReceiver TaxCrossborder => Aggregate(InstitutionType.TaxCrossborder);
 

@@ -154,9 +154,9 @@ namespace cytarel.elm.transmitter.gui.views.models
 
         public ElmItem MainItem { get; }
         public ElmDetail Detail { get; }
-        public bool IsAhv => Detail?.InstitutionTyp == ElmDetail.InstitutionType.Ahv;
-        public bool IsBvg => Detail?.InstitutionTyp == ElmDetail.InstitutionType.Bvg;
-        public bool IsQst => Detail?.InstitutionTyp == ElmDetail.InstitutionType.Qst;
+        public bool IsAhv => Detail?.InstitutionTyp == ElmDetail.InstitutionType.AHV;
+        public bool IsBvg => Detail?.InstitutionTyp == ElmDetail.InstitutionType.BVG;
+        public bool IsQst => Detail?.InstitutionTyp == ElmDetail.InstitutionType.QST;
 
         /// <summary>
         /// Only a document whose root element is exactly "GetResultFromDeclareSalaryResponse" is

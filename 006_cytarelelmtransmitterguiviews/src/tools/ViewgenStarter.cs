@@ -33,7 +33,7 @@ namespace cytarel.elm.transmitter.gui.views.tools {
         }
 
         /// <summary>
-        /// FAK and FAK_ZG share FakReport. UV maps to UvgReport, UVG to UvgzReport. Any unlisted
+        /// FAK and FAK_ZG share FakReport. UVG maps to UvgReport, UVGZ to UvgzReport. Any unlisted
         /// type falls back to AhvProofOfInsuranceReport.
         /// </summary>
         public static ViewgenPluginName GetPluginName(ElmDetail.InstitutionType institutionType) {
@@ -49,16 +49,16 @@ namespace cytarel.elm.transmitter.gui.views.tools {
             if (institutionType == ElmDetail.InstitutionType.QST) {
                 return ViewgenPluginName.QstReport;
             }
-            if (institutionType == ElmDetail.InstitutionType.STAT) {
+            if (institutionType == ElmDetail.InstitutionType.Statistik) {
                 return ViewgenPluginName.StatisticReport;
             }
             if (institutionType == ElmDetail.InstitutionType.TAX_ACCOUNTING) {
                 return ViewgenPluginName.TaxAccountingReport;
             }
-            if (institutionType == ElmDetail.InstitutionType.UV) {
+            if (institutionType == ElmDetail.InstitutionType.UVG) {
                 return ViewgenPluginName.UvgReport;
             }
-            if (institutionType == ElmDetail.InstitutionType.UVG) {
+            if (institutionType == ElmDetail.InstitutionType.UVGZ) {
                 return ViewgenPluginName.UvgzReport;
             }
             if (institutionType == ElmDetail.InstitutionType.FAK_ZG) {

@@ -56,7 +56,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
             // user changed it.
             Data.Answers = Data.Dialog.DialogItems.Where(o => o.DialogMessage != null).Select(o => o.DialogMessage).ToArray();
             _wasSaved = true;
-            obj.CloseWindowWithResult(true);
+            WindowExt.CloseWindowWithResult(obj, true);
         }
 
         private bool OnCanExecuteSave(object obj)

@@ -28,7 +28,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                 MessageBoxExt.Show(Resources.DieKontaktdatenSind, null, MessageBoxButton.OK, MessageBoxImage.Information);
                 return;
             }
-            parameter.CloseWindowWithResult(true);
+            WindowExt.CloseWindowWithResult(parameter, true);
         }
 
         public KontaktInfoModel Data { get; private set; }

@@ -282,7 +282,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                     Data.LoadNodes(document);
                     // Pending corrections are checked only for Uvg institutions and only when a
                     // stored result exists; otherwise CorrectionsPending keeps its value.
-                    if (document != null && Data.Detail.InstitutionTyp == ElmDetail.InstitutionType.Uvg)
+                    if (document != null && Data.Detail.InstitutionTyp == ElmDetail.InstitutionType.UVG)
                         GetTasCorrectionsState();
                 }
             }

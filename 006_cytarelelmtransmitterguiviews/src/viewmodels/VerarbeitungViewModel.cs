@@ -89,7 +89,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
             try
             {
                 XmlDocument document = (XmlDocument)null;
-                byte[] xmlFile = this.DatabaseAccess.GetXmlFile(id, XmlFileType.XML_RESPONSE_SUMMARY);
+                byte[] xmlFile = this.DatabaseAccess.GetXmlFile(id, XmlFileType.Summary);
                 // A missing or empty summary file yields a null document, which LoadNodes receives
                 // and turns into the root node.
                 if (xmlFile != null && xmlFile.Any<byte>())
@@ -279,13 +279,13 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                         this.SetFreigegeben(detail);
                         using (new WaitCursor())
                         {
-                            new SalaryDeclarationProcessor((Func<BaseModel>)null).GetResult(item, detail);
+                            new SalaryDeclarationProcessor((BaseModel)null).GetResult(item, detail);
                             return replyDialogResponse.Dialog;
                         }
                     }
                 }
                 using (new WaitCursor())
-                    return new SalaryDeclarationProcessor((Func<BaseModel>)null).GetDialogMessage(item, detail)?.Dialog;
+                    return new SalaryDeclarationProcessor((BaseModel)null).GetDialogMessage(item, detail)?.Dialog;
             }
             catch (Exception ex)
             {
@@ -300,8 +300,8 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
         /// </summary>
         private void SetFreigegeben(ElmDetail detail)
         {
-            detail.ResultStatus = ElmDetail.ResultState.Success;
-            this.Data.SelectedDetail.FreigabeStatus = ElmDetail.ReleaseState.FREIGEGEBEN;
+            detail.ResultStatus = ElmDetail.ResultState.ResultatErfolgreichAbgerufen;
+            this.Data.SelectedDetail.FreigabeStatus = ElmDetail.ReleaseState.Released;
             this.Data.SelectedDetail.IsFreigegeben = true;
         }
 
@@ -379,13 +379,13 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
 
         private cytarel.elm.data.DialogType GetDialogFromDatabase(ElmDetail detail)
         {
-            byte[] xmlFile = this.DatabaseAccess.GetXmlFile(detail.Id, XmlFileType.XML_RESPONSE_DIALOG_ACTUAL);
+            byte[] xmlFile = this.DatabaseAccess.GetXmlFile(detail.Id, XmlFileType.DialogMessageExecutingBodyType);
             return xmlFile == null || !xmlFile.Any<byte>() ? (cytarel.elm.data.DialogType)null : Helpers.Deserialize<cytarel.elm.data.DialogType>(xmlFile);
         }
 
         private DialogMessageType[] GetDialogReplyFromDatabase(ElmDetail detail)
         {
-            byte[] xmlFile = this.DatabaseAccess.GetXmlFile(detail.Id, XmlFileType.XML_RESPONSE_DIALOG);
+            byte[] xmlFile = this.DatabaseAccess.GetXmlFile(detail.Id, XmlFileType.DialogMessageType);
             return xmlFile == null || !xmlFile.Any<byte>() ? (DialogMessageType[])null : Helpers.Deserialize<DialogMessageType[]>(xmlFile);
         }
 
@@ -395,7 +395,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
           cytarel.elm.data.DialogType dialog)
         {
             DialogMessage dialogMessage = new DialogMessage(dialog);
-            bool? nullable = Controls.ShowDialog<DialogMessage>((Window)dialogMessage, new double?(800.0), new double?(700.0));
+            bool? nullable = Controls.ShowDialog<DialogMessage>(dialogMessage, new double?(800.0), new double?(700.0));
             // Only a dialog confirmed with true and carrying the expected view model sends
             // answers; cancel or close returns null and ends the questionnaire loop.
             if (nullable.HasValue && nullable.GetValueOrDefault() && dialogMessage.DataContext is DialogMessageViewModel dataContext)
@@ -421,7 +421,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                 return (ReplyDialogResponse)null;
             try
             {
-                SalaryDeclarationProcessor declarationProcessor = new SalaryDeclarationProcessor((Func<BaseModel>)null);
+                SalaryDeclarationProcessor declarationProcessor = new SalaryDeclarationProcessor((BaseModel)null);
                 using (new WaitCursor())
                     return declarationProcessor.SendReplyDialog(item, detail, answers);
             }
@@ -454,11 +454,11 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                     {
                         ElmDetail detail = this.Data.Details[index];
                         // Released and cancelled details are final and are not queried again.
-                        if (detail.FreigabeStatus != ElmDetail.ReleaseState.FREIGEGEBEN && detail.FreigabeStatus != ElmDetail.ReleaseState.CANCELED)
+                        if (detail.FreigabeStatus != ElmDetail.ReleaseState.Released && detail.FreigabeStatus != ElmDetail.ReleaseState.CANCELED)
                         {
                             using (new WaitCursor())
                             {
-                                Dictionary<string, GetResultFromDeclareSalaryResponse> results = new SalaryDeclarationProcessor((Func<BaseModel>)null).GetResults(item, new ElmDetail[]
+                                Dictionary<string, GetResultFromDeclareSalaryResponse> results = new SalaryDeclarationProcessor((BaseModel)null).GetResults(item, new ElmDetail[]
                 {
                   detail
                 });
@@ -473,7 +473,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                 }
                 else
                 {
-                    SalaryDeclarationProcessor salaryDeclarationProcessor = new SalaryDeclarationProcessor((Func<BaseModel>)null);
+                    SalaryDeclarationProcessor salaryDeclarationProcessor = new SalaryDeclarationProcessor((BaseModel)null);
                     using (new WaitCursor())
                     {
                         if (salaryDeclarationProcessor.GetStatus(item, status) != null)
@@ -542,7 +542,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                 int num = 0;
                 for (int index = 0; index < this.Data.Details.Count; ++index)
                 {
-                    if (this.Data.Details[index].FreigabeStatus == ElmDetail.ReleaseState.FREIGEGEBEN || this.Data.Details[index].FreigabeStatus == ElmDetail.ReleaseState.CANCELED)
+                    if (this.Data.Details[index].FreigabeStatus == ElmDetail.ReleaseState.Released || this.Data.Details[index].FreigabeStatus == ElmDetail.ReleaseState.CANCELED)
                         ++num;
                 }
                 return this.Data.Details.Count != num;
@@ -583,11 +583,11 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
         {
             switch (type)
             {
-                case XmlFileType.XML_REQUEST:
-                case XmlFileType.ACTUAL_STATUS:
+                case XmlFileType.ForwardDeclaration:
+                case XmlFileType.Response:
                     // The status file is written next to the request file in the data exchange
                     // folder, with "Status_" put in front of the item's XmlPath.
-                    return Path.Combine(this._dataExchange, (type == XmlFileType.ACTUAL_STATUS ? "Status_" : "") + item.XmlPath);
+                    return Path.Combine(this._dataExchange, (type == XmlFileType.Response ? "Status_" : "") + item.XmlPath);
                 default:
                     throw new ArgumentException("type");
             }
@@ -601,10 +601,10 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
             string path1;
             // Stops if the request file cannot be written; a missing status file does not stop the
             // export.
-            if (!this.GetFileFromDb(selectedObject, XmlFileType.XML_REQUEST, out path1))
+            if (!this.GetFileFromDb(selectedObject, XmlFileType.ForwardDeclaration, out path1))
                 return;
             string path2;
-            this.GetFileFromDb(selectedObject, XmlFileType.ACTUAL_STATUS, out path2);
+            this.GetFileFromDb(selectedObject, XmlFileType.Response, out path2);
             MessageBoxExt.Show(Resources.ElmDateiGeladenUndInDatenaustauschAbgelegt, (string)null, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             VerarbeitungViewModel.OpenDirectory(path1);
         }

@@ -13,7 +13,7 @@ namespace cytarel.elm.data
         public static XmlSerializerNamespaces GetXmlSerializerNamespaces()
         {
             var ns = new XmlSerializerNamespaces();
-            ns.Add("sdc", Container);
+            ns.Add("", Container);
             ns.Add("common", Common);
             return ns;
         }

@@ -43,6 +43,12 @@ namespace cytarel.elm.data.common
             }
         }
 
+        public static T Deserialize<T>(this XmlDocument doc)
+        {
+            using (var reader = new XmlNodeReader(doc))
+                return (T)Serializer(typeof(T)).Deserialize(reader);
+        }
+
         public static T Deserialize<T>(byte[] xml)
         {
             using (var stream = new MemoryStream(xml))

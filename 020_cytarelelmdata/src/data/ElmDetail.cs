@@ -36,9 +36,9 @@ namespace cytarel.elm.data.data
         public DateTime? TransferredAm { get; set; }
         public DateTime? ExpireDate { get; set; }
         public ResponseState ResponseStatus { get; set; }
-        public ResultStatusType ResultStatus { get; set; }
+        public ResultState ResultStatus { get; set; }
         public ReleaseState FreigabeStatus { get; set; }
-        public bool? IsFreigegeben { get; set; }
+        public bool IsFreigegeben { get; set; }
 
         /// <summary>
         /// A result can be fetched once the receiver has accepted the data and the detail is not

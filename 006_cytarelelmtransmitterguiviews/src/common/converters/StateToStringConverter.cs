@@ -54,7 +54,7 @@ namespace cytarel.elm.transmitter.gui.views.common.converters
                         {(int)InstitutionType.KTG, Resources.KTG},
                         {(int)InstitutionType.QST, Resources.QST},
                         {(int)InstitutionType.Lohnausweis, Resources.Lohnausweis},
-                        {(int)InstitutionType.Grenzgaenger, Resources.Grenzgaenger},
+                        {(int)InstitutionType.TaxCrossborder, Resources.Grenzgaenger},
                         {(int)InstitutionType.UVG, Resources.UVG},
                         {(int)InstitutionType.UVGZ, Resources.UVG_Z}
                     }

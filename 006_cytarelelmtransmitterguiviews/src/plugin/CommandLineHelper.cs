@@ -1,6 +1,6 @@
 using System;
 
-namespace cytarel.elm.data.common
+namespace cytarel.elm.transmitter.gui.views.plugin
 {
     public static class CommandLineHelper
     {
@@ -18,20 +18,5 @@ namespace cytarel.elm.data.common
             }
             return null;
         }
-    }
-
-    /// <summary>
-    /// Reads an error answer without failing on missing parts.
-    /// </summary>
-    public class SafeErrorResponseType
-    {
-        public SafeErrorResponseType(ErrorResponseType error)
-        {
-            EndUserInformation = error?.EndUserInformation.EmptyIfNull() ?? string.Empty;
-            DetailInformation = error?.DetailInformation.EmptyIfNull() ?? string.Empty;
-        }
-
-        public string EndUserInformation { get; }
-        public string DetailInformation { get; }
     }
 }
