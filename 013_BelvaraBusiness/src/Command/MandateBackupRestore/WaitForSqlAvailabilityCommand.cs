@@ -6,7 +6,7 @@ using Belvara.Business.UI.SqlWaitDialog;
 using Belvara.Components;
 using Belvara.Components.Command;
 using Belvara.Components.Configuration.Application;
-using Belvara.Components.Service;
+using Torrovel.Privolia.Foundation.Service;
 
 namespace Belvara.Business.Command.MandateBackupRestore
 {
