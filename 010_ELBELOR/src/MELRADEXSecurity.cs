@@ -202,7 +202,7 @@ namespace ELBELOR
 						if (uri.Host.Length == 0)
 						{
 							var di = new DirectoryInfo(userDatabaseFilePath);
-							if (WNetGetConnectionA(di.Root.ToString().Substring(0, 2), sbServerName, ref nBufferAllocateForName) == 0)
+							if (WNetGetConnectionA(di.Root.ToString().TrimEnd('\\'), sbServerName, ref nBufferAllocateForName) == 0)
 							{
 								uri = new Uri(sbServerName.ToString());
 								this.sUserServer = uri.Host;
@@ -448,6 +448,7 @@ namespace ELBELOR
 			
 			// init result xml
 			this.xmlContents = null;
+			this.chechRights.Clear();
 
 			if (sPathMand==null)
 				sPathMand = "";
@@ -1637,7 +1638,7 @@ namespace ELBELOR
 		private void SetLanguage()
 		{	
 			var keyPath = Path.Combine("Software", "Sage Belvara", "Setup");
-			var key = Path.Combine(Registry.LocalMachine.Name, keyPath);
+			var key = Path.Combine(Registry.LocalMachine.Name, keyPath).Replace(Path.DirectorySeparatorChar, '\\');
 			const string entryName = "Sprache";
 			var val = (string)Registry.GetValue(key, entryName, string.Empty);
 
@@ -1762,7 +1763,8 @@ namespace ELBELOR
 		{
 			Log.Info("Get product name...");
 			
-			for (int i = 0; i < vtCodes.Length; i++)
+			// The header line sorts last and has no code.
+			for (int i = 0; i < vtCodes.Length - 1; i++)
 			{
 				string[] vCode = vtCodes[i].Split(';');
 				int iCode = int.Parse(vCode[4]);
