@@ -1,5 +1,3 @@
-using Belvara.Business.Domain;
-using Belvara.Components;
 using Belvara.DAL.Finder;
 using Belvara.DAL.Writer;
 using System;
@@ -16,11 +14,7 @@ namespace Belvara.DAL.DbAccess
         public static IEinstellungFinder CreateEinstellungFinder(DbAccess dbAccess) { throw Missing(nameof(IEinstellungFinder)); }
         public static ISteuersatzFinder CreateSteuersatzFinder(DbAccess dbAccess) { throw Missing(nameof(ISteuersatzFinder)); }
         public static IBuchungFinder CreateBuchungFinder(DbAccess dbAccess) { throw Missing(nameof(IBuchungFinder)); }
-        public static IExternerKontaktFinder CreateExternerKontaktFinder(DbAccess dbAccess, Einstellungen einstellungen) { throw Missing(nameof(IExternerKontaktFinder)); }
-        public static IExterneAnschriftFinder CreateExterneAnschriftFinder(DbAccess dbAccess, Einstellungen einstellungen) { throw Missing(nameof(IExterneAnschriftFinder)); }
         public static IBudgetWriter CreateBudgetWriter(DbAccess dbAccess) { throw Missing(nameof(IBudgetWriter)); }
-        public static IDatabaseDomainObjectWriter CreateDatabaseDomainObjectWriter(DbAccess dbAccess) { throw Missing(nameof(IDatabaseDomainObjectWriter)); }
-        public static IBankverbindungWriter CreateBankverbindungWriter(DbAccess dbAccess, NebenbuecherTyp nebenbuecherTyp) { throw Missing(nameof(IBankverbindungWriter)); }
 
         private static NotSupportedException Missing(string name)
         {

@@ -1,6 +1,4 @@
 using Belvara.Business.Domain;
-using Belvara.Business.ExternalAddress;
-using Belvara.Components;
 using Belvara.Components.Filter;
 using System.Collections.Generic;
 
@@ -17,8 +15,6 @@ namespace Belvara.DAL.Finder
 
     public interface IEinstellungFinder
     {
-        Einstellungen FindAll();
-
         /// <summary>The settings with the one value of the section and key read.</summary>
         Einstellungen FindBySectionAndKey(EinstellungSection section, EinstellungKey key);
     }
@@ -32,15 +28,5 @@ namespace Belvara.DAL.Finder
     public interface IBuchungFinder
     {
         List<Buchung> FindAll(IFilter filter);
-    }
-
-    public interface IExternerKontaktFinder
-    {
-        Kontakt FindByAdresseID(string adresseID, KontaktTyp kontaktTyp);
-    }
-
-    public interface IExterneAnschriftFinder
-    {
-        Anschrift FindByKontaktNrAndAnschriftTyp(string kontaktNr, AnschriftTyp anschriftTyp);
     }
 }
