@@ -1,6 +1,6 @@
 -- Schema of the subscription (Abo) tables of the records in src/AboNtData.
--- Columns and types follow the records' INSERT lists, parameters and ReadData; the key read
--- back after an insert is the IDENTITY column.
+-- Columns and types follow the INSERT lists, parameters and ReadData of the records; the key
+-- read back after an insert is the IDENTITY column.
 
 CREATE TABLE Abo_Abolauf (
     AdrNr int NULL,
@@ -183,6 +183,7 @@ CREATE TABLE ABO_PosiFld (
     Markiert nvarchar(1) NULL
 );
 CREATE TABLE Abo_Produktionslauf (
+    Auto_LaufNr int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     Datum datetime NULL,
     UZeichen nvarchar(20) NULL,
     Feld1 nvarchar(50) NULL,

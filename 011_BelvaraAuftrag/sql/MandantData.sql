@@ -1,6 +1,6 @@
 -- Schema of the company (Mandant) database: the tables of the records in src/MandantData.
--- Columns and types follow the records' INSERT lists, parameters and ReadData; the key read
--- back after an insert is the IDENTITY column.
+-- Columns and types follow the INSERT lists, parameters and ReadData of the records; the key
+-- read back after an insert is the IDENTITY column.
 
 CREATE TABLE Abzug (
     ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -395,7 +395,7 @@ CREATE TABLE BestStkliste (
     ADokID int NULL
 );
 CREATE TABLE Dokumente (
-    ID int NULL,
+    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     Bezeichnung nvarchar(100) NULL
 );
 CREATE TABLE FldDef (
