@@ -286,8 +286,8 @@ namespace WinLohnBrowser
                     n.institutionIDRef = "#AHV-AVS";
                     n.AccountingTime = new TimePeriodType();
 
-                    n.AHVAVSIncome = DB.Cvt2DecimalForm(0);
-                    n.ALVACIncome = DB.Cvt2DecimalForm(0);
+                    n.AHVAVSIncome = DB.Cvt2DecimalForm(0M);
+                    n.ALVACIncome = DB.Cvt2DecimalForm(0M);
                     n.DeclarationCategory = new AHVAVSDeclarationCategoryType();
 
                     DateTime bis = p.bis;

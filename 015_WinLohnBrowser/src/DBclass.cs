@@ -140,7 +140,7 @@ namespace WinLohnBrowser
         /// <param name="SeverityNr"></param>
         /// <param name="part"></param>
         /// <param name="msg"></param>
-        public void DoMessage(Severity SeverityNr, string part, string msg)
+        public void DoMessage(Severity SeverityNr, string part = "", string msg = "")
         {
             string sLevelTxt = "";
 
@@ -1901,6 +1901,7 @@ namespace WinLohnBrowser
             decimal Value_1 = Convert.ToDecimal(source, CultureInfo.InvariantCulture); // here it is rounded up to the target format
             return Value_1;
         }
+        public decimal Cvt2DecimalForm(double Value) => Cvt2DecimalForm((decimal)Value);
         #endregion
 
 

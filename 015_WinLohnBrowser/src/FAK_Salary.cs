@@ -111,7 +111,7 @@ namespace WinLohnBrowser
       if (FAK.FAKCAFFamilyIncomeSupplement != null)
         T.TotalKanton.TotalFAKCAFFamilyIncomeSupplement = FamilySupplement;
       else
-        T.TotalKanton.TotalFAKCAFFamilyIncomeSupplement = DB.Cvt2DecimalForm(0);
+        T.TotalKanton.TotalFAKCAFFamilyIncomeSupplement = DB.Cvt2DecimalForm(0M);
       T.TotalKanton.TotalFAKCAFFamilyIncomeSupplementSpecified = true;
       FAK.institutionIDRef = T.InstitutionId;
       FAK.FAKCAFWorkplaceCanton = T.kanton;
@@ -209,9 +209,9 @@ namespace WinLohnBrowser
         Kinderzulage[i].SVASNumber = kinder[i]["soznr"].ToString();
         Kinderzulage[i].DateOfBirthSpecified = true;
         if (kinder[i]["sex"].ToString() == "1")
-          Kinderzulage[i].Sex = SexType.male;
+          Kinderzulage[i].Sex = SexType.masculine;
         else
-          Kinderzulage[i].Sex = SexType.female;
+          Kinderzulage[i].Sex = SexType.femenine;
         Kinderzulage[i].SexSpecified = true;
         DB.JahrGet(row, LC_FAK_KinderZulage[i], ref Werte);
         Kinderzulage[i].FamilyIncome = DB.Cvt2DecimalForm((decimal)DB.JahrSumme(ref Werte, m_VonMonat, m_BisMonat));

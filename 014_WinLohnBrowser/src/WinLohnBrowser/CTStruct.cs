@@ -6,7 +6,7 @@ namespace WinLohnBrowser
     /// Record layouts of the payroll's c-tree files; each struct is the byte image of one record
     /// (packed, strings as fixed ANSI fields with a terminating zero).
     /// </summary>
-    public class CTStruct
+    public partial class CTStruct
     {
         /// <summary>
         /// Client header record (pl_mandant.dat, read with WL_GetMandant).
@@ -36,6 +36,24 @@ namespace WinLohnBrowser
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 41)] public string vorname;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 35)] public string iban;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)] public string bic;
+            /// <summary>bit 1 active, bit 4 left in the year</summary>
+            public short c_status;
+            /// <summary>1 Mr, 2 Mrs</summary>
+            public short c_anrede;
+            public int gebdat;
+            /// <summary>ISO number of the nationality</summary>
+            public int k_Landsmann;
+            public short c_zivilstand;
+            public int k_ehe_partner;
+            public int k_auslbewilligung;
+            // Start keys of the person's linked lists (pl_link0.dat).
+            public int l_wohnort;
+            public int l_adr;
+            public int l_einaustritt;
+            public int l_lohncode;
+            public int l_reswert;
+            public int l_reswertdate;
+            public int l_salaer;
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ using Microsoft.Win32;
 
 namespace WinLohnBrowser
 {
-    internal static class Program
+    internal static partial class Program
     {
         /// <summary>
         /// Defaults used when the matching command-line option is absent; each option below
@@ -36,6 +36,7 @@ namespace WinLohnBrowser
         private static void Main(string[] args)
         {
             ReadSettings(args);
+            bool elm = ReadElmSettings(args);
 
             // The engine is started before the form is created so the form can open c-tree files
             // from its constructor on.
@@ -43,7 +44,7 @@ namespace WinLohnBrowser
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new ISO20022());
+            Application.Run(elm ? (Form)new Erstellen() : new ISO20022());
         }
 
         /// <summary>

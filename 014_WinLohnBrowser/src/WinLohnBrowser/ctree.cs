@@ -6,7 +6,7 @@ namespace WinLohnBrowser
     /// P/Invoke surface of the CTreeISAM wrapper around the c-tree engine. All entries use Cdecl;
     /// changing the convention would corrupt the stack on each call.
     /// </summary>
-    internal static class ctree
+    internal static partial class ctree
     {
         private const string CTREEDLL = "CTreeISAM";
 
