@@ -1,5 +1,6 @@
 using System;
 using ELBELOR;
+using Microsoft.Win32;
 using Torrovel.Privolia.Foundation.Service;
 using Xunit;
 
@@ -74,6 +75,30 @@ namespace Security.Tests
             security.MELRADEXLogin("", "Demo", "demo", MELRADEXApplication.Rewe, false);
 
             Assert.False(security.MELRADEXHasRights(ManageUsersRight));
+        }
+
+        [Fact]
+        public void AutoLoginSignsInWithTheStoredCredentialsOnly()
+        {
+            ISPISecurity security = LoadUserDatabase();
+            using (RegistryKey autoLogin = Registry.CurrentUser.CreateSubKey("Software\\ELBELOR\\AutoLogin"))
+            {
+                try
+                {
+                    autoLogin.SetValue("Enabled", "1");
+                    autoLogin.SetValue("UserName", "demo");
+                    autoLogin.SetValue("PasswordHash", MELRADEXCredentials.ComputeHash("demo"));
+                    Assert.Equal("@demo/demo", security.MELRADEXGetInfo(-2, 0, -1));
+                    Assert.True(security.MELRADEXHasRights(StartRight));
+
+                    autoLogin.SetValue("PasswordHash", MELRADEXCredentials.ComputeHash("falsch"));
+                    Assert.Equal("~demo/", security.MELRADEXGetInfo(-2, 0, -1));
+                }
+                finally
+                {
+                    Registry.CurrentUser.DeleteSubKeyTree("Software\\ELBELOR");
+                }
+            }
         }
 
         [Fact]
