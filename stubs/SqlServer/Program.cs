@@ -39,7 +39,7 @@ create function sys.len(text) returns int language sql immutable as 'select leng
 create view sys.schemas as select n.oid::int as schema_id, n.nspname::varchar(128) as name from pg_namespace n
   where n.nspname not like 'pg\_%' and n.nspname not in ('information_schema', 'public');
 create view sys.objects as
-  select p.oid::int as object_id, p.proname::varchar(128) as name, p.pronamespace::int as schema_id,
+  select p.oid::int as object_id, coalesce(obj_description(p.oid, 'pg_proc'), p.proname)::varchar(128) as name, p.pronamespace::int as schema_id,
     (case p.prokind when 'p' then 'P' else 'FN' end)::char(2) as type,
     (case p.prokind when 'p' then 'SQL_STORED_PROCEDURE' else 'SQL_SCALAR_FUNCTION' end)::varchar(60) as type_desc
   from pg_proc p join sys.schemas s on s.schema_id = p.pronamespace where s.name <> 'sys'

@@ -158,13 +158,18 @@ namespace SqlServerStandIn
                     sb.Append(tk.Substring(1));
                 else if (lw == "@@identity")
                     sb.Append("scope_identity()");
-                else if (lw == "as" && depth == 0 && w.Count == 4 && (w[0] == "create" || w[0] == "alter") && (w[1] == "procedure" || w[1] == "proc"))
+                else if (lw == "as" && depth == 0 && w.Count >= 4 && (w[0] == "create" || w[0] == "alter") && (w[1] == "procedure" || w[1] == "proc"))
                 {
                     // CREATE PROCEDURE: the rest of the batch is the body, kept as one SQL procedure.
                     string name = sb.ToString(nameStart, sb.Length - nameStart).Trim();
                     var body = Translate(string.Concat(toks.Skip(i + 1)));
                     sb.Clear().Append("create or replace procedure " + name + "() language sql as $tsql$\n")
                       .Append(string.Join(";\n", body.Select(b => b.Sql))).Append("\n$tsql$");
+                    Flush();
+                    // The comment keeps the name's case for sys.objects.
+                    string spelled = Unquote(toks.Take(i).Last(x => !IsSpace(x) && x != "as"));
+                    st.Words.Add("comment");
+                    sb.Append("comment on procedure " + name + " is '" + spelled.Replace("'", "''") + "'");
                     break;
                 }
                 else if (lw == "top" && (prev == "select" || prev == "distinct"))
@@ -199,7 +204,10 @@ namespace SqlServerStandIn
                 {
                 }
                 else if ((lw == "on" || lw == "textimage_on") && Plain(TokAt(Next(i))) == "primary")
+                {
                     i = Next(i);
+                    lw = "primary";
+                }
                 else if (Types.TryGetValue(lw, out var type) && prev != ".")
                 {
                     int k = Next(i);

@@ -535,18 +535,18 @@ namespace SqlServerStandIn
         private static NpgsqlParameter ReadParameter(byte[] d, ref int p)
         {
             byte t = d[p++];
-            int len, scale = 0, fixedLen = -1;
+            int len, scale = 0, fixedLen = -1, maxLen = 0;
             object v;
             NpgsqlDbType type;
             switch (t)
             {
                 case 0x30: case 0x34: case 0x38: case 0x7F: case 0x32: case 0x3B: case 0x3E: case 0x3C: case 0x7A: case 0x3D:
                     // Fixed-length types carry no length; they are read as their nullable forms.
-                    fixedLen = t == 0x30 || t == 0x32 ? 1 : t == 0x34 ? 2 : t == 0x38 || t == 0x3B || t == 0x7A ? 4 : 8;
+                    maxLen = fixedLen = t == 0x30 || t == 0x32 ? 1 : t == 0x34 ? 2 : t == 0x38 || t == 0x3B || t == 0x7A ? 4 : 8;
                     t = t == 0x32 ? (byte)0x68 : t == 0x3B || t == 0x3E ? (byte)0x6D : t == 0x3C || t == 0x7A ? (byte)0x6E : t == 0x3D ? (byte)0x6F : (byte)0x26;
                     break;
                 case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F: case 0x24:
-                    p++;
+                    maxLen = d[p++];
                     break;
                 case 0x6A: case 0x6C:
                     scale = d[p + 2];
@@ -561,7 +561,7 @@ namespace SqlServerStandIn
             {
                 case 0x26:
                     len = ValueLength(ref p);
-                    type = len == 8 ? NpgsqlDbType.Bigint : len == 4 ? NpgsqlDbType.Integer : NpgsqlDbType.Smallint;
+                    type = maxLen == 8 ? NpgsqlDbType.Bigint : maxLen == 4 ? NpgsqlDbType.Integer : NpgsqlDbType.Smallint;
                     v = len == 0 ? null : len == 1 ? d[p] : len == 2 ? BitConverter.ToInt16(d, p) : len == 4 ? BitConverter.ToInt32(d, p) : (object)BitConverter.ToInt64(d, p);
                     if (len == 1) v = (short)(byte)v;
                     break;
@@ -572,7 +572,7 @@ namespace SqlServerStandIn
                     break;
                 case 0x6D:
                     len = ValueLength(ref p);
-                    type = NpgsqlDbType.Double;
+                    type = maxLen == 4 ? NpgsqlDbType.Real : NpgsqlDbType.Double;
                     v = len == 0 ? null : len == 4 ? BitConverter.ToSingle(d, p) : (object)BitConverter.ToDouble(d, p);
                     break;
                 case 0x6E:
