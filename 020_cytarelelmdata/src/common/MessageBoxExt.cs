@@ -18,11 +18,10 @@ namespace cytarel.elm.data.common
         public static MessageBoxResult Show(string text, string caption, MessageBoxButton buttons, MessageBoxImage image) =>
             MessageBox.Show(text, caption ?? _title, buttons, image);
 
-        public static MessageBoxResult Show(Exception e) =>
-            Show(e.Message, null, MessageBoxButton.OK, MessageBoxImage.Error);
+        // The one-button boxes return nothing, so code that only reports an error needs no WPF type.
+        public static void Show(Exception e) => ShowError(e.Message);
 
-        public static MessageBoxResult ShowError(string text) =>
-            Show(text, null, MessageBoxButton.OK, MessageBoxImage.Error);
+        public static void ShowError(string text) => Show(text, null, MessageBoxButton.OK, MessageBoxImage.Error);
     }
 
     /// <summary>

@@ -440,7 +440,7 @@ namespace cytarel.elm.data
     public class TaxAtSourceSalaryConsumerType
     {
         public CantonType TaxAtSourceCanton { get; set; }
-        public string TaxAtSourceMunicipalityID { get; set; }
+        public int TaxAtSourceMunicipalityID { get; set; }
         public string CurrentMonth { get; set; }
         public EmptyType CurrentConfirmed { get; set; }
         [XmlElement("Correction")] public CorrectionResultType[] Correction { get; set; }

@@ -1,4 +1,0 @@
-using System.Windows;
-
-// Themes/Generic.xaml holds the templates of the Spinner and CalendarExt controls.
-[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
