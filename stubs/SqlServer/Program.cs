@@ -19,6 +19,7 @@ namespace SqlServerStandIn
         // translated statements call, and the catalog views sys.schemas and sys.objects.
         private const string InitSql = @"
 create schema if not exists dbo; create schema if not exists sys;
+create collation sys.ci (provider = icu, locale = 'und-u-ks-level2', deterministic = false);
 create function sys.isnull(anycompatible, anycompatible) returns anycompatible language sql immutable as 'select coalesce($1, $2)';
 create function sys.isnull(boolean, integer) returns boolean language sql immutable as 'select coalesce($1, $2 <> 0)';
 create function sys.bit_eq(boolean, integer) returns boolean language sql immutable as 'select $1 = ($2 <> 0)';

@@ -210,15 +210,23 @@ namespace SqlServerStandIn
                 }
                 else if (Types.TryGetValue(lw, out var type) && prev != ".")
                 {
-                    int k = Next(i);
+                    int k = Next(i), e = k;
                     bool max = TokAt(k) == "(" && TokAt(Next(k)) == "max";
-                    if (max || (type == "bytea" && TokAt(k) == "("))
+                    if (TokAt(k) == "(")
                     {
-                        while (TokAt(k) != ")") k = Next(k);
-                        i = k;
+                        while (TokAt(e) != ")") e = Next(e);
+                        i = e;
                     }
                     sb.Append(max ? (type == "bytea" ? "bytea" : "text") : type);
+                    if (!max && type != "bytea" && e > k) sb.Append(string.Concat(toks.Skip(k).Take(e - k + 1)));
+                    // String columns compare without regard to case, as under SQL Server's CI collation.
+                    if (w.Count > 1 && (w[0] == "create" || w[0] == "alter") && w[1] == "table" && (type == "varchar" || type == "char" || type == "text"))
+                        sb.Append(" collate sys.ci");
                 }
+                else if (lw == "like")
+                    sb.Append(prev == "not" ? "ilike" : "collate \"C\" ilike");
+                else if (lw == "not" && TokAt(Next(i)) == "like")
+                    sb.Append("collate \"C\" not");
                 else
                     sb.Append(tk);
 

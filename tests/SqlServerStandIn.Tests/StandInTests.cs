@@ -171,7 +171,7 @@ CREATE UNIQUE INDEX IX_Konto_KtoId ON Konto (KtoId)", c).ExecuteNonQuery();
         }
 
         [Fact]
-        public void TSqlIsNullBitComparisonsTopAndStringConcatenation()
+        public void TSqlIsNullBitComparisonsTopStringConcatenationAndCaseInsensitiveComparison()
         {
             using (var c = Open())
             {
@@ -189,6 +189,7 @@ CREATE UNIQUE INDEX IX_Konto_KtoId ON Konto (KtoId)", c).ExecuteNonQuery();
                     Assert.False(r.Read());
                 }
                 Assert.Equal(1, new SqlCommand("SELECT COUNT(*) FROM Konto WHERE Aktiv = 1 AND KtoId LIKE '500%'", c).ExecuteScalar());
+                Assert.Equal(1, new SqlCommand("SELECT COUNT(*) FROM Konto WHERE Bezeichnung = 'KASSE' AND Bezeichnung LIKE 'kas%'", c).ExecuteScalar());
             }
         }
 
