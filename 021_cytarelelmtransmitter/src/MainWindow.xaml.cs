@@ -1,0 +1,12 @@
+using System.Windows;
+
+namespace cytarel.elm.transmitter
+{
+    public partial class MainWindow : Window
+    {
+        public MainWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}
