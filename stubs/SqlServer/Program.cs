@@ -27,7 +27,7 @@ create function sys.bit_ne(boolean, integer) returns boolean language sql immuta
 create operator sys.= (leftarg = boolean, rightarg = integer, function = sys.bit_eq, negator = operator(sys.<>));
 create operator sys.<> (leftarg = boolean, rightarg = integer, function = sys.bit_ne, negator = operator(sys.=));
 create operator sys.+ (leftarg = text, rightarg = text, function = textcat);
-update pg_cast set castcontext = 'a' where castsource = 'int4'::regtype and casttarget = 'bool'::regtype;
+update pg_cast set castcontext = 'a' where (castsource, casttarget) in (('int4'::regtype, 'bool'::regtype), ('bool'::regtype, 'int4'::regtype));
 create function sys.scope_identity() returns numeric(38,0) language plpgsql as 'begin return lastval(); exception when others then return null; end';
 create function sys.ident_current(t text) returns numeric(38,0) language plpgsql as $$
 declare s text; v numeric; begin

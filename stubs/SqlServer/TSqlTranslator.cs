@@ -156,6 +156,8 @@ namespace SqlServerStandIn
                     sb.Append(Quote(Unquote(tk)));
                 else if (tk.Length > 1 && (tk[0] == 'N' || tk[0] == 'n') && tk[1] == '\'')
                     sb.Append(tk.Substring(1));
+                else if (lw.StartsWith("0x"))
+                    sb.Append("'\\x" + lw.Substring(2) + "'::bytea");
                 else if (lw == "@@identity")
                     sb.Append("scope_identity()");
                 else if (lw == "as" && depth == 0 && w.Count >= 4 && (w[0] == "create" || w[0] == "alter") && (w[1] == "procedure" || w[1] == "proc"))
@@ -208,7 +210,7 @@ namespace SqlServerStandIn
                     i = Next(i);
                     lw = "primary";
                 }
-                else if (Types.TryGetValue(lw, out var type) && prev != ".")
+                else if (Types.TryGetValue(lw, out var type) && IsTypePosition(w, prev))
                 {
                     int k = Next(i), e = k;
                     bool max = TokAt(k) == "(" && TokAt(Next(k)) == "max";
@@ -236,6 +238,11 @@ namespace SqlServerStandIn
             Flush();
             return result;
         }
+
+        // A type name follows a column name in table DDL, or AS in CAST; elsewhere the word is a name.
+        private static bool IsTypePosition(List<string> w, string prev) =>
+            prev == "as" || (w.Count > 2 && (w[0] == "create" || w[0] == "alter") && w[1] == "table"
+                             && prev != "(" && prev != "," && prev != "." && prev != "add" && prev != "column" && prev != "table");
 
         private static bool StartsStatement(string lw, List<string> w, string prev)
         {
