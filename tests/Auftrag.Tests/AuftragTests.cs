@@ -30,8 +30,7 @@ namespace Auftrag.Tests
 
         private static Posi NewPosi(Module module, int headnr, string artnr, decimal anz, decimal vp)
         {
-            var posi = new Posi(module) { Headnr = headnr, Artnr = artnr, Anz = anz, Vp = vp, Positot = anz * vp };
-            return posi;
+            return new Posi(module) { Headnr = headnr, Artnr = artnr, Anz = anz, Vp = vp, Positot = anz * vp };
         }
 
         [Fact]
