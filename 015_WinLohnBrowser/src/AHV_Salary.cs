@@ -144,8 +144,8 @@ namespace WinLohnBrowser
         }
 
         /// <summary>
-        /// Does the same as the other overload, but for a period from InitPeriodesInfos, and counts
-        /// the entry in Total_AHVSalaryTags.
+        /// Does the same as the other overload, but for a period from InitPeriodesInfos with the
+        /// amounts of its id, and counts the entry in Total_AHVSalaryTags.
         /// </summary>
         public AHVAVSSalaryType DoAHVASVSalery(Int32 row, DBclass.LcPeriodType period, Int32 id, ref bool isAnyDataAssignedToId)
         {
@@ -161,22 +161,25 @@ namespace WinLohnBrowser
             int bis = period.MonatBis;
 
             DBclass.Verbuchung ver = new DBclass.Verbuchung();
+            // The amounts of the period's id only (all ids for a period from validity records).
+            string pid = id < 0 ? "*" : id.ToString();
+            string text = "";
 
-            DB.JahrGet(row, LC_AHV_Basis, ref ver);
+            DB.JahrGet(row, LC_AHV_Basis, ref ver, ref text, pid);
             ret.AHVAVSIncome = DB.Cvt2DecimalForm(DB.JahrSumme(ref ver, von, bis));
 
-            DB.JahrGet(row, LC_AHV_Frei, ref ver);
+            DB.JahrGet(row, LC_AHV_Frei, ref ver, ref text, pid);
             ret.AHVAVSOpen = DB.Cvt2DecimalForm(DB.JahrSumme(ref ver, von, bis));
             if (ret.AHVAVSOpen != (decimal)0) ret.AHVAVSOpenSpecified = true;
 
-            DB.JahrGet(row, LC_ALV_Basis, ref ver);
+            DB.JahrGet(row, LC_ALV_Basis, ref ver, ref text, pid);
             ret.ALVACIncome = DB.Cvt2DecimalForm(DB.JahrSumme(ref ver, von, bis));
 
-            DB.JahrGet(row, LC_ALV2_Basis, ref ver);
+            DB.JahrGet(row, LC_ALV2_Basis, ref ver, ref text, pid);
             ret.ALVZACSIncome = DB.Cvt2DecimalForm(DB.JahrSumme(ref ver, von, bis));
             if (ret.ALVZACSIncome != (decimal)0) ret.ALVZACSIncomeSpecified = true;
 
-            DB.JahrGet(row, LC_ALV_Frei, ref ver);
+            DB.JahrGet(row, LC_ALV_Frei, ref ver, ref text, pid);
             ret.ALVACOpen = DB.Cvt2DecimalForm(DB.JahrSumme(ref ver, von, bis));
             if (ret.ALVACOpen != (decimal)0) ret.ALVACOpenSpecified = true;
 

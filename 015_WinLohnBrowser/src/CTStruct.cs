@@ -157,7 +157,7 @@ namespace WinLohnBrowser
             public int M_Monat;
             public int vonDatum;
             public int bisDatum;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string QSTCode;
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 9)] public string QSTCode;
             public int k_QSTOrt;
             public short Kinder;
             public double QSTBasis;

@@ -6,7 +6,7 @@ namespace WinLohnBrowser
 {
     /// <summary>
     /// Tax at source (QST) salaries of the declared month, per selected canton, from the person's
-    /// tax-at-source records (pl_qstcodes2.dat); the canton is the first two letters of the code.
+    /// tax-at-source records (pl_qstcodes2.dat).
     /// </summary>
     class TaxAtSource
     {
@@ -60,7 +60,8 @@ namespace WinLohnBrowser
                     ret[i].CurrentMonth.until = ret[i].CurrentMonth.from.AddMonths(1).AddDays(-1);
                     Total_QSTSalaryTags++;
                 }
-                ret[i].TaxAtSourceCode = qst["QSTCode"].ToString().Substring(2).Trim();
+                // The code holds the canton at 0, the tariff at 4 and the church tax flag at 5.
+                ret[i].TaxAtSourceCode = qst["QSTCode"].ToString().Substring(4, 1) + qst["Kinder"].ToString() + qst["QSTCode"].ToString().Substring(5, 1);
                 ret[i].TaxableEarning += DB.Cvt2DecimalForm(Convert.ToDouble(qst["QSTBasis"]));
                 ret[i].TaxAtSource += DB.Cvt2DecimalForm(Convert.ToDouble(qst["QSTBetrag"]));
                 m_TotalBasis[i] += DB.Cvt2DecimalForm(Convert.ToDouble(qst["QSTBasis"]));
