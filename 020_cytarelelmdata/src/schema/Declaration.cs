@@ -137,7 +137,11 @@ namespace cytarel.elm.data
 
     // The login identifications of one institution, sent with result and dialog requests.
 
-    public enum ItemChoiceType11 { AHVAVS, BVGLPP, FAKCAF, KTGAMC, Statistic, Tax, TaxAtSource, TaxCrossborder, UVGLAA, UVGZLAAC }
+    public enum ItemChoiceType11
+    {
+        [XmlEnum("AHV-AVS")] AHVAVS, [XmlEnum("BVG-LPP")] BVGLPP, [XmlEnum("FAK-CAF")] FAKCAF, [XmlEnum("KTG-AMC")] KTGAMC, Statistic, Tax,
+        TaxAtSource, TaxCrossborder, [XmlEnum("UVG-LAA")] UVGLAA, [XmlEnum("UVGZ-LAAC")] UVGZLAAC
+    }
 
     public class DomainIdentificationType
     {

@@ -32,7 +32,11 @@ namespace cytarel.elm.data
         public DialogType Dialog { get; set; }
     }
 
-    public enum ItemChoiceType26 { AHVAVS, BVGLPP, FAKCAF, KTGAMC, Statistic, Tax, taxAtSourceDialogDE, TaxCrossborder, UVGLAA, UVGZLAAC }
+    public enum ItemChoiceType26
+    {
+        [XmlEnum("AHV-AVS")] AHVAVS, [XmlEnum("BVG-LPP")] BVGLPP, [XmlEnum("FAK-CAF")] FAKCAF, [XmlEnum("KTG-AMC")] KTGAMC, Statistic, Tax,
+        [XmlEnum("TaxAtSource")] taxAtSourceDialogDE, TaxCrossborder, [XmlEnum("UVG-LAA")] UVGLAA, [XmlEnum("UVGZ-LAAC")] UVGZLAAC
+    }
 
     /// <summary>
     /// The dialog of one receiver. Tax at source and cross-border tax share one type and are told
