@@ -312,14 +312,17 @@ namespace SqlServerStandIn
             else if (a == "commit" && (b == "" || b.StartsWith("tran") || b == "work")) Commit();
             else if (a == "rollback" && (b == "" || b.StartsWith("tran") || b == "work")) Rollback();
             else if (a == "create" && b == "database") Program.CreateDatabase(w[2]);
-            else if (a == "drop" && b == "database" && !(w.Contains("exists") && !Program.DatabaseExists(w[w.Count - 1]))) Program.DropDatabase(w[w.Count - 1]);
+            else if (a == "drop" && b == "database")
+            {
+                if (!w.Contains("exists") || Program.DatabaseExists(w[w.Count - 1])) Program.DropDatabase(w[w.Count - 1]);
+            }
             else if (a == "use")
             {
                 string old = database;
                 Open(b);
                 EnvChange(1, b, old);
             }
-            else return a == "drop" && b == "database";
+            else return false;
             return true;
         }
 
