@@ -4,9 +4,18 @@ using System.Windows;
 namespace cytarel.elm.data.common
 {
     /// <summary>
-    /// Message boxes under the program's title.
+    /// Message boxes under the program's title. The boxes that only report (one OK button) live
+    /// in this class and the question boxes in its base, so code that only reports names no WPF
+    /// type and its methods load where WPF is absent (Mono); the box itself still needs WPF.
     /// </summary>
-    public static class MessageBoxExt
+    public class MessageBoxExt : QuestionBox
+    {
+        public static void Show(Exception e) => ShowError(e.Message);
+
+        public static void ShowError(string text) => Show(text, null, MessageBoxButton.OK, MessageBoxImage.Error);
+    }
+
+    public class QuestionBox
     {
         private static string _title = string.Empty;
 
@@ -17,11 +26,6 @@ namespace cytarel.elm.data.common
         /// </summary>
         public static MessageBoxResult Show(string text, string caption, MessageBoxButton buttons, MessageBoxImage image) =>
             MessageBox.Show(text, caption ?? _title, buttons, image);
-
-        // The one-button boxes return nothing, so code that only reports an error needs no WPF type.
-        public static void Show(Exception e) => ShowError(e.Message);
-
-        public static void ShowError(string text) => Show(text, null, MessageBoxButton.OK, MessageBoxImage.Error);
     }
 
     /// <summary>
