@@ -76,12 +76,16 @@ namespace WinLohnBrowser
             {
                 if (z["pkey"].ToString() != pkey)
                     continue;
-                DataRow vers = Array.Find(Versicherer(), r => r["key"].ToString() == z["vers_key"].ToString());
+                DataRow[] alle = null;
+                DB.getAlleVersIdUvgzKtgBvg(ref alle);
+                DataRow vers = Array.Find(alle, r => r["key"].ToString() == z["vers_key"].ToString());
                 if (vers == null)
                 {
                     DB.DoMessage(10201, new string[] { z["vers_key"].ToString() });
                     continue;
                 }
+                if (Convert.ToInt32(vers["typ"]) != m_Typ)
+                    continue;
                 DateTime von = new DateTime(DB.m_ActualJear, 1, 1);
                 DateTime bis = new DateTime(DB.m_ActualJear, 12, 31);
                 DateTime eintritt = DateTime.MinValue;
