@@ -8,6 +8,7 @@ using cytarel.elm.transmitter.gui.views.common;
 using cytarel.elm.transmitter.gui.views.data;
 using cytarel.elm.transmitter.gui.views.data.helper;
 using cytarel.elm.transmitter.gui.views.models;
+using cytarel.elm.transmitter.gui.views.tools;
 using Xunit;
 
 namespace Transmitter.Tests
@@ -142,6 +143,15 @@ namespace Transmitter.Tests
             var p = model.ToSalarySelectionParameter();
 
             Assert.Equal((2023, "I", "K", "B"), (p.Year, p.InstitutionId, p.BuchungKreis, p.BereichId));
+        }
+
+        [Fact]
+        public void Each_receiver_prints_with_its_report()
+        {
+            Assert.Equal(ViewgenPluginName.UvgReport, ViewgenStarter.GetPluginName(ElmDetail.InstitutionType.UVG));
+            Assert.Equal(ViewgenPluginName.UvgzReport, ViewgenStarter.GetPluginName(ElmDetail.InstitutionType.UVGZ));
+            Assert.Equal(ViewgenPluginName.FakReport, ViewgenStarter.GetPluginName(ElmDetail.InstitutionType.FAK_ZG));
+            Assert.Equal(ViewgenPluginName.AhvProofOfInsuranceReport, ViewgenStarter.GetPluginName(ElmDetail.InstitutionType.BVG));
         }
 
         [Fact]

@@ -142,7 +142,7 @@ namespace cytarel.elm.data
         bool ExpectedAvailabilitySpecified { get; }
     }
 
-    public abstract class ProcessingTypeBase : IHasExpectedAvailability
+    public abstract class ProcessingTypeBase : IHasExpectedAvailability, IHasInstitution
     {
         public AddresseeContextType AddresseeContext { get; set; }
         public DateTime ExpectedAvailability { get; set; }

@@ -79,7 +79,7 @@ namespace cytarel.elm.data
         [XmlIgnore] public ItemChoiceType26 ItemElementName { get; set; }
     }
 
-    public abstract class SuccessDialogTypeBase
+    public abstract class SuccessDialogTypeBase : IHasInstitution
     {
         public AddresseeContextType AddresseeContext { get; set; }
     }
