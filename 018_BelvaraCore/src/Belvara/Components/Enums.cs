@@ -11,6 +11,23 @@ namespace Belvara.Components
         BankverbindungDebi,
         BankverbindungKredi,
         V_EBanking_FreigegebenerAuftrag,
+        Konto,
+        Buchung,
+        Steuersatz,
+        Einstellung,
+        Budget,
+        BudgetEintrag,
+        BudgetFormel,
+        Kontoauszug,
+        KontoauszugPosition,
+        KontoauszugPositionDetail,
+        InterneBank,
+        Zahlungsbedingung,
+        Waehrungskurs,
+        Adresse,
+        Kontakt,
+        Anschrift,
+        BelegNummernkreis,
     }
 
     /// <summary>Database systems the DAL can work with.</summary>
@@ -55,6 +72,7 @@ namespace Belvara.Components
         Konto,
         Steuersatz,
         Budget,
+        KontoauszugPositionDetail,
     }
 
     /// <summary>Calendar months, numbered as DateTime.Month.</summary>

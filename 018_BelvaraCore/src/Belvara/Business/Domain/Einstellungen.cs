@@ -28,5 +28,20 @@ namespace Belvara.Business.Domain
 
         /// <summary>Addresses come from the mandate's own address table, not from an external address source.</summary>
         public bool AdressDatenquelleIstInternerAdressenstamm { get; set; }
+
+        /// <summary>The lead currency's code, e.g. CHF.</summary>
+        public string Leitwaehrung { get; set; }
+
+        /// <summary>The folder of the previous fiscal year's mandate; empty when there is none.</summary>
+        public string VorjahresMandantVerzeichnis { get; set; }
+
+        /// <summary>Every stored setting as text, by "Section.Key".</summary>
+        public System.Collections.Generic.Dictionary<string, string> Werte { get; } = new System.Collections.Generic.Dictionary<string, string>();
+
+        /// <summary>The stored text of a setting, or an empty text.</summary>
+        public string this[EinstellungSection section, EinstellungKey key]
+        {
+            get { return Werte.TryGetValue(section + "." + key, out var wert) ? wert : string.Empty; }
+        }
     }
 }

@@ -108,6 +108,19 @@ namespace Belvara.Business.Domain
     {
         MwstAbrechnungNachPauschalSteuersatz,
         SteuerBetraegeAufFuenferRunden,
+        MandantName,
+        Leitwaehrung,
+        VorjahresMandantVerzeichnis,
+        AdressDatenquelleIstInternerAdressenstamm,
+        /// <summary>Template of the payment booking text ($1 to $4).</summary>
+        BuchungsText,
+        SkontoKontoID,
+        ErloesminderungKontoID,
+        SkontoBetraegeAufFuenferRunden,
+        /// <summary>The largest rest of an open item that is written off (Erlösminderung).</summary>
+        ErloesminderungsLimit,
+        BelegNummernkreisID,
+        BelegGruppe,
     }
 
     /// <summary>Period of the VAT return.</summary>

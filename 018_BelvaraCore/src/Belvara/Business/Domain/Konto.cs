@@ -19,7 +19,12 @@ namespace Belvara.Business.Domain
 
         public string KontoID { get; set; }
 
+        public string Bezeichnung { get; set; }
+
         public KontoTyp KontoTyp { get; set; }
+
+        /// <summary>The tax rate that bookings on the account carry by default; empty for none.</summary>
+        public string SteuersatzID { get; set; }
 
         /// <summary>True for accounts whose balance lies on the credit side (see KontoTyp).</summary>
         public bool IstHabenKonto

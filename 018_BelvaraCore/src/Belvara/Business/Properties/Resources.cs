@@ -48,6 +48,11 @@ namespace Belvara.Business.Properties
         public static string KontoauszugVerbuchen_PersonenKontoExistiertNicht => ResourceManager.GetString("KontoauszugVerbuchen_PersonenKontoExistiertNicht", Culture);
         public static string KontoauszugVerbuchen_ModusRestbetragNichtUnterstuetzt => ResourceManager.GetString("KontoauszugVerbuchen_ModusRestbetragNichtUnterstuetzt", Culture);
         public static string KontoauszugVerbuchen_SkontoKontoNotExist => ResourceManager.GetString("KontoauszugVerbuchen_SkontoKontoNotExist", Culture);
+        public static string KontoauszugVerbuchen_EinstellungFehlt => ResourceManager.GetString("KontoauszugVerbuchen_EinstellungFehlt", Culture);
+        public static string KontoauszugVerbuchen_ZahlungsbedingungFehlt => ResourceManager.GetString("KontoauszugVerbuchen_ZahlungsbedingungFehlt", Culture);
+        public static string InsertBeleg_SollHabenUngleich => ResourceManager.GetString("InsertBeleg_SollHabenUngleich", Culture);
+        public static string InsertBeleg_Verbucht => ResourceManager.GetString("InsertBeleg_Verbucht", Culture);
+        public static string SqlWaitDialog_Text => ResourceManager.GetString("SqlWaitDialog_Text", Culture);
         public static string KontoauszugVerbuchen_ErloesminderungKontoNotExist => ResourceManager.GetString("KontoauszugVerbuchen_ErloesminderungKontoNotExist", Culture);
         public static string MwstAbrechnung_InvalideDateRange => ResourceManager.GetString("MwstAbrechnung_InvalideDateRange", Culture);
         public static string MwstRechner_NurSteuerBuchungNotAllowedWhenPauschalBesteuerung => ResourceManager.GetString("MwstRechner_NurSteuerBuchungNotAllowedWhenPauschalBesteuerung", Culture);

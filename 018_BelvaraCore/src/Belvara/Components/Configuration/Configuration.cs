@@ -9,9 +9,15 @@ namespace Belvara.Components.Configuration
         MandateConfiguration TryCreateMandateConfiguration(string mandateFolder);
     }
 
-    /// <summary>The configuration factory the program registers at its start.</summary>
+    /// <summary>The configuration factory the program registers at its start; the mandate-folder file reader unless one is registered.</summary>
     public static class ConfigurationFactoryRegistry
     {
-        public static IConfigurationFactory ConfigurationFactory { get; set; }
+        private static IConfigurationFactory configurationFactory;
+
+        public static IConfigurationFactory ConfigurationFactory
+        {
+            get { return configurationFactory ?? (configurationFactory = new MandateConfigurationFactory()); }
+            set { configurationFactory = value; }
+        }
     }
 }

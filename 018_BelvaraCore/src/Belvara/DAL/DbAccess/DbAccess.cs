@@ -1,6 +1,14 @@
+using Belvara.Business.Domain;
 using Belvara.Components;
+using Belvara.Components.Configuration;
 using Belvara.Components.Configuration.Mandate;
+using Belvara.Components.Database;
+using Belvara.DAL.Database.SqlGenerator;
+using Belvara.DAL.SqlGenerator;
 using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Data.SqlClient;
 
 namespace Belvara.DAL.DbAccess
 {
@@ -12,11 +20,16 @@ namespace Belvara.DAL.DbAccess
     }
 
     /// <summary>
-    /// Access to the database of one mandate. The session itself (connection, transactions) is
-    /// opened by the SQL Server data access.
+    /// A session on the database of one mandate: its SQL Server connection (System.Data.SqlClient,
+    /// opened on first use), the open transaction, and the SQL dialect. Domain objects read in a
+    /// transaction can be registered; their changes are written when the transaction commits.
     /// </summary>
     public class DbAccess : IDisposable
     {
+        private SqlConnection connection;
+        private ISqlGenerator sqlGenerator;
+        private readonly List<AbstractDatabaseDomainObject> registrierteObjekte = new List<AbstractDatabaseDomainObject>();
+
         public DbAccess(MandateConfiguration mandateConfiguration)
         {
             MandateConfiguration = mandateConfiguration;
@@ -29,13 +42,116 @@ namespace Belvara.DAL.DbAccess
             get { return MandateConfiguration.DbmsType; }
         }
 
+        public ISqlGenerator SqlGenerator
+        {
+            get { return sqlGenerator ?? (sqlGenerator = new DatabaseSqlGeneratorFactory().CreateSqlGenerator(this)); }
+        }
+
+        /// <summary>The session's connection, opened if it is not open yet.</summary>
+        public DbConnection DbConnection
+        {
+            get
+            {
+                if (connection == null)
+                {
+                    connection = new SqlConnection(MandateConfiguration.ConnectionString);
+                }
+                if (connection.State != System.Data.ConnectionState.Open)
+                {
+                    connection.Open();
+                }
+                return connection;
+            }
+        }
+
+        /// <summary>The open transaction, or null.</summary>
+        public DbTransaction DbTransaction { get; private set; }
+
         public virtual OpenSessionResult TryOpenSessionIfNotOpen()
         {
-            throw new NotSupportedException("No database session: the SQL Server data access is not part of this build.");
+            try
+            {
+                return DbConnection.State == System.Data.ConnectionState.Open ? OpenSessionResult.OpenSessionSuccessful : OpenSessionResult.OpenSessionFailed;
+            }
+            catch (SqlException exception)
+            {
+                DravaLio.DravaLio.GetLogger(GetType()).Warn("Opening the mandate database failed.", exception);
+                return OpenSessionResult.OpenSessionFailed;
+            }
+        }
+
+        public void BeginTransaction()
+        {
+            DbTransaction = DbConnection.BeginTransaction();
+        }
+
+        /// <summary>Writes the changed registered objects, then commits.</summary>
+        public void CommitTransaction()
+        {
+            var writer = DalObjectFactory.CreateDatabaseDomainObjectWriter(this);
+            foreach (var domainObject in registrierteObjekte)
+            {
+                if (domainObject.IsDirty)
+                {
+                    writer.Update(domainObject, domainObject.TableProperties);
+                }
+            }
+            registrierteObjekte.Clear();
+            DbTransaction.Commit();
+            DbTransaction = null;
+        }
+
+        public void RollbackTransaction()
+        {
+            registrierteObjekte.Clear();
+            if (DbTransaction != null)
+            {
+                DbTransaction.Rollback();
+                DbTransaction = null;
+            }
+        }
+
+        /// <summary>Registers an object read in the open transaction, so that its changes are written on commit.</summary>
+        public void RegisterForUpdate(AbstractDatabaseDomainObject domainObject)
+        {
+            registrierteObjekte.Add(domainObject);
+        }
+
+        /// <summary>
+        /// The session of the previous fiscal year's mandate, named by the setting
+        /// VorjahresMandantVerzeichnis; null when there is none or its database cannot be opened.
+        /// </summary>
+        public DbAccess CreateDbAccessVorjahresMandant(Einstellungen einstellungen)
+        {
+            if (einstellungen == null || string.IsNullOrEmpty(einstellungen.VorjahresMandantVerzeichnis))
+            {
+                return null;
+            }
+            var vorjahresKonfiguration = ConfigurationFactoryRegistry.ConfigurationFactory.TryCreateMandateConfiguration(einstellungen.VorjahresMandantVerzeichnis);
+            if (vorjahresKonfiguration == null)
+            {
+                return null;
+            }
+            var vorjahresDbAccess = new DbAccess(vorjahresKonfiguration);
+            if (vorjahresDbAccess.TryOpenSessionIfNotOpen() != OpenSessionResult.OpenSessionSuccessful)
+            {
+                vorjahresDbAccess.Dispose();
+                return null;
+            }
+            return vorjahresDbAccess;
         }
 
         public virtual void Dispose()
         {
+            if (DbTransaction != null)
+            {
+                RollbackTransaction();
+            }
+            if (connection != null)
+            {
+                connection.Dispose();
+                connection = null;
+            }
         }
     }
 

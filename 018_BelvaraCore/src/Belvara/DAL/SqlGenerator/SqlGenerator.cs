@@ -1,10 +1,20 @@
+using Belvara.Components;
 using Belvara.Components.Configuration.Mandate;
+using Belvara.Components.Database;
 
 namespace Belvara.DAL.SqlGenerator
 {
     /// <summary>Builds the SQL of one database system's dialect.</summary>
     public interface ISqlGenerator
     {
+        /// <summary>The table's name as it stands in SQL.</summary>
+        string TableName(IDbTableProperties tableProperties);
+
+        /// <summary>The provider's columns, each qualified with its table, separated by commas.</summary>
+        string FieldList(IDbColumnProvider columnProvider);
+
+        /// <summary>FieldList followed by the table's record ID column.</summary>
+        string FieldListWithRecordId(IDbColumnProvider columnProvider);
     }
 
     /// <summary>Creates the SQL generator of a database system.</summary>
@@ -15,9 +25,14 @@ namespace Belvara.DAL.SqlGenerator
         ISqlGenerator CreateSqlGenerator(MandateConfiguration mandateConfiguration);
     }
 
-    /// <summary>Table names of a fiscal year; with shared data tables all years lie in one database.</summary>
+    /// <summary>
+    /// Table names of a fiscal year. A table is named after its table type; with shared data
+    /// tables all years lie in one database and each year's table carries the year (Buchung2026).
+    /// </summary>
     public class TableNameManager
     {
+        public const string RecordIdColumn = "RecordId";
+
         public TableNameManager(int fiscalYear, bool sharedDataTables)
         {
             FiscalYear = fiscalYear;
@@ -27,5 +42,10 @@ namespace Belvara.DAL.SqlGenerator
         public int FiscalYear { get; private set; }
 
         public bool SharedDataTables { get; private set; }
+
+        public string TableName(DbTableType tableType)
+        {
+            return SharedDataTables ? tableType.ToString() + FiscalYear : tableType.ToString();
+        }
     }
 }

@@ -1,9 +1,11 @@
 using Belvara.Components.Configuration.Mandate;
+using Belvara.Components.Database;
 using Belvara.DAL.SqlGenerator;
+using System.Linq;
 
 namespace Belvara.DAL.Database.SqlGenerator.SqlClient
 {
-    /// <summary>The SQL Server dialect (System.Data.SqlClient).</summary>
+    /// <summary>The SQL Server dialect (System.Data.SqlClient): bracketed names.</summary>
     public class SqlSqlGenerator : ISqlGenerator
     {
         public SqlSqlGenerator(DbAccess.DbAccess dbAccess)
@@ -20,5 +22,21 @@ namespace Belvara.DAL.Database.SqlGenerator.SqlClient
         public MandateConfiguration MandateConfiguration { get; private set; }
 
         public TableNameManager TableNameManager { get; private set; }
+
+        public string TableName(IDbTableProperties tableProperties)
+        {
+            return "[" + TableNameManager.TableName(tableProperties.TableType) + "]";
+        }
+
+        public string FieldList(IDbColumnProvider columnProvider)
+        {
+            var table = TableName(columnProvider.TableProperties);
+            return string.Join(", ", columnProvider.ColumnList.Select(column => table + ".[" + column + "]"));
+        }
+
+        public string FieldListWithRecordId(IDbColumnProvider columnProvider)
+        {
+            return FieldList(columnProvider) + ", " + TableName(columnProvider.TableProperties) + ".[" + TableNameManager.RecordIdColumn + "]";
+        }
     }
 }
