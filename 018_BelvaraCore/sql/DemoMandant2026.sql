@@ -1,0 +1,86 @@
+-- Demo AG, fiscal year 2026: chart of accounts with cost centres, tax rates, currencies with
+-- rates, payment terms, debtors/creditors with addresses, contacts, bank connections and open
+-- items, the year's bookings, budgets with a formula, and a bank statement to post.
+INSERT INTO Einstellung (m_Section, m_Key, m_Value) VALUES
+ ('Aktueller_Mandant', 'MandantName', 'Demo AG'), ('Aktueller_Mandant', 'Leitwaehrung', 'CHF'),
+ ('Aktueller_Mandant', 'MwstAbrechnungNachPauschalSteuersatz', '0'), ('Aktueller_Mandant', 'SteuerBetraegeAufFuenferRunden', '0'),
+ ('Aktueller_Mandant', 'AdressDatenquelleIstInternerAdressenstamm', '1'),
+ ('Debitoren', 'BuchungsText', 'Zahlung $3 $1'), ('Debitoren', 'SkontoKontoID', '3090'), ('Debitoren', 'ErloesminderungKontoID', '3091'),
+ ('Debitoren', 'SkontoBetraegeAufFuenferRunden', '1'), ('Debitoren', 'ErloesminderungsLimit', '5.00'),
+ ('Debitoren', 'BelegNummernkreisID', '1'), ('Debitoren', 'BelegGruppe', 'ZE');
+
+INSERT INTO Konto (m_KtoId, m_Descr, m_KtoTyp, m_CurId, m_TaxId) VALUES
+ ('1020', 'Bank', 1, '', ''), ('1100', 'Debitoren', 1, '', ''), ('1170', 'Vorsteuer', 1, '', ''),
+ ('2000', 'Kreditoren', 2, '', ''), ('2200', 'Geschuldete MWST', 2, '', ''),
+ ('3200', 'Warenertrag', 4, '', 'V81'), ('3400', 'Dienstleistungsertrag', 4, '', 'V26'),
+ ('3090', 'Skonti', 4, '', 'V81'), ('3091', 'Erloesminderungen', 4, '', ''),
+ ('4200', 'Warenaufwand', 3, '', 'VS81'), ('6000', 'Raumaufwand', 3, '', ''),
+ ('K100', 'Verkauf', 5, '', ''), ('K200', 'Verwaltung', 5, '', '');
+
+INSERT INTO Steuersatz (m_TaxId, m_Descr, m_Rate, m_BuchText, m_KtoId) VALUES
+ ('V81', 'Umsatzsteuer 8.1%', 0.081, 'MWST $0', '2200'), ('V26', 'Umsatzsteuer 2.6%', 0.026, 'MWST $0', '2200'),
+ ('VS81', 'Vorsteuer 8.1%', 0.081, 'Vorsteuer $0', '1170');
+
+INSERT INTO Waehrungskurs (m_CurId, m_Datum, m_Kurs) VALUES
+ ('EUR', '2026-01-01', 0.95), ('EUR', '2026-03-01', 0.94), ('USD', '2026-01-01', 0.88);
+
+INSERT INTO Zahlungsbedingung (m_ZbId, m_Descr, m_TageNetto, m_Skonto1Tage, m_Skonto1Satz) VALUES
+ ('1', '30 Tage netto', 30, 0, 0), ('2', '10 Tage 2%, 30 Tage netto', 30, 10, 2);
+
+INSERT INTO Adresse (m_AdrId, m_Kuerzel, m_Firma, m_Strasse, m_PLZ, m_Ort, m_FirmaAlt, m_StrasseAlt, m_PLZAlt, m_OrtAlt) VALUES
+ ('A1001', 'MUSTER', 'Muster AG', 'Bahnhofstrasse 1', '8001', 'Zuerich', '', '', '', ''),
+ ('A1002', 'BEISPIEL', '', '', '', '', 'Beispiel GmbH', 'Seeweg 2', '6003', 'Luzern'),
+ ('A1003', 'DREI', 'Kunde Drei', 'Dorfplatz 3', '3000', 'Bern', '', '', '', ''),
+ ('A2001', 'LIEFERANT', 'Lieferant AG', 'Industriestrasse 9', '4051', 'Basel', '', '', '', '');
+INSERT INTO Kontakt (m_KontNr, m_AdrId, m_Typ, m_Vorname, m_Name) VALUES ('K1', 'A1001', 1, 'Hans', 'Muster');
+INSERT INTO Anschrift (m_KontNr, m_Typ, m_TelGeschaeft) VALUES ('K1', 0, '044 123 45 67');
+
+INSERT INTO PersonenkontoDebitor (m_PkKey, m_AdrId, m_Kurzname, m_Descr, m_KtoId, m_ZbId) VALUES
+ (1001, 'A1001', 'MUSTER', 'Muster AG', '1100', '1'), (1002, 'A1002', 'BEISPIEL', '', '1100', '2'),
+ (1003, 'A1003', 'DREI', 'Kunde Drei', '1100', '1');
+UPDATE PersonenkontoDebitor SET m_DescrObsolet = 'Beispiel GmbH' WHERE m_PkKey = 1002;
+INSERT INTO PersonenkontoKreditor (m_PkKey, m_AdrId, m_Kurzname, m_Descr, m_KtoId, m_ZbId) VALUES
+ (2001, 'A2001', 'LIEFERANT', 'Lieferant AG', '2000', '1');
+INSERT INTO BankverbindungDebi (pkID, bankverbindungID, kontoNummerIBAN) VALUES (1001, 'STANDARD', 'CH9300762011623852957');
+INSERT INTO BankverbindungKredi (pkID, bankverbindungID, kontoNummerIBAN) VALUES (2001, 'STANDARD', 'CH5604835012345678009');
+
+INSERT INTO OffenerPostenDebitor (m_OpId, m_PkKey, m_ZbId, m_OpDatum, m_FibuDate, m_BuchText, m_Betrag, m_Saldo) VALUES
+ ('R-1001', 1001, '1', '2026-01-10', '2026-01-10', 'Rechnung R-1001', 1081.00, 1081.00),
+ ('R-1002', 1002, '2', '2026-02-01', '2026-02-01', 'Rechnung R-1002', 540.50, 540.50),
+ ('R-1003', 1003, '1', '2026-02-15', '2026-02-15', 'Rechnung R-1003', 205.20, 205.20);
+INSERT INTO OffenerPostenKreditor (m_OpId, m_PkKey, m_ZbId, m_OpDatum, m_FibuDate, m_BuchText, m_Betrag, m_Saldo) VALUES
+ ('E-2001', 2001, '1', '2026-01-20', '2026-01-20', 'Rechnung E-2001', 540.50, 540.50);
+
+INSERT INTO Buchung (m_BelegNr, m_Position, m_Date, m_KtoId, m_SollHaben, m_Ursprung, m_BuchText, m_Betrag, m_Steuer, m_TaxId, m_IsOp, m_IsOpEntstehung, m_OpId, m_PkKey, m_KstId) VALUES
+ (1, 1, '2026-01-10', '1100', 0, 1, 'Rechnung R-1001', 1081.00, 0, '', 1, 1, 'R-1001', 1001, ''),
+ (1, 2, '2026-01-10', '3200', 1, 1, 'Rechnung R-1001', 1000.00, 81.00, 'V81', 0, 0, '', 0, 'K100'),
+ (1, 3, '2026-01-10', '2200', 1, 1, 'Rechnung R-1001', 81.00, 0, '', 0, 0, '', 0, ''),
+ (2, 1, '2026-02-01', '1100', 0, 1, 'Rechnung R-1002', 540.50, 0, '', 1, 1, 'R-1002', 1002, ''),
+ (2, 2, '2026-02-01', '3200', 1, 1, 'Rechnung R-1002', 500.00, 40.50, 'V81', 0, 0, '', 0, 'K100'),
+ (2, 3, '2026-02-01', '2200', 1, 1, 'Rechnung R-1002', 40.50, 0, '', 0, 0, '', 0, ''),
+ (3, 1, '2026-02-15', '1100', 0, 1, 'Rechnung R-1003', 205.20, 0, '', 1, 1, 'R-1003', 1003, ''),
+ (3, 2, '2026-02-15', '3400', 1, 1, 'Rechnung R-1003', 200.00, 5.20, 'V26', 0, 0, '', 0, ''),
+ (3, 3, '2026-02-15', '2200', 1, 1, 'Rechnung R-1003', 5.20, 0, '', 0, 0, '', 0, ''),
+ (4, 1, '2026-01-20', '4200', 0, 2, 'Rechnung E-2001', 500.00, 40.50, 'VS81', 0, 0, '', 0, ''),
+ (4, 2, '2026-01-20', '1170', 0, 2, 'Rechnung E-2001', 40.50, 0, '', 0, 0, '', 0, ''),
+ (4, 3, '2026-01-20', '2000', 1, 2, 'Rechnung E-2001', 540.50, 0, '', 1, 1, 'E-2001', 2001, ''),
+ (5, 1, '2026-01-31', '6000', 0, 0, 'Miete Januar', 1500.00, 0, '', 0, 0, '', 0, 'K200'),
+ (5, 2, '2026-01-31', '1020', 1, 0, 'Miete Januar', 1500.00, 0, '', 0, 0, '', 0, '');
+INSERT INTO BelegNummernkreis (m_NkId, m_Descr, m_LetzteNr) VALUES (1, 'Belege', 5);
+
+INSERT INTO Budget (m_BudgetId, m_Descr) VALUES (1, 'Budget 2026'), (2, 'Budget 2026 Zusatz');
+INSERT INTO BudgetEintrag (m_BudgetId, m_KtoId, m_KstId, m_M01, m_M02, m_M03, m_M04, m_M05, m_M06, m_M07, m_M08, m_M09, m_M10, m_M11, m_M12) VALUES
+ (1, '3200', '', 1000, 1000, 1000, 1000, 1000, 1000, 1000, 1000, 1000, 1000, 1000, 1200),
+ (1, '3200', 'K100', 500, 500, 500, 500, 500, 500, 500, 500, 500, 500, 500, 500),
+ (1, '6000', 'K200', 1500, 1500, 1500, 1500, 1500, 1500, 1500, 1500, 1500, 1500, 1500, 1500),
+ (2, '3200', '', 310, 280, 310, 300, 310, 300, 310, 310, 300, 310, 300, 310);
+INSERT INTO BudgetFormel (m_FormelId, m_Descr, m_Formel) VALUES (1, 'Halbes Budget plus Zusatz', 'bud01 * 0.5 + bud02');
+
+INSERT INTO InterneBank (m_BankId, m_Descr, m_KtoId) VALUES ('BANK1', 'Hausbank', '1020');
+INSERT INTO Kontoauszug (m_KaId, m_BankId, m_Datum) VALUES ('KA-2026-03', 'BANK1', '2026-03-10');
+INSERT INTO KontoauszugPosition (m_PosId, m_KaId, m_Buchungsdatum, m_Text) VALUES
+ ('P1', 'KA-2026-03', '2026-03-05', 'Gutschrift Muster AG'), ('P2', 'KA-2026-03', '2026-02-08', 'Gutschrift Beispiel GmbH'),
+ ('P3', 'KA-2026-03', '2026-03-10', 'Sammelgutschrift');
+INSERT INTO KontoauszugPositionDetail (m_DetailId, m_PosId, m_Betrag, m_CurId, m_Referenz) VALUES
+ ('D1', 'P1', 1081.00, 'CHF', 'R-1001'), ('D2', 'P2', 529.70, 'CHF', 'R-1002'),
+ ('D3', 'P3', 203.00, 'CHF', 'R-1003'), ('D4', 'P3', 150.00, 'CHF', 'R-9999');
