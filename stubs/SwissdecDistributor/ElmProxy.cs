@@ -1,6 +1,5 @@
 // Stand-in for the distributor's client proxy and the distributor itself (see SwissdecConnector.cs).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using cytarel.elm.data.common;
@@ -10,9 +9,6 @@ namespace cytarel.elm.data.proxy
 {
     public class ElmProxy
     {
-        // The jobs this process has declared, by job key, as the distributor keeps them.
-        private static readonly Dictionary<string, DeclareSalaryRequest> Jobs = new Dictionary<string, DeclareSalaryRequest>();
-
         private readonly string _dataExchange;
         private readonly ElmUrl _url;
         private string _requestFile, _responseFile;
@@ -45,15 +41,17 @@ namespace cytarel.elm.data.proxy
             }
             if (!Online) return null;
             var jobKey = Guid.NewGuid().ToString();
-            lock (Jobs) Jobs[jobKey] = request;
+            // The distributor keeps each declared job, by job key, in a folder of its own.
+            Directory.CreateDirectory(JobFile(""));
+            File.WriteAllBytes(JobFile(jobKey), Helpers.SerializeToBytes(request));
             return Answer("send", new DeclareSalaryResponse { JobKey = jobKey, ResponseContext = Context() });
         }
 
         public GetStatusFromDeclareSalaryResponse GetStatusFromDeclareSalary(GetStatusFromDeclareSalaryRequest request)
         {
-            DeclareSalaryRequest job;
-            lock (Jobs) Jobs.TryGetValue(request.JobKey ?? "", out job);
-            if (job == null) throw new ApplicationException("unknown job " + request.JobKey);
+            if (string.IsNullOrEmpty(request.JobKey) || !File.Exists(JobFile(request.JobKey)))
+                throw new ApplicationException("unknown job " + request.JobKey);
+            var job = Helpers.Deserialize<DeclareSalaryRequest>(File.ReadAllBytes(JobFile(request.JobKey)));
             var a = job.Job.Addressees;
             var state = new JobStateType
             {
@@ -110,6 +108,8 @@ namespace cytarel.elm.data.proxy
                 UmlautString = request.UmlautString?.ToLower(),
                 SystemDateTime = DateTime.Now
             };
+
+        private string JobFile(string jobKey) => Path.Combine(_dataExchange, "distributor", jobKey + (jobKey == "" ? "" : ".xml"));
 
         private T Answer<T>(string kind, T response)
         {
