@@ -16,6 +16,9 @@ namespace SqlServerStandIn
         // The statement's words in lower case, brackets taken off; the session reads SET, USE,
         // CREATE DATABASE and transaction statements from them.
         public List<string> Words = new List<string>();
+        // Names as this statement spells them (an alias after AS first); result columns take them
+        // before the spellings of other statements.
+        public Dictionary<string, string> Names = new Dictionary<string, string>();
     }
 
     internal static class TSqlTranslator
@@ -139,8 +142,19 @@ namespace SqlServerStandIn
                     NameCase[lw] = tk;
                 else if ((tk[0] == '[' || tk[0] == '"') && Unquote(tk) != Plain(tk))
                     NameCase[Plain(tk)] = Unquote(tk);
+                if ((IsWordChar(tk[0]) && !tk.StartsWith("@") || tk[0] == '[' || tk[0] == '"') && (prev == "as" || !st.Names.ContainsKey(Plain(tk))))
+                    st.Names[Plain(tk)] = Unquote(tk);
 
-                if (tk == "(")
+                if (tk == "(" && w[0] == "insert" && depth == 0 && TokAt(Next(i)) == ")" && TokAt(Next(Next(i))) == "values"
+                    && TokAt(Next(Next(Next(i)))) == "(" && TokAt(Next(Next(Next(Next(i))))) == ")")
+                {
+                    // INSERT INTO t () VALUES (), as the OLE DB layer of the order records sends it.
+                    sb.Append(" default values");
+                    w.Add("values");
+                    i = Next(Next(Next(Next(i))));
+                    lw = ")";
+                }
+                else if (tk == "(")
                 {
                     depth++;
                     sb.Append(tk);

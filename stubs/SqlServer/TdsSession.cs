@@ -341,7 +341,7 @@ namespace SqlServerStandIn
                         {
                             if (r.FieldCount > 0)
                             {
-                                SendResult(r, doneToken);
+                                SendResult(r, doneToken, st.Names);
                                 results = true;
                             }
                         } while (r.NextResult());
@@ -371,7 +371,7 @@ namespace SqlServerStandIn
             public bool Date, Plp;
         }
 
-        private void SendResult(NpgsqlDataReader r, byte doneToken)
+        private void SendResult(NpgsqlDataReader r, byte doneToken, Dictionary<string, string> names)
         {
             int n = r.FieldCount;
             var rows = new List<object[]>();
@@ -385,7 +385,7 @@ namespace SqlServerStandIn
             for (int i = 0; i < n; i++)
             {
                 string name = r.GetName(i), dt = r.GetDataTypeName(i);
-                var c = cols[i] = new Column { Name = name == "?column?" ? "" : TSqlTranslator.NameCase.TryGetValue(name, out var nm) ? nm : name, Type = r.GetFieldType(i) };
+                var c = cols[i] = new Column { Name = name == "?column?" ? "" : names.TryGetValue(name, out var nm) || TSqlTranslator.NameCase.TryGetValue(name, out nm) ? nm : name, Type = r.GetFieldType(i) };
                 c.Date = dt == "date";
                 int open = dt.IndexOf('('), comma = dt.IndexOf(',');
                 if (open > 0 && c.Type == typeof(decimal) && comma > 0)

@@ -32,7 +32,8 @@ CREATE TABLE [dbo].[Konto] (
     Anzahl bigint NULL, Stufe smallint NULL, Code tinyint NULL, Aktiv bit NOT NULL DEFAULT (0),
     Faktor float NULL, Anteil real NULL, Datum datetime NULL, Tag date NULL, Guid uniqueidentifier NULL, Daten varbinary(max) NULL
 ) ON [PRIMARY]
-CREATE UNIQUE INDEX IX_Konto_KtoId ON Konto (KtoId)", c).ExecuteNonQuery();
+CREATE UNIQUE INDEX IX_Konto_KtoId ON Konto (KtoId)
+CREATE TABLE HilfsTabs (ID int IDENTITY(1,1) PRIMARY KEY)", c).ExecuteNonQuery();
             }
             return Server + "Initial Catalog=StandInTests";
         });
@@ -125,8 +126,9 @@ CREATE UNIQUE INDEX IX_Konto_KtoId ON Konto (KtoId)", c).ExecuteNonQuery();
             {
                 Insert(c, "2000", true);
                 var ds = new DataSet();
-                new SqlDataAdapter("SELECT KtoId AS KontoNr, Aktiv FROM Konto WHERE KtoId = '2000'; SELECT COUNT(*) AS Anzahl FROM Konto", c).Fill(ds);
-                Assert.Equal(2, ds.Tables.Count);
+                new SqlDataAdapter("SELECT KtoId AS KontoNr, Aktiv FROM Konto WHERE KtoId = '2000'; SELECT COUNT(*) AS Anzahl FROM Konto; SELECT ktoid FROM Konto", c).Fill(ds);
+                Assert.Equal(3, ds.Tables.Count);
+                Assert.Equal("ktoid", ds.Tables[2].Columns[0].ColumnName);
                 Assert.Equal(new[] { "KontoNr", "Aktiv" }, ds.Tables[0].Columns.Cast<DataColumn>().Select(col => col.ColumnName));
                 Assert.Equal(typeof(bool), ds.Tables[0].Columns["Aktiv"].DataType);
                 Assert.Equal("2000", ds.Tables[0].Rows[0]["KontoNr"]);
@@ -205,6 +207,11 @@ CREATE UNIQUE INDEX IX_Konto_KtoId ON Konto (KtoId)", c).ExecuteNonQuery();
                 Assert.Equal(first + 1, Convert.ToInt32(cmd.ExecuteScalar()));
                 cmd.CommandText = "SELECT IDENT_CURRENT('Konto')";
                 Assert.Equal(first + 1, Convert.ToInt32(cmd.ExecuteScalar()));
+                // The OLE DB layer of the order records sends an insert without columns.
+                cmd.CommandText = "INSERT INTO HilfsTabs () VALUES ()";
+                Assert.Equal(1, cmd.ExecuteNonQuery());
+                cmd.CommandText = "INSERT INTO HilfsTabs() VALUES() SELECT @@IDENTITY";
+                Assert.Equal(2, Convert.ToInt32(cmd.ExecuteScalar()));
             }
         }
 
