@@ -104,6 +104,9 @@ namespace Transmitter.Tests
             Assert.True(DialogTypeHelper.GetStoryId(dialog, out var story));
             Assert.Equal("S-1", story);
             Assert.True(dialog.DialogHasAnswer());
+            // The answers are stored on their own and read back before the next reply.
+            var answers = ((UVGLAASuccessDialogType)((UVGLAADialogType)dialog.Item).Item).DialogMessages;
+            Assert.Equal("S-1", Helpers.Deserialize<DialogMessageType[]>(Helpers.SerializeToBytes(answers))[0].StoryID);
 
             var processing = DialogTypeHelper.CreateProcessingDialog(dialog, new DateTime(2024, 5, 1));
             Assert.True(DialogTypeHelper.IsProcessing(processing));
