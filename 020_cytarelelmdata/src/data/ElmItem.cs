@@ -7,6 +7,10 @@ namespace cytarel.elm.data.data
     /// </summary>
     public class ElmItem
     {
+        /// <summary>
+        /// None for the other declarations, BVG_1 for a BVG declaration, BVG_P for the BVG
+        /// pre-alignment.
+        /// </summary>
         public enum BvgMode { None, BVG_1, BVG_P }
 
         public string Id { get; set; }

@@ -86,14 +86,12 @@ namespace cytarel.elm.data.data
     {
         public string Id { get; set; }
         public string Text { get; set; }
-        public override string ToString() => Text;
     }
 
     public class Person
     {
         public bool IsSelected { get; set; }
         public string MitarbeiterId { get; set; }
-        public string Name { get; set; }
     }
 
     public class BvgBerechnung
