@@ -20,14 +20,14 @@ namespace Belvara.DemoMandant
             get { return "127.0.0.1," + (Environment.GetEnvironmentVariable("SQLSERVER_STANDIN_PORT") ?? "14330"); }
         }
 
-        /// <summary>Creates both years and returns the folder of the current year (2026).</summary>
-        public static string Create(string rootFolder, string dataSource)
+        /// <summary>Creates both years and returns the folder of the current year (2026); the databases are named &lt;prefix&gt;&lt;Year&gt;.</summary>
+        public static string Create(string rootFolder, string dataSource, string datenbankPrefix = "DEMOAG")
         {
             string sqlFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sql");
             string ordner = null;
             foreach (var jahr in Jahre)
             {
-                string datenbank = "DEMOAG" + jahr;
+                string datenbank = datenbankPrefix + jahr;
                 using (var master = Open(dataSource, "master"))
                 {
                     new SqlCommand("DROP DATABASE IF EXISTS " + datenbank + "; CREATE DATABASE " + datenbank, master).ExecuteNonQuery();

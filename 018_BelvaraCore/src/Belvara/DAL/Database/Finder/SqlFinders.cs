@@ -152,7 +152,7 @@ namespace Belvara.DAL.Database.Finder
 
         /// <summary>
         /// The active criteria become a parameterised where-clause: date and fixation number as
-        /// ranges (a null end is open), the tax rate as a range or, given as an empty text, as
+        /// ranges (a null end is open; the date's end excluded), the tax rate as a range or, given as an empty text, as
         /// "has a tax rate", the VAT down-payment flag as a value. Other criteria do not restrict bookings.
         /// </summary>
         public List<Buchung> FindAll(IFilter filter)
@@ -165,7 +165,8 @@ namespace Belvara.DAL.Database.Finder
                 switch ((FilterBuchungCriteriaID)criteria.CriteriaID)
                 {
                     case FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon:
-                        AddRange(where, parameters, "m_Date", range);
+                        // The UTC bounds of a date range exclude their end (DateRange.GetReweDatesUTC).
+                        AddRange(where, parameters, "m_Date", range, "<");
                         break;
                     case FilterBuchungCriteriaID.MwstFixierung:
                         AddRange(where, parameters, "m_MwstFix", range);
@@ -196,9 +197,9 @@ namespace Belvara.DAL.Database.Finder
             return Find(" where m_BelegNr = @BelegNr", "@BelegNr", belegNummer);
         }
 
-        private static void AddRange(List<string> where, List<object> parameters, string column, ValueRangeCriteria range)
+        private static void AddRange(List<string> where, List<object> parameters, string column, ValueRangeCriteria range, string bisOperator = "<=")
         {
-            foreach (var end in new[] { new { Wert = range.VonWert, Op = ">=" }, new { Wert = range.BisWert, Op = "<=" } })
+            foreach (var end in new[] { new { Wert = range.VonWert, Op = ">=" }, new { Wert = range.BisWert, Op = bisOperator } })
             {
                 if (end.Wert != null)
                 {
