@@ -6,7 +6,7 @@ namespace Belvara.Business.BudgetKontenplan
     /// <summary>A budget shown along a chart of accounts, one row per account.</summary>
     public class BudgetKontenplan
     {
-        public BudgetKontenplan(Domain.Budget budget, Kontenplan kontenplan)
+        public BudgetKontenplan(Domain.Budget budget, Domain.Kontenplan kontenplan)
         {
             Budget = budget;
             Kontenplan = kontenplan;
@@ -15,7 +15,7 @@ namespace Belvara.Business.BudgetKontenplan
 
         public Domain.Budget Budget { get; private set; }
 
-        public Kontenplan Kontenplan { get; private set; }
+        public Domain.Kontenplan Kontenplan { get; private set; }
 
         public List<BudgetKontenplanEintrag> Eintraege { get; private set; }
 

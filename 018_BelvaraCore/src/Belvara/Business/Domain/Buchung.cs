@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace Belvara.Business.Domain
 {
     /// <summary>One booking line of a voucher (Beleg).</summary>
-    public class Buchung : AbstractDatabaseDomainObject
+    public partial class Buchung : AbstractDatabaseDomainObject
     {
         public Buchung() : this(new string[0])
         {

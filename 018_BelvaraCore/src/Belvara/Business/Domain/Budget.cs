@@ -11,7 +11,7 @@ namespace Belvara.Business.Domain
     }
 
     /// <summary>A budget: its entries of twelve monthly values per account (and cost centre).</summary>
-    public class Budget : List<BudgetEintrag>, IDomainObjectCollection
+    public partial class Budget : List<BudgetEintrag>, IDomainObjectCollection
     {
         public int BudgetID { get; set; }
 
@@ -102,7 +102,7 @@ namespace Belvara.Business.Domain
     }
 
     /// <summary>A chart of accounts.</summary>
-    public class Kontenplan
+    public partial class Kontenplan
     {
         public int KontenplanID { get; set; }
     }

@@ -4,7 +4,7 @@ using System;
 namespace Belvara.Business.Domain
 {
     /// <summary>The settings of a mandate.</summary>
-    public class Einstellungen
+    public partial class Einstellungen
     {
         public Einstellungen()
         {

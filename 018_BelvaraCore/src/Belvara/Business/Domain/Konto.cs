@@ -5,7 +5,7 @@ using Belvara.Components.Database;
 namespace Belvara.Business.Domain
 {
     /// <summary>An account or cost centre of the chart of accounts.</summary>
-    public class Konto : AbstractDatabaseDomainObject
+    public partial class Konto : AbstractDatabaseDomainObject
     {
         public Konto() : this(new string[0])
         {

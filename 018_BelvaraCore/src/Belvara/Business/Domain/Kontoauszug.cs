@@ -51,7 +51,7 @@ namespace Belvara.Business.Domain
     }
 
     /// <summary>An internal bank (bank or postal account of the mandate) with its general-ledger account.</summary>
-    public class InterneBank
+    public partial class InterneBank
     {
         public string InterneBankID { get; set; }
         public string Bezeichnung { get; set; }
@@ -59,7 +59,7 @@ namespace Belvara.Business.Domain
     }
 
     /// <summary>Terms of payment: days until due, and up to two discount periods with their rates (percent).</summary>
-    public class Zahlungsbedingung
+    public partial class Zahlungsbedingung
     {
         public int ZahlungsbedingungID { get; set; }
         public int TageNetto { get; set; }
@@ -70,7 +70,7 @@ namespace Belvara.Business.Domain
     }
 
     /// <summary>An address of the mandate's address table; the *Obsolet fields hold the values of the former columns.</summary>
-    public class Adresse : ExternalAddress.IAdresse
+    public partial class Adresse : ExternalAddress.IAdresse
     {
         public string AdresseID { get; set; }
         public string AdresseKuerzel { get; set; }

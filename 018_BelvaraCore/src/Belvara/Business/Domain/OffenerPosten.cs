@@ -5,7 +5,7 @@ using System;
 namespace Belvara.Business.Domain
 {
     /// <summary>An open item (invoice) of a debtor or creditor.</summary>
-    public class OffenerPosten : AbstractDatabaseDomainObject
+    public partial class OffenerPosten : AbstractDatabaseDomainObject
     {
         public OffenerPosten() : this(new string[0])
         {
