@@ -228,6 +228,20 @@ namespace Auftrag.Tests
         }
 
         [Fact]
+        public void NewNumber_FromHilfstabs_IsFreshEachTime()
+        {
+            using (OleDbConnection conn = m_Db.Open())
+            {
+                var hilfstabs = new MandantData.Hilfstabs(m_Db.Module.GetDatabase());
+                hilfstabs.Insert(conn);
+                int first = hilfstabs.Id;
+                hilfstabs.Insert(conn);
+
+                Assert.True(hilfstabs.Id > first);
+            }
+        }
+
+        [Fact]
         public void SubscriptionRun_IsBookedUnderItsRunNumber()
         {
             using (OleDbConnection conn = m_Db.Open())
