@@ -1,3 +1,4 @@
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("Belvara.Tests")]
+[assembly: InternalsVisibleTo("BelvaraData.Tests")]
