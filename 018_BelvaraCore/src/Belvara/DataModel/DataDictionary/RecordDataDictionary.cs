@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace Belvara.DataModel.DataDictionary
 {
     /// <summary>
-    /// The data dictionary of one table: its stored column names in their table order.
+    /// The data dictionary of one table: its stored column names in their table order (see the schema sql/Mandant.sql).
     /// </summary>
     public class RecordDataDictionary : IDbColumnProvider
     {
@@ -18,17 +18,19 @@ namespace Belvara.DataModel.DataDictionary
             "ESRTeilnehmerNummerKreditor", "reserved", "lsvPlus", "reserve",
         }, RecordColumns);
 
-        private static readonly string[] PersonenkontoColumns = Concat(new[]
+        private static readonly string[] PersonenkontoColumns =
         {
-            "pkID", "adresseID", "kurzname", "bezeichnung", "kontaktperson", "telefonKontaktperson", "unsereKundennummer",
-            "umsatzsteuerIdentifikation", "code", "kontoID", "zahlungsbedingungID", "interneBankID", "budgetierterUmsatz",
-            "kreditlimite", "rechnungsartTyp", "istInaktiv", "istEinmalPersonenkonto", "ebppNummer",
-        }, RecordColumns);
+            "m_PkKey", "m_AdrId", "m_Kurzname", "m_Descr", "m_DescrObsolet", "m_Kontaktperson", "m_TelKontakt", "m_KtoId", "m_ZbId",
+            "m_CurId", "m_IsFW", "m_AnzOp", "m_NSoll", "m_NHaben", "m_Umsatz", "m_Soll", "m_Haben", "m_SollFW", "m_HabenFW", "m_Vortrag",
+            "m_VortragFW", "m_Timestamp", "m_MahnLock", "m_MahnGebuehrLock", "single",
+        };
 
-        private static readonly string[] OffenerPostenColumns = Concat(new[]
+        private static readonly string[] OffenerPostenColumns =
         {
-            "opID", "pkID", "zahlungsbedingungID", "rechnungsDatum", "buchungsText", "bruttoSaldoLeitwaehrung", "bruttoSaldoFremdwaehrung",
-        }, RecordColumns);
+            "m_OpId", "m_PkKey", "m_ZbId", "m_OpDatum", "m_FibuDate", "m_BuchText", "m_Betrag", "m_BetragFW", "m_Saldo", "m_SaldoFW", "m_CurId", "m_OpType",
+        };
+
+        private static readonly string[] Monatswerte = { "m_M01", "m_M02", "m_M03", "m_M04", "m_M05", "m_M06", "m_M07", "m_M08", "m_M09", "m_M10", "m_M11", "m_M12" };
 
         private static readonly Dictionary<DbTableType, string[]> Columns = new Dictionary<DbTableType, string[]>
         {
@@ -40,6 +42,25 @@ namespace Belvara.DataModel.DataDictionary
             { DbTableType.BankverbindungKredi, BankverbindungColumns },
             { DbTableType.V_EBanking_FreigegebenerAuftrag, new[]
                 { "m_lngID", "m_lngBelegID", "m_lngContractRightsID", "stampdate", "stampid", "Revision", "RevisionTimestamp", "RevisionInfoID" } },
+            { DbTableType.Konto, new[] { "m_KtoId", "m_Descr", "m_KtoTyp", "m_CurId", "m_TaxId" } },
+            { DbTableType.Buchung, new[] { "m_BelegNr", "m_Position", "m_BelegGruppe", "m_Date", "m_KtoId", "m_SollHaben", "m_BuchTyp", "m_Ursprung", "m_BuchText",
+                "m_Betrag", "m_Steuer", "m_BetragFW", "m_TaxId", "m_MwstFix", "m_MwstAkonto", "m_IsOp", "m_IsOpEntstehung", "m_OpId", "m_PkKey", "m_KstId" } },
+            { DbTableType.Steuersatz, new[] { "m_TaxId", "m_Descr", "m_Rate", "m_PauschalRate", "m_Quote", "m_HatQuote", "m_IstNetto", "m_BuchText", "m_KtoId" } },
+            { DbTableType.Einstellung, new[] { "m_Section", "m_Key", "m_Value" } },
+            { DbTableType.Budget, new[] { "m_BudgetId", "m_Descr" } },
+            { DbTableType.BudgetEintrag, Concat(new[] { "m_BudgetId", "m_KtoId", "m_KstId" }, Monatswerte) },
+            { DbTableType.BudgetFormel, new[] { "m_FormelId", "m_Descr", "m_Formel" } },
+            { DbTableType.Kontoauszug, new[] { "m_KaId", "m_BankId", "m_Datum" } },
+            { DbTableType.KontoauszugPosition, new[] { "m_PosId", "m_KaId", "m_Buchungsdatum", "m_Text" } },
+            { DbTableType.KontoauszugPositionDetail, new[] { "m_DetailId", "m_PosId", "m_Betrag", "m_CurId", "m_Referenz", "m_Status", "m_BelegNr", "m_Kontoinhaber" } },
+            { DbTableType.InterneBank, new[] { "m_BankId", "m_Descr", "m_KtoId" } },
+            { DbTableType.Zahlungsbedingung, new[] { "m_ZbId", "m_Descr", "m_TageNetto", "m_Skonto1Tage", "m_Skonto1Satz", "m_Skonto2Tage", "m_Skonto2Satz" } },
+            { DbTableType.Waehrungskurs, new[] { "m_CurId", "m_Datum", "m_Kurs" } },
+            { DbTableType.Adresse, new[] { "m_AdrId", "m_Kuerzel", "m_Firma", "m_Zusatz1", "m_Zusatz2", "m_Strasse", "m_PLZ", "m_Ort",
+                "m_FirmaAlt", "m_Zusatz1Alt", "m_Zusatz2Alt", "m_StrasseAlt", "m_PLZAlt", "m_OrtAlt" } },
+            { DbTableType.Kontakt, new[] { "m_KontNr", "m_AdrId", "m_Typ", "m_Vorname", "m_Name" } },
+            { DbTableType.Anschrift, new[] { "m_KontNr", "m_Typ", "m_TelGeschaeft" } },
+            { DbTableType.BelegNummernkreis, new[] { "m_NkId", "m_Descr", "m_LetzteNr" } },
         };
 
         public RecordDataDictionary(IDbTableProperties tableProperties)
