@@ -123,3 +123,6 @@ CREATE TABLE Kontakt (m_KontNr nvarchar(20) NOT NULL PRIMARY KEY, m_AdrId nvarch
 
 DROP TABLE IF EXISTS Anschrift;
 CREATE TABLE Anschrift (m_KontNr nvarchar(20) NOT NULL, m_Typ int NOT NULL, m_TelGeschaeft nvarchar(30) NOT NULL DEFAULT (''), PRIMARY KEY (m_KontNr, m_Typ));
+
+DROP TABLE IF EXISTS DatabaseLock;
+CREATE TABLE DatabaseLock (m_LockType int NOT NULL PRIMARY KEY);

@@ -29,5 +29,6 @@ namespace Belvara.DAL.DbAccess
         public static IDatabaseDomainObjectWriter CreateDatabaseDomainObjectWriter(DbAccess dbAccess) { return new SqlDatabaseDomainObjectWriter(dbAccess); }
         public static IBankverbindungWriter CreateBankverbindungWriter(DbAccess dbAccess, NebenbuecherTyp nebenbuecherTyp) { return new SqlBankverbindungWriter(dbAccess, nebenbuecherTyp); }
         public static IBelegWriter CreateBelegWriter(DbAccess dbAccess) { return new SqlBelegWriter(dbAccess); }
+        public static IBlobData CreateBlobData(DbAccess dbAccess, DbTableType dbTableType) { return new SqlBlobData(dbAccess, dbTableType); }
     }
 }

@@ -24,7 +24,7 @@ namespace Belvara.DAL.DbAccess
     /// opened on first use), the open transaction, and the SQL dialect. Domain objects read in a
     /// transaction can be registered; their changes are written when the transaction commits.
     /// </summary>
-    public class DbAccess : IDisposable
+    public class DbAccess : IDbAccess, IDisposable
     {
         private SqlConnection connection;
         private ISqlGenerator sqlGenerator;
@@ -40,6 +40,11 @@ namespace Belvara.DAL.DbAccess
         public DbmsType DbmsType
         {
             get { return MandateConfiguration.DbmsType; }
+        }
+
+        public DalType DalType
+        {
+            get { return DalType.Sql; }
         }
 
         public ISqlGenerator SqlGenerator
@@ -111,6 +116,31 @@ namespace Belvara.DAL.DbAccess
             }
         }
 
+        /// <summary>Takes the exclusive lock of the type, a row of the table DatabaseLock; false when another session holds it.</summary>
+        public bool TryGetExclusiveLock(ExclusiveLockType exclusiveLockType)
+        {
+            try
+            {
+                Database.DatabaseObjectFactory.Execute(this, "insert into DatabaseLock (m_LockType) values (@LockType)", "@LockType", (int)exclusiveLockType);
+                return true;
+            }
+            catch (SqlException exception) when (exception.Number == 2627)
+            {
+                return false;
+            }
+        }
+
+        public void ReleaseExclusiveLock(ExclusiveLockType exclusiveLockType)
+        {
+            Database.DatabaseObjectFactory.Execute(this, "delete from DatabaseLock where m_LockType = @LockType", "@LockType", (int)exclusiveLockType);
+        }
+
+        /// <summary>The mandate databases are created with the current schema (sql/Mandant.sql), so there is nothing to update.</summary>
+        public DatabaseVersionUpdateResult TryUpdateDatabaseVersion()
+        {
+            return DatabaseVersionUpdateResult.Aktuell;
+        }
+
         /// <summary>Registers an object read in the open transaction, so that its changes are written on commit.</summary>
         public void RegisterForUpdate(AbstractDatabaseDomainObject domainObject)
         {
@@ -160,6 +190,13 @@ namespace Belvara.DAL.DbAccess
         public static DbAccess CreateDbAccess(MandateConfiguration mandateConfiguration)
         {
             return new DbAccess(mandateConfiguration);
+        }
+
+        /// <summary>The session on the mandate in the folder, or null when the folder holds no mandate configuration.</summary>
+        public static DbAccess TryCreateDbAccess(string mandatePath)
+        {
+            var mandateConfiguration = ConfigurationFactoryRegistry.ConfigurationFactory.TryCreateMandateConfiguration(mandatePath);
+            return mandateConfiguration == null ? null : new DbAccess(mandateConfiguration);
         }
     }
 }

@@ -10,6 +10,8 @@ namespace Belvara.DAL.DbAccess
     /// <summary>Outcome of bringing a mandate database up to the program's version.</summary>
     public enum DatabaseVersionUpdateResult
     {
+        /// <summary>The database has the program's schema version.</summary>
+        Aktuell,
     }
 
     /// <summary>Access to the database of one mandate, as the native DAL wrapper uses it.</summary>

@@ -1,6 +1,6 @@
 namespace Belvara.DAL.Finder
 {
-    public interface IZahlungslaufEintragFinder
+    public partial interface IZahlungslaufEintragFinder
     {
         /// <summary>The number of entries of the payment run (Zahlungslauf) with this number.</summary>
         int ZahlungslaufAnzahlOp(int zahlungslaufNummer);
