@@ -12,24 +12,11 @@ using System.Linq;
 
 namespace Belvara.DAL.Database.Finder
 {
-    /// <summary>Base of the SQL Server finders: the session, table names and row values.</summary>
-    public abstract class SqlFinder
+    /// <summary>Base of the SQL Server finders: reading values of rows.</summary>
+    public abstract class SqlFinder : SqlDalObject
     {
-        protected SqlFinder(DbAccess.DbAccess dbAccess)
+        protected SqlFinder(DbAccess.DbAccess dbAccess) : base(dbAccess)
         {
-            DbAccess = dbAccess;
-        }
-
-        protected DbAccess.DbAccess DbAccess { get; private set; }
-
-        protected string Table(DbTableType tableType)
-        {
-            return DbAccess.SqlGenerator.TableName(new DbTableProperties(tableType));
-        }
-
-        protected DataTable Fill(string sql, params object[] parameters)
-        {
-            return DatabaseObjectFactory.Fill(DbAccess, sql, parameters);
         }
 
         protected static string Text(DataRow row, string column)

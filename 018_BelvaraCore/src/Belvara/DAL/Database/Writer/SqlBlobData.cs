@@ -5,7 +5,7 @@ using Belvara.DAL.Writer;
 namespace Belvara.DAL.Database.Writer
 {
     /// <summary>The blob column of a table's rows, addressed by an integer key column (names set by the caller).</summary>
-    public class SqlBlobData : SqlWriter, IBlobData
+    public class SqlBlobData : SqlDalObject, IBlobData
     {
         private readonly DbTableType tableType;
 

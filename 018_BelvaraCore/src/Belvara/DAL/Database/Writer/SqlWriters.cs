@@ -9,28 +9,7 @@ using System.Linq;
 
 namespace Belvara.DAL.Database.Writer
 {
-    /// <summary>Base of the SQL Server writers; they write in the session's open transaction.</summary>
-    public abstract class SqlWriter
-    {
-        protected SqlWriter(DbAccess.DbAccess dbAccess)
-        {
-            DbAccess = dbAccess;
-        }
-
-        protected DbAccess.DbAccess DbAccess { get; private set; }
-
-        protected string Table(DbTableType tableType)
-        {
-            return DbAccess.SqlGenerator.TableName(new DbTableProperties(tableType));
-        }
-
-        protected int Execute(string sql, params object[] parameters)
-        {
-            return DatabaseObjectFactory.Execute(DbAccess, sql, parameters);
-        }
-    }
-
-    public class SqlBudgetWriter : SqlWriter, IBudgetWriter
+    public class SqlBudgetWriter : SqlDalObject, IBudgetWriter
     {
         public SqlBudgetWriter(DbAccess.DbAccess dbAccess) : base(dbAccess)
         {
@@ -57,7 +36,7 @@ namespace Belvara.DAL.Database.Writer
     }
 
     /// <summary>Writes the changed values of personal accounts and bank statement details.</summary>
-    public class SqlDatabaseDomainObjectWriter : SqlWriter, IDatabaseDomainObjectWriter
+    public class SqlDatabaseDomainObjectWriter : SqlDalObject, IDatabaseDomainObjectWriter
     {
         public SqlDatabaseDomainObjectWriter(DbAccess.DbAccess dbAccess) : base(dbAccess)
         {
@@ -97,7 +76,7 @@ namespace Belvara.DAL.Database.Writer
     }
 
     /// <summary>Inserts bank connections with every column of their table.</summary>
-    public class SqlBankverbindungWriter : SqlWriter, IBankverbindungWriter
+    public class SqlBankverbindungWriter : SqlDalObject, IBankverbindungWriter
     {
         private readonly NebenbuecherTyp nebenbuecherTyp;
 
@@ -126,7 +105,7 @@ namespace Belvara.DAL.Database.Writer
     /// Writes a voucher: takes the next number of the number range, inserts its bookings and
     /// lowers the balance of each open item paid by an open-item booking.
     /// </summary>
-    public class SqlBelegWriter : SqlWriter, IBelegWriter
+    public class SqlBelegWriter : SqlDalObject, IBelegWriter
     {
         public SqlBelegWriter(DbAccess.DbAccess dbAccess) : base(dbAccess)
         {
