@@ -1,4 +1,6 @@
+using Belvara.Business.Domain;
 using Belvara.Components;
+using Belvara.Components.Filter;
 using Belvara.DAL.DbAccess;
 using System.IO;
 using Xunit;
@@ -32,6 +34,21 @@ namespace BelvaraData.Tests
                 Assert.True(zweite.TryGetExclusiveLock((ExclusiveLockType)2));
                 erste.ReleaseExclusiveLock((ExclusiveLockType)1);
                 Assert.True(zweite.TryGetExclusiveLock((ExclusiveLockType)1));
+            }
+        }
+
+        [Fact]
+        public void PreviousYearsMandate_IsOpenedFromTheSettings_OrIsNullWithoutIt()
+        {
+            using (var dbAccess = DbAccessFactory.CreateDbAccess(fixture.Mandant))
+            {
+                var einstellungen = DalObjectFactory.CreateEinstellungFinder(dbAccess).FindAll();
+                using (var vorjahr = dbAccess.CreateDbAccessVorjahresMandant(einstellungen))
+                {
+                    Assert.Equal(2025, vorjahr.MandateConfiguration.MandateFiscalYear);
+                    Assert.Equal(5, DalObjectFactory.CreateBuchungFinder(vorjahr).FindAll(new Filter()).Count);
+                }
+                Assert.Null(dbAccess.CreateDbAccessVorjahresMandant(new Einstellungen()));
             }
         }
     }

@@ -1,6 +1,8 @@
 using Belvara.Components;
 using Belvara.Components.Configuration.Mandate;
 using Belvara.Components.Database;
+using Belvara.Components.Filter;
+using System.Data.Common;
 
 namespace Belvara.DAL.SqlGenerator
 {
@@ -15,6 +17,12 @@ namespace Belvara.DAL.SqlGenerator
 
         /// <summary>FieldList followed by the table's record ID column.</summary>
         string FieldListWithRecordId(IDbColumnProvider columnProvider);
+
+        /// <summary>
+        /// The filter's active criteria that have a column in the table, as conditions joined by
+        /// "and" (without "where"; empty for none), with their values as parameters.
+        /// </summary>
+        void WhereEqualsFilter(IFilter filter, IDbTableNameProvider tableNameProvider, out string whereClause, out DbParameter[] parameters);
     }
 
     /// <summary>Creates the SQL generator of a database system.</summary>

@@ -137,41 +137,12 @@ namespace Belvara.DAL.Database.Finder
         {
         }
 
-        /// <summary>
-        /// The active criteria become a parameterised where-clause: date and fixation number as
-        /// ranges (a null end is open; the date's end excluded), the tax rate as a range or, given as an empty text, as
-        /// "has a tax rate", the VAT down-payment flag as a value. Other criteria do not restrict bookings.
-        /// </summary>
+        /// <summary>The bookings that meet the filter's booking criteria (see ISqlGenerator.WhereEqualsFilter).</summary>
         public List<Buchung> FindAll(IFilter filter)
         {
-            var where = new List<string>();
-            var parameters = new List<object>();
-            foreach (var criteria in filter.CriteriaList.Where(c => c.IstAktiv))
-            {
-                var range = criteria.ToValueRangeCriteria();
-                switch ((FilterBuchungCriteriaID)criteria.CriteriaID)
-                {
-                    case FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon:
-                        // The UTC bounds of a date range exclude their end (DateRange.GetReweDatesUTC).
-                        AddRange(where, parameters, "m_Date", range, "<");
-                        break;
-                    case FilterBuchungCriteriaID.MwstFixierung:
-                        AddRange(where, parameters, "m_MwstFix", range);
-                        break;
-                    case FilterBuchungCriteriaID.SteuersatzID:
-                        if (string.IsNullOrEmpty(range.VonWert as string) && string.IsNullOrEmpty(range.BisWert as string))
-                            where.Add("m_TaxId <> ''");
-                        else
-                            AddRange(where, parameters, "m_TaxId", range);
-                        break;
-                    case FilterBuchungCriteriaID.MwstAkonto:
-                        where.Add("m_MwstAkonto = @p" + parameters.Count / 2);
-                        parameters.Add("@p" + parameters.Count / 2);
-                        parameters.Add(range.VonWert);
-                        break;
-                }
-            }
-            return Find(where.Count == 0 ? string.Empty : " where " + string.Join(" and ", where), parameters.ToArray());
+            DbAccess.SqlGenerator.WhereEqualsFilter(filter, new DbTableNameProvider(new DbTableProperties(DbTableType.Buchung), DbAccess.SqlGenerator), out var where, out var filterParameters);
+            return Find(where.Length == 0 ? string.Empty : " where " + where,
+                filterParameters.SelectMany(p => new object[] { p.ParameterName, p.Value }).ToArray());
         }
 
         public List<Buchung> FindByPkID(int pkID)
@@ -182,20 +153,6 @@ namespace Belvara.DAL.Database.Finder
         public List<Buchung> FindByBelegNummer(int belegNummer)
         {
             return Find(" where m_BelegNr = @BelegNr", "@BelegNr", belegNummer);
-        }
-
-        private static void AddRange(List<string> where, List<object> parameters, string column, ValueRangeCriteria range, string bisOperator = "<=")
-        {
-            foreach (var end in new[] { new { Wert = range.VonWert, Op = ">=" }, new { Wert = range.BisWert, Op = bisOperator } })
-            {
-                if (end.Wert != null)
-                {
-                    string name = "@p" + parameters.Count / 2;
-                    where.Add(column + " " + end.Op + " " + name);
-                    parameters.Add(name);
-                    parameters.Add(end.Wert);
-                }
-            }
         }
 
         private List<Buchung> Find(string where, params object[] parameters)

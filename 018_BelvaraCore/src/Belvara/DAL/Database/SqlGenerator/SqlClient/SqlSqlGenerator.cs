@@ -1,6 +1,12 @@
+using Belvara.Business.Domain;
+using Belvara.Components;
 using Belvara.Components.Configuration.Mandate;
 using Belvara.Components.Database;
+using Belvara.Components.Filter;
 using Belvara.DAL.SqlGenerator;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Data.SqlClient;
 using System.Linq;
 
 namespace Belvara.DAL.Database.SqlGenerator.SqlClient
@@ -37,6 +43,55 @@ namespace Belvara.DAL.Database.SqlGenerator.SqlClient
         public string FieldListWithRecordId(IDbColumnProvider columnProvider)
         {
             return FieldList(columnProvider) + ", " + TableName(columnProvider.TableProperties) + ".[" + TableNameManager.RecordIdColumn + "]";
+        }
+
+        /// <summary>The booking criteria and the columns of the booking table they restrict.</summary>
+        private static readonly Dictionary<FilterBuchungCriteriaID, string> BuchungColumns = new Dictionary<FilterBuchungCriteriaID, string>
+        {
+            { FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon, "m_Date" },
+            { FilterBuchungCriteriaID.SteuersatzID, "m_TaxId" },
+            { FilterBuchungCriteriaID.MwstAkonto, "m_MwstAkonto" },
+            { FilterBuchungCriteriaID.MwstFixierung, "m_MwstFix" },
+        };
+
+        /// <summary>
+        /// Ranges: a null end is open; the booking date's end is excluded (the UTC bounds of
+        /// DateRange.GetReweDatesUTC). A tax-rate criterion with empty texts means "has a tax rate".
+        /// </summary>
+        public void WhereEqualsFilter(IFilter filter, IDbTableNameProvider tableNameProvider, out string whereClause, out DbParameter[] parameters)
+        {
+            var conditions = new List<string>();
+            var parameterList = new List<DbParameter>();
+            if (tableNameProvider.TableProperties.TableType == DbTableType.Buchung)
+            {
+                foreach (var criteria in filter.CriteriaList.Where(c => c.IstAktiv))
+                {
+                    if (!BuchungColumns.TryGetValue((FilterBuchungCriteriaID)criteria.CriteriaID, out var column))
+                    {
+                        continue;
+                    }
+                    column = tableNameProvider.TableName + "." + column;
+                    var range = criteria.ToValueRangeCriteria();
+                    if ((FilterBuchungCriteriaID)criteria.CriteriaID == FilterBuchungCriteriaID.SteuersatzID
+                        && string.IsNullOrEmpty(range.VonWert as string) && string.IsNullOrEmpty(range.BisWert as string))
+                    {
+                        conditions.Add(column + " <> ''");
+                        continue;
+                    }
+                    string bisOperator = (FilterBuchungCriteriaID)criteria.CriteriaID == FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon ? " < " : " <= ";
+                    foreach (var ende in new[] { new { Wert = range.VonWert, Operator = " >= " }, new { Wert = range.BisWert, Operator = bisOperator } })
+                    {
+                        if (ende.Wert != null)
+                        {
+                            string name = "@filter" + parameterList.Count;
+                            conditions.Add(column + ende.Operator + name);
+                            parameterList.Add(new SqlParameter(name, ende.Wert));
+                        }
+                    }
+                }
+            }
+            whereClause = string.Join(" and ", conditions);
+            parameters = parameterList.ToArray();
         }
     }
 }
