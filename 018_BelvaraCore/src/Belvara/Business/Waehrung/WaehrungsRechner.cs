@@ -28,7 +28,7 @@ namespace Belvara.Business.Waehrung
     }
 
     /// <summary>A conversion at one rate (lead-currency units per foreign unit), rounded to 0.01.</summary>
-    public class KursUmrechnung
+    public partial class KursUmrechnung
     {
         public KursUmrechnung(decimal kurs, bool inLeitwaehrung)
         {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace Belvara.DAL.Finder
 {
     /// <summary>Bank statements with their lines and payment details, and the internal banks.</summary>
-    public interface IKontoauszugFinder
+    public partial interface IKontoauszugFinder
     {
         List<KontoauszugPositionDetail> FindDetailsByIDs(IEnumerable<string> positionDetailIDs);
         KontoauszugPosition FindPosition(string positionID);
@@ -13,13 +13,13 @@ namespace Belvara.DAL.Finder
         InterneBank FindInterneBank(string interneBankID);
     }
 
-    public interface IZahlungsbedingungFinder
+    public partial interface IZahlungsbedingungFinder
     {
         /// <summary>The terms of payment, or null.</summary>
         Zahlungsbedingung FindByZahlungsbedingungID(int zahlungsbedingungID);
     }
 
-    public interface IWaehrungskursFinder
+    public partial interface IWaehrungskursFinder
     {
         /// <summary>The rate (lead-currency units per foreign unit) valid on the date: the latest rate on or before it; null when there is none.</summary>
         decimal? FindKurs(string waehrungKuerzel, DateTime datum);

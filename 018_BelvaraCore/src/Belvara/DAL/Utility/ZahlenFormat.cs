@@ -3,7 +3,7 @@ using System.Globalization;
 namespace Belvara.DAL.Utility
 {
     /// <summary>Swiss number formats of amounts (1'234.50) and percentages (8.10).</summary>
-    public class ZahlenFormat
+    public partial class ZahlenFormat
     {
         public ZahlenFormat()
         {

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace Belvara.DAL.Database.Finder
 {
-    public class SqlKontoauszugFinder : SqlFinder, IKontoauszugFinder
+    public partial class SqlKontoauszugFinder : SqlFinder, IKontoauszugFinder
     {
         public SqlKontoauszugFinder(DbAccess.DbAccess dbAccess) : base(dbAccess)
         {
@@ -74,7 +74,7 @@ namespace Belvara.DAL.Database.Finder
         }
     }
 
-    public class SqlZahlungsbedingungFinder : SqlFinder, IZahlungsbedingungFinder
+    public partial class SqlZahlungsbedingungFinder : SqlFinder, IZahlungsbedingungFinder
     {
         public SqlZahlungsbedingungFinder(DbAccess.DbAccess dbAccess) : base(dbAccess)
         {
@@ -95,7 +95,7 @@ namespace Belvara.DAL.Database.Finder
         }
     }
 
-    public class SqlWaehrungskursFinder : SqlFinder, IWaehrungskursFinder
+    public partial class SqlWaehrungskursFinder : SqlFinder, IWaehrungskursFinder
     {
         public SqlWaehrungskursFinder(DbAccess.DbAccess dbAccess) : base(dbAccess)
         {
