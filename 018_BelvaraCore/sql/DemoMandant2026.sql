@@ -11,11 +11,20 @@ INSERT INTO Einstellung (m_Section, m_Key, m_Value) VALUES
 
 INSERT INTO Konto (m_KtoId, m_Descr, m_KtoTyp, m_CurId, m_TaxId) VALUES
  ('1020', 'Bank', 1, '', ''), ('1100', 'Debitoren', 1, '', ''), ('1170', 'Vorsteuer', 1, '', ''),
- ('2000', 'Kreditoren', 2, '', ''), ('2200', 'Geschuldete MWST', 2, '', ''),
+ ('2000', 'Kreditoren', 2, '', ''), ('2200', 'Geschuldete MWST', 2, '', ''), ('2800', 'Eigenkapital', 2, '', ''),
  ('3200', 'Warenertrag', 4, '', 'V81'), ('3400', 'Dienstleistungsertrag', 4, '', 'V26'),
  ('3090', 'Skonti', 4, '', 'V81'), ('3091', 'Erloesminderungen', 4, '', ''),
  ('4200', 'Warenaufwand', 3, '', 'VS81'), ('6000', 'Raumaufwand', 3, '', ''),
  ('K100', 'Verkauf', 5, '', ''), ('K200', 'Verwaltung', 5, '', '');
+UPDATE Konto SET m_Vortrag = 50000, m_SaldoVJ = 50000 WHERE m_KtoId = '1020';
+UPDATE Konto SET m_Vortrag = -50000, m_SaldoVJ = -50000 WHERE m_KtoId = '2800';
+INSERT INTO Kontenplan (m_KplId, m_Pos, m_Stufe, m_Typ, m_KtoId, m_Descr, m_Fixpunkt) VALUES
+ (1, 1, 0, 18, '', 'Bilanz', 1), (1, 2, 1, 0, '', 'Aktiven', 0), (1, 3, 2, 1, '1020', '', 0), (1, 4, 2, 1, '1100', '', 0),
+ (1, 5, 2, 1, '1170', '', 0), (1, 6, 1, 0, '', 'Passiven', 0), (1, 7, 2, 1, '2000', '', 0), (1, 8, 2, 1, '2200', '', 0),
+ (1, 9, 2, 1, '2800', '', 0), (1, 10, 0, 18, '', 'Erfolgsrechnung', 2), (1, 11, 1, 0, '', 'Ertrag', 0), (1, 12, 2, 1, '3200', '', 0),
+ (1, 13, 2, 1, '3400', '', 0), (1, 14, 2, 1, '3090', '', 0), (1, 15, 2, 1, '3091', '', 0), (1, 16, 1, 0, '', 'Aufwand', 0),
+ (1, 17, 2, 1, '4200', '', 0), (1, 18, 2, 1, '6000', '', 0), (1, 19, 1, 0, '', 'Kostenstellen', 0), (1, 20, 2, 1, 'K100', '', 0),
+ (1, 21, 2, 1, 'K200', '', 0);
 
 INSERT INTO Steuersatz (m_TaxId, m_Descr, m_Rate, m_BuchText, m_KtoId) VALUES
  ('V81', 'Umsatzsteuer 8.1%', 0.081, 'MWST $0', '2200'), ('V26', 'Umsatzsteuer 2.6%', 0.026, 'MWST $0', '2200'),

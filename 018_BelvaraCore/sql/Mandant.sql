@@ -7,7 +7,15 @@ CREATE TABLE Einstellung (m_Section nvarchar(40) NOT NULL, m_Key nvarchar(60) NO
 
 DROP TABLE IF EXISTS Konto;
 CREATE TABLE Konto (m_KtoId nvarchar(20) NOT NULL PRIMARY KEY, m_Descr nvarchar(60) NOT NULL DEFAULT (''), m_KtoTyp int NOT NULL,
-  m_CurId nvarchar(3) NOT NULL DEFAULT (''), m_TaxId nvarchar(10) NOT NULL DEFAULT (''));
+  m_CurId nvarchar(3) NOT NULL DEFAULT (''), m_TaxId nvarchar(10) NOT NULL DEFAULT (''), m_Vortrag decimal(19,2) NOT NULL DEFAULT (0),
+  m_VortragFW decimal(19,2) NOT NULL DEFAULT (0), m_SaldoVJ decimal(19,2) NOT NULL DEFAULT (0), m_DescrFW nvarchar(60) NOT NULL DEFAULT (''),
+  m_Secret bit NOT NULL DEFAULT (0), m_Raffen bit NOT NULL DEFAULT (0));
+
+-- The chart of accounts as a tree, rows in print order (m_Typ: KontenplanEintragTyp, m_Fixpunkt: FixpunktTyp).
+DROP TABLE IF EXISTS Kontenplan;
+CREATE TABLE Kontenplan (m_KplId int NOT NULL, m_Pos int NOT NULL, m_Stufe int NOT NULL, m_Typ int NOT NULL,
+  m_KtoId nvarchar(20) NOT NULL DEFAULT (''), m_Descr nvarchar(60) NOT NULL DEFAULT (''), m_Fixpunkt int NOT NULL DEFAULT (0),
+  PRIMARY KEY (m_KplId, m_Pos));
 
 DROP TABLE IF EXISTS Steuersatz;
 CREATE TABLE Steuersatz (m_TaxId nvarchar(10) NOT NULL PRIMARY KEY, m_Descr nvarchar(60) NOT NULL DEFAULT (''), m_Rate decimal(9,6) NOT NULL,

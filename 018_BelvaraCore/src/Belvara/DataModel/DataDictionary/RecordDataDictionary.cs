@@ -42,7 +42,7 @@ namespace Belvara.DataModel.DataDictionary
             { DbTableType.BankverbindungKredi, BankverbindungColumns },
             { DbTableType.V_EBanking_FreigegebenerAuftrag, new[]
                 { "m_lngID", "m_lngBelegID", "m_lngContractRightsID", "stampdate", "stampid", "Revision", "RevisionTimestamp", "RevisionInfoID" } },
-            { DbTableType.Konto, new[] { "m_KtoId", "m_Descr", "m_KtoTyp", "m_CurId", "m_TaxId" } },
+            { DbTableType.Konto, new[] { "m_KtoId", "m_Descr", "m_KtoTyp", "m_CurId", "m_TaxId", "m_Vortrag", "m_VortragFW", "m_SaldoVJ", "m_DescrFW", "m_Secret", "m_Raffen" } },
             { DbTableType.Buchung, new[] { "m_BelegNr", "m_Position", "m_BelegGruppe", "m_Date", "m_KtoId", "m_SollHaben", "m_BuchTyp", "m_Ursprung", "m_BuchText",
                 "m_Betrag", "m_Steuer", "m_BetragFW", "m_TaxId", "m_MwstFix", "m_MwstAkonto", "m_IsOp", "m_IsOpEntstehung", "m_OpId", "m_PkKey", "m_KstId" } },
             { DbTableType.Steuersatz, new[] { "m_TaxId", "m_Descr", "m_Rate", "m_PauschalRate", "m_Quote", "m_HatQuote", "m_IstNetto", "m_BuchText", "m_KtoId" } },
