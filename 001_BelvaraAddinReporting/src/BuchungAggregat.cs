@@ -2,7 +2,6 @@ using System;
 
 using Belvara.Addin.Reporting.Properties;
 using Belvara.Business;
-using Belvara.Component;
 using Belvara.DataModel;
 
 namespace Belvara.Addin.Reporting

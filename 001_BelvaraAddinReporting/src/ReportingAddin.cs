@@ -5,19 +5,15 @@ using System.Reflection;
 using Belvara.Components;
 using Belvara.Components.Addin;
 using Belvara.Components.Reporting;
-using Belvara.DAL.DataModel;
 using Belvara.DAL.Database;
 using Belvara.Addin.Reporting.Properties;
 using Belvara.Addin.Reporting.ReportData;
 using Belvara.Addin.Reporting.Query;
-using Belvara.Components.Replication;
 using Belvara.Addin.Reporting.Query.BuchungslisteGenerator;
 using Belvara.Addin.Reporting.Query.OPListe;
 using Belvara.Addin.Reporting.Query.KontenPlanGenerator;
 using Belvara.Addin.Reporting.Query.DebiKrediGenerator;
 using Belvara.Addin.Reporting.Query.KontoBuchungenGenerator;
-using Belvara.Addin.Reporting.Query.Schemata;
-using Logger = DravaLio.Logger;
 using Belvara.Addin.Reporting.Query.BuchungenGenerator;
 
 namespace Belvara.Addin.Reporting

@@ -1,4 +1,4 @@
-using ProcessDataCodeInterpreter;
+using static Belvara.Addin.Reporting.ReportData.ProcessDataCodeInterpreter;
 using Belvara.Addin.Reporting.Helper;
 using Belvara.Business.ExternalAddress;
 using Belvara.Components.Reporting;
@@ -60,7 +60,7 @@ namespace Belvara.Addin.Reporting.ReportData
 
         public override ProcessDataResult InterpretProcessDataCode(int code, string parameter)
         {
-            var processDataResult = ProcessDataResult.PseudoCode;
+            var processDataResult = ProcessDataResult.UnknownProcessDataCode;
             // Codes not in ProcessDataCode belong to other tables and are passed on to the
             // DataStore.
             if (Enum.IsDefined(typeof(ProcessDataCode), code) == false)
@@ -86,7 +86,7 @@ namespace Belvara.Addin.Reporting.ReportData
             switch ((ProcessDataCode)code)
             {
                 case ProcessDataCode.PseudoCode:
-                    processDataResult = ProcessDataResult.PseudoCode;
+                    processDataResult = ProcessDataResult.UnknownProcessDataCode;
                     break;
                 case ProcessDataCode.Adresse:
                     // Code 600 sends the value straight to the engine through the DataStore
@@ -94,7 +94,7 @@ namespace Belvara.Addin.Reporting.ReportData
                     Helper.Reporting.SendValueBack(DataStoreCallback, AdresseValue(parameter));
                     break;
                 default:
-                    processDataResult = ProcessDataResult.PseudoCode;
+                    processDataResult = ProcessDataResult.UnknownProcessDataCode;
                     break;
             }
             return processDataResult;

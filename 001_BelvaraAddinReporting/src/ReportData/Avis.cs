@@ -5,7 +5,6 @@ using Belvara.Business.Domain;
 using Belvara.Business.ExternalAddress;
 using Belvara.Components;
 using Belvara.Components.Reporting;
-using Belvara.DataModel.Business.Domain;
 using Belvara.DAL.DbAccess;
 using Belvara.DAL.Finder;
 using System;
@@ -282,7 +281,7 @@ namespace Belvara.Addin.Reporting.ReportData
 
             // callbackValue is a new, unsent instance, so this log line does not show the value
             // that was sent by Print.
-            logger.Debug($"Result code: {result}({(int) result}), Value: " +  ((callbackValue.Type == CallbackValue.ValueType.String) ? callbackValue.ValueString: callbackValue.ValueZahl.ToString()));
+            logger.Debug($"Result code: {result}({(int) result}), Value: " +  ((callbackValue.Type == CallbackValue.DataType.Type_String) ? callbackValue.ValueString: callbackValue.ValueZahl.ToString()));
             return result;
         }
 
@@ -314,8 +313,8 @@ namespace Belvara.Addin.Reporting.ReportData
                 var einstellungenFinder = DalObjectFactory.CreateEinstellungFinder(dbAccess);
                 var kontoFinder = DalObjectFactory.CreateKontoFinder(dbAccess);
                 var zahlungslaufFinder = DalObjectFactory.CreateZahlungslaufFinder(dbAccess, NebenbuecherTyp.Kreditoren);
-                var personenkontoFinder = DalObjectFactory.CreatePersonenkontoFinder(dbAccess, DbTableType.Debitor);
-                var offenerPostenFinder = DalObjectFactory.CreateOffenerPostenFinder(dbAccess, DbTableType.DebitorOp);
+                var personenkontoFinder = DalObjectFactory.CreatePersonenkontoFinder(dbAccess, DbTableType.PersonenkontoDebitor);
+                var offenerPostenFinder = DalObjectFactory.CreateOffenerPostenFinder(dbAccess, DbTableType.OffenerPostenDebitor);
 
                 var settings = einstellungenFinder.FindAll();
                 var externeAdresseFinder = DalObjectFactory.CreateExterneAdresseFinder(dbAccess, settings);

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Belvara.Business.Domain;
-using Belvara.DAL.ReportService;
 using Belvara.Components.Reporting;
 using Belvara.DAL.Database;
 using Belvara.DAL.DbAccess;
-using Belvara.Business.Queries;
 using Belvara.Components;
 
 namespace Belvara.Addin.Reporting.ReportData

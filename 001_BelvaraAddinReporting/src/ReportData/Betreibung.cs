@@ -6,11 +6,21 @@ namespace Belvara.Addin.Reporting.ReportData
     using System.Linq;
     using Belvara.Addin.Reporting.Helper;
     using Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes;
-    using Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes.Global;
+    using static Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes.Global;
     using Belvara.Addin.Reporting.ReportData.Aggregate;
 
     internal class Betreibung : ReportDataBase<BetreibungAggregat>
     {
+        public override void SetSortingBy(string sortField)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override bool SetPositionByChild(IReportData reportData)
+        {
+            throw new NotSupportedException();
+        }
+
         private ReportOptions reportOptions;
 
         private DataStore dataStore;
@@ -41,7 +51,7 @@ namespace Belvara.Addin.Reporting.ReportData
         {
             // Codes outside ProcessDataCode suppress the current dataset and are never
             // interpreted.
-            Components.Reporting.ProcessDataResult result = Components.Reporting.ProcessDataResult.SuppressCurrentDataset;
+            Components.Reporting.ProcessDataResult result = Components.Reporting.ProcessDataResult.UnknownProcessDataCode;
 
             if (Enum.IsDefined(typeof(ProcessDataCode), code))
             {
@@ -87,13 +97,13 @@ namespace Belvara.Addin.Reporting.ReportData
         /// </summary>
         private Components.Reporting.ProcessDataResult InterpretDataCode(int code, string parameter)
         {
-            Components.Reporting.ProcessDataResult result = Components.Reporting.ProcessDataResult.EOF;
+            Components.Reporting.ProcessDataResult result = Components.Reporting.ProcessDataResult.Successful;
 
             // Without a current record, every code answers DataSourceChanged, before any parameter
             // is read.
             if (this.Current == null)
             {
-                result = Components.Reporting.ProcessDataResult.DataSourceChanged;
+                result = Components.Reporting.ProcessDataResult.FalseConditionalBlock;
                 return result;
             }
 
@@ -105,97 +115,97 @@ namespace Belvara.Addin.Reporting.ReportData
                 case ProcessDataCode.PseudoCode:
 
                     // Dieser Code wird benötigt um einen Recap in den Kopfbereich einfügen zu können
-                    result = Components.Reporting.ProcessDataResult.SuppressCurrentDataset;
+                    result = Components.Reporting.ProcessDataResult.UnknownProcessDataCode;
 
                     break;
 
                 case ProcessDataCode.ShowAdresse:
-                    result = Components.Reporting.ProcessDataResult.DataSourceChanged;
+                    result = Components.Reporting.ProcessDataResult.FalseConditionalBlock;
 
                     // The stored EOF flag is inverted here: a false flag answers EOF. Codes 84,
                     // 86, 92 and 96 read the flag the same way.
-                    if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary<DataStore.DictionaryKey>(DataStore.DictionaryKey.EOF)))
+                    if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.EOF)))
                     {
-                        result = Components.Reporting.ProcessDataResult.EOF;
+                        result = Components.Reporting.ProcessDataResult.Successful;
                     }
 
                     break;
 
                 case ProcessDataCode.ShowAdresse2:
-                    result = Components.Reporting.ProcessDataResult.DataSourceChanged;
+                    result = Components.Reporting.ProcessDataResult.FalseConditionalBlock;
 
                     // This is checked only on the first item of a personal account, so later items
                     // always answer DataSourceChanged.
                     if (this.Current.FirstData)
                     {
-                        if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary<DataStore.DictionaryKey>(DataStore.DictionaryKey.EOF)))
+                        if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.EOF)))
                         {
-                            result = Components.Reporting.ProcessDataResult.EOF;
+                            result = Components.Reporting.ProcessDataResult.Successful;
                         }
                     }
 
                     break;
 
                 case ProcessDataCode.LetztesElementEinesPK:
-                    result = Components.Reporting.ProcessDataResult.DataSourceChanged;
+                    result = Components.Reporting.ProcessDataResult.FalseConditionalBlock;
 
                     // This is checked only on the last item of a personal account.
                     if (this.Current.LastData)
                     {
-                        if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary<DataStore.DictionaryKey>(DataStore.DictionaryKey.EOF)))
+                        if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.EOF)))
                         {
-                            result = Components.Reporting.ProcessDataResult.EOF;
+                            result = Components.Reporting.ProcessDataResult.Successful;
                         }
                     }
 
                     break;
 
                 case ProcessDataCode.RecapFlag:
-                    result = Components.Reporting.ProcessDataResult.DataSourceChanged;
+                    result = Components.Reporting.ProcessDataResult.FalseConditionalBlock;
 
-                    if (Convert.ToBoolean(this.dataStore.GetValueOfDictionary<DataStore.DictionaryKey>(DataStore.DictionaryKey.Recap)))
+                    if (Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.Recap)))
                     {
-                        result = Components.Reporting.ProcessDataResult.EOF;
+                        result = Components.Reporting.ProcessDataResult.Successful;
                     }
 
                     break;
 
                 case ProcessDataCode.Sprachcode:
-                    result = Components.Reporting.ProcessDataResult.DataSourceChanged;
+                    result = Components.Reporting.ProcessDataResult.FalseConditionalBlock;
 
                     // The comparison is ordinal and case-sensitive. A null parameter never
                     // matches.
                     if (this.Current.Sprachcode.Equals(parameter))
                     {
-                        result = Components.Reporting.ProcessDataResult.EOF;
+                        result = Components.Reporting.ProcessDataResult.Successful;
                     }
 
                     break;
 
                 case ProcessDataCode.BetreibungUndMahnung:
-                    result = Components.Reporting.ProcessDataResult.DataSourceChanged;
+                    result = Components.Reporting.ProcessDataResult.FalseConditionalBlock;
 
-                    if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary<DataStore.DictionaryKey>(DataStore.DictionaryKey.EOF)))
+                    if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.EOF)))
                     {
-                        result = Components.Reporting.ProcessDataResult.EOF;
+                        result = Components.Reporting.ProcessDataResult.Successful;
                     }
 
                     break;
 
                 case ProcessDataCode.OPStehtNichtZurBetreibungAn:
-                    result = Components.Reporting.ProcessDataResult.DataSourceChanged;
+                    result = Components.Reporting.ProcessDataResult.FalseConditionalBlock;
 
                     // In diesem Bericht kommen nur OP zur ausgabe, die zurBetreibgung vorgesehen sind
                     break;
 
                 case ProcessDataCode.OPMitUndOhneBetreibung:
-                    result = Components.Reporting.ProcessDataResult.DataSourceChanged;
+                    result = Components.Reporting.ProcessDataResult.FalseConditionalBlock;
 
                     // Above the threshold the answer is EOF. At or below it the answer stays
                     // DataSourceChanged.
                     if (this.Current.Mathnstufe > cSchwelleZwischenMahnungUndBetreibung)
                     {
-                        result = Components.Reporting.ProcessDataResult.EOF;
+                        result = Components.Reporting.ProcessDataResult.Successful;
                     }
 
                     break;
@@ -203,40 +213,40 @@ namespace Belvara.Addin.Reporting.ReportData
                 case ProcessDataCode.OPFuerBetreibungKursiv:
 
                     // Wenn die Mahnstufe höher als 3 ist soll die Schrift kursiv dargestellt werden
-                    result = Components.Reporting.ProcessDataResult.EOF;
+                    result = Components.Reporting.ProcessDataResult.Successful;
 
                     if (this.Current.Mathnstufe > cSchwelleZwischenMahnungUndBetreibung)
                     {
-                        result = Components.Reporting.ProcessDataResult.DataSourceChanged;
+                        result = Components.Reporting.ProcessDataResult.FalseConditionalBlock;
                     }
 
                     break;
 
                 case ProcessDataCode.UeberfaelligeOP:
 
-                    result = Components.Reporting.ProcessDataResult.DataSourceChanged;
+                    result = Components.Reporting.ProcessDataResult.FalseConditionalBlock;
 
                     // EOF comes back only when the item is above the threshold and the stored EOF
                     // flag is false. Both conditions must hold.
                     if (this.Current.Mathnstufe > cSchwelleZwischenMahnungUndBetreibung)
                     {
-                        if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary<DataStore.DictionaryKey>(DataStore.DictionaryKey.EOF)))
+                        if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.EOF)))
                         {
-                            result = Components.Reporting.ProcessDataResult.EOF;
+                            result = Components.Reporting.ProcessDataResult.Successful;
                         }
                     }
 
                     break;
 
                 case ProcessDataCode.Code97:
-                    result = Components.Reporting.ProcessDataResult.EOF;
+                    result = Components.Reporting.ProcessDataResult.Successful;
                     break;
 
                 case ProcessDataCode.RecapSumme:
                     // The sum always comes from the first recap element, whatever the current
                     // record is.
                     cbv.ValueZahl = this.dataStore.GetRecapElement(0).TotalBetrag;
-                    Reporting.SendValueBack(this.DataStoreCallback, cbv);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, cbv);
 
                     break;
 
@@ -253,7 +263,7 @@ namespace Belvara.Addin.Reporting.ReportData
                         cbv.ValueZahl = this.Current.Saldo;
                     }
 
-                    Reporting.SendValueBack(this.DataStoreCallback, cbv);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, cbv);
 
                     break;
 
@@ -264,19 +274,19 @@ namespace Belvara.Addin.Reporting.ReportData
                         .ToLocalTime()
                         .ToString(CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern);
 
-                    Reporting.SendValueBack(this.DataStoreCallback, cbv);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, cbv);
 
                     break;
 
                 case ProcessDataCode.AnzahlPersonenkonti:
                     cbv.ValueString = this.GetAnzahl(code, parameter).ToString();
-                    Reporting.SendValueBack(this.DataStoreCallback, cbv);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, cbv);
 
                     break;
 
                 case ProcessDataCode.SpracheMahntextLundL:
                     cbv.ValueString = this.Current.Sprachcode;
-                    Reporting.SendValueBack(this.DataStoreCallback, cbv);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, cbv);
 
                     break;
 
@@ -293,24 +303,24 @@ namespace Belvara.Addin.Reporting.ReportData
                         cbv.ValueString = $@"{(mahnstufe > 2 ? mahnstufe + 1 : mahnstufe)}. {parameter?.Replace(".", string.Empty)}";
                     }
 
-                    Reporting.SendValueBack(this.DataStoreCallback, cbv);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, cbv);
                     break;
 
                 case ProcessDataCode.PKNr:
                     cbv.ValueString = this.Current.PkID.ToString();
-                    Reporting.SendValueBack(this.DataStoreCallback, cbv);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, cbv);
 
                     break;
 
                 case ProcessDataCode.OPNr:
                     cbv.ValueString = this.Current.OpId.ToString();
-                    Reporting.SendValueBack(this.DataStoreCallback, cbv);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, cbv);
 
                     break;
 
                 case ProcessDataCode.Text:
                     cbv.ValueString = this.Current.BuchungsText;
-                    Reporting.SendValueBack(this.DataStoreCallback, cbv);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, cbv);
 
                     break;
 
@@ -319,7 +329,7 @@ namespace Belvara.Addin.Reporting.ReportData
                         .ToLocalTime()
                         .ToString(CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern);
 
-                    Reporting.SendValueBack(this.DataStoreCallback, cbv);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, cbv);
                     break;
 
                 case ProcessDataCode.Rechnungsbetrag:
@@ -327,18 +337,18 @@ namespace Belvara.Addin.Reporting.ReportData
                     // currency flag chooses the column.
                     cbv = this.RechnungsBetragValue(parameter, this.Current.IstFremdwaehrung);
 
-                    Reporting.SendValueBack(this.DataStoreCallback, cbv);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, cbv);
 
                     break;
 
                 case ProcessDataCode.Firmenbezeichnung:
                     cbv.ValueString = this.Current.PkBezeichnung;
-                    Reporting.SendValueBack(this.DataStoreCallback, cbv);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, cbv);
                     break;
 
                 case ProcessDataCode.Waehrung:
                     cbv.ValueString = this.Current.Waehrung;
-                    Reporting.SendValueBack(this.DataStoreCallback, cbv);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, cbv);
                     break;
 
                 default:

@@ -7,7 +7,6 @@ using Belvara.Business.Domain;
 using Belvara.Components;
 using Belvara.Components.Reporting;
 using Belvara.Components.Filter;
-using Belvara.Tables;
 using Belvara.DAL;
 using Belvara.DAL.DbAccess;
 using Belvara.DAL.Database;
@@ -44,7 +43,7 @@ namespace Belvara.Addin.Reporting.ReportData
         {
             this.dbAccess = dbAccess;
 
-            const DbTableType dbTableType = DbTableType.BuchungsTabelle;
+            const DbTableType dbTableType = DbTableType.Buchung;
             IBuchungFinder buchungFinder = DalObjectFactory.CreateBuchungFinder(dbAccess, dbTableType);
             buchungFinder.ColumnProvider = new DbColumnProvider(dbTableType, resultSetFieldList);
             IEnumerable<Buchung> buchungen = buchungFinder.FindOPBuchungen(filter, opBuchungTyp);
@@ -101,7 +100,7 @@ namespace Belvara.Addin.Reporting.ReportData
         {
             bool isDataLoaded = true;
 
-            const DbTableType dbTableType = DbTableType.BuchungsTabelle;
+            const DbTableType dbTableType = DbTableType.Buchung;
             IBuchungFinder buchungFinder = DalObjectFactory.CreateBuchungFinder(dbAccess, dbTableType);
             Records = buchungFinder.FindAll();
 
@@ -118,7 +117,7 @@ namespace Belvara.Addin.Reporting.ReportData
         {
             bool isDataLoaded = true;
 
-            const DbTableType dbTableType = DbTableType.BuchungsTabelle;
+            const DbTableType dbTableType = DbTableType.Buchung;
             IBuchungFinder buchungFinder = DalObjectFactory.CreateBuchungFinder(dbAccess, dbTableType);
             Records = buchungFinder.FindAll(filter);
 
@@ -137,7 +136,7 @@ namespace Belvara.Addin.Reporting.ReportData
         public bool LoadOPGegenBuchungen(DbAccess dbAccess, NebenbuecherTyp nebenbuecherTyp, List<int> belegIDList, bool isFaktura, string[] resultSetFieldList)
         {
             bool isDataLoaded = true;
-            const DbTableType dbTableType = DbTableType.BuchungsTabelle;
+            const DbTableType dbTableType = DbTableType.Buchung;
             IBuchungFinder buchungFinder = DalObjectFactory.CreateBuchungFinder(dbAccess, dbTableType);
             buchungFinder.ColumnProvider = new DbColumnProvider(dbTableType, resultSetFieldList);
 
@@ -159,7 +158,7 @@ namespace Belvara.Addin.Reporting.ReportData
         public bool LoadKostenstelleBuchungen(DbAccess dbAccess, NebenbuecherTyp nebenbuecherTyp, List<int> belegIDList, string[] resultSetFieldList)
         {
             bool isDataLoaded = true;
-            const DbTableType dbTableType = DbTableType.BuchungsTabelle;
+            const DbTableType dbTableType = DbTableType.Buchung;
             IBuchungFinder buchungFinder = DalObjectFactory.CreateBuchungFinder(dbAccess, dbTableType);
             buchungFinder.ColumnProvider = new DbColumnProvider(dbTableType, resultSetFieldList);
 
@@ -179,7 +178,7 @@ namespace Belvara.Addin.Reporting.ReportData
         public bool LoadSteuerBuchungen(DbAccess dbAccess, NebenbuecherTyp nebenbuecherTyp, List<int> belegIDList, string[] resultSetFieldList)
         {
             bool isDataLoaded = true;
-            const DbTableType dbTableType = DbTableType.BuchungsTabelle;
+            const DbTableType dbTableType = DbTableType.Buchung;
             IBuchungFinder buchungFinder = DalObjectFactory.CreateBuchungFinder(dbAccess, dbTableType);
             buchungFinder.ColumnProvider = new DbColumnProvider(dbTableType, resultSetFieldList);
 
@@ -195,7 +194,7 @@ namespace Belvara.Addin.Reporting.ReportData
         public bool LoadSteuerbuchungenMitSteuersatz(DbAccess dbAccess, IFilter filter, bool istPlausibilisierung)
         {
             bool isDataLoaded = true;
-            const DbTableType dbTableType = DbTableType.BuchungsTabelle;
+            const DbTableType dbTableType = DbTableType.Buchung;
             IBuchungFinder buchungFinder = DalObjectFactory.CreateBuchungFinder(dbAccess, dbTableType);
             if (filter == null)
             {
@@ -224,7 +223,7 @@ namespace Belvara.Addin.Reporting.ReportData
             // Only the document number, key and open-item id are loaded, so other Buchung fields
             // of these records are not filled from the database.
             List<String> neededFields = new List<string>() {"beleg", "PkKey", "OpId" };
-            buchungFinder.ColumnProvider = new DbColumnProvider(DbTableType.BuchungsTabelle, neededFields.ToArray());
+            buchungFinder.ColumnProvider = new DbColumnProvider(DbTableType.Buchung, neededFields.ToArray());
 
             Records = buchungFinder.FindOPBuchungenFromBelegIdList(belegIDList);
             return isDataLoaded;
@@ -273,7 +272,7 @@ namespace Belvara.Addin.Reporting.ReportData
             // Passed as null, so FindByPkID runs without an additional filter.
             IFilter filter = null;
 
-            const DbTableType dbTableType = DbTableType.BuchungsTabelle;
+            const DbTableType dbTableType = DbTableType.Buchung;
 
             IBuchungFinder buchungFinder = DalObjectFactory.CreateBuchungFinder(dbAccess, dbTableType);
             IEnumerable<Buchung> allBuchungen = buchungFinder.FindByPkID(filter, PkID);
@@ -286,11 +285,11 @@ namespace Belvara.Addin.Reporting.ReportData
             // fixes the result before it is returned.
             if (IstKrediModus)
             {
-                aBuchung = aBuchung.Where(x => x.BuchungsUrsprung == BuchungsUrsprung.Aktiv).ToList();
+                aBuchung = aBuchung.Where(x => x.BuchungsUrsprung == BuchungsUrsprung.Kreditorenbuchhaltung).ToList();
             }
             else
             {
-                aBuchung = aBuchung.Where(x => x.BuchungsUrsprung == BuchungsUrsprung.Passiv).ToList();
+                aBuchung = aBuchung.Where(x => x.BuchungsUrsprung == BuchungsUrsprung.Debitorenbuchhaltung).ToList();
             }
 
             return aBuchung;
@@ -375,7 +374,7 @@ namespace Belvara.Addin.Reporting.ReportData
         #region public override ProcessDataResult InterpretProcessDataCode(int code, string parameter)
         public override ProcessDataResult InterpretProcessDataCode(int code, string parameter)
         {
-            var rc = ProcessDataResult.ErrorUnknownCode;
+            var rc = ProcessDataResult.UnknownProcessDataCode;
 
             // Falls der Wert nicht in ProcessDataCode definiert ist, rufe den Code im DataStore auf
             if (!Enum.IsDefined(typeof(ProcessDataCode), code))
@@ -394,7 +393,7 @@ namespace Belvara.Addin.Reporting.ReportData
 
         private ProcessDataResult InterpretDataCode(int code, string parameter)
         {
-            var reportDataResult = ProcessDataResult.Ok;
+            var reportDataResult = ProcessDataResult.Successful;
 
             switch ((ProcessDataCode)code)
             {
@@ -402,7 +401,7 @@ namespace Belvara.Addin.Reporting.ReportData
                 // as unknown here.
                 case ProcessDataCode.PseudoCode:
                     // Pseudocode
-                    reportDataResult = ProcessDataResult.ErrorUnknownCode;
+                    reportDataResult = ProcessDataResult.UnknownProcessDataCode;
                     break;
 
                 case ProcessDataCode.KontoNummer:
@@ -437,7 +436,7 @@ namespace Belvara.Addin.Reporting.ReportData
 
                 default:
                     // ungültiges ProcesDataCode gefunden
-                    reportDataResult = ProcessDataResult.ErrorUnknownCode;
+                    reportDataResult = ProcessDataResult.UnknownProcessDataCode;
                     break;
             }
 
@@ -647,7 +646,7 @@ namespace Belvara.Addin.Reporting.ReportData
             // here are not filled from the database.
             List<string> wunschFelder = new List<string>() {"RecId","beleg", "index" ,"konto" ,"date" ,"fixno" ,"taxfixno" ,"origin" ,"masktype" ,"buchtype" ,"fhaben" ,"firstBOP" ,"_origin" ,"locked" ,"invisible","isausbuchung","bNoFwKonto" ,"group" ,"code" ,"kstidx" ,"taxidx" ,"gkonto" ,"taxid" ,"amount" ,"tax" ,"fwamount" ,"text" ,"stampdate" ,"stampid" ,"OpId" ,"PkKey" ,"valdate" ,"taxdate" ,"DocId" ,"periodVon" ,"periodBis" ,"futGFNum" ,"GFNum" ,"isEntBng" ,"periodType" ,"roundType" ,"isAntizipative" ,"isRestored" ,"res" ,"lastuserchanged" };
 
-            const DbTableType dbTableType = DbTableType.BuchungsTabelle;
+            const DbTableType dbTableType = DbTableType.Buchung;
             IBuchungFinder buchungFinder = DalObjectFactory.CreateBuchungFinder(dbAccess, dbTableType);
             buchungFinder.ColumnProvider = new DbColumnProvider(dbTableType, wunschFelder.ToArray());
             IEnumerable<Buchung> buchung = buchungFinder.FindBelegeByOpID(opId);

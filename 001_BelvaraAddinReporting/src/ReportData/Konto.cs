@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Belvara.Business.Domain;
+using Belvara.Components;
 using Belvara.Components.Database;
 using Belvara.Components.Reporting;
 using Belvara.DAL.DbAccess;
@@ -94,7 +95,7 @@ namespace Belvara.Addin.Reporting.ReportData
 
         public override ProcessDataResult InterpretProcessDataCode(int code, string parameter)
         {
-            ProcessDataResult result = ProcessDataResult.NotInterpreted;
+            ProcessDataResult result = ProcessDataResult.UnknownProcessDataCode;
             // first try to let the base-class interpret the code, 
             // if that fails too try to interpret the code for this class
             if (!System.Enum.IsDefined(typeof(ProcessDataCode), code))
@@ -122,20 +123,20 @@ namespace Belvara.Addin.Reporting.ReportData
 
         private ProcessDataResult InterpretDataCode(int code, string parameter)
         {
-            ProcessDataResult result = ProcessDataResult.Ok;
+            ProcessDataResult result = ProcessDataResult.Successful;
             switch ((ProcessDataCode)code)
             {
                 case ProcessDataCode.PseudoCode:
-                    result = ProcessDataResult.NotInterpreted;
+                    result = ProcessDataResult.UnknownProcessDataCode;
                     break;
                 case ProcessDataCode.KontoNummer:          // 250
-                    Reporting.SendValueBack(DataStoreCallback, KontoNummerValue());
+                    Helper.Reporting.SendValueBack(DataStoreCallback, KontoNummerValue());
                     break;
                 case ProcessDataCode.FremdwaehrungKuerzel:          // 708
-                    Reporting.SendValueBack(DataStoreCallback, FremdwaehrungKuerzelValue());
+                    Helper.Reporting.SendValueBack(DataStoreCallback, FremdwaehrungKuerzelValue());
                     break;
                 default:
-                    result = ProcessDataResult.NotInterpreted;
+                    result = ProcessDataResult.UnknownProcessDataCode;
                     break;
             }
             return result;

@@ -1,5 +1,5 @@
 using log4net;
-using ProcessDataCodeInterpreter;
+using static Belvara.Addin.Reporting.ReportData.ProcessDataCodeInterpreter;
 using Belvara.Addin.Reporting.Helper;
 using Belvara.Addin.Reporting.Query.LiqplanGenerator;
 using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes;
@@ -11,6 +11,7 @@ using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Zahlungslauf;
 using Belvara.Components.Reporting;
 using Belvara.DAL.DbAccess;
 using System;
+using System.Linq;
 using System.Collections.Generic;
 
 namespace Belvara.Addin.Reporting.ReportData
@@ -112,14 +113,14 @@ namespace Belvara.Addin.Reporting.ReportData
         public bool CollectGeldKontenUebersichtsAbschnitt(GeldKontenDataContainer dataContainer)
         {
             bool ok = true;
-            records.AddRange(DataToAggregatMapper.GenUebersichtGeldkontenAbschnitt(dataContainer));
+            records = (records ?? Enumerable.Empty<LiqPlanAggregat>()).Concat(DataToAggregatMapper.GenUebersichtGeldkontenAbschnitt(dataContainer)).ToList();
             return ok;
         }
 
         private bool CollectGeldKontenDetailsAbschnitte(GeldKontenDataContainer dataContainer)
         {
             bool ok = true;
-            records.AddRange(DataToAggregatMapper.GenDetailGeldkontenAbschnitte(dataContainer));
+            records = (records ?? Enumerable.Empty<LiqPlanAggregat>()).Concat(DataToAggregatMapper.GenDetailGeldkontenAbschnitte(dataContainer)).ToList();
             return ok;
         }
 
@@ -129,7 +130,7 @@ namespace Belvara.Addin.Reporting.ReportData
             // DetailStufe from the report options is cast to the container's DetailStufe enum, so
             // both must keep matching numeric values.
             var detailStufe = (DebiKrediDetailDataContainer.DetailStufe)((LiqplanReport)((IDbReportDataStore)DataStore).DbReport).LiqplanReportOptions.DetailStufe;
-            records.AddRange(DataToAggregatMapper.GenDetailDebiKrediAbschnitt(dataContainer, detailStufe, false, true));
+            records = (records ?? Enumerable.Empty<LiqPlanAggregat>()).Concat(DataToAggregatMapper.GenDetailDebiKrediAbschnitt(dataContainer, detailStufe, false, true)).ToList();
 
             return ok;
         }
@@ -141,7 +142,7 @@ namespace Belvara.Addin.Reporting.ReportData
             var detailStufe = (DebiKrediDetailDataContainer.DetailStufe)reportOptions.DetailStufe;
             // For creditors the option VorerfasssteOPsAusschliessen is passed through, while the
             // debtor section always passes true.
-            records.AddRange(DataToAggregatMapper.GenDetailDebiKrediAbschnitt(dataContainer, detailStufe, true, reportOptions.VorerfasssteOPsAusschliessen));
+            records = (records ?? Enumerable.Empty<LiqPlanAggregat>()).Concat(DataToAggregatMapper.GenDetailDebiKrediAbschnitt(dataContainer, detailStufe, true, reportOptions.VorerfasssteOPsAusschliessen)).ToList();
             return ok;
         }
 
@@ -158,7 +159,7 @@ namespace Belvara.Addin.Reporting.ReportData
         //*** ab hier sind gemeinsam genutzte Funktionen und Prozeduren
         public override ProcessDataResult InterpretProcessDataCode(int code, string parameter)
         {
-            var processDataResult = ProcessDataResult.PseudoCode;
+            var processDataResult = ProcessDataResult.UnknownProcessDataCode;
             // Codes not in ProcessDataCode are handed to the DataStore, which answers the shared
             // fields.
             if (Enum.IsDefined(typeof(ProcessDataCode), code) == false)
@@ -185,7 +186,7 @@ namespace Belvara.Addin.Reporting.ReportData
             switch ((ProcessDataCode)code)
             {
                 case ProcessDataCode.PseudoCode:
-                    processDataResult = ProcessDataResult.PseudoCode;
+                    processDataResult = ProcessDataResult.UnknownProcessDataCode;
                     break;
 
                 // The parameter selects a print level, with 0 or null meaning an empty line. A row
@@ -193,20 +194,20 @@ namespace Belvara.Addin.Reporting.ReportData
                 // line. An unknown parameter leaves the result unchanged.
                 case ProcessDataCode.PrintStufe:
                     if (parameter == "0" || parameter == null)
-                        if (currentRecord.PrintStufe != LiqPlanAggregat.PrintStufeTypen.leerzeile)
-                            processDataResult = ProcessDataResult.NotMyRecord;
+                        if (currentRecord.PrintStufe != LiqPlanAggregat.PrintStufeTypen.gruppenTotal)
+                            processDataResult = ProcessDataResult.FalseConditionalBlock;
 
                     if (parameter == "1" && currentRecord.PrintStufe != LiqPlanAggregat.PrintStufeTypen.titelOhneBetrag)
-                        processDataResult = ProcessDataResult.NotMyRecord;
+                        processDataResult = ProcessDataResult.FalseConditionalBlock;
 
                     if (parameter == "2" && currentRecord.PrintStufe != LiqPlanAggregat.PrintStufeTypen.titelMitBetrag)
-                        processDataResult = ProcessDataResult.NotMyRecord;
+                        processDataResult = ProcessDataResult.FalseConditionalBlock;
 
                     if (parameter == "3" && currentRecord.PrintStufe != LiqPlanAggregat.PrintStufeTypen.zeileMitBetrag)
-                        processDataResult = ProcessDataResult.NotMyRecord;
+                        processDataResult = ProcessDataResult.FalseConditionalBlock;
 
                     if (parameter == "4" && currentRecord.PrintStufe != LiqPlanAggregat.PrintStufeTypen.zeileMitOP)
-                        processDataResult = ProcessDataResult.NotMyRecord;
+                        processDataResult = ProcessDataResult.FalseConditionalBlock;
 
                     break;
 
@@ -239,11 +240,11 @@ namespace Belvara.Addin.Reporting.ReportData
                     break;
 
                 default:
-                    return ProcessDataResult.PseudoCode;
+                    return ProcessDataResult.UnknownProcessDataCode;
             }
             // The value is sent back only when the result is Ok. NotMyRecord and PseudoCode send
             // nothing.
-            if (processDataResult == ProcessDataResult.Ok)
+            if (processDataResult == ProcessDataResult.Successful)
                 Helper.Reporting.SendValueBack(((IDbReportQueryDataStore)DataStore).DbReportDataStoreCallback, dataStoreAccess.CallbackValue);
             return processDataResult;
         }

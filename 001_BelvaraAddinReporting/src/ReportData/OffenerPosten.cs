@@ -41,14 +41,14 @@ namespace Belvara.Addin.Reporting.ReportData
 
             // Any NebenbuecherTyp other than Debitoren falls through to the Kreditoren table;
             // GetTableType follows the same rule.
-            var opOrPrv = DbTableType.Debitoren;
+            var opOrPrv = DbTableType.PersonenkontoDebitor;
             if (nebenbuecherTyp == NebenbuecherTyp.Debitoren)
             {
-                opOrPrv = DbTableType.Debitoren; 
+                opOrPrv = DbTableType.PersonenkontoDebitor; 
             }
             else
             {
-                opOrPrv = DbTableType.Kreditoren;
+                opOrPrv = DbTableType.PersonenkontoKreditor;
             }
             IOffenerPostenFinder finder = DalObjectFactory.CreateOffenerPostenFinder(dbAccess, opOrPrv);
 
@@ -143,7 +143,7 @@ namespace Belvara.Addin.Reporting.ReportData
 
         public override ProcessDataResult InterpretProcessDataCode(int code, string parameter)
         {
-            ProcessDataResult result = ProcessDataResult.NotInterpreted;
+            ProcessDataResult result = ProcessDataResult.UnknownProcessDataCode;
             // first try to let the base-class interpret the code, 
             // if that fails too try to interpret the code for this class
             if (!Enum.IsDefined(typeof(ProcessDataCode), code))
@@ -161,45 +161,45 @@ namespace Belvara.Addin.Reporting.ReportData
 
         private ProcessDataResult InterpretDataCode(int code, string parameter)
         {
-            ProcessDataResult result = ProcessDataResult.Ok;
+            ProcessDataResult result = ProcessDataResult.Successful;
             CallbackValue callbackValue = new CallbackValue();
 
             switch ((ProcessDataCode)code)
             {
                 case ProcessDataCode.PseudoCode:
-                    result = ProcessDataResult.NotInterpreted;
+                    result = ProcessDataResult.UnknownProcessDataCode;
                     break;
                 case ProcessDataCode.OPID:              // 400
-                    Reporting.SendValueBack(DataStoreCallback, OPIDValue());
+                    Helper.Reporting.SendValueBack(DataStoreCallback, OPIDValue());
                     break;
                 case ProcessDataCode.Bezeichnung:
-                    Reporting.SendValueBack(DataStoreCallback, BezeichnungValue());
+                    Helper.Reporting.SendValueBack(DataStoreCallback, BezeichnungValue());
                     break;
                 case ProcessDataCode.Zahlungsinfo:      // 403
-                    Reporting.SendValueBack(DataStoreCallback, ZahlungsinfoValue(parameter));
+                    Helper.Reporting.SendValueBack(DataStoreCallback, ZahlungsinfoValue(parameter));
                     break;
                 case ProcessDataCode.OPCode:            // 406
-                    Reporting.SendValueBack(DataStoreCallback, OPCodeValue());
+                    Helper.Reporting.SendValueBack(DataStoreCallback, OPCodeValue());
                     break;
                 case ProcessDataCode.Betrag:            // 407
-                    Reporting.SendValueBack(DataStoreCallback, AmountValue(parameter));
+                    Helper.Reporting.SendValueBack(DataStoreCallback, AmountValue(parameter));
                     break;
                 case ProcessDataCode.BetragFW:          // 411
-                    Reporting.SendValueBack(DataStoreCallback, AmountFWValue(parameter));
+                    Helper.Reporting.SendValueBack(DataStoreCallback, AmountFWValue(parameter));
                     break;
                 case ProcessDataCode.IsFremdwaehrung:       // 448 True or False
                     // Unlike the other getters, these two read Current with no null check, so they
                     // need a positioned record.
                     callbackValue.ValueZahl = Current.IstFremdwaehrungsOP ? -1 : 0;
-                    Reporting.SendValueBack(DataStoreCallback, callbackValue);
+                    Helper.Reporting.SendValueBack(DataStoreCallback, callbackValue);
                     break;
                 case ProcessDataCode.IsNotFremdwaehrung:       // 449 True or False
                     callbackValue.ValueZahl = Current.IstFremdwaehrungsOP ? 0 : -1;
-                    Reporting.SendValueBack(DataStoreCallback, callbackValue);
+                    Helper.Reporting.SendValueBack(DataStoreCallback, callbackValue);
                     break;
 
                 default:
-                    result = ProcessDataResult.NotInterpreted;
+                    result = ProcessDataResult.UnknownProcessDataCode;
                     break;
             }
             return result;
@@ -249,7 +249,7 @@ namespace Belvara.Addin.Reporting.ReportData
             // parameter 0 gives the payment terms ID; any other value gives an empty result.
             if (Convert.ToInt32(parameter) == 0)
             {
-                returnValue.ValueString = Current.ZahlungsbedingungID;
+                returnValue.ValueString = Current.ZahlungsbedingungID.ToString();
             }
             return returnValue;
         }
@@ -346,14 +346,14 @@ namespace Belvara.Addin.Reporting.ReportData
 
         private DbTableType GetTableType(NebenbuecherTyp nebenbuchTyp)
         {
-            DbTableType opOrPrv = DbTableType.Debitoren;
+            DbTableType opOrPrv = DbTableType.PersonenkontoDebitor;
             if (nebenbuchTyp == NebenbuecherTyp.Debitoren)
             {
-                opOrPrv = DbTableType.Debitoren; 
+                opOrPrv = DbTableType.PersonenkontoDebitor; 
             }
             else
             {
-                opOrPrv = DbTableType.Kreditoren;
+                opOrPrv = DbTableType.PersonenkontoKreditor;
             }
 
             return opOrPrv;

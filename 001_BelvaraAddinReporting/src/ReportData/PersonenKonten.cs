@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Belvara.DataModel.Business.Domain;
 using Belvara.Business.Domain;
-using ProcessDataCodeInterpreter;
+using static Belvara.Addin.Reporting.ReportData.ProcessDataCodeInterpreter;
 using Belvara.Components.Reporting;
 using Belvara.Addin.Reporting.Helper;
 using Belvara.DAL.Finder;
@@ -12,11 +11,8 @@ using Belvara.Components;
 using Belvara.Components.Database;
 using Belvara.DAL;
 using Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes;
-using Belvara.Business.Domain.Filter;
 using log4net;
 using DravaLio;
-using LLxtra.Report.JsDebug.Commands;
-using Belvara.Addin.Reporting.Core.MahnlaufGenerator.Definition;
 
 namespace Belvara.Addin.Reporting.ReportData
 {
@@ -136,14 +132,14 @@ namespace Belvara.Addin.Reporting.ReportData
         {
             // Every NebenbuecherTyp other than Debi selects the creditor table, so the initial
             // eBuchung1 is always replaced.
-            DbTableType tableType = DbTableType.eBuchung1;
-            if (nebenbuchType == NebenbuecherTyp.Debi)
+            DbTableType tableType = DbTableType.Buchung;
+            if (nebenbuchType == NebenbuecherTyp.Debitoren)
             {
-                tableType = DbTableType.eBuPkDebNameAdr;
+                tableType = DbTableType.PersonenkontoDebitor;
             }
             else
             {
-                tableType = DbTableType.eBuPkKredNameAdr;
+                tableType = DbTableType.PersonenkontoKreditor;
             }
             IPersonenkontoFinder pkFinder = DalObjectFactory.CreatePersonenkontoFinder(dbAccess, tableType);
             pkFinder.ColumnProvider = new DbColumnProvider(tableType, resultSetFieldList);
@@ -164,7 +160,7 @@ namespace Belvara.Addin.Reporting.ReportData
                 case ProcessDataCode.PKID:
                     // Sends back the current account's PkID as text; with no current record the
                     // value stays unset but the status is still ValidAndCompleted.
-                    Reporting.SendValueBack(this.DataStoreCallback, this.thisPKIDValue());
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, this.thisPKIDValue());
                     break;
                 default:
                     ret = (ProcessDataResult)StatusCode.NotValid;
@@ -188,14 +184,14 @@ namespace Belvara.Addin.Reporting.ReportData
         /// </summary>
         public static DbTableType GetTableType(NebenbuecherTyp nebenbuchType)
         {
-            DbTableType tableType = DbTableType.eBuchung1;
-            if (nebenbuchType == NebenbuecherTyp.Debi)
+            DbTableType tableType = DbTableType.Buchung;
+            if (nebenbuchType == NebenbuecherTyp.Debitoren)
             {
-                tableType = DbTableType.eBuPkDebNameAdr;
+                tableType = DbTableType.PersonenkontoDebitor;
             }
             else
             {
-                tableType = DbTableType.eBuPkKredNameAdr;
+                tableType = DbTableType.PersonenkontoKreditor;
             }
             return tableType;
         }

@@ -7,7 +7,7 @@ using Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes;
 using Belvara.Components;
 using Belvara.Components.Reporting;
 using System.Linq.Expressions;
-using ProcessDataCodeInterpreter;
+using static Belvara.Addin.Reporting.ReportData.ProcessDataCodeInterpreter;
 using Belvara.Business.Domain;
 
 namespace Belvara.Addin.Reporting.ReportData
@@ -53,7 +53,7 @@ namespace Belvara.Addin.Reporting.ReportData
 
         public void Add(Aggregate.PkAdressAggregat pKAdress)
         {
-            Records.Add(pKAdress);
+            Records = (Records ?? Enumerable.Empty<Aggregate.PkAdressAggregat>()).Concat(new[] { pKAdress }).ToList();
         }
 
         public void OrderBy()
@@ -90,7 +90,7 @@ namespace Belvara.Addin.Reporting.ReportData
             // With no current record every code returns Error, including PseudoCode and Eintrag.
             if (this.Current == null)
             {
-                ret = ProcessDataResult.Error;
+                ret = ProcessDataResult.UnknownProcessDataCode;
                 return ret;
             }
 
@@ -111,56 +111,56 @@ namespace Belvara.Addin.Reporting.ReportData
                 case ProcessDataCode.Steuercode_88:
                     // Code 88 is valid only once the DataStore reports EOF; before that it returns
                     // Error.
-                    if (Convert.ToBoolean(dataStore.GetValueOfDictionary(DataStore.DictionaryKey.EOF)))
+                    if (Convert.ToBoolean(dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.EOF)))
                     {
                         ret = (ProcessDataResult)StatusCode.ValidAndCompleted;
                     }
                     else
                     {
-                        ret = ProcessDataResult.Error;
+                        ret = ProcessDataResult.UnknownProcessDataCode;
                     }
                     break;
                 case ProcessDataCode.PKID:
                     retVal.ValueString = this.Current.PkID.ToString();
-                    Reporting.SendValueBack(this.DataStoreCallback, retVal);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, retVal);
                     break;
                 case ProcessDataCode.RefUndKurzzeichen:
                     retVal.ValueString = this.GetContactInfo(code, pIndex);
-                    Reporting.SendValueBack(this.DataStoreCallback, retVal);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, retVal);
                     break;
                 case ProcessDataCode.KreditlimiteUndBudget:
                     retVal.ValueZahl = this.Current.Kreditlimite;
-                    Reporting.SendValueBack(this.DataStoreCallback, retVal);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, retVal);
                     break;
                 case ProcessDataCode.InterneBank:
                     retVal.ValueString = this.Current.BankIntern;
-                    Reporting.SendValueBack(this.DataStoreCallback, retVal);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, retVal);
                     break;
                 case ProcessDataCode.Code:
                     retVal.ValueString = this.Current.Code;
-                    Reporting.SendValueBack(this.DataStoreCallback, retVal);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, retVal);
                     break;
                 case ProcessDataCode.FibuKonto:
                     retVal.ValueString = this.Current.FibuKto;
-                    Reporting.SendValueBack(this.DataStoreCallback, retVal);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, retVal);
                     break;
                 case ProcessDataCode.EgIdent:
                     retVal.ValueString = this.Current.EgIdent;
-                    Reporting.SendValueBack(this.DataStoreCallback, retVal);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, retVal);
                     break;
                 case ProcessDataCode.LetzteBereinigung:
                     // Converts the stored time to local time and prints it with the current
                     // culture's short date pattern.
                     retVal.ValueString = this.Current.LetzteBereinigung.ToLocalTime().ToString(CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern);
-                    Reporting.SendValueBack(this.DataStoreCallback, retVal);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, retVal);
                     break;
                 case ProcessDataCode.KontaktInfo:
                     retVal.ValueString = this.GetContactInfo(code, pIndex);
-                    Reporting.SendValueBack(this.DataStoreCallback, retVal);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, retVal);
                     break;
                 case ProcessDataCode.Adresse:
                     retVal.ValueString = this.GetContactInfo(code, pIndex);
-                    Reporting.SendValueBack(this.DataStoreCallback, retVal);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, retVal);
                     break;
             }
             return ret;

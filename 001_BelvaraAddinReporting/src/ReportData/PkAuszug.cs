@@ -1,6 +1,7 @@
 using Belvara.Addin.Reporting.Helper;
 using Belvara.Components.Reporting;
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Data;
 
@@ -9,7 +10,6 @@ namespace Belvara.Addin.Reporting.ReportData
     using System.Linq;
     using Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes;
     using Belvara.Addin.Reporting.ReportData.Aggregate;
-    using Belvara.DataModel.DSBusinessCaseObjects;
     using AnzeigeWaehrung = Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes.Global.AnzeigeWaehrung;
 
     /// <summary>
@@ -40,7 +40,7 @@ namespace Belvara.Addin.Reporting.ReportData
         {
             // Entries are appended in arrival order; OrderBy must run after the last Add so the
             // sort and the LastElement mark cover every entry.
-            Records.Add(pKAuszug);
+            Records = (Records ?? Enumerable.Empty<PkAuszugAggregat>()).Concat(new[] { pKAuszug }).ToList();
         }
 
 
@@ -129,7 +129,7 @@ namespace Belvara.Addin.Reporting.ReportData
         public override ProcessDataResult InterpretProcessDataCode(int code, string parameter)
         {
             // Default for any code not in ProcessDataCode: the designer keeps its own evaluation.
-            ProcessDataResult returnValue = ProcessDataResult.Unchecked;
+            ProcessDataResult returnValue = ProcessDataResult.UnknownProcessDataCode;
 
             // Enum.IsDefined filters out undefined numbers before the cast in InterpretDataCode,
             // so the switch there only sees listed codes.
@@ -154,13 +154,13 @@ namespace Belvara.Addin.Reporting.ReportData
         {
             // Met is the default; codes that send a value back leave it at Met, condition codes
             // overwrite it with Met, NoMatch or NewPage.
-            ProcessDataResult returnValue = ProcessDataResult.Met;
+            ProcessDataResult returnValue = ProcessDataResult.Successful;
 
             // Without a current record nothing can be answered, so every listed code, including
             // condition codes, yields NoMatch.
             if (this.Current == null)
             {
-                returnValue = ProcessDataResult.NoMatch;
+                returnValue = ProcessDataResult.FalseConditionalBlock;
                 return returnValue;
             }
 
@@ -178,7 +178,7 @@ namespace Belvara.Addin.Reporting.ReportData
             switch ((ProcessDataCode)code)
             {
                 case ProcessDataCode.PseudoCode:
-                    returnValue = ProcessDataResult.Unchecked;
+                    returnValue = ProcessDataResult.UnknownProcessDataCode;
                     break;
 
                 case ProcessDataCode.Zusatztitel:
@@ -191,11 +191,11 @@ namespace Belvara.Addin.Reporting.ReportData
                         returnCallbackValue.ValueString = this.reportOptions.ZusatzTitel;
                     }//else empty Callback will clear the Field
 
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.SeitenHoehe:
                     // Falls eine längere Liste benötigt werden
-                    returnValue = ProcessDataResult.Met;
+                    returnValue = ProcessDataResult.Successful;
                     break;
                 case ProcessDataCode.DatumVonBis:
                     // Parameter 0 (also when unparsable) gives the start of the period, any other
@@ -206,17 +206,17 @@ namespace Belvara.Addin.Reporting.ReportData
                             System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern)
                         : reportOptions.ZeitraumBis.ToLocalTime().ToString(
                             System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern);
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.SollBetrag:
                     // Amount codes all go through GetValue; the parameter selects home currency,
                     // foreign currency or the amount according to the foreign-currency status.
                     returnCallbackValue = this.GetValue(code, parameterInt32);
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.HabenBetrag:
                     returnCallbackValue = this.GetValue(code, parameterInt32);
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.FWKurs:
                     returnCallbackValue = new CallbackValue();
@@ -227,113 +227,113 @@ namespace Belvara.Addin.Reporting.ReportData
                         returnCallbackValue.ValueZahl = this.Current.FWKurs;
                     }//else empty Callback will clear the Field
 
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
 
                 case ProcessDataCode.SaldoVortrag:
                     returnCallbackValue = this.GetValue(code, parameterInt32);
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.SollBetragTotal:
                     returnCallbackValue = this.GetValue(code, parameterInt32);
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.HabenBetragTotal:
                     returnCallbackValue = this.GetValue(code, parameterInt32);
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.SaldoZwischensummeFremdReport:
                     returnCallbackValue = this.GetValue(code, parameterInt32);
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.SaldoZwischensumme:
                     returnCallbackValue = this.GetValue(code, parameterInt32);
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.HatEineBuchung_80:
-                    returnValue = ProcessDataResult.NoMatch;
+                    returnValue = ProcessDataResult.FalseConditionalBlock;
                     // Met only for a posting with a document number above 0 that is not the last
                     // record of the run; document number 0 or less counts as no posting.
                     if (Current.BelegNummer > 0 &&
-                    !Convert.ToBoolean(this.dataStore.GetValueOfDictionary(DataStore.DictionaryKey.EOF))/*NOT Last record*/)
+                    !Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.EOF))/*NOT Last record*/)
                     {
-                        returnValue = ProcessDataResult.Met;
+                        returnValue = ProcessDataResult.Successful;
                     }
                     break;
                 case ProcessDataCode.ZeileBearbeitenWennDatensatzZuNeuemPKgehoert_81:
-                    returnValue = ProcessDataResult.NoMatch;
+                    returnValue = ProcessDataResult.FalseConditionalBlock;
                     // Met for the first row of an account. With a new page per account and the row
                     // not being the first record of the whole run, NewPage is returned instead, so
                     // the very first account never starts with an empty page.
                     if (this.Current.FirstData)
                     {
-                        returnValue = ProcessDataResult.Met;
+                        returnValue = ProcessDataResult.Successful;
                         if (reportOptions.NeueSeiteProPK/*Neue Seite pro PK*/&&
-                        !Convert.ToBoolean(this.dataStore.GetValueOfDictionary(DataStore.DictionaryKey.FirstData))/*Not First record*/)
+                        !Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.FirstData))/*Not First record*/)
                         {
-                            returnValue = ProcessDataResult.NewPage;
+                            returnValue = ProcessDataResult.InsertFormFeed;
                         }
                     }
                     else
                     {
-                        returnValue = ProcessDataResult.NoMatch;
+                        returnValue = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
                 case ProcessDataCode.ZeileBearbeitenWennaktuelleBuchungLetzteIst_82:
-                    returnValue = ProcessDataResult.NoMatch;
+                    returnValue = ProcessDataResult.FalseConditionalBlock;
                     // Met only for the last row of an account, and not when that row is also the
                     // last record of the run; then the end-of-run code 88 is expected to take
                     // over.
                     if (this.Current.LastData)
                     {
-                        if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(DataStore.DictionaryKey.EOF))/*NOT Last record*/)
+                        if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.EOF))/*NOT Last record*/)
                         {
-                            returnValue = ProcessDataResult.Met;
+                            returnValue = ProcessDataResult.Successful;
                         }
                     }
                     else
                     {
-                        returnValue = ProcessDataResult.NoMatch;
+                        returnValue = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
                 case ProcessDataCode.AktuelleBuchungHatZweiteZeile:
-                    returnValue = ProcessDataResult.NoMatch;
+                    returnValue = ProcessDataResult.FalseConditionalBlock;
                     // Null and empty text both count as no second line.
                     if (!string.IsNullOrEmpty(this.Current.BuchungsTextZeile2))
                     {
-                        returnValue = ProcessDataResult.Met;
+                        returnValue = ProcessDataResult.Successful;
                     }
                     break;
                 case ProcessDataCode.ZeileBearbeitenWennErsteBuchungKontoOderErsterDatensatzNeuerSeite_85:
-                    returnValue = ProcessDataResult.NoMatch;
+                    returnValue = ProcessDataResult.FalseConditionalBlock;
                     // Same as code 81 without the page break: first row of an account gives Met
                     // whatever the page options are.
                     if (this.Current.FirstData )
                     {
-                        returnValue = ProcessDataResult.Met;
+                        returnValue = ProcessDataResult.Successful;
                     }
                     break;
                 case ProcessDataCode.BearbeitenWennNichtLetzterDatensatzEinerAuswertung_87:
-                    returnValue = ProcessDataResult.NoMatch;
+                    returnValue = ProcessDataResult.FalseConditionalBlock;
                     // Despite its name this also requires FirstData, so it is Met only on the
                     // first row of an account that is not the last record.
                     if (this.Current.FirstData &&
-                    !Convert.ToBoolean(this.dataStore.GetValueOfDictionary(DataStore.DictionaryKey.EOF))/*NOT Last record*/)
+                    !Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.EOF))/*NOT Last record*/)
                     {
-                        returnValue = ProcessDataResult.Met;
+                        returnValue = ProcessDataResult.Successful;
                     }
                     break;
                 case ProcessDataCode.BearbeitenWennLetzterDatensatzEinerAuswertung_88:
-                    returnValue = ProcessDataResult.NoMatch;
+                    returnValue = ProcessDataResult.FalseConditionalBlock;
                     // True once the store's EOF flag is set, independent of the current record.
-                    if (Convert.ToBoolean(this.dataStore.GetValueOfDictionary(DataStore.DictionaryKey.EOF)))/*Last record*/
+                    if (Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.EOF)))/*Last record*/
                     {
                         // aktueller Satz ist der letzte Satz der Auswertung 
-                        returnValue = ProcessDataResult.Met;
+                        returnValue = ProcessDataResult.Successful;
                     }
                     break;
                 case ProcessDataCode.ZeileBearbeitenWennDatensatzKeinNeuesKontoOhneBuchungEnthält_90:
-                    returnValue = ProcessDataResult.NoMatch;
+                    returnValue = ProcessDataResult.FalseConditionalBlock;
                     // First row of an account: Met when not the last record. The page check runs
                     // afterwards and overrides that result with NewPage, even on the last record,
                     // whenever a new page per account is requested and this is not the first
@@ -341,39 +341,39 @@ namespace Belvara.Addin.Reporting.ReportData
                     if (this.Current.FirstData/*Buchungszeile vorhanden*/)
                     {
                         // aktuelle Zeile enthält eine Buchung
-                        if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(DataStore.DictionaryKey.EOF))/*Not last record */)
+                        if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.EOF))/*Not last record */)
                         {
-                            returnValue = ProcessDataResult.Met;
+                            returnValue = ProcessDataResult.Successful;
                         }
 
                         // Without braces this nested if is the whole body of the outer if; the
                         // inner block belongs to both conditions.
                         if (reportOptions.NeueSeiteProPK)/*NeueSeiteProPK*/ 
-                            if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(DataStore.DictionaryKey.FirstData))/*NOT First record*/ )
+                            if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.FirstData))/*NOT First record*/ )
                         {
                             // es handelt sich um den ersten Satz eines Kontos der in 
                             // einer neuen Seite gedruckt werden soll
-                            returnValue = ProcessDataResult.NewPage;
+                            returnValue = ProcessDataResult.InsertFormFeed;
                         }
                     }
                     else if (this.Current.LastData/*ZeilenKontoLetzterDatensatz*/)
                     {
                         // aktueller Satz ist der letzte Satz eines Kontos ohne Buchungen
 
-                        if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(DataStore.DictionaryKey.EOF) /*NOT LastRecord*/))
+                        if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.EOF) /*NOT LastRecord*/))
                         {
-                            returnValue = ProcessDataResult.Met;
+                            returnValue = ProcessDataResult.Successful;
                         }
                     }
                     else
                     {
-                        returnValue = ProcessDataResult.NoMatch;
+                        returnValue = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
                 #region Positionslisten
                 case ProcessDataCode.RecapSteuerFlag:
-                    returnValue = ProcessDataResult.NoMatch;
+                    returnValue = ProcessDataResult.FalseConditionalBlock;
                     // 1 asks whether the recap block header prints, 10 whether the recap block
                     // prints, 11 whether this is the last record before the recap loop starts. Any
                     // other parameter, including unparsable text, yields NoMatch.
@@ -381,34 +381,34 @@ namespace Belvara.Addin.Reporting.ReportData
                     {
                         // Parameters 1 and 10 give the same answer: Met only while the store is in
                         // the recap loop.
-                        if (Convert.ToBoolean(this.dataStore.GetValueOfDictionary(DataStore.DictionaryKey.Recap)))
+                        if (Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.Recap)))
                         {
-                            returnValue = ProcessDataResult.Met;
+                            returnValue = ProcessDataResult.Successful;
                         }
                     }
                     else if (parameterInt32 == 10) //display block
                     {
-                        if (Convert.ToBoolean(this.dataStore.GetValueOfDictionary(DataStore.DictionaryKey.Recap)))
+                        if (Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.Recap)))
                         {
-                            returnValue = ProcessDataResult.Met;
+                            returnValue = ProcessDataResult.Successful;
                         }
                         else
                         {
-                            returnValue = ProcessDataResult.NoMatch;
+                            returnValue = ProcessDataResult.FalseConditionalBlock;
                         }
                     }
                     else if (parameterInt32 == 11) //last record before recap
                     {
                         // Met only on the last record while the recap loop has not started yet, so
                         // the block just before the recap prints once.
-                        if (Convert.ToBoolean(this.dataStore.GetValueOfDictionary(DataStore.DictionaryKey.EOF)) && //Last Record
-                            !Convert.ToBoolean(this.dataStore.GetValueOfDictionary(DataStore.DictionaryKey.Recap))) //not in recap loop
+                        if (Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.EOF)) && //Last Record
+                            !Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.Recap))) //not in recap loop
                         {
-                            returnValue = ProcessDataResult.Met;
+                            returnValue = ProcessDataResult.Successful;
                         }
                         else
                         {
-                            returnValue = ProcessDataResult.NoMatch;
+                            returnValue = ProcessDataResult.FalseConditionalBlock;
                         }
                     }
                     break;
@@ -416,12 +416,12 @@ namespace Belvara.Addin.Reporting.ReportData
                 case ProcessDataCode.RecapDaten:
                     // Outside the recap loop nothing is sent back and the result stays Met, so the
                     // designer gets no value for this code.
-                    if (Convert.ToBoolean(this.dataStore.GetValueOfDictionary(DataStore.DictionaryKey.Recap))) //or Recap Page.
+                    if (Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.Recap))) //or Recap Page.
                     {
                         // The raw parameter string is passed on and converted there with
                         // Convert.ToInt32, which throws on non-numeric text instead of falling
                         // back to 0.
-                        Reporting.SendValueBack(this.DataStoreCallback, this.KontoRekapitulationValue(parameter));
+                        Helper.Reporting.SendValueBack(this.DataStoreCallback, this.KontoRekapitulationValue(parameter));
                     }
                     break;
                 #endregion Positionslisten
@@ -431,7 +431,7 @@ namespace Belvara.Addin.Reporting.ReportData
                 case ProcessDataCode.Buchungsdatum:
                     // Date and document number are suppressed during the recap loop, since the
                     // current record then belongs to the account list rather than to a posting.
-                    if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(DataStore.DictionaryKey.Recap)))
+                    if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.Recap)))
                     {
                         // The posting date is converted to local time and printed with the current
                         // culture's short date pattern.
@@ -439,69 +439,69 @@ namespace Belvara.Addin.Reporting.ReportData
                             this.Current.buchungdate.
                             ToLocalTime().
                             ToString(System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern);
-                        Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                        Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     }
                     break;
                 case ProcessDataCode.Belegnummer:
-                    if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(DataStore.DictionaryKey.Recap)))
+                    if (!Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.Recap)))
                     {
                         returnCallbackValue.ValueString = this.Current.BelegNummer.ToString();
-                        Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                        Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     }
                     break;
                 case ProcessDataCode.DruckePunkt:
                     // A single blank is sent so the field is overwritten by a space.
                     returnCallbackValue.ValueString = " ";
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.GKonto:
                     returnCallbackValue.ValueString = this.Current.GKonto;
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.TextZeileNr1:
                     returnCallbackValue.ValueString = this.Current.BuchungsTextZeile1;
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.TextZeileNr2:
                     returnCallbackValue.ValueString = this.Current.BuchungsTextZeile2;
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.OPNr:
                     returnCallbackValue.ValueString = this.Current.OpId;
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.PKID:
                     returnCallbackValue.ValueString = this.Current.PkID.ToString();
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.Kontonummer:
                     returnCallbackValue.ValueString = this.Current.Konto.ToString();
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                  #endregion Saldoliste
                 #region Fremdwaehrung auf leitwaehrung
 
                 case ProcessDataCode.ShowFremdwaehrung:
-                    returnValue = ProcessDataResult.NoMatch;
+                    returnValue = ProcessDataResult.FalseConditionalBlock;
                     // Codes 348 and 349 are exact opposites: foreign-currency records show the
                     // foreign block, all others the home-currency block.
                     if (this.Current.IstFremdwaehrung)
                     {
-                        returnValue = ProcessDataResult.Met;
+                        returnValue = ProcessDataResult.Successful;
                     }
                     break;
                 case ProcessDataCode.ShowLeitwaehrung:
-                    returnValue = ProcessDataResult.Met;
+                    returnValue = ProcessDataResult.Successful;
                     if (this.Current.IstFremdwaehrung)
                     {
-                        returnValue = ProcessDataResult.NoMatch;
+                        returnValue = ProcessDataResult.FalseConditionalBlock;
                     }
 
                     break;
                 case ProcessDataCode.Adresse:
                     // Name and place are joined with a comma and two spaces.
                     returnCallbackValue.ValueString = string.Format("{0},  {1}", this.Current.PkBezeichnung, this.Current.Ort);
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.Fremdwaehrung: //only showed in recap if difff FW is used
                     //used in FW recap section - firstData and EOF in the same section.
@@ -510,7 +510,7 @@ namespace Belvara.Addin.Reporting.ReportData
                         returnCallbackValue.ValueString = this.Current.CurId.ToString();
                     }
 
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 case ProcessDataCode.FremdwaehrungskuerzelBetr: //changed from datacode 261, used in recaps section
                     
@@ -526,7 +526,7 @@ namespace Belvara.Addin.Reporting.ReportData
                     {
                         returnCallbackValue.ValueString = "CHF";
                     }//else empty
-                    Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
+                    Helper.Reporting.SendValueBack(this.DataStoreCallback, returnCallbackValue);
                     break;
                 #endregion
 

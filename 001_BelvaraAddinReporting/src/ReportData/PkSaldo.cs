@@ -1,12 +1,11 @@
-using ProcessDataCodeInterpreter;
-using Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes.DatabaseTypes;
+using static Belvara.Addin.Reporting.ReportData.ProcessDataCodeInterpreter;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Belvara.Addin.Reporting.Helper;
 using Belvara.Components.Reporting;
 using Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes;
-using Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes.Global;
+using static Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes.Global;
 using Belvara.Addin.Reporting.ReportData.Aggregate;
 
 namespace Belvara.Addin.Reporting.ReportData
@@ -19,6 +18,16 @@ namespace Belvara.Addin.Reporting.ReportData
     /// </summary>
     internal class PkSaldo : ReportDataBase<PkAuszugAggregat>
 	{
+        public override void SetSortingBy(string sortField)
+        {
+            throw new NotSupportedException();
+        }
+
+        public override bool SetPositionByChild(IReportData reportData)
+        {
+            throw new NotSupportedException();
+        }
+
 		private ReportOptions reportOptions;
         private DataStore dataStore;
 
@@ -81,7 +90,7 @@ namespace Belvara.Addin.Reporting.ReportData
 		#endregion
 		public override ProcessDataResult InterpretProcessDataCode(int code, string parameter)
 		{
-			ProcessDataResult processDataResult = ProcessDataResult.ResultUnknown;
+			ProcessDataResult processDataResult = ProcessDataResult.UnknownProcessDataCode;
 			// Codes outside ProcessDataCode return ResultUnknown without touching Current. The
 			// report designer can therefore send codes meant for other interpreters.
 			if (Enum.IsDefined(typeof(ProcessDataCode), code))
@@ -93,12 +102,12 @@ namespace Belvara.Addin.Reporting.ReportData
 
 		private ProcessDataResult InterpretDataCode(int code, string parameter)
         {
-			ProcessDataResult result = ProcessDataResult.ResultOk;
+			ProcessDataResult result = ProcessDataResult.Successful;
 
 			//Alle Werte im ealign_recordset sind bereits gültig, somit kann hier „-1“ zurückgegeben werden.
 			if (Current == null)
 			{
-				result = ProcessDataResult.InvalidData;
+				result = ProcessDataResult.FalseConditionalBlock;
 				return result;
 			}
 			CallbackValue CallbackValue = new CallbackValue();
@@ -116,45 +125,45 @@ namespace Belvara.Addin.Reporting.ReportData
 
 			case ProcessDataCode.PseudoCode:
 				// Code 0 is in the enum but is still answered as unknown.
-				result = ProcessDataResult.ResultUnknown;
+				result = ProcessDataResult.UnknownProcessDataCode;
 				break;
 
 			case ProcessDataCode.Position:
                 //Nächsten Record holen und auf EOF prüfen
-				result = ProcessDataResult.ResultOk;
+				result = ProcessDataResult.Successful;
                 // Position and Totale test the same EOF flag with opposite results. Detail rows
                 // are valid until EOF, and the summary block only once EOF is reached.
-                if (Convert.ToBoolean(dataStore.GetValueOfDictionary(DataStore.DictionaryKey.EOF)))
+                if (Convert.ToBoolean(dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.EOF)))
                 {
-                    result = ProcessDataResult.InvalidData;
+                    result = ProcessDataResult.FalseConditionalBlock;
                 }
 				break;
 
             //Summenblock
             case ProcessDataCode.Totale://Vormals KEIN_EOF - Summenblock
-				result = ProcessDataResult.InvalidData;
-                if (Convert.ToBoolean(dataStore.GetValueOfDictionary(DataStore.DictionaryKey.EOF)))
+				result = ProcessDataResult.FalseConditionalBlock;
+                if (Convert.ToBoolean(dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.EOF)))
                 {
-                    result = ProcessDataResult.ResultOk;
+                    result = ProcessDataResult.Successful;
                 }
 				break;
 
             //Daten
             case ProcessDataCode.Nicht_EOF:
-                result = ProcessDataResult.ResultOk;
+                result = ProcessDataResult.Successful;
                 // Nicht_EOF and RecapSteuerFlag are likewise opposite on the Recap flag, so normal
                 // data rows and the recap block never print together.
-                if (Convert.ToBoolean(dataStore.GetValueOfDictionary(DataStore.DictionaryKey.Recap)))
+                if (Convert.ToBoolean(dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.Recap)))
                 {
-                    result = ProcessDataResult.InvalidData;
+                    result = ProcessDataResult.FalseConditionalBlock;
                 }
                 break;
 			
 			case ProcessDataCode.RecapSteuerFlag:
-				result = ProcessDataResult.InvalidData;
-                if (Convert.ToBoolean(dataStore.GetValueOfDictionary(DataStore.DictionaryKey.Recap)))
+				result = ProcessDataResult.FalseConditionalBlock;
+                if (Convert.ToBoolean(dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.Recap)))
                 {
-                    result = ProcessDataResult.ResultOk;
+                    result = ProcessDataResult.Successful;
                 }
                 break;
 
@@ -176,7 +185,7 @@ namespace Belvara.Addin.Reporting.ReportData
 
 			// Always valid, so the layout section tied to this code is printed unconditionally.
 			case ProcessDataCode.RecapSteuerFlag2:
-				result = ProcessDataResult.ResultOk;
+				result = ProcessDataResult.Successful;
                 break;
 			
 			case ProcessDataCode.TotalBetraegeInCHF:
@@ -199,26 +208,26 @@ namespace Belvara.Addin.Reporting.ReportData
 				break;
 			
 			case ProcessDataCode.ShowFremdwaehrung:
-				result = ProcessDataResult.InvalidData;
+				result = ProcessDataResult.FalseConditionalBlock;
 				if (Current.IstFremdwaehrung)
                 {
-                    result = ProcessDataResult.ResultOk;
+                    result = ProcessDataResult.Successful;
                 }
                 //Im Recap gilt aber immer die Leitwaehrung
-                if (Convert.ToBoolean(dataStore.GetValueOfDictionary(DataStore.DictionaryKey.Recap)))
+                if (Convert.ToBoolean(dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.Recap)))
                 {
-                    result = ProcessDataResult.ResultOk;
+                    result = ProcessDataResult.Successful;
                 }
 				break;
 			
 
 			case ProcessDataCode.ShowLeitwaehrung:
-				result = ProcessDataResult.ResultOk;
+				result = ProcessDataResult.Successful;
 				// ShowLeitwaehrung is the exact inverse of the account's foreign-currency flag and
 				// ignores the recap state.
 				if (Current.IstFremdwaehrung)
 				{
-					result = ProcessDataResult.InvalidData;
+					result = ProcessDataResult.FalseConditionalBlock;
 				}
 				break;
 			
@@ -388,7 +397,7 @@ namespace Belvara.Addin.Reporting.ReportData
 
             // Outside the recap, only code 820 produces a value, namely the current account's
             // currency. Every other code sends back an empty CallbackValue.
-            if (Convert.ToBoolean(dataStore.GetValueOfDictionary(DataStore.DictionaryKey.Recap)))
+            if (Convert.ToBoolean(dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.Recap)))
             {
                 int Parameter1;
                 int Parameter2;
@@ -482,7 +491,7 @@ namespace Belvara.Addin.Reporting.ReportData
                     case 820: //Recap Waehrung
                         // Within this branch Recap is already true, so the recap element's
                         // currency is used.
-                        if (Convert.ToBoolean(dataStore.GetValueOfDictionary(DataStore.DictionaryKey.Recap)))
+                        if (Convert.ToBoolean(dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.Recap)))
                         {
                             CallbackValue.ValueString = dataStore.GetRecapElement(dataStore.RecapIdx).Waehrung;
                         }

@@ -60,7 +60,7 @@ namespace Belvara.Addin.Reporting.ReportData
         /// </summary>
         public override ProcessDataResult InterpretProcessDataCode(int code, string parameter)
         {
-            ProcessDataResult dataResult = ProcessDataResult.NotFound;
+            ProcessDataResult dataResult = ProcessDataResult.UnknownProcessDataCode;
 
             if (Enum.IsDefined(typeof(ProcessDataCode), code))
             {
@@ -119,12 +119,12 @@ namespace Belvara.Addin.Reporting.ReportData
         /// </summary>
         private ProcessDataResult InterpretDataCode(int code, string parameter)
         {
-            ProcessDataResult dataResult = ProcessDataResult.Ok;
+            ProcessDataResult dataResult = ProcessDataResult.Successful;
 
 
             if (Current == null)
             {
-                dataResult = ProcessDataResult.NotForPrinting;
+                dataResult = ProcessDataResult.FalseConditionalBlock;
                 return dataResult;
             }
 
@@ -141,22 +141,22 @@ namespace Belvara.Addin.Reporting.ReportData
                 // PseudoCode 0 is declared but still answers NotFound, so the chain keeps looking
                 // for another source.
                 case ProcessDataCode.PseudoCode:
-                    dataResult = ProcessDataResult.NotFound;
+                    dataResult = ProcessDataResult.UnknownProcessDataCode;
                     break;
                 // Codes 87, 108 and 302 only report Ok and send no value; code 88 always
                 // suppresses printing.
                 case ProcessDataCode.Steuercode_87:
-                    dataResult = ProcessDataResult.Ok;
+                    dataResult = ProcessDataResult.Successful;
                     break;
                 case ProcessDataCode.Steuercode_88:
-                    dataResult = ProcessDataResult.NotForPrinting;
+                    dataResult = ProcessDataResult.FalseConditionalBlock;
                     break;
                 case ProcessDataCode.SaldoVortragWaehrung:
                     callbackValue.ValueString = Current.Currency;
                     Helper.Reporting.SendValueBack(this.DataStoreCallback, callbackValue);
                     break;
                 case ProcessDataCode.AngabenZuMahnungen:
-                    dataResult = ProcessDataResult.Ok;
+                    dataResult = ProcessDataResult.Successful;
                     break;
                 #endregion
 
@@ -170,7 +170,7 @@ namespace Belvara.Addin.Reporting.ReportData
                     Helper.Reporting.SendValueBack(this.DataStoreCallback, callbackValue);
                     break;
                 case ProcessDataCode.ZweiterZugriff:
-                    dataResult = ProcessDataResult.Ok;
+                    dataResult = ProcessDataResult.Successful;
                     break;
                 case ProcessDataCode.PkBezeichnung:
                     callbackValue.ValueString = Current.PkBezeichnung;
@@ -239,40 +239,40 @@ namespace Belvara.Addin.Reporting.ReportData
                     // whether the designer prints the element.
                     if (Current.IstEinmalPersonenkonto)
                     {
-                        dataResult = ProcessDataResult.Ok;
+                        dataResult = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        dataResult = ProcessDataResult.NotForPrinting;
+                        dataResult = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
                 case ProcessDataCode.HatMahngebuehren:
                     if (Current.HatMahngebühren)
                     {
-                        dataResult = ProcessDataResult.Ok;
+                        dataResult = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        dataResult = ProcessDataResult.NotForPrinting;
+                        dataResult = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
                 case ProcessDataCode.KeineMahnungen:
                     if (Current.KeineMahnungen)
                     {
-                        dataResult = ProcessDataResult.Ok;
+                        dataResult = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        dataResult = ProcessDataResult.NotForPrinting;
+                        dataResult = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
                 // Inverse of KeineMahnungen: prints only when dunning is not switched off for the
                 // account.
                 case ProcessDataCode.Mahnflag:
-                    dataResult = ProcessDataResult.Ok;
+                    dataResult = ProcessDataResult.Successful;
                     if (Current.KeineMahnungen)
                     {
-                        dataResult = ProcessDataResult.NotForPrinting;
+                        dataResult = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
                 case ProcessDataCode.Kurzname:

@@ -26,7 +26,8 @@ namespace Belvara.Addin.Reporting.ReportData
             LiqplanData,
             None,
             Zahlungsverhalten,
-            Avis
+            Avis,
+            Buchungen
         }
 
         /// <summary>
@@ -36,7 +37,7 @@ namespace Belvara.Addin.Reporting.ReportData
         /// </summary>
         public static ProcessDataResult Do(int code, string parameter, IDataStore dataStore)
         {
-            ProcessDataResult dataResult = ProcessDataResult.NotFound;
+            ProcessDataResult dataResult = ProcessDataResult.UnknownProcessDataCode;
 
             foreach (var data in dataStore.ReportData)
             {
@@ -44,7 +45,7 @@ namespace Belvara.Addin.Reporting.ReportData
 
                 Query.DebiKrediGenerator.Classes.Global.WriteToFile(string.Format("code = {0}, result = {1}, param = {2}", code, Convert.ToInt32(dataResult), parameter));
 
-                if (dataResult != ProcessDataResult.NotFound)
+                if (dataResult != ProcessDataResult.UnknownProcessDataCode)
                 {
                     break;
                 }

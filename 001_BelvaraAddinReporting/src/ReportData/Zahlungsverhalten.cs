@@ -9,7 +9,6 @@ using Belvara.Components.Reporting;
 using Belvara.DAL.DbAccess;
 using Belvara.DAL.Finder;
 using Belvara.DataModel;
-using Belvara.DataModel.Business.Domain;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -82,18 +81,18 @@ namespace Belvara.Addin.Reporting.ReportData
         {
             logger.Debug(string.Format("Interpretiere {0}({1}) {2}", code, (int) code, parameter));
 
-            ProcessDataResult result = ProcessDataResult.OK;
+            ProcessDataResult result = ProcessDataResult.Successful;
             CallbackValue value = new CallbackValue();
 
             switch (code)
             {
                 case ProcessDataCode.IsLastRow:
-                    result = Current.IsTotal ? ProcessDataResult.OK : ProcessDataResult.Undefined;
+                    result = Current.IsTotal ? ProcessDataResult.Successful : ProcessDataResult.FalseConditionalBlock;
                     break;
 
                 case ProcessDataCode.CurrentPersonenkontoNumber:
                     value.ValueString = currentRecord.PersonenkontoNr.ToString();
-                    result = ProcessDataResult.OK;
+                    result = ProcessDataResult.Successful;
                     Helper.Reporting.SendValueBack(((IDbReportQueryDataStore)DataStore).DbReportDataStoreCallback, value);
 
                     break;
@@ -104,7 +103,7 @@ namespace Belvara.Addin.Reporting.ReportData
                     if (parameter == "1")
                     {
                         value.ValueString = currentRecord.PersonenkontoBezeichnung.ToString();
-                        result = ProcessDataResult.OK;
+                        result = ProcessDataResult.Successful;
                         Helper.Reporting.SendValueBack(((IDbReportQueryDataStore)DataStore).DbReportDataStoreCallback, value);
                     }
 
@@ -112,7 +111,7 @@ namespace Belvara.Addin.Reporting.ReportData
 
                 case ProcessDataCode.Obsolete:
                     value.ValueString = string.Empty;
-                    result = ProcessDataResult.OK;
+                    result = ProcessDataResult.Successful;
                     Helper.Reporting.SendValueBack(((IDbReportQueryDataStore)DataStore).DbReportDataStoreCallback, value);
 
                     break;
@@ -170,7 +169,7 @@ namespace Belvara.Addin.Reporting.ReportData
                         value.ValueString = currentRecord.AverageMahnungen?.ToString("N1") ?? "-";
                     }
 
-                    result = ProcessDataResult.OK;
+                    result = ProcessDataResult.Successful;
                     Helper.Reporting.SendValueBack(((IDbReportQueryDataStore)DataStore).DbReportDataStoreCallback, value);
 
                     break;
@@ -191,7 +190,7 @@ namespace Belvara.Addin.Reporting.ReportData
                         value.ValueString = Properties.Resources.TrendNeutral;
                     }
 
-                    result = ProcessDataResult.OK;
+                    result = ProcessDataResult.Successful;
                     Helper.Reporting.SendValueBack(((IDbReportQueryDataStore)DataStore).DbReportDataStoreCallback, value);
 
                     break;
@@ -201,11 +200,11 @@ namespace Belvara.Addin.Reporting.ReportData
                 case ProcessDataCode.CurrentPersonenkontoInFirstLine:
                     if (currentRecord.IsTotal == false && currentRecord.IsFirstZahlungsbedingung)
                     {
-                        result = ProcessDataResult.OK;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.Undefined;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
 
                     break;
@@ -215,11 +214,11 @@ namespace Belvara.Addin.Reporting.ReportData
                     // account nor its recap.
                     if (currentRecord.IsTotal == false && currentRecord.IsFirstZahlungsbedingung == false && currentRecord.IsRecap == false)
                     {
-                        result = ProcessDataResult.OK;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.Undefined;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
 
                     break;
@@ -227,11 +226,11 @@ namespace Belvara.Addin.Reporting.ReportData
                 case ProcessDataCode.CurrentPersonenkontoLastLine:
                     if (currentRecord.IsTotal == false && currentRecord.IsRecap)
                     {
-                        result = ProcessDataResult.OK;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.Undefined;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
 
                     break;
@@ -240,16 +239,16 @@ namespace Belvara.Addin.Reporting.ReportData
                 case ProcessDataCode.CurrentPersonenkontoHasValidZahlungsbedingung1:
                     // The two codes are complements: the first is OK for every row except the
                     // total row, and the second is OK only for the total row.
-                    result = currentRecord.IsTotal ? ProcessDataResult.Undefined : ProcessDataResult.OK;
+                    result = currentRecord.IsTotal ? ProcessDataResult.FalseConditionalBlock : ProcessDataResult.Successful;
                     break;
 
                 case ProcessDataCode.CurrentPersonenkontoHasValidZahlungsbedingung2:
-                    result = currentRecord.IsTotal ? ProcessDataResult.OK : ProcessDataResult.Undefined;
+                    result = currentRecord.IsTotal ? ProcessDataResult.Successful : ProcessDataResult.FalseConditionalBlock;
                     break;
             }
 
             // The log shows whichever of the two value fields was set.
-            logger.Debug(string.Format("Result code: {0}({1}), Value: ", result, (int)result) + (value.Type == CallbackValueType.String ? value.ValueString : value.ValueZahl.ToString()));
+            logger.Debug(string.Format("Result code: {0}({1}), Value: ", result, (int)result) + (value.Type == CallbackValue.DataType.Type_String ? value.ValueString : value.ValueZahl.ToString()));
             return result;
         }
 
@@ -277,8 +276,8 @@ namespace Belvara.Addin.Reporting.ReportData
             try
             {
                 logger.Info("Sammle Daten fuer Zahlungsverhalten");
-                var personenkontoFinder = DalObjectFactory.CreatePersonenkontoFinder(dbAccess, reportOptions.IstKrediModus ? DbTableType.KreditPersonenkonto : DbTableType.PostenPersonenkonto);
-                var offenerPostenFinder = DalObjectFactory.CreateOffenerPostenFinder(dbAccess, reportOptions.IstKrediModus ? DbTableType.KreditOffenePosten : DbTableType.PostenOffenePosten);
+                var personenkontoFinder = DalObjectFactory.CreatePersonenkontoFinder(dbAccess, reportOptions.IstKrediModus ? DbTableType.PersonenkontoKreditor : DbTableType.PersonenkontoDebitor);
+                var offenerPostenFinder = DalObjectFactory.CreateOffenerPostenFinder(dbAccess, reportOptions.IstKrediModus ? DbTableType.OffenerPostenKreditor : DbTableType.OffenerPostenDebitor);
                 var zahlungsbedingungFinder = DalObjectFactory.CreateZahlungsbedingungFinder(dbAccess);
                 var buchungFinder = DalObjectFactory.CreateBuchungFinder(dbAccess);
 
@@ -309,7 +308,7 @@ namespace Belvara.Addin.Reporting.ReportData
                 logger.Info($"{konten.Count()} Personenkonten gefunden");
 
                 logger.Info("Sammle offene Posten");
-                List<OffenerPosten> offenePosten = offenerPostenFinder.FindByPkIds(konten.Select(k => k.PkID).ToList());
+                List<Business.Domain.OffenerPosten> offenePosten = offenerPostenFinder.FindByPkIds(konten.Select(k => k.PkID).ToList());
                 logger.Info($"{offenePosten.Count()} offene Posten gefunden");
 
                 logger.Info("Sammle Zahlungsbedingungen");
@@ -318,7 +317,7 @@ namespace Belvara.Addin.Reporting.ReportData
 
                 logger.Info("Sammle Zahldaten");
                 // The payment dates are keyed by OpID and looked up per item in GetZahldatum.
-                var zahldaten = buchungFinder.FindZahldatumProOffenerPosten(reportOptions.IstKrediModus ? NebenbuecherTyp.Kredit : NebenbuecherTyp.Posten);
+                var zahldaten = buchungFinder.FindZahldatumProOffenerPosten(reportOptions.IstKrediModus ? NebenbuecherTyp.Kreditoren : NebenbuecherTyp.Debitoren);
                 logger.Info($"{zahldaten.Count()} Zahldaten gefunden");
 
                 // Assigning Records materialises all rows, so the lazy grouping is evaluated here.
@@ -333,7 +332,7 @@ namespace Belvara.Addin.Reporting.ReportData
             }
         }
 
-        private ZahlungsverhaltenReportData GroupData(IEnumerable<Personenkonto> konten, IEnumerable<OffenerPosten> offenePosten, IEnumerable<Zahlungsbedingung> zahlungsbedingungen, IDictionary<string, DateTime> zahldaten, DateTime until)
+        private ZahlungsverhaltenReportData GroupData(IEnumerable<Personenkonto> konten, IEnumerable<Business.Domain.OffenerPosten> offenePosten, IEnumerable<Zahlungsbedingung> zahlungsbedingungen, IDictionary<string, DateTime> zahldaten, DateTime until)
         {
             // The selection is lazy. Each account's items are built when enumerated and are
             // rebuilt on every later enumeration of Personenkonten.
@@ -343,14 +342,14 @@ namespace Belvara.Addin.Reporting.ReportData
             return new ZahlungsverhaltenReportData(personenkonten);
         }
 
-        private ZahlungsverhaltenPersonenkonto GroupPersonenkonto(Personenkonto konto, IEnumerable<OffenerPosten> offenePosten, IEnumerable<Zahlungsbedingung> zahlungsbedingungen, IDictionary<string, DateTime> zahldaten, DateTime until)
+        private ZahlungsverhaltenPersonenkonto GroupPersonenkonto(Personenkonto konto, IEnumerable<Business.Domain.OffenerPosten> offenePosten, IEnumerable<Zahlungsbedingung> zahlungsbedingungen, IDictionary<string, DateTime> zahldaten, DateTime until)
         {
             var zbIds = zahlungsbedingungen.Select(zb => zb.ZahlungsbedingungID);
 
             // Items without a payment term, or with a term ID that is not in the term list, are
             // dropped. Each remaining term gives one item, ordered by term text.
             var items = offenePosten
-                .Where(op => !string.IsNullOrWhiteSpace(op.ZahlungsbedingungID) && zbIds.Contains(op.ZahlungsbedingungID))
+                .Where(op => op.ZahlungsbedingungID != 0 && zbIds.Contains(op.ZahlungsbedingungID))
                 .GroupBy(op => op.ZahlungsbedingungID)
                 .Select(g => GroupZahlungsverhalten(g, zahlungsbedingungen.FirstOrDefault(zb => g.Key == zb.ZahlungsbedingungID), zahldaten, until))
                 .OrderBy(zv => zv.Zahlungsbedingung);
@@ -358,7 +357,7 @@ namespace Belvara.Addin.Reporting.ReportData
             return new ZahlungsverhaltenPersonenkonto(konto.PkID, konto.Bezeichnung, items);
         }
 
-        private ZahlungsverhaltenItem GroupZahlungsverhalten(IEnumerable<OffenerPosten> offenePosten, Zahlungsbedingung zahlungsbedingung, IDictionary<string, DateTime> zahldaten, DateTime until)
+        private ZahlungsverhaltenItem GroupZahlungsverhalten(IEnumerable<Business.Domain.OffenerPosten> offenePosten, Zahlungsbedingung zahlungsbedingung, IDictionary<string, DateTime> zahldaten, DateTime until)
         {
             DateTime currentDateTo = until;
             // The two windows have the same length and sit back to back. With
@@ -370,29 +369,29 @@ namespace Belvara.Addin.Reporting.ReportData
             DateTime previousDateFrom = previousDateTo.AddDays(reportOptions.ZeitraumTrendberechnung * -1);
 
             // This is a deferred query, so the filter runs again for each of the aggregates below.
-            var relevanteOffenen = offenePosten.Where(op => IsOffenerPostenRelevant(op, zahlungsbedingung.NettoTage, currentDateFrom, currentDateTo, zahldaten));
+            var relevanteOffenen = offenePosten.Where(op => IsOffenerPostenRelevant(op, zahlungsbedingung.TageNetto, currentDateFrom, currentDateTo, zahldaten));
 
             var item = new ZahlungsverhaltenItem()
             {
                 Zahlungsbedingung = zahlungsbedingung.Text,
                 Saldo = relevanteOffenen.Select(op => CalculateSaldo(op)).DefaultIfEmpty().Sum(),
-                SaldoOffen = relevanteOffenen.Select(op => GetFaelligkeitsdatum(op, zahlungsbedingung.NettoTage) < currentDateTo ? CalculateSaldo(op) : 0).DefaultIfEmpty().Sum(),
+                SaldoOffen = relevanteOffenen.Select(op => GetFaelligkeitsdatum(op, zahlungsbedingung.TageNetto) < currentDateTo ? CalculateSaldo(op) : 0).DefaultIfEmpty().Sum(),
                 AverageMahnungen = Convert.ToDecimal(relevanteOffenen.Select(op => op.MahnStufe).DefaultIfEmpty().Average()) * 10,
-                ZahldauerAbsolut = CalculateZahldauer(offenePosten, zahlungsbedingung.NettoTage, currentDateFrom, currentDateTo, zahldaten)
+                ZahldauerAbsolut = CalculateZahldauer(offenePosten, zahlungsbedingung.TageNetto, currentDateFrom, currentDateTo, zahldaten)
             };
 
             // Payment duration as a percentage of the net payment days. For example, 45 days
             // against 30 net days gives 150. Math.Max keeps a term with 0 net days from dividing
             // by zero, so it is divided by 1 instead.
-            item.ZahldauerRelativ = (int)(item.ZahldauerAbsolut / (decimal)Math.Max(1, zahlungsbedingung.NettoTage) * 100);
+            item.ZahldauerRelativ = (int)(item.ZahldauerAbsolut / (decimal)Math.Max(1, zahlungsbedingung.TageNetto) * 100);
             // Previous window minus current window, so a positive number means customers paid
             // faster in the current window. For example, 40 days before and 35 now gives 5, which
             // CalculateTrend turns into Positive.
-            item.ZahldauerTrendAbsolut = CalculateZahldauer(offenePosten, zahlungsbedingung.NettoTage, previousDateFrom, previousDateTo, zahldaten) - item.ZahldauerAbsolut;
+            item.ZahldauerTrendAbsolut = CalculateZahldauer(offenePosten, zahlungsbedingung.TageNetto, previousDateFrom, previousDateTo, zahldaten) - item.ZahldauerAbsolut;
             return item;
         }
 
-        private int CalculateZahldauer(IEnumerable<OffenerPosten> offenePosten, int nettoTage, DateTime dateFrom, DateTime dateTo, IDictionary<string, DateTime> zahldaten)
+        private int CalculateZahldauer(IEnumerable<Business.Domain.OffenerPosten> offenePosten, int nettoTage, DateTime dateFrom, DateTime dateTo, IDictionary<string, DateTime> zahldaten)
         {
             return (int)offenePosten
                 .Where(op => IsOffenerPostenRelevant(op, nettoTage, dateFrom, dateTo, zahldaten))
@@ -418,7 +417,7 @@ namespace Belvara.Addin.Reporting.ReportData
                 .Average();
         }
 
-        private bool IsOffenerPostenRelevant(OffenerPosten offenerPosten, int nettoTage, DateTime dateFrom, DateTime dateTo, IDictionary<string, DateTime> zahldaten)
+        private bool IsOffenerPostenRelevant(Business.Domain.OffenerPosten offenerPosten, int nettoTage, DateTime dateFrom, DateTime dateTo, IDictionary<string, DateTime> zahldaten)
         {
             var saldo = CalculateSaldo(offenerPosten);
             // Open items are always relevant, whatever the window. Settled items are relevant only
@@ -427,14 +426,14 @@ namespace Belvara.Addin.Reporting.ReportData
             return (saldo != 0 || (saldo == 0 && GetZahldatum(offenerPosten, zahldaten) >= dateFrom && GetZahldatum(offenerPosten, zahldaten) <= dateTo));
         }
 
-        private DateTime GetZahldatum(OffenerPosten op, IDictionary<string, DateTime> zahldaten)
+        private DateTime GetZahldatum(Business.Domain.OffenerPosten op, IDictionary<string, DateTime> zahldaten)
         {
             // DateTime.MaxValue stands for "no payment date known" and places the item after any
             // window.
             return zahldaten.TryGetValue(op.OpID, out var zahlungsdatum) ? zahlungsdatum : DateTime.MaxValue;
         }
 
-        private decimal CalculateSaldo(OffenerPosten op)
+        private decimal CalculateSaldo(Business.Domain.OffenerPosten op)
         {
             // The balance sign depends on the ledger. For customer accounts, debits increase the
             // balance. For supplier accounts, credits increase it, so a balance still owed is
@@ -451,7 +450,7 @@ namespace Belvara.Addin.Reporting.ReportData
                    + op.TotalHabenBuchungenLeitwaehrung;
         }
 
-        private DateTime GetFaelligkeitsdatum(OffenerPosten op, int nettoTage)
+        private DateTime GetFaelligkeitsdatum(Business.Domain.OffenerPosten op, int nettoTage)
         {
             // A stored due date of 1970-01-01 is treated as "no due date". In that case the due
             // date is the invoice date plus the term's net days.

@@ -1,6 +1,7 @@
 using Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes;
 using Belvara.Components.Filter;
 using Belvara.Components.Reporting;
+using Belvara.Business.Domain;
 
 namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator
 {
@@ -25,7 +26,7 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator
             // Adds a journal number filter of 1 to int.MaxValue before the base collects data, so
             // only bookings with a positive journal number are loaded.
             Filter.MergeCriteriaList(
-                FilterFactory.CreateBuchungFilter(FilterBuchungCriteriaID.JourNr, 1, int.MaxValue)
+                FilterFactory.CreateBuchungFilter(FilterBuchungCriteriaID.JournalNummer, 1, int.MaxValue)
                 );
 
             IDbReportDataStore dataStore = base.CollectData();

@@ -130,12 +130,12 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                 {
                     // Only bookings dated after the cutoff are kept, for recomputing the balance
                     // as of that date; bookings on or before it are dropped.
-                    if (buchung.BuchungsDatumUTC <= this.dbReport.OPListeReportOptions.OpSaldoNachStichdatum)
+                    if (buchung.BuchungsDatumZeitUTC <= this.dbReport.OPListeReportOptions.OpSaldoNachStichdatum)
                         continue;
                 }
                 // Keeps only bookings from the open-item ledger that matches the report side,
                 // suppliers (KrOP) or customers (DrOP).
-                Belvara.Business.Domain.BuchungsUrsprung buchungsUrsprung = (this.dbReport.OPListeReportOptions.IsKredi) ? Belvara.Business.Domain.BuchungsUrsprung.KrOP : Belvara.Business.Domain.BuchungsUrsprung.DrOP;
+                Belvara.Business.Domain.BuchungsUrsprung buchungsUrsprung = (this.dbReport.OPListeReportOptions.IsKredi) ? Belvara.Business.Domain.BuchungsUrsprung.Kreditorenbuchhaltung : Belvara.Business.Domain.BuchungsUrsprung.Debitorenbuchhaltung;
                 if (buchung.BuchungsUrsprung == buchungsUrsprung)
                 {
                     buchungen.Add(buchung);
@@ -176,7 +176,7 @@ namespace Belvara.Addin.Reporting.Query.OPListe
         {
             // The item's own payment term takes precedence; the account's term (m_PKZbId) is used
             // only when the item's is null or empty.
-            Zahlungsbedingung zahlungsbedingung = this.GetZahlungsbedingung(!string.IsNullOrEmpty(OffenerPosten.ZahlungsbedingungID) ? OffenerPosten.ZahlungsbedingungID : OffenerPosten.PKZahlungsbedingungID);
+            Zahlungsbedingung zahlungsbedingung = this.GetZahlungsbedingung(OffenerPosten.ZahlungsbedingungID != 0 ? OffenerPosten.ZahlungsbedingungID.ToString() : OffenerPosten.PKZahlungsbedingungID);
             // TageNetto becomes 0 when neither ID matches a loaded payment term.
             OffenerPosten.TageNetto = zahlungsbedingung == null ? 0 : zahlungsbedingung.TageNetto;
         }
@@ -266,10 +266,10 @@ namespace Belvara.Addin.Reporting.Query.OPListe
             List<DbParameter> dbParameterList = new List<DbParameter>();
             DbCommand dbCommand;
 
-            if (dbReport.DbAccess.DbmsType != DbmsType.SqlServer)
+            if (dbReport.DbAccess.DbmsType != DbmsType.MsSqlServer)
             {
                 string message = "Unsupported DBMS type " + dbReport.DbAccess.DbmsType;
-                ILogger logger = DravaLio.DravaLio.GetLogger(typeof(OPListeReport));
+                log4net.ILog logger = DravaLio.DravaLio.GetLogger(typeof(OPListeReport));
                 logger.Error(message);
                 // Rejected before any SQL is built, because the statements below use T-SQL isnull
                 // and SqlParameter.
@@ -317,9 +317,9 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                     }
 
                     string accountingControlTable = sqlGenerator.TableName(
-                        new DbTableProperties((Belvara.Components.DbTableType.AccountingControl)));
+                        new DbTableProperties((Belvara.Components.DbTableType.OffenerPostenDebitor)));
                     string customerTable = sqlGenerator.TableName(
-                        new DbTableProperties((Belvara.Components.DbTableType.Customer)));
+                        new DbTableProperties((Belvara.Components.DbTableType.PersonenkontoDebitor)));
 
                     string opTableSQL;
                     string pkTableSQL;
@@ -327,17 +327,17 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                     if (!this.dbReport.OPListeReportOptions.IsKredi)
                     {
                         opTableSQL = sqlGenerator.TableName(
-                            new DbTableProperties((Belvara.Components.DbTableType.OpDebi)));
+                            new DbTableProperties((Belvara.Components.DbTableType.OffenerPostenDebitor)));
                         pkTableSQL = sqlGenerator.TableName(
-                            new DbTableProperties((Belvara.Components.DbTableType.PKDebi)));
+                            new DbTableProperties((Belvara.Components.DbTableType.PersonenkontoDebitor)));
                         opFieldList = sqlGenerator.FieldListWithRecordId(OffenerPosten.DbColumnProviderDebi);
                     }
                     else
                     {
                         opTableSQL = sqlGenerator.TableName(
-                            new DbTableProperties((Belvara.Components.DbTableType.OpKredi)));
+                            new DbTableProperties((Belvara.Components.DbTableType.OffenerPostenKreditor)));
                         pkTableSQL = sqlGenerator.TableName(
-                            new DbTableProperties((Belvara.Components.DbTableType.PKKredi)));
+                            new DbTableProperties((Belvara.Components.DbTableType.PersonenkontoKreditor)));
                         opFieldList = sqlGenerator.FieldListWithRecordId(OffenerPosten.DbColumnProviderKredi);
                     }
 
@@ -369,7 +369,7 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                     }
 
                     string bookingTable = sqlGenerator.TableName(
-                        new DbTableProperties((Belvara.Components.DbTableType.Booking)));
+                        new DbTableProperties((Belvara.Components.DbTableType.Buchung)));
                     string bookingFieldList = sqlGenerator.FieldListWithRecordId(Buchung.DbColumnProvider);
 
                     // Ordered by date, so each open item's filtered bookings reach
@@ -399,7 +399,7 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                     }
 
                     string zahlungsbedingungTable = sqlGenerator.TableName(
-                        new DbTableProperties((Belvara.Components.DbTableType.PaymentCondition)));
+                        new DbTableProperties((Belvara.Components.DbTableType.Zahlungsbedingung)));
                     string fieldList = sqlGenerator.FieldList(Zahlungsbedingung.DbColumnProvider);
 
                     commandString = "select " + fieldList
@@ -408,7 +408,7 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                     break;
                 default:
                     string mess = "Unsupported query type " + queryType.ToString();
-                    ILogger logger1 = DravaLio.DravaLio.GetLogger(typeof(OPListeReport));
+                    log4net.ILog logger1 = DravaLio.DravaLio.GetLogger(typeof(OPListeReport));
                     logger1.Error(mess);
                     throw new ApplicationException(mess, null);
             }

@@ -77,7 +77,7 @@ namespace Belvara.Addin.Reporting.Query.OPListe
 
         public DbReportDataStoreType ReportDataStoreType
         {
-            get { return DbReportDataStoreType.QueryResult; }
+            get { return DbReportDataStoreType.QueryDataStore; }
         }
 
         public IDbReport DbReport
@@ -295,28 +295,28 @@ namespace Belvara.Addin.Reporting.Query.OPListe
         public ProcessDataResult ProcessData(int code, string parameter)
         {
             if (!Enum.IsDefined(typeof(ProcessDataCode), code))
-                return ProcessDataResult.Unknown;
+                return ProcessDataResult.UnknownProcessDataCode;
 
             switch (code)
             {
                 case (int)ProcessDataCode.LeitwaehrungKuerzel:
                     dbReportDataStoreCallback.SetValue(Einstellungen.LeitwaehrungKuerzel);
-                    return ProcessDataResult.OK;
+                    return ProcessDataResult.Successful;
 
                 case (int)ProcessDataCode.NotLastOP:
                     // With NoDetails the detail rows are suppressed. This cancels every row before
                     // the final record, so only the closing part prints.
-                    if (bNoDetails && !lastDataFlag) return ProcessDataResult.Cancel;
-                    return (!lastDataFlag) ? ProcessDataResult.OK : ProcessDataResult.Cancel;
+                    if (bNoDetails && !lastDataFlag) return ProcessDataResult.FalseConditionalBlock;
+                    return (!lastDataFlag) ? ProcessDataResult.Successful : ProcessDataResult.FalseConditionalBlock;
 
                 case (int)ProcessDataCode.LastOP:
-                    return (lastDataFlag) ? ProcessDataResult.OK : ProcessDataResult.Cancel;
+                    return (lastDataFlag) ? ProcessDataResult.Successful : ProcessDataResult.FalseConditionalBlock;
 
                 case (int)ProcessDataCode.IsJournal:
-                    return journalFlag ? ProcessDataResult.OK : ProcessDataResult.Cancel;
+                    return journalFlag ? ProcessDataResult.Successful : ProcessDataResult.FalseConditionalBlock;
 
                 case (int)ProcessDataCode.IsReCap:
-                    return recapFlag ? ProcessDataResult.OK : ProcessDataResult.Cancel;
+                    return recapFlag ? ProcessDataResult.Successful : ProcessDataResult.FalseConditionalBlock;
 
                 case (int)ProcessDataCode.Zaehler:
                     HandleZaehler(parameter, dbReportDataStoreCallback);
@@ -375,10 +375,10 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                     break;
 
                 case (int)ProcessDataCode.IstFremdwaehrung:
-                    return currentOPListeInfo.CurrentReportRow.OffenerPosten.IstFremdwaehrungsOP ? ProcessDataResult.OK : ProcessDataResult.Cancel;
+                    return currentOPListeInfo.CurrentReportRow.OffenerPosten.IstFremdwaehrungsOP ? ProcessDataResult.Successful : ProcessDataResult.FalseConditionalBlock;
 
                 case (int)ProcessDataCode.IstNichtFremdwaehrung:
-                    return currentOPListeInfo.CurrentReportRow.OffenerPosten.IstFremdwaehrungsOP ? ProcessDataResult.Cancel : ProcessDataResult.OK;
+                    return currentOPListeInfo.CurrentReportRow.OffenerPosten.IstFremdwaehrungsOP ? ProcessDataResult.FalseConditionalBlock : ProcessDataResult.Successful;
 
                 case (int)ProcessDataCode.Buchungstext:
                     if (!currentOPListeInfo.HasCurrentReportRow) break;
@@ -435,9 +435,9 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                     break;
 
                 default:
-                    return ProcessDataResult.Unknown;
+                    return ProcessDataResult.UnknownProcessDataCode;
             }
-            return ProcessDataResult.OK;
+            return ProcessDataResult.Successful;
         }
 
         #region process - data private methods
@@ -498,11 +498,11 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                 case 0:
                     if (OPListeReportOptions.UseFibuDate)
                     {
-                        dbReportDataStoreCallback.SetValue(ReportRow.OffenerPosten.RechnungsDatumZeitUTC.ToLocalTime().ToString(shortDatePattern));
+                        dbReportDataStoreCallback.SetValue(ReportRow.OffenerPosten.RechnungsDatum.ToLocalTime().ToString(shortDatePattern));
                     }
                     else
                     {
-                        dbReportDataStoreCallback.SetValue(ReportRow.OffenerPosten.ValutaDatumUTC.ToLocalTime().ToString(shortDatePattern));
+                        dbReportDataStoreCallback.SetValue(ReportRow.OffenerPosten.ValutaDatumZeitUTC.ToLocalTime().ToString(shortDatePattern));
                     }
                     break;
                 case 1:
@@ -512,16 +512,16 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                     // Fälligkeitsdatum
                     if (ReportRow.OffenerPosten.FaelligDatumZeitUTC.CompareTo(new DateTime(1970, 1, 1))!=0)
                     {
-                        dbReportDataStoreCallback.SetValue(ReportRow.OffenerPosten.FaelligDatumUTC.ToLocalTime().ToString(shortDatePattern));
+                        dbReportDataStoreCallback.SetValue(ReportRow.OffenerPosten.FaelligDatumZeitUTC.ToLocalTime().ToString(shortDatePattern));
                     }
                     else
                     {
-                        DateTime DueDateTime = ReportRow.OffenerPosten.ValutaDatumUTC.AddDays(ReportRow.OffenerPosten.TageNetto);
+                        DateTime DueDateTime = ReportRow.OffenerPosten.ValutaDatumZeitUTC.AddDays(ReportRow.OffenerPosten.TageNetto);
                         dbReportDataStoreCallback.SetValue(DueDateTime.ToLocalTime().ToString(shortDatePattern));
                     }
                     break;
                 case 3:
-                    dbReportDataStoreCallback.SetValue(ReportRow.OffenerPosten.ValutaDatumUTC.ToLocalTime().ToString(shortDatePattern));
+                    dbReportDataStoreCallback.SetValue(ReportRow.OffenerPosten.ValutaDatumZeitUTC.ToLocalTime().ToString(shortDatePattern));
                     break;
             }
         }
@@ -721,9 +721,9 @@ namespace Belvara.Addin.Reporting.Query.OPListe
         private ProcessDataResult HandleFWRekapitulation(string parameter, bool bOffene, IDbReportDataStoreCallback dbReportDataStoreCallback)
         {
             if (FWRecaps.Count <= 0)
-                return ProcessDataResult.Cancel;
+                return ProcessDataResult.FalseConditionalBlock;
             if (RecapIdx <= 0)
-                return ProcessDataResult.Cancel;
+                return ProcessDataResult.FalseConditionalBlock;
 
             if (string.IsNullOrEmpty(parameter))
                 parameter = "0";
@@ -744,7 +744,7 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                     // closing line once. It returns at once and skips any codes that follow it in
                     // the parameter.
                     case 814:
-                        return (RecapIdx == FWRecaps.Count) ? ProcessDataResult.OK : ProcessDataResult.Cancel;
+                        return (RecapIdx == FWRecaps.Count) ? ProcessDataResult.Successful : ProcessDataResult.FalseConditionalBlock;
 
                     case 820: // Currency
                         dbReportDataStoreCallback.SetValue(
@@ -770,7 +770,7 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                 }
             }
 
-            return ProcessDataResult.OK;
+            return ProcessDataResult.Successful;
         }
 
         #endregion

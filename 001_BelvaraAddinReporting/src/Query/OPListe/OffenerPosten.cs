@@ -167,7 +167,7 @@ namespace Belvara.Addin.Reporting.Query.OPListe
             // Receivables count debits as reducing the carried-forward balance; payables reverse
             // the signs. Example for a receivable: carried forward 1000, remaining debit 300,
             // remaining credit 100 gives 1000 - 300 + 100 = 800.
-            if (this.NebenbuecherTyp == NebenbuecherTyp.Debitor)
+            if (this.NebenbuecherTyp == NebenbuecherTyp.Debitoren)
             {
                 this.saldoLwByDate = this.BruttoSaldoVortragLeitwaehrung - lwBetragSoll + lwBetragHaben;
                 this.saldoFwByDate = this.BruttoSaldoVortragFremdwaehrung - fwBetragSoll + fwBetragHaben;
@@ -187,7 +187,7 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                 // not synchronized, so concurrent first calls may each create one.
                 if (OffenerPosten.dbColumnProviderDebi == null)
                 {
-                    dbColumnProviderDebi = new DbColumnProvider(DbTableType.Debit, columnList);
+                    dbColumnProviderDebi = new DbColumnProvider(DbTableType.PersonenkontoDebitor, columnList);
                 }
 
                 return dbColumnProviderDebi;
@@ -200,7 +200,7 @@ namespace Belvara.Addin.Reporting.Query.OPListe
             {
                 if (OffenerPosten.dbColumnProviderKredi == null)
                 {
-                    dbColumnProviderKredi = new DbColumnProvider(DbTableType.Credit, columnList);
+                    dbColumnProviderKredi = new DbColumnProvider(DbTableType.PersonenkontoKreditor, columnList);
                 }
 
                 return dbColumnProviderKredi;

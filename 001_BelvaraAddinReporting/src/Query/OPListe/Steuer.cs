@@ -47,7 +47,7 @@ namespace Belvara.Addin.Reporting.Query.OPListe
             {
                 if (Steuer.dbColumnProvider == null)
                 {
-                    dbColumnProvider = new DbColumnProvider(DbTableType.Steuer, columnList);
+                    dbColumnProvider = new DbColumnProvider(DbTableType.Steuersatz, columnList);
                 }
 
                 return dbColumnProvider;

@@ -56,7 +56,7 @@ namespace Belvara.Addin.Reporting.Query.OPListe
             {
                 if (Zahlungsbedingung.dbColumnProvider == null)
                 {
-                    dbColumnProvider = new DbColumnProvider(DbTableType.Zahlungsbed, columnList);
+                    dbColumnProvider = new DbColumnProvider(DbTableType.Zahlungsbedingung, columnList);
                 }
 
                 return dbColumnProvider;

@@ -44,7 +44,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
             {
                 if (dbColumnProvider == null)
                 {
-                    dbColumnProvider = new DbColumnProvider(DbTableType.Ledger, columnList);
+                    dbColumnProvider = new DbColumnProvider(DbTableType.Buchung, columnList);
                 }
                 return dbColumnProvider;
             }

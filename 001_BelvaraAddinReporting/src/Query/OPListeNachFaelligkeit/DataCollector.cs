@@ -14,6 +14,7 @@ using Belvara.DAL.SqlGenerator;
 
 using Belvara.Business.Domain;
 using Belvara.Addin.Reporting.Query.OPListe;
+using Zahlungsbedingung = Belvara.Addin.Reporting.Query.OPListe.Zahlungsbedingung;
 
 namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 {
@@ -127,13 +128,13 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 				// reach CalcSaldoByDatePerOp. The UseOpSaldoNachStichdatum test always holds here,
 				// because CollectData only calls this method when that option is set.
 				if (dbReport.OPListeReportOptions.UseOpSaldoNachStichdatum
-					&& b.BuchungsDatumUTC <= dbReport.OPListeReportOptions.OpSaldoNachStichdatum)
+					&& b.BuchungsDatumZeitUTC <= dbReport.OPListeReportOptions.OpSaldoNachStichdatum)
 				{
 					continue;
 				}
 				BuchungsUrsprung qualified = dbReport.OPListeReportOptions.IsKredi
-					? BuchungsUrsprung.Kredi
-					: BuchungsUrsprung.Debi;
+					? BuchungsUrsprung.Kreditorenbuchhaltung
+					: BuchungsUrsprung.Debitorenbuchhaltung;
 				if (b.BuchungsUrsprung == qualified)
 				{
 					buchungen.Add(b);
@@ -200,11 +201,11 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 						IDbTableProperties mainTable;
 						if (!dbReport.OPListeReportOptions.IsKredi)
 						{
-							mainTable = new DbTableProperties(DbTableType.OP);
+							mainTable = new DbTableProperties(DbTableType.OffenerPostenDebitor);
 						}
 						else
 						{
-							mainTable = new DbTableProperties(DbTableType.OPKR);
+							mainTable = new DbTableProperties(DbTableType.OffenerPostenKreditor);
 						}
 						IFilter filter = dbReport.Filter;
 						if (filter == null)
@@ -273,22 +274,22 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 							}
 						}
 
-						string tabKonto = sqlGenerator.TableName(new DbTableProperties(DbTableType.Account));
-						string tabTax = sqlGenerator.TableName(new DbTableProperties(DbTableType.Tax));
+						string tabKonto = sqlGenerator.TableName(new DbTableProperties(DbTableType.Konto));
+						string tabTax = sqlGenerator.TableName(new DbTableProperties(DbTableType.Steuersatz));
 
 						string tabNameNetto;
 						string tabNamePK;
 						string sqlCom;
 						if (!dbReport.OPListeReportOptions.IsKredi)
 						{
-							tabNameNetto = sqlGenerator.TableName(new DbTableProperties(DbTableType.OP));
-							tabNamePK = sqlGenerator.TableName(new DbTableProperties(DbTableType.Debi));
+							tabNameNetto = sqlGenerator.TableName(new DbTableProperties(DbTableType.OffenerPostenDebitor));
+							tabNamePK = sqlGenerator.TableName(new DbTableProperties(DbTableType.PersonenkontoDebitor));
 							sqlCom = sqlGenerator.FieldListWithRecordId(OffenerPosten.DbColumnProviderDebi);
 						}
 						else
 						{
-							tabNameNetto = sqlGenerator.TableName(new DbTableProperties(DbTableType.OPKR));
-							tabNamePK = sqlGenerator.TableName(new DbTableProperties(DbTableType.Kredi));
+							tabNameNetto = sqlGenerator.TableName(new DbTableProperties(DbTableType.OffenerPostenKreditor));
+							tabNamePK = sqlGenerator.TableName(new DbTableProperties(DbTableType.PersonenkontoKreditor));
 							sqlCom = sqlGenerator.FieldListWithRecordId(OffenerPosten.DbColumnProviderKredi);
 
 						}
@@ -335,7 +336,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 							whereClause = " where" + whereClause;
 						}
 
-						string tableName = sqlGenerator.TableName(new DbTableProperties(DbTableType.Entry));
+						string tableName = sqlGenerator.TableName(new DbTableProperties(DbTableType.Buchung));
 
 						string sqlCommand = sqlGenerator.FieldListWithRecordId(Buchung.DbColumnProvider);
 
@@ -346,7 +347,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 						break;
 
 					case QueryType.Belegdaten:
-						tableName = sqlGenerator.TableName(new DbTableProperties(DbTableType.Entry));
+						tableName = sqlGenerator.TableName(new DbTableProperties(DbTableType.Buchung));
 						whereClause = string.Empty;
 						if (string.IsNullOrEmpty(targetId))
 						{
@@ -391,7 +392,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 							whereClause = " where" + whereClause;
 						}
 
-						string tableNameZbLines = sqlGenerator.TableName(new DbTableProperties(DbTableType.ZbLine));
+						string tableNameZbLines = sqlGenerator.TableName(new DbTableProperties(DbTableType.Zahlungsbedingung));
 
 						string sqlCommandZbCom = sqlGenerator.FieldList(Zahlungsbedingung.DbColumnProvider);
 
@@ -403,7 +404,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 
 					default:
 						string msg = "Unsupported query type " + queryType.ToString();
-						iLOG iLOG = DravaLio.DravaLio.GetLogger(typeof(OPListeNachFaelligkeitReport));
+						log4net.ILog iLOG = DravaLio.DravaLio.GetLogger(typeof(OPListeNachFaelligkeitReport));
 						iLOG.Error(msg);
 						throw new ApplicationException(msg);
 				}
@@ -416,7 +417,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 			else
 			{
 				string msg = "Unsupported DBMS type " + dbReport.DbAccess.DbmsType.ToString();
-				iLOG iLOG = DravaLio.DravaLio.GetLogger(typeof(OPListeNachFaelligkeitReport));
+				log4net.ILog iLOG = DravaLio.DravaLio.GetLogger(typeof(OPListeNachFaelligkeitReport));
 				iLOG.Error(msg);
 				throw new ApplicationException(msg);
 			}
@@ -469,7 +470,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 			}
 			else
 			{
-				if (saldo == 0 && op.ValutaDatumUTC < dbReport.OPListeReportOptions.MitAusgeglichenenOPDatumVon)
+				if (saldo == 0 && op.ValutaDatumZeitUTC < dbReport.OPListeReportOptions.MitAusgeglichenenOPDatumVon)
 				{
 					// nehmen wir diese offenen Posten nicht in Betracht
 					return true;
@@ -514,7 +515,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 				}
 			}
 
-			if (op.ValutaDatumUTC > dbReport.OPListeReportOptions.OpDatumBis)
+			if (op.ValutaDatumZeitUTC > dbReport.OPListeReportOptions.OpDatumBis)
 			{
 				return true;
 			}

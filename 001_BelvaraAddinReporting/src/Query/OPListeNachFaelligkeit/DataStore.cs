@@ -4,8 +4,6 @@ using Belvara.Business.Domain;
 using Belvara.Business.Waehrung;
 using Belvara.Components.Extension;
 using Belvara.Components.Reporting;
-using Belvara.Components.UI.Framework.GeneralDialogs.UI;
-using Belvara.Components.UI.Win;
 using Belvara.Components.Utility;
 using Belvara.DAL.Database;
 using Belvara.DAL.Utility;
@@ -234,7 +232,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 
             // Payments on account always go to Akto, whatever their sign. Any other item counts as
             // a credit when its open base amount is negative, and as an invoice otherwise.
-            if (OffenerPosten.OffenerPostenTyp == OffenerPostenTyp.Akto)
+            if (OffenerPosten.OffenerPostenTyp == OffenerPostenTyp.Akontozahlung)
                 pSum.Akto += dbOpSaldoLW;
             else if (dbOpSaldoLW < 0)
                 pSum.Gut += dbOpSaldoLW;
@@ -284,8 +282,8 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 
             this.bNoDetails = this.dbReport.OPListeReportOptions.NoDetails;
             AppOrigin = dbReport.OPListeReportOptions.IsKredi ?
-                BuchungsUrsprung.Kreditoren :
-                BuchungsUrsprung.Debitoren;
+                BuchungsUrsprung.Kreditorenbuchhaltung :
+                BuchungsUrsprung.Debitorenbuchhaltung;
             // Every due-date band compares against CurrentDate. With the cut-off option on, bands
             // are measured from the cut-off date rather than today, so both the balance and the
             // banding refer to the same day.
@@ -325,7 +323,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 
         public DbReportDataStoreType ReportDataStoreType
         {
-            get { return DbReportDataStoreType.DB; }
+            get { return DbReportDataStoreType.QueryDataStore; }
         }
         public IDbReport DbReport
         {
@@ -422,7 +420,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
             // Original amounts are classified by the sign of the gross base amount. Open amounts
             // further down are classified by the sign of the open amount. So a single item can
             // count as an invoice in one total and as a credit in the other.
-            if (OffenerPosten.OffenerPostenTyp == Belvara.Business.Domain.OffenerPostenTyp.Akto)
+            if (OffenerPosten.OffenerPostenTyp == Belvara.Business.Domain.OffenerPostenTyp.Akontozahlung)
                 OpAmountAkto += OffenerPosten.BruttoBetragLeitwaehrung;
             else if (OffenerPosten.BruttoBetragLeitwaehrung < 0)
                 OpAmountGut += OffenerPosten.BruttoBetragLeitwaehrung;
@@ -446,7 +444,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
                     this.OpenRechJustLW += currentOpenAmount;
             }
 
-            if (OffenerPosten.OffenerPostenTyp == Belvara.Business.Domain.OffenerPostenTyp.Akto)
+            if (OffenerPosten.OffenerPostenTyp == Belvara.Business.Domain.OffenerPostenTyp.Akontozahlung)
             {
                 OpenAmountAkto += currentOpenAmount;
                 this.AktoCount += 1;
@@ -625,8 +623,8 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
             // the item has none. If neither resolves, the net days stay 0, so the due date equals
             // the value date.
             var dbCreditTerm = dataCollector.GetZahlungsbedingung(
-                string.IsNullOrEmpty(OffenerPosten.ZahlungsbedingungID) ?
-                OffenerPosten.PKZahlungsbedingungID : OffenerPosten.ZahlungsbedingungID);
+                OffenerPosten.ZahlungsbedingungID == 0 ?
+                OffenerPosten.PKZahlungsbedingungID : OffenerPosten.ZahlungsbedingungID.ToString());
             int TageNetto = 0;
             if (dbCreditTerm != null)
                 TageNetto = dbCreditTerm.TageNetto;
@@ -680,9 +678,9 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
             // A due timestamp equal to 1 January 1970 means no due date is stored. In that case
             // the due date is the value date plus the net days of the payment terms.
             if (OffenerPosten.FaelligDatumZeitUTC.CompareTo(new DateTime(1970, 1, 1)) != 0)
-                DueDate = OffenerPosten.FaelligDatumUTC;
+                DueDate = OffenerPosten.FaelligDatumZeitUTC;
             else
-                DueDate = CalcDate(OffenerPosten.ValutaDatumUTC, OffenerPosten.TageNetto, true);
+                DueDate = CalcDate(OffenerPosten.ValutaDatumZeitUTC, OffenerPosten.TageNetto, true);
             #endregion Determine DueDate
             #endregion Check Payment Conditions
 
@@ -818,9 +816,9 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
             #region Faelligkeit
             DateTime DueDate;
             if (OffenerPosten.FaelligDatumZeitUTC.CompareTo(new DateTime(1970, 1, 1)) != 0)
-                DueDate = OffenerPosten.FaelligDatumUTC;
+                DueDate = OffenerPosten.FaelligDatumZeitUTC;
             else
-                DueDate = CalcDate(OffenerPosten.ValutaDatumUTC, OffenerPosten.TageNetto, true);
+                DueDate = CalcDate(OffenerPosten.ValutaDatumZeitUTC, OffenerPosten.TageNetto, true);
 
             if (DueDate < PastFirstDate)
                 this.PkSaldoPast1Date += OffenerPosten.IstFremdwaehrungsOP ? current_FW : current;
@@ -1063,7 +1061,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
             // the listed codes are answered here.
             if (!Enum.IsDefined(typeof(ProcessDataCode), code))
             {
-                return ProcessDataResult.NotHandled;
+                return ProcessDataResult.UnknownProcessDataCode;
             }
 
             switch ((ProcessDataCode)code)
@@ -1090,8 +1088,8 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
                     // first, and only while detail rows are printed.
                     if (journalFlag && FirstOPOfPK && PKCount > 1)
                         return this.dbReport.OPListeReportOptions.NeueSeiteProPK ?
-                            ProcessDataResult.FormfeedInNewLine :
-                            ProcessDataResult.Success;
+                            ProcessDataResult.InsertFormFeed :
+                            ProcessDataResult.Successful;
                     return ProcessDataResult.FalseConditionalBlock;
 
                 case ProcessDataCode.LastOP:
@@ -1333,10 +1331,10 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
                     break;
 
                 default:
-                    return ProcessDataResult.NotHandled;
+                    return ProcessDataResult.UnknownProcessDataCode;
             }
 
-            return ProcessDataResult.Success;
+            return ProcessDataResult.Successful;
         }
 
         /// <summary>
@@ -1445,9 +1443,9 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
             {
                 case 0:  // UTC Date from OP record
                     if (OPListeReportOptions.UseFibuDate)
-                        dbReportDataStoreCallback.SetValue(ReportRow.OffenerPosten.RechnungsDatumZeitUTC.ToLocalTime().ToString(dbDateTimeFormat));
+                        dbReportDataStoreCallback.SetValue(ReportRow.OffenerPosten.RechnungsDatum.ToLocalTime().ToString(dbDateTimeFormat));
                     else
-                        dbReportDataStoreCallback.SetValue(ReportRow.OffenerPosten.ValutaDatumUTC.ToLocalTime().ToString(dbDateTimeFormat));
+                        dbReportDataStoreCallback.SetValue(ReportRow.OffenerPosten.ValutaDatumZeitUTC.ToLocalTime().ToString(dbDateTimeFormat));
                     break;
 
                 case 2:  // Faelligkeitdatum
@@ -1458,10 +1456,10 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
                     // plus net days is printed instead. This uses the TageNetto stored during
                     // cumulation.
                     if (ReportRow.OffenerPosten.FaelligDatumZeitUTC.CompareTo(new DateTime(1970, 1, 1)) != 0)
-                        dbReportDataStoreCallback.SetValue(ReportRow.OffenerPosten.FaelligDatumUTC.ToLocalTime().ToString(dbDateTimeFormat));
+                        dbReportDataStoreCallback.SetValue(ReportRow.OffenerPosten.FaelligDatumZeitUTC.ToLocalTime().ToString(dbDateTimeFormat));
                     else
                     {
-                        DueDate = ReportRow.OffenerPosten.ValutaDatumUTC;
+                        DueDate = ReportRow.OffenerPosten.ValutaDatumZeitUTC;
                         dbReportDataStoreCallback.SetValue(DueDate.AddDays(ReportRow.OffenerPosten.TageNetto).ToLocalTime().ToString(dbDateTimeFormat));
                     }
                     break;
@@ -1745,18 +1743,18 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
                     case 0: // Datumsfilter
                         if (!ReportOptions.UseMitAusgeglichenenOPDatumVon)
                             return ProcessDataResult.FalseConditionalBlock;
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
 
                     case 2: // Selektion am OP-Saldo nach Stichdatum
                         if (!ReportOptions.UseOpSaldoNachStichdatum)
                             return ProcessDataResult.FalseConditionalBlock;
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
                     default:
                         return ProcessDataResult.FalseConditionalBlock;
                 }
             }
 
-            return ProcessDataResult.Success;
+            return ProcessDataResult.Successful;
         }
 
         /// <summary>
@@ -1830,14 +1828,14 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
                         // Periods 1 to 6 return the open foreign amount of the current recap
                         // currency in that band, and return at once.
                         this.dbReportDataStoreCallback.SetValue(SumOfFwOpInPeriod(Convert.ToInt32(current), FWRecaps[RecapFWIdx - 1].Currency));
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
 
                     case 812:
                         if (recapTAXFlag)
                             return ProcessDataResult.FalseConditionalBlock;
 
                         if (this.FWRecaps.Count > 0)
-                            return ProcessDataResult.Success;
+                            return ProcessDataResult.Successful;
                         return ProcessDataResult.FalseConditionalBlock;
                     case 814:
                         if (recapTAXFlag)
@@ -1845,7 +1843,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 
                         // This is true only on the last currency recap row.
                         if (this.RecapFWIdx == this.FWRecaps.Count)
-                            return ProcessDataResult.Success;
+                            return ProcessDataResult.Successful;
                         return ProcessDataResult.FalseConditionalBlock;
 
                     case 820:
@@ -1876,7 +1874,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
                         break;
                 }
             }
-            return ProcessDataResult.Success;
+            return ProcessDataResult.Successful;
         }
 
         /// <summary>
@@ -1978,9 +1976,9 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 
             DateTime DueDate;
             if (OffenerPosten.FaelligDatumZeitUTC.CompareTo(new DateTime(1970, 1, 1)) != 0)
-                DueDate = OffenerPosten.FaelligDatumUTC;
+                DueDate = OffenerPosten.FaelligDatumZeitUTC;
             else
-                DueDate = CalcDate(OffenerPosten.ValutaDatumUTC, OffenerPosten.TageNetto, true);
+                DueDate = CalcDate(OffenerPosten.ValutaDatumZeitUTC, OffenerPosten.TageNetto, true);
 
             int iParam = Convert.ToInt32(parameter);
             if (iParam == 0 && DueDate < PastFirstDate)

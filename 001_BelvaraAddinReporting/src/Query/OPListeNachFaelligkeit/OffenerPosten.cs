@@ -238,7 +238,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 
             // Receivables and payables use opposite signs: debit minus credit on the receivables
             // side, credit minus debit otherwise.
-            if (this.NebenbuecherTyp == NebenbuecherTyp.Debitorenbuchhaltung)
+            if (this.NebenbuecherTyp == NebenbuecherTyp.Debitoren)
             {
                 this.saldoLwByDate = this.BruttoSaldoVortragLeitwaehrung - sollBetragLw + habenBetragLw;
                 this.saldoFwByDate = this.BruttoSaldoVortragFremdwaehrung - sollBetragFw + habenBetragFw;
@@ -275,7 +275,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
             {
                 if (dbColumnProviderDebi == null)
                 {
-                    dbColumnProviderDebi = new DbColumnProvider(DbTableType.DebiOp, columnList);
+                    dbColumnProviderDebi = new DbColumnProvider(DbTableType.OffenerPostenDebitor, columnList);
                 }
                 return OffenerPosten.dbColumnProviderDebi;
             }
@@ -287,7 +287,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
             {
                 if (dbColumnProviderKredi == null)
                 {
-                    dbColumnProviderKredi = new DbColumnProvider(DbTableType.KrediOp, columnList);
+                    dbColumnProviderKredi = new DbColumnProvider(DbTableType.OffenerPostenKreditor, columnList);
                 }
                 return OffenerPosten.dbColumnProviderKredi;
             }

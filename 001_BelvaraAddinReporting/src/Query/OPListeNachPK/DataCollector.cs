@@ -17,6 +17,7 @@ using Belvara.DAL.DbAccess;
 using Belvara.DAL.SqlGenerator;
 
 using Belvara.Addin.Reporting.Query.OPListe;
+using Zahlungsbedingung = Belvara.Addin.Reporting.Query.OPListe.Zahlungsbedingung;
 
 namespace Belvara.Addin.Reporting.Query.OPListeNachPK
 {
@@ -267,14 +268,14 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
 
         // Only bookings after the cutoff date are kept; they are what gets taken back out of the
         // current balance to get the balance as of that date.
-        if (dbReport.OPListeReportOptions.UseOpSaldoNachStichdatum && buchung.BuchungsDatumUTC <= dbReport.OPListeReportOptions.OpSaldoNachStichdatum)
+        if (dbReport.OPListeReportOptions.UseOpSaldoNachStichdatum && buchung.BuchungsDatumZeitUTC <= dbReport.OPListeReportOptions.OpSaldoNachStichdatum)
         {
           continue;
         }
 
         BuchungsUrsprung ursprung = dbReport.OPListeReportOptions.IsKredi
-        ? BuchungsUrsprung.Kreditor
-        : BuchungsUrsprung.Debitor;
+        ? BuchungsUrsprung.Kreditorenbuchhaltung
+        : BuchungsUrsprung.Debitorenbuchhaltung;
 
         // Bookings from the other ledger side are dropped, so payables reports only see creditor
         // bookings and receivables only debtor ones.
@@ -325,7 +326,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
     /// <param name="OffenerPosten"></param>
     private void GetTageNetto(OffenerPosten OffenerPosten)
     {
-      string ZbID = OffenerPosten.ZahlungsbedingungID;
+      string ZbID = OffenerPosten.ZahlungsbedingungID == 0 ? string.Empty : OffenerPosten.ZahlungsbedingungID.ToString();
       // The OP's own payment term wins; the account's term is the fallback, and no match at all
       // gives TageNetto 0.
       if (string.IsNullOrEmpty(ZbID))
@@ -389,7 +390,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
       DbCommand dbCommand;
 
       // Only SQL Server is handled; any other DBMS type is logged and throws.
-      if (dbReport.DbAccess.DbmsType == DbmsType.Sql)
+      if (dbReport.DbAccess.DbmsType == DbmsType.MsSqlServer)
       {
         string sqlString;
 
@@ -401,11 +402,11 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
             IDbTableProperties dbTableProperties;
             if (!dbReport.OPListeReportOptions.IsKredi)
             {
-              dbTableProperties = new DbTableProperties(DbTableType.Debi);
+              dbTableProperties = new DbTableProperties(DbTableType.PersonenkontoDebitor);
             }
             else
             {
-              dbTableProperties = new DbTableProperties(DbTableType.Kredi);
+              dbTableProperties = new DbTableProperties(DbTableType.PersonenkontoKreditor);
             }
 
             IFilter filter = dbReport.Filter;
@@ -473,22 +474,22 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
             }
 
             // Tables and fields names used in the queries
-            string tableNameProduktiv = sqlGenerator.TableName(new DbTableProperties(DbTableType.Produktiv));
-            string tableNameTax = sqlGenerator.TableName(new DbTableProperties(DbTableType.Tax));
+            string tableNameProduktiv = sqlGenerator.TableName(new DbTableProperties(DbTableType.OffenerPostenDebitor));
+            string tableNameTax = sqlGenerator.TableName(new DbTableProperties(DbTableType.Steuersatz));
 
             string tableNameDebiKredi;
             string tableNamePK;
             string fieldListDebiKredi;
             if (!dbReport.OPListeReportOptions.IsKredi)
             {
-              tableNameDebiKredi = sqlGenerator.TableName(new DbTableProperties(DbTableType.Debi));
-              tableNamePK = sqlGenerator.TableName(new DbTableProperties(DbTableType.PkDebi));
+              tableNameDebiKredi = sqlGenerator.TableName(new DbTableProperties(DbTableType.PersonenkontoDebitor));
+              tableNamePK = sqlGenerator.TableName(new DbTableProperties(DbTableType.PersonenkontoDebitor));
               fieldListDebiKredi = sqlGenerator.FieldListWithRecordId(OffenerPosten.DbColumnProviderDebi);
             }
             else
             {
-              tableNameDebiKredi = sqlGenerator.TableName(new DbTableProperties(DbTableType.Kredi));
-              tableNamePK = sqlGenerator.TableName(new DbTableProperties(DbTableType.PkKredi));
+              tableNameDebiKredi = sqlGenerator.TableName(new DbTableProperties(DbTableType.PersonenkontoKreditor));
+              tableNamePK = sqlGenerator.TableName(new DbTableProperties(DbTableType.PersonenkontoKreditor));
               fieldListDebiKredi = sqlGenerator.FieldListWithRecordId(OffenerPosten.DbColumnProviderKredi);
             }
             
@@ -609,7 +610,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
               );
             break;
           case QueryType.Fremdwaehrungsdaten:
-            string tableNameAllgemein = sqlGenerator.TableName(new DbTableProperties(DbTableType.Allgemein));
+            string tableNameAllgemein = sqlGenerator.TableName(new DbTableProperties(DbTableType.Waehrungskurs));
             string whereClauseAllgemein = string.Empty;
 
             // With no id, every row with a non-empty id is selected.
@@ -717,7 +718,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
 
         // Balanced OPs must have a value date on or after the "settled since" date; open OPs pass
         // this check regardless of date.
-        if (opSaldo == 0 && op.ValutaDatumUTC < dbReport.OPListeReportOptions.MitAusgeglichenenOPDatumVon)
+        if (opSaldo == 0 && op.ValutaDatumZeitUTC < dbReport.OPListeReportOptions.MitAusgeglichenenOPDatumVon)
         {
           // Skip balanced OPs if their date is before MitAusgeglichenenOPDatumVon
           return true;
@@ -763,7 +764,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
         }
       }
 
-      if (op.ValutaDatumUTC > dbReport.OPListeReportOptions.OpDatumBis)
+      if (op.ValutaDatumZeitUTC > dbReport.OPListeReportOptions.OpDatumBis)
       {
         return true;
       }

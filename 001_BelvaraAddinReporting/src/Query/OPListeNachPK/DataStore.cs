@@ -221,7 +221,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
             this.bNoDetails = this.dbReport.OPListeReportOptions.NoDetails;
             // The tax recap skips bookings whose origin is this ledger. The origin is the creditor
             // ledger when the report is for creditors and the debtor ledger otherwise.
-            this.AppOrigin = (this.dbReport.OPListeReportOptions.IsKredi ? BuchungsUrsprung.Kreditorofinanzbuchhaltung : BuchungsUrsprung.Debitoroffinanzbuchhaltung);
+            this.AppOrigin = (this.dbReport.OPListeReportOptions.IsKredi ? BuchungsUrsprung.Kreditorenbuchhaltung : BuchungsUrsprung.Debitorenbuchhaltung);
 
             // Starts all totals and recap lists from zero. The report-wide totals are never reset
             // again by this instance.
@@ -237,7 +237,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
 
         public DbReportDataStoreType ReportDataStoreType
         {
-            get { return DbReportDataStoreType.Query; }
+            get { return DbReportDataStoreType.QueryDataStore; }
         }
 
         public IDbReport DbReport
@@ -835,7 +835,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                 case ProcessDataCode.LeitwaehrungKuerzel:
                     {
                         this.dbReportDataStoreCallback.SetValue(this.Einstellungen.LeitwaehrungKuerzel);
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
                     }
                 case ProcessDataCode.NoOPFound:
                     {
@@ -844,22 +844,22 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                         // the second test catches the end of the data first.
                         if (this.bNoDetails && !this.lastDataFlag)
                         {
-                            return ProcessDataResult.Ignored;
+                            return ProcessDataResult.FalseConditionalBlock;
                         }
 
                         if (lastDataFlag)
                         {
-                            return ProcessDataResult.Ignored; //FdReport.Error.noValue;
+                            return ProcessDataResult.FalseConditionalBlock; //FdReport.Error.noValue;
                         }
 
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
                     }
 
                 case ProcessDataCode.FormfeedEachPK:    //  81 :  always show the current PK on a new page
                     {
                         if (bNoDetails)
                         {
-                            return ProcessDataResult.Ignored;
+                            return ProcessDataResult.FalseConditionalBlock;
                         }
 
                         // A page break is offered only at the first item of the second and later
@@ -869,58 +869,58 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                         {
                             if (this.dbReport.OPListeReportOptions.NeueSeiteProPK)
                             {
-                                return ProcessDataResult.FormfeedEachPK;
+                                return ProcessDataResult.InsertFormFeed;
                             }
 
-                            return ProcessDataResult.Success;
+                            return ProcessDataResult.Successful;
                         }
 
-                        return ProcessDataResult.Ignored; //FdReport.Error.noValue;
+                        return ProcessDataResult.FalseConditionalBlock; //FdReport.Error.noValue;
                     }
                 case ProcessDataCode.LastOP:  //  88 :  Last op of journal
                     {
                         if (!lastDataFlag)
                         {
-                            return ProcessDataResult.Ignored; //FdReport.Error.noValue;
+                            return ProcessDataResult.FalseConditionalBlock; //FdReport.Error.noValue;
                         }
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
                     }
                 case ProcessDataCode.NotLastOP:  //  87 :  Not last op of journal
                     {
                         if (!lastDataFlag)
                         {
-                            return ProcessDataResult.Success;
+                            return ProcessDataResult.Successful;
                         }
-                        return ProcessDataResult.Ignored; //FdReport.Error.noValue;
+                        return ProcessDataResult.FalseConditionalBlock; //FdReport.Error.noValue;
                     }
                 case ProcessDataCode.FirstOPOfPK: //  84 :  First posten of PK
                     {
                         if (!FirstOPOfPK)
                         {
-                            return ProcessDataResult.Ignored; //FdReport.Error.noValue;
+                            return ProcessDataResult.FalseConditionalBlock; //FdReport.Error.noValue;
                         }
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
                     }
                 case ProcessDataCode.LastOPOfPK:  //  86 :  Last posten of PK
                     {
                         if (bNoDetails)
                         {
-                            return ProcessDataResult.Ignored;
+                            return ProcessDataResult.FalseConditionalBlock;
                         }
 
                         if (!lastOPOfPK)
                         {
-                            return ProcessDataResult.Ignored; //FdReport.Error.noValue;
+                            return ProcessDataResult.FalseConditionalBlock; //FdReport.Error.noValue;
                         }
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
                     }
                 case ProcessDataCode.PrintSetting:  //  93 :  Print selection conditions
                     {
                         if(!this.dbReport.OPListeReportOptions.DruckSelektionKriterien)
                         {
-                            return ProcessDataResult.Ignored; //FdReport.Error.noValue;
+                            return ProcessDataResult.FalseConditionalBlock; //FdReport.Error.noValue;
                         }
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
                     }
                 case ProcessDataCode.SettingOptions:  //  95 :  Print options
                     {
@@ -930,25 +930,25 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                     {
                         if(!journalFlag)
                         {
-                            return ProcessDataResult.Ignored; //FdReport.Error.noValue;
+                            return ProcessDataResult.FalseConditionalBlock; //FdReport.Error.noValue;
                         }
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
                     }
                 case ProcessDataCode.IsReCap:  //  92 :  the current record is in the recap area
                     {
                         if (!recapFlag)
                         {
-                            return ProcessDataResult.Ignored; //FdReport.Error.noValue;
+                            return ProcessDataResult.FalseConditionalBlock; //FdReport.Error.noValue;
                         }
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
                     }
                 case ProcessDataCode.IsReCapTAX:
                     {
                         if (!recapTAXFlag)
                         {
-                            return ProcessDataResult.Ignored; //FdReport.Error.noValue;
+                            return ProcessDataResult.FalseConditionalBlock; //FdReport.Error.noValue;
                         }
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
                     }
                 case ProcessDataCode.FirstTaxRecapPos:
                     {
@@ -956,9 +956,9 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                         // header above it.
                         if (RecapTAXIdx != 1)
                         {
-                            return ProcessDataResult.Ignored; //FdReport.Error.noValue;
+                            return ProcessDataResult.FalseConditionalBlock; //FdReport.Error.noValue;
                         }
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
                     }
                 case ProcessDataCode.IstFremdwaehrung:
                     {
@@ -966,17 +966,17 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                         // value codes further down.
                         if (!currentOPListeInfo.CurrentReportRow.OffenerPosten.IstFremdwaehrungsOP)
                         {
-                            return ProcessDataResult.Ignored;
+                            return ProcessDataResult.FalseConditionalBlock;
                         }
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
                     }
                 case ProcessDataCode.IstNichtFremdwaehrung:
                      {
                         if (currentOPListeInfo.CurrentReportRow.OffenerPosten.IstFremdwaehrungsOP)
                         {
-                            return ProcessDataResult.Ignored;
+                            return ProcessDataResult.FalseConditionalBlock;
                         }                      
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
                     }
 
                     //------------------------------------------------------------------
@@ -1255,7 +1255,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                 case ProcessDataCode.Ignore_codes_for_Write_2:
                 case ProcessDataCode.Ignore_codes_for_Write_3:
                     {
-                        return ProcessDataResult.Success;
+                        return ProcessDataResult.Successful;
                     }
                 default:
                     {
@@ -1263,7 +1263,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                     }
             }
 
-            return ProcessDataResult.Success;
+            return ProcessDataResult.Successful;
         }
 
         private  void InitializeTotalizer()
@@ -1335,11 +1335,11 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                         DateTime aktDatumsZeitUtc;
                         if (OPListeReportOptions.UseFibuDate)
                         {
-                            aktDatumsZeitUtc = ReportRow.OffenerPosten.RechnungsDatumZeitUTC;
+                            aktDatumsZeitUtc = ReportRow.OffenerPosten.RechnungsDatum;
                         }
                         else
                         {
-                            aktDatumsZeitUtc = ReportRow.OffenerPosten.ValutaDatumUTC;
+                            aktDatumsZeitUtc = ReportRow.OffenerPosten.ValutaDatumZeitUTC;
                         }
 
                         dbReportDataStoreCallback.SetValue(aktDatumsZeitUtc.ToLocalTime().ToString(sPattern));
@@ -1353,19 +1353,19 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                         // date of 10 March with 30 net days gives 9 April.
                         if (aktDatumsZeitUtc.CompareTo(new DateTime(1970, 1, 1)) != 0)
                         {
-                            aktDatumsZeitUtc = ReportRow.OffenerPosten.FaelligDatumUTC;
+                            aktDatumsZeitUtc = ReportRow.OffenerPosten.FaelligDatumZeitUTC;
                             dbReportDataStoreCallback.SetValue(aktDatumsZeitUtc.ToLocalTime().ToString(sPattern));
                         }
                         else
                         {
-                            aktDatumsZeitUtc = ReportRow.OffenerPosten.ValutaDatumUTC.AddDays(ReportRow.OffenerPosten.TageNetto);
+                            aktDatumsZeitUtc = ReportRow.OffenerPosten.ValutaDatumZeitUTC.AddDays(ReportRow.OffenerPosten.TageNetto);
                             dbReportDataStoreCallback.SetValue(aktDatumsZeitUtc.ToLocalTime().ToString(sPattern));
                         }
                     }
                     break;
                 case (int)OPListeDatumsFlags.Valuta:
                     {
-                        DateTime aktDatumsZeitUtc = ReportRow.OffenerPosten.ValutaDatumUTC;
+                        DateTime aktDatumsZeitUtc = ReportRow.OffenerPosten.ValutaDatumZeitUTC;
                         dbReportDataStoreCallback.SetValue(aktDatumsZeitUtc.ToLocalTime().ToString(sPattern));
                     }
                     break;
@@ -1844,26 +1844,26 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                         {
                             if (this.dbReport.OPListeReportOptions.UseMitAusgeglichenenOPDatumVon)
                             {
-                                return ProcessDataResult.Success;
+                                return ProcessDataResult.Successful;
                             }
-                            return ProcessDataResult.Ignored; 
+                            return ProcessDataResult.FalseConditionalBlock; 
                         }
                     case (int)SettingOptions.Stichdatum:
                         {
                             if (this.dbReport.OPListeReportOptions.UseOpSaldoNachStichdatum)
                             {
-                                return ProcessDataResult.Success;
+                                return ProcessDataResult.Successful;
                             }
-                            return ProcessDataResult.Ignored; 
+                            return ProcessDataResult.FalseConditionalBlock; 
                         }
                     default:
                         {
-                            return ProcessDataResult.Ignored;
+                            return ProcessDataResult.FalseConditionalBlock;
                         }
                 }
             }
 
-            return ProcessDataResult.Success;
+            return ProcessDataResult.Successful;
         }
 
         /// <summary>
@@ -1877,7 +1877,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
             //Begin proecessing
             if (RecapFWIdx <= 0)
             {
-                return ProcessDataResult.Ignored;
+                return ProcessDataResult.FalseConditionalBlock;
             }
 
             if (string.IsNullOrEmpty(parameter))
@@ -1917,48 +1917,48 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                         {
                             if (!bNoFW)
                             {
-                                return ProcessDataResult.Ignored;
+                                return ProcessDataResult.FalseConditionalBlock;
                             }
 
-                            return ProcessDataResult.Success; 
+                            return ProcessDataResult.Successful; 
                         }
                     case (int)ReCapFlags.LW:
                         {
                             if (!bNoFW)
                             {
-                                return ProcessDataResult.Success;
+                                return ProcessDataResult.Successful;
                             }
 
-                            return ProcessDataResult.Ignored; 
+                            return ProcessDataResult.FalseConditionalBlock; 
                         }
                     case (int)ReCapFlags.FW_LW:
                         {
                             if (recapTAXFlag)
                             {
-                                return ProcessDataResult.Ignored; 
+                                return ProcessDataResult.FalseConditionalBlock; 
                             }
 
                             if (bNoFW)
                             {
-                                return ProcessDataResult.Success;
+                                return ProcessDataResult.Successful;
                             }
 
-                            return ProcessDataResult.Ignored; 
+                            return ProcessDataResult.FalseConditionalBlock; 
                         }
                     case (int)ReCapFlags.Neu:
                         {
                             if (recapTAXFlag)
                             {
-                                return ProcessDataResult.Ignored; 
+                                return ProcessDataResult.FalseConditionalBlock; 
                             }
 
                             // Succeeds only on the last currency row.
                             if (RecapFWIdx == FWRecaps.Count)
                             {
-                                return ProcessDataResult.Success;
+                                return ProcessDataResult.Successful;
                             }
 
-                            return ProcessDataResult.Ignored; 
+                            return ProcessDataResult.FalseConditionalBlock; 
                         }
                     case (int)ReCapFlags.Currency:
                         {
@@ -1990,7 +1990,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                 }
             }
 
-            return ProcessDataResult.Success;
+            return ProcessDataResult.Successful;
 
         }
 

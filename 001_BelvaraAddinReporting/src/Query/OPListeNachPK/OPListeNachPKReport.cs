@@ -1,10 +1,8 @@
 using Belvara.Business.ExternalAddress;
 using Belvara.Business.Waehrung;
 using Belvara.Components.Reporting;
-using Belvara.Components.Terminology;
 using Belvara.Components.Utility;
 using Belvara.DAL.DbAccess;
-using Belvara.DAL.Exceptions;
 using Belvara.DAL.Finder;
 
 namespace Belvara.Addin.Reporting.Query.OPListeNachPK

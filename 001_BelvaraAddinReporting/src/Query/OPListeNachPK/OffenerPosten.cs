@@ -2,7 +2,6 @@
 
 using System.Collections.Generic;
 using System.Data;
-using Belvara.Business.Common;
 using Belvara.Components;
 using Belvara.Components.Database;
 
@@ -184,7 +183,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
 
             // Debit items subtract the debit side and add back the credit side. Example:
             // carry-forward 100, debit 30, credit 10 gives 100 - 30 + 10 = 80.
-            if (this.NebenbuecherTyp == NebenbuecherTyp.Debi)
+            if (this.NebenbuecherTyp == NebenbuecherTyp.Debitoren)
             {
                 saldoLwByDate = BruttoSaldoVortragLeitwaehrung - totalSollLw + totalHabenLw;
                 saldoFwByDate = BruttoSaldoVortragFremdwaehrung - totalSollFw + totalHabenFw;
@@ -219,7 +218,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
             {
                 if (dbColumnProviderDebi == null)
                 {
-                    dbColumnProviderDebi = new DbColumnProvider(DbTableType.OpPersDebi, columnList);
+                    dbColumnProviderDebi = new DbColumnProvider(DbTableType.OffenerPostenDebitor, columnList);
                 }
                 return dbColumnProviderDebi;
             }
@@ -232,7 +231,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
             {
                 if (dbColumnProviderKredi == null)
                 {
-                    dbColumnProviderKredi = new DbColumnProvider(DbTableType.OpPersKredi, columnList);
+                    dbColumnProviderKredi = new DbColumnProvider(DbTableType.OffenerPostenKreditor, columnList);
                 }
                 return dbColumnProviderKredi;
             }

@@ -1,6 +1,5 @@
 using System;
 using Belvara.Components.Utility;
-using Belvara.Components.Utility.Extensions;
 
 namespace Belvara.Addin.Reporting.Query.OPListeNachPK
 {

@@ -6,7 +6,7 @@ namespace Belvara.Components
     /// <summary>
     /// Shared default, null and limit values of the domain objects and their validation rules.
     /// </summary>
-    public static class Constants
+    public static partial class Constants
     {
         /// <summary>ID of the standard bank connection that every personal account has.</summary>
         public const string DefaultBankverbindungID = "STANDARD";

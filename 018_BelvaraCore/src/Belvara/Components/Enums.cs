@@ -28,6 +28,12 @@ namespace Belvara.Components
         Kontakt,
         Anschrift,
         BelegNummernkreis,
+        ZahlungslaufEintragDebi,
+        ZahlungslaufEintragKredi,
+        ZahlungslaufDebi,
+        ZahlungslaufKredi,
+        Kontenplan,
+        Dauerauftrag,
     }
 
     /// <summary>Database systems the DAL can work with.</summary>
@@ -42,6 +48,7 @@ namespace Belvara.Components
     {
         Debitoren = 1,
         Kreditoren = 2,
+        Sachkonto,
     }
 
     /// <summary>Debtor or creditor side of a personal account.</summary>

@@ -1,5 +1,4 @@
 using Belvara.Components.Reporting;
-using Belvara.ResourcesDal;
 using Belvara.DAL.DbAccess;
 using Belvara.DataModel;
 using Belvara.Components.UI;

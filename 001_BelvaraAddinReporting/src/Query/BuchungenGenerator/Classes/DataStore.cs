@@ -6,8 +6,6 @@ using Belvara.Addin.Reporting.ReportData.Aggregate;
 using Belvara.Addin.Reporting.Helper;
 using Belvara.Addin.Reporting.Query.BuchungenGenerator.Classes;
 using Belvara.Components.Reporting;
-using Belvara.Components.Commands;
-using Belvara.ResourcesDal;
 using Belvara.Business.Domain;
 using Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes;
 
@@ -67,7 +65,7 @@ namespace Belvara.Addin.Reporting.Query.BuchungenGenerator.Classes
         {
             get
             {
-                return DbReportDataStoreType.Query;
+                return DbReportDataStoreType.QueryDataStore;
             }
         }
 
@@ -152,7 +150,7 @@ namespace Belvara.Addin.Reporting.Query.BuchungenGenerator.Classes
 
         public ProcessDataResult InterpretProcessDataCode(int code, string parameter)
         {
-            ProcessDataResult retVal = ProcessDataResult.PseudoCode;
+            ProcessDataResult retVal = ProcessDataResult.UnknownProcessDataCode;
 
             if (Enum.IsDefined(typeof(ProcessDataCode), code))
             {
@@ -170,41 +168,41 @@ namespace Belvara.Addin.Reporting.Query.BuchungenGenerator.Classes
             switch ((ProcessDataCode)code)
             {
                 case ProcessDataCode.PseudoCode:
-                    retVal = ProcessDataResult.PseudoCode;
+                    retVal = ProcessDataResult.UnknownProcessDataCode;
                     break;
                 case ProcessDataCode.if_KontoLine:
                     if (actualPrintLine == MWStVerprobungAggregat.ActualPrintLine.Detail)
-                        retVal = ProcessDataResult.True;
+                        retVal = ProcessDataResult.Successful;
                     else
-                        retVal = ProcessDataResult.False;
+                        retVal = ProcessDataResult.FalseConditionalBlock;
                     break;
                 case ProcessDataCode.if_MWStLine:
                     if (actualPrintLine == MWStVerprobungAggregat.ActualPrintLine.Group)
-                        retVal = ProcessDataResult.True;
+                        retVal = ProcessDataResult.Successful;
                     else
-                        retVal = ProcessDataResult.False;
+                        retVal = ProcessDataResult.FalseConditionalBlock;
                     break;
                 case ProcessDataCode.if_ReportTotalLine:
                     if (actualPrintLine == MWStVerprobungAggregat.ActualPrintLine.UmsatzSteuerTot
                         || actualPrintLine == MWStVerprobungAggregat.ActualPrintLine.VorsteuerTot
                         || actualPrintLine == MWStVerprobungAggregat.ActualPrintLine.ReportTot)
-                        retVal = ProcessDataResult.True;
+                        retVal = ProcessDataResult.Successful;
                     else
-                        retVal = ProcessDataResult.False;
+                        retVal = ProcessDataResult.FalseConditionalBlock;
                     break;
                 // Lines without a tax code are skipped instead of printed.
                 case ProcessDataCode.if_SkipByNoSteuerCode:
                     if (((MWStVerprobung)(reportData[ProcessDataCodeInterpreter.ProcessDataTable.MWStVerprobung])).Current.SteuerKuerzel == string.Empty)
-                        retVal = ProcessDataResult.Skip;
+                        retVal = ProcessDataResult.FalseConditionalBlock;
                     else
-                        retVal = ProcessDataResult.True;
+                        retVal = ProcessDataResult.Successful;
                     break;
                 // Constant answers, independent of the Detailliert option.
                 case ProcessDataCode.if_SortPK_notDetailed:
-                    retVal = ProcessDataResult.False;
+                    retVal = ProcessDataResult.FalseConditionalBlock;
                     break;
                 case ProcessDataCode.if_SortPK_Detailed:
-                    retVal = ProcessDataResult.True;
+                    retVal = ProcessDataResult.Successful;
                     break;
                 // Compares the absolute difference, so negative differences count by size, e.g. -5
                 // with a minimum of 3 prints.
@@ -213,9 +211,9 @@ namespace Belvara.Addin.Reporting.Query.BuchungenGenerator.Classes
                     if (differenz < 0)
                         differenz = differenz * -1;
                     if (differenz >= dbReport.BuchungenReportOptions.MinimalDifferenz)
-                        retVal = ProcessDataResult.True;
+                        retVal = ProcessDataResult.Successful;
                     else
-                        retVal = ProcessDataResult.False;
+                        retVal = ProcessDataResult.FalseConditionalBlock;
                     break;
 
                 // The first parameter part selects the date: 0 for from, 1 for to; any other value

@@ -176,7 +176,7 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
             });
 
             // Transitory bookings are hidden only when the suppression option is set.
-            List<Buchung> anzuzeigendeBuchungen = buchungen.Where(item => !reportData.ReportOptions.UnsichtbareBuchungenUnterdruecken || item.TransitorischerBuchungsTyp == TransitorischerBuchungsTyp.Nichts).ToList();
+            List<Buchung> anzuzeigendeBuchungen = buchungen.Where(item => !reportData.ReportOptions.UnsichtbareBuchungenUnterdruecken || item.TransitorischerBuchungsTyp == TransitorischerBuchungsTyp.None).ToList();
 
             // VonJourNr is used as a zero-based index into the visible bookings, not as a journal
             // number. Example: Von 2, Bis 5 and 10 bookings give items 2 to 4, a count of 3.

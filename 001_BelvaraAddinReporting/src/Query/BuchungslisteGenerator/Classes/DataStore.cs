@@ -103,7 +103,7 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
             set { this.reportData = value; }
         }
 
-        public DbReportDataStoreType ReportDataStoreType => DbReportDataStoreType.QUERY;
+        public DbReportDataStoreType ReportDataStoreType => DbReportDataStoreType.QueryDataStore;
 
         public IDbReport DbReport { get { return this.dbReport; } }
 
@@ -155,7 +155,7 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
             // Codes not named in ProcessDataCode are rejected here, before the cast below, so the
             // switch only ever sees named values.
             if (!Enum.IsDefined(typeof(ProcessDataCode), code))
-                return ProcessDataResult.NOT_HANDLED;
+                return ProcessDataResult.UnknownProcessDataCode;
 
             Int32 param;
             CallbackValue callbackValue;
@@ -174,7 +174,7 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
                 case ProcessDataCode.Code12:
                 case ProcessDataCode.Code19:
                 case ProcessDataCode.Code20:
-                    return ProcessDataResult.NOT_HANDLED;
+                    return ProcessDataResult.UnknownProcessDataCode;
 
                 case ProcessDataCode.KontoNr:
                     SendValueBack(this.KontoNrWert(this.ReportData.CurrentRecord));
@@ -213,7 +213,7 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
                     // this field.
                     if (!this.HasTextZweiZeilen(this.reportData.CurrentRecord))
                     {
-                        return ProcessDataResult.FALSCH;
+                        return ProcessDataResult.FalseConditionalBlock;
                     }
                     SendValueBack(this.BuchungstextWert(this.ReportData.CurrentRecord, BuchungstextTyp.ZweiteZeile));
                     break;
@@ -221,7 +221,7 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
                 case ProcessDataCode.BuchbetragSoll:
                     if (this.IstHabenBuchung(this.reportData.CurrentRecord))
                     {
-                        return ProcessDataResult.NOT_EXISTING;
+                        return ProcessDataResult.FalseConditionalBlock;
                     }
                     SendValueBack(this.BuchbetragWert(this.reportData.CurrentRecord, (BuchbetragTyp)ProcessDataHelper.GetParamPart(0, parameter)));
                     break;
@@ -229,7 +229,7 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
                 case ProcessDataCode.BuchbetragHaben:
                     if (this.IstSollBuchung(this.reportData.CurrentRecord))
                     {
-                        return ProcessDataResult.NOT_EXISTING;
+                        return ProcessDataResult.FalseConditionalBlock;
                     }
                     SendValueBack(this.BuchbetragWert(this.reportData.CurrentRecord, (BuchbetragTyp)ProcessDataHelper.GetParamPart(0, parameter)));
                     break;
@@ -239,7 +239,7 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
                     // postings that are not foreign currency, so the layout can hide them.
                     if (!this.IsFremdwaehrungsBuchung(this.reportData.CurrentRecord))
                     {
-                        return ProcessDataResult.NOT_EXISTING;
+                        return ProcessDataResult.FalseConditionalBlock;
                     }
                     SendValueBack(this.Fremdwaehrungskurs(this.reportData.CurrentRecord));
                     break;
@@ -271,7 +271,7 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
                 case ProcessDataCode.Fremdwaehrungkuerzel:
                     if (!this.IsFremdwaehrungsBuchung(this.reportData.CurrentRecord))
                     {
-                        return ProcessDataResult.NOT_EXISTING;
+                        return ProcessDataResult.FalseConditionalBlock;
                     }
                     SendValueBack(this.Fremdwaehrungkuerzel(this.reportData.CurrentRecord));
                     break;
@@ -279,7 +279,7 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
                 case ProcessDataCode.FremdwaehrungAmount:
                     if (!this.IsFremdwaehrungsBuchung(this.ReportData.CurrentRecord))
                     {
-                        return ProcessDataResult.NOT_EXISTING;
+                        return ProcessDataResult.FalseConditionalBlock;
                     }
 
                     param = ProcessDataHelper.GetParamPart(0, parameter);
@@ -319,34 +319,34 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
                     break;
 
                 case ProcessDataCode.If_HasNoData:
-                    if (this.reportData.CurrentRecord == null) return ProcessDataResult.FALSCH;
+                    if (this.reportData.CurrentRecord == null) return ProcessDataResult.FalseConditionalBlock;
                     break;
 
                 case ProcessDataCode.If_HasZweiteZeile:
                     if (!this.HasTextZweiZeilen(this.reportData.CurrentRecord))
                     {
-                        return ProcessDataResult.FALSCH;
+                        return ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
                 case ProcessDataCode.If_IsLastRecord:
                     if (!this.IsLastRecord(this.reportData.CurrentRecord))
                     {
-                        return ProcessDataResult.FALSCH;
+                        return ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
                 case ProcessDataCode.If_IsFremdwaehrungsBuchung:
                     if (!this.IsFremdwaehrungsBuchung(reportData.CurrentRecord))
                     {
-                        return ProcessDataResult.FALSCH;
+                        return ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
                 case ProcessDataCode.If_IsNotFremdwaehrungsBuchung:
                     if (this.IsFremdwaehrungsBuchung(reportData.CurrentRecord))
                     {
-                        return ProcessDataResult.FALSCH;
+                        return ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
@@ -354,11 +354,11 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
                     // The answer depends only on the report options, not on the current record.
                     if (dbReport.BuchungslisteReportOptions.UnsichtbareBuchungenUnterdruecken)
                     {
-                        return ProcessDataResult.OK;
+                        return ProcessDataResult.Successful;
                     }
                     else
                     {
-                        return ProcessDataResult.FALSCH;
+                        return ProcessDataResult.FalseConditionalBlock;
                     }
 
                 case ProcessDataCode.Steuerbetrag:
@@ -374,14 +374,14 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
                     // FALSCH. Any other result is OK.
                     if (!IstFremdwaehrung(this.ReportData.CurrentRecord))
                     {
-                        return ProcessDataResult.MAX_LEVEL;
+                        return ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
             }
             // Value cases reach this point after SendValueBack has run. The If_ cases reach it
             // when their condition holds, so OK here means "true" and FALSCH above means "false".
-            return ProcessDataResult.OK;
+            return ProcessDataResult.Successful;
         }
 
         /// <summary>
@@ -672,12 +672,12 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
             switch (param)
             {
                 case 0:
-                    callbackValue.ValueString = buchung.BuchungsDatumLocalTime.ToString(shortDatePattern);
+                    callbackValue.ValueString = buchung.BuchungsDatumZeitLocalTime.ToString(shortDatePattern);
                     break;
 
                 case 1:
                     // Only the millisecond component is sent, a number from 0 to 999.
-                    callbackValue.ValueString = buchung.BuchungsDatumLocalTime.Millisecond.ToString();
+                    callbackValue.ValueString = buchung.BuchungsDatumZeitLocalTime.Millisecond.ToString();
                     break;
 
                 case 2:

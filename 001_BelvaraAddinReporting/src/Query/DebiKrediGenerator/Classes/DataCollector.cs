@@ -3,6 +3,8 @@ using log4net;
 using Belvara.Addin.Reporting.ReportData;
 using Belvara.Addin.Reporting.ReportData.Aggregate;
 using Belvara.Business.Domain;
+using Buchungen = Belvara.Addin.Reporting.ReportData.Buchungen;
+using Adresse = Belvara.Addin.Reporting.ReportData.Adresse;
 using Belvara.Business.ExternalAddress;
 using Belvara.Components;
 using Belvara.Components.Database;
@@ -16,6 +18,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using ProcessDataTable = Belvara.Addin.Reporting.ReportData.ProcessDataCodeInterpreter.ProcessDataTable;
+using Konto = Belvara.Business.Domain.Konto;
 
 namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
 {
@@ -70,7 +73,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             try
             {
 
-                var OpBuchungTyp = isFakturaJournal ? OPBuchungTyp.OP : OPBuchungTyp.Zahlung;
+                var OpBuchungTyp = isFakturaJournal ? OPBuchungTyp.OPBuchung : OPBuchungTyp.Zahlung;
                 var fieldList = DefineBuchungsResultSetFieldList();
                 this.dataStore[ProcessDataTable.OPEntstehungsBuchungen] = new Buchungen(dbAccess, BetreibungsMahnFilter, fieldList, ProcessDataTable.OPEntstehungsBuchungen, OpBuchungTyp);
             }
@@ -163,7 +166,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         {
             bool result = true;            
             var fieldList = DefineOPsResultSetFieldList();
-            this.dataStore[ProcessDataTable.OffenerPosten] = new OffenerPosten(this.dbAccess, this.dbReport.DebiKrediReportOptions.NebenbuchTyp, (Buchungen)this.dataStore[ProcessDataTable.OPEntstehungsBuchungen], fieldList);
+            this.dataStore[ProcessDataTable.OffenerPosten] = new ReportData.OffenerPosten(this.dbAccess, this.dbReport.DebiKrediReportOptions.NebenbuchTyp, (Buchungen)this.dataStore[ProcessDataTable.OPEntstehungsBuchungen], fieldList);
             return result;
         }
 
@@ -171,7 +174,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         {
             bool result = true;
             var fieldList = DefinePKsResultSetFieldList();
-            this.dataStore[ProcessDataTable.PersonenKonten] = new PersonenKonten(dbAccess, dbReport.DebiKrediReportOptions.NebenbuchTyp, (OffenerPosten)this.dataStore[ProcessDataTable.OffenerPosten], fieldList);
+            this.dataStore[ProcessDataTable.PersonenKonten] = new PersonenKonten(dbAccess, dbReport.DebiKrediReportOptions.NebenbuchTyp, (ReportData.OffenerPosten)this.dataStore[ProcessDataTable.OffenerPosten], fieldList);
             return result;
         }
 
@@ -197,7 +200,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             allBuchungen = allBuchungen.Concat(((Buchungen)this.dataStore[ProcessDataTable.KostenstelleBuchungen]).Records);
             allBuchungen = allBuchungen.Concat(((Buchungen)this.dataStore[ProcessDataTable.SteuerBuchungen]).Records);
 
-            this.dataStore[ProcessDataTable.Konto] = new Konto(dbAccess, allBuchungen, fieldList);
+            this.dataStore[ProcessDataTable.Konto] = new ReportData.Konto(dbAccess, allBuchungen, fieldList);
             return result;
         }
 
@@ -328,7 +331,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             var PersonenKonto = new PkStamm(ProcessDataCodeInterpreter.ProcessDataTable.FlacheStruktur, reportOptions, this.dataStore);
             var buchungen = new Buchungen(dbAccess);
 
-            var pkbankverbindung = new Bankverbindung(dbAccess, DefineBankverbindungResultSetFieldList(), dbReport.DebiKrediReportOptions.NebenbuchTyp);
+            var pkbankverbindung = new ReportData.Bankverbindung(dbAccess, DefineBankverbindungResultSetFieldList(), dbReport.DebiKrediReportOptions.NebenbuchTyp);
 
             foreach (Personenkonto p in pKonten)
             {
@@ -356,7 +359,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     PkStammAggregat aggregat_pk = new PkStammAggregat();
                     // For every account that passes the filter, open items and the account record
                     // are loaded separately, which means several database lookups per account.
-                    var opdata = new OffenerPosten(dbAccess, DefineOPsResultSetFieldList(), dbReport.DebiKrediReportOptions.NebenbuchTyp);
+                    var opdata = new ReportData.OffenerPosten(dbAccess, DefineOPsResultSetFieldList(), dbReport.DebiKrediReportOptions.NebenbuchTyp);
                     var opDatenList = opdata.FindByPkID(p.PkID, dbReport.DebiKrediReportOptions.NebenbuchTyp).ToList();
                     var currency = GetKonto(p.KontoID);
                     if (currency != null)
@@ -404,7 +407,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     aggregat_pk.KontaktPerson = p.Kontaktperson;
                     aggregat_pk.TelefonGeschaeft = p.TelefonKontaktperson;
                     aggregat_pk.UnsereKundennummer = p.UnsereKundennummer;
-                    aggregat_pk.StandardZahlungsbedingung = p.ZahlungsbedingungID;
+                    aggregat_pk.StandardZahlungsbedingung = p.ZahlungsbedingungID.ToString();
                     aggregat_pk.DatumBereinigung = p.TimestampDatumZeitUTC;
                     // For foreign-currency accounts the amounts, net balance and carry-forward
                     // come from the foreign currency, even though the net balance field's name
@@ -459,7 +462,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             int counter = 0;
             var personenKontoList = new List<PkAuszugAggregat>();
             var buchungen = new Buchungen(dbAccess);
-            var opdaten = new OffenerPosten(dbAccess);
+            var opdaten = new ReportData.OffenerPosten(dbAccess);
             // SortId 0 orders accounts by id, any other value by short name. This decides the
             // order of account blocks in the output.
             var orderingPkKonten = reportOptions.SortId == 0 ? pKonten.OrderBy(x => x.PkID).ToList() : pKonten.OrderBy(x => x.Kurzname).ToList();
@@ -738,12 +741,12 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         private IFilter BuildBuchungsFilter(IFilter filter, ReportOptions reportOptions)
         {
             IFilter buchungsFilter = FilterFactory.CloneFilter(filter);
-            var randomFilter = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.DatumMinMax, reportOptions.ZeitraumVon, reportOptions.ZeitraumBis);
+            var randomFilter = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon, reportOptions.ZeitraumVon, reportOptions.ZeitraumBis);
             buchungsFilter.CriteriaList.Add(randomFilter);
             if (reportOptions.GFNummer != 0)
             {
                 var filterCrit = FilterFactory.CreateBuchungFilterCriteria(
-                        FilterBuchungCriteriaID.GFNummer,
+                        FilterBuchungCriteriaID.GeschaeftsfallNummer,
                         reportOptions.GFNummer,
                         reportOptions.GFNummer); 
                 buchungsFilter.CriteriaList.Add(filterCrit);
@@ -768,7 +771,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         {
             // Im Filter muss ein Datum von bis angegeben werden
             IFilter buchungsFilter = FilterFactory.CloneFilter(this.dbReport.Filter);
-            var randomFilter = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.DatumMinMax, reportOptions.ZeitraumVon, reportOptions.ZeitraumBis);
+            var randomFilter = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon, reportOptions.ZeitraumVon, reportOptions.ZeitraumBis);
             buchungsFilter.CriteriaList.Add(randomFilter);
             // und bleibt der PK-Filter
             var pkFilter = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.IDKey, PKId, PKId);
@@ -785,7 +788,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         {
             // Im Filter muss ein Datum von bis angegeben werden
             IFilter buchungsFilter = FilterFactory.CloneFilter(this.dbReport.Filter);
-            var randomFilter = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.DatumMinMax, reportOptions.ZeitraumVon, reportOptions.ZeitraumBis);
+            var randomFilter = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon, reportOptions.ZeitraumVon, reportOptions.ZeitraumBis);
             buchungsFilter.CriteriaList.Add(randomFilter);
             // und bleibt der PK-Filter
             var filterCriteria = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.IDKey, PKIdVon, PKIdBis);
@@ -840,17 +843,17 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             string lastIndex = "";
             int lastPKId = 0;
             Betreibung betreibung = new Betreibung(ProcessDataCodeInterpreter.ProcessDataTable.FlacheStruktur, reportOptions, this.dataStore);
-            var dataOP = new OffenerPosten(dbAccess, DefineOPsResultSetFieldList(), dbReport.DebiKrediReportOptions.NebenbuchTyp);
+            var dataOP = new ReportData.OffenerPosten(dbAccess, DefineOPsResultSetFieldList(), dbReport.DebiKrediReportOptions.NebenbuchTyp);
 
             // Open items are sorted by account and then value date. The first/last grouping below
             // depends on rows of one account coming in a single consecutive run.
-            List<OffenerPosten> opten = dataOP.FindByMahnStufeUndStichDatum(reportOptions, dbReport.DebiKrediReportOptions.NebenbuchTyp).OrderBy(x => x.PkID).ThenBy(x => x.ValutaDatum).ToList();
+            List<Belvara.Business.Domain.OffenerPosten> opten = dataOP.FindByMahnStufeUndStichDatum(reportOptions, dbReport.DebiKrediReportOptions.NebenbuchTyp).OrderBy(x => x.PkID).ThenBy(x => x.ValutaDatum).ToList();
             string currencyCode = "";
             string ort = "";
             string spracheCode = "";
             decimal saldoBetrag, saldoFwBetrag;
             saldoBetrag = 0; saldoFwBetrag = 0;
-            foreach (OffenerPosten item in opten)
+            foreach (Belvara.Business.Domain.OffenerPosten item in opten)
             {
                 bool setLastData = false;
                 var aggregate = new BetreibungAggregat();

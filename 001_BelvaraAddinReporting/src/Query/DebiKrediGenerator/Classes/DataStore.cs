@@ -3,6 +3,8 @@ using Belvara.Addin.Reporting.ReportData;
 using Belvara.Addin.Reporting.ReportData.Aggregate;
 using static Belvara.Addin.Reporting.ReportData.ProcessDataCodeInterpreter;
 using Belvara.Business.Domain;
+using Buchungen = Belvara.Addin.Reporting.ReportData.Buchungen;
+using Adresse = Belvara.Addin.Reporting.ReportData.Adresse;
 using Belvara.Components;
 using Belvara.Components.Reporting;
 using System;
@@ -501,7 +503,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         /// </summary>
         public DbReportDataStoreType ReportDataStoreType
         {
-            get { return DbReportDataStoreType.DbReportQueryDataStore; }
+            get { return DbReportDataStoreType.QueryDataStore; }
         }
 
         /// <summary>
@@ -665,13 +667,13 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             if (this.reportData[ProcessDataTable.OPEntstehungsBuchungen].Count > 0)
             {
                 result = this.SetRelationalData(result);
-                this.actualBelegID = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
+                this.actualBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
                 // The last voucher numbers of both lists let IsLastBuchung recognise the final
                 // voucher of the journal.
-                this.lastEntstehungsBuchunungBelegID = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Records.LastOrDefault()).BelegNummer;
+                this.lastEntstehungsBuchunungBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Records.LastOrDefault()).BelegNummer;
                 if (((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.Count() > 0)
                 {
-                    this.lastGegenBuchungBelegID = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.LastOrDefault()).BelegNummer;
+                    this.lastGegenBuchungBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.LastOrDefault()).BelegNummer;
                 }
 
                 isFirstBooking = false;
@@ -873,7 +875,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                             if (this.reportData[ProcessDataTable.OPEntstehungsBuchungen].Next())
                             {
                                 this.actualPrintState = ActualPrintState.OPEntstehungsBuchung;
-                                this.actualBelegID = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
+                                this.actualBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
                                 result = this.SetRelationalData(result);
                             }
                             else
@@ -924,7 +926,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         {
                             // The cursor has already moved onto a new voucher. The count rises
                             // here because the voucher change is seen on the originating list.
-                            if (((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer != this.actualBelegID)
+                            if (((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer != this.actualBelegID)
                             {
                                 buchungRecap.BelegCnt++;
                             }
@@ -953,7 +955,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                                 else
                                 {
                                     this.actualPrintState = ActualPrintState.OPEntstehungsBuchung;
-                                    this.actualBelegID = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
+                                    this.actualBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
                                     isLastBooking = false;
                                     result = this.SetRelationalData(result);
                                 }
@@ -961,7 +963,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                             else
                             {
                                 this.actualPrintState = ActualPrintState.OPEntstehungsBuchung;
-                                this.actualBelegID = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
+                                this.actualBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
                                 isLastBooking = false;
                                 result = this.SetRelationalData(result);
                             }
@@ -977,14 +979,14 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                             this.actualPrintState = ActualPrintState.OPGegenBuchung;
                             result = true;
                         }
-                        else if (((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer != this.actualBelegID)
+                        else if (((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer != this.actualBelegID)
                         {
                             isFirstBooking = true;
                             this.actualPrintState = ActualPrintState.OPEntstehungsBuchung;
-                            this.actualBelegID = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
+                            this.actualBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
                             result = this.SetRelationalData(result);
                         }
-                        else if (((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).BelegNummer == this.actualBelegID)
+                        else if (((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).BelegNummer == this.actualBelegID)
                         {
                             isFirstBooking = false;
                             isLastBooking = true;
@@ -1084,12 +1086,12 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             // Routing: flat lists, payment behaviour and payment advices always go to the shared
             // interpreter. Journal codes defined in ProcessDataCode are answered here. Any other
             // code also falls back to the shared interpreter.
-            ProcessDataResult result = ProcessDataResult.Error;
+            ProcessDataResult result = ProcessDataResult.UnknownProcessDataCode;
 
             // Für relationale List Reports keinen ProcessDataCode interpretieren
             if (this.reportData.ContainsKey(ProcessDataTable.FlacheStruktur))
             {
-                if (result == ProcessDataResult.Error)
+                if (result == ProcessDataResult.UnknownProcessDataCode)
                 {
                     result = ProcessDataCodeInterpreter.Do(code, parameter, this);
                 }
@@ -1127,7 +1129,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         /// <returns></returns>
         public ProcessDataResult InterpretProcessDataCode(int code, string parameter)
         {
-            ProcessDataResult result = ProcessDataResult.Error;
+            ProcessDataResult result = ProcessDataResult.UnknownProcessDataCode;
 
             if (Enum.IsDefined(typeof(ProcessDataCode), code))
             {
@@ -1146,7 +1148,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         {
             // True when any offsetting booking carries the voucher number of the current
             // originating booking.
-            int Belegnummer = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
+            int Belegnummer = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
 
             return ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer).Count() > 0;
         }
@@ -1159,8 +1161,8 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             // True when no originating booking of the same voucher with an open item ID sits at
             // the next position. For example, positions 1 and 2 with open items make position 1
             // not last and position 2 last.
-            int Belegnummer = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
-            int NextPosition = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).Position + 1;
+            int Belegnummer = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
+            int NextPosition = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).Position + 1;
             return ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer && buchung.Position == NextPosition && buchung.OpID != string.Empty).Count() <= 0;
         }
 
@@ -1169,7 +1171,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         /// </summary>
         private bool isLastGegenbuchung(int BelegNummer)
         {
-            int NextPosition = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).Position + 1;
+            int NextPosition = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).Position + 1;
             return ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Records.Where(buchung => buchung.BelegNummer == BelegNummer && buchung.Position == NextPosition && buchung.OpID == string.Empty).Count() <= 0;
         }
 
@@ -1180,8 +1182,8 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         {
             // Compares the current offsetting position with the highest position of the voucher.
             // Last() throws InvalidOperationException if the voucher has no offsetting bookings.
-            int NextPosition = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).Position + 1;
-            return ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer).Last()).Position < NextPosition;
+            int NextPosition = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).Position + 1;
+            return ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer).Last()).Position < NextPosition;
         }
 
         /// <summary>
@@ -1189,7 +1191,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         /// </summary>
         private bool NextBuchungIsGegenbuchung(int Belegnummer)
         {
-            int NextPosition = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).Position + 1;
+            int NextPosition = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).Position + 1;
             return ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer && buchung.Position == NextPosition && buchung.OpID == string.Empty).Count() > 0;
         }
 
@@ -1201,8 +1203,8 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         {
             // Scans the positions after the current offsetting booking, up to the voucher's last
             // offsetting position, for an originating booking that has an open item ID.
-            int NextPosition = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).Position + 1;
-            int LastPosition = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer).Last()).Position;
+            int NextPosition = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).Position + 1;
+            int LastPosition = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer).Last()).Position;
             while (NextPosition <= LastPosition)
             {
                 if (((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer && buchung.Position == NextPosition && buchung.OpID != string.Empty).Count() > 0)
@@ -1282,12 +1284,12 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 // The cost centre and tax tables are positioned only when the current offsetting
                 // booking has such a sub-booking. Their result replaces the earlier one, so the
                 // return value reflects the last step performed.
-                if (((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current != null && ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).HatKostenstellenBuchung)
+                if (((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current != null && ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).HatKostenstellenBuchung)
                 {
                     result = this.reportData[ProcessDataTable.KostenstelleBuchungen].SetPositionByChild(this.reportData[ProcessDataTable.OPGegenBuchungen]);
                 }
 
-                if (((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current != null && ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).HatSteuerBuchung)
+                if (((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current != null && ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).HatSteuerBuchung)
                 {
                     result = this.reportData[ProcessDataTable.SteuerBuchungen].SetPositionByChild(this.reportData[ProcessDataTable.OPGegenBuchungen]);
                 }
@@ -1304,13 +1306,13 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         /// <param name="parameter">the parameter</param>
         private ProcessDataResult InterpretDataCode(int code, string parameter)
         {
-            ProcessDataResult result = ProcessDataResult.Ok;
+            ProcessDataResult result = ProcessDataResult.Successful;
             CallbackValue callbackValue = new CallbackValue();
 
             // Für relationale ListReports keinen ProcessDataCode interpretieren
             if (this.reportData.ContainsKey(ProcessDataTable.FlacheStruktur))
             {
-                return ProcessDataResult.Error;
+                return ProcessDataResult.UnknownProcessDataCode;
             }
             
             // Flag codes answer with Ok or OkAsFalse. Value codes send their value through the
@@ -1320,7 +1322,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             {
                 case ProcessDataCode.PseudoCode:
                     {
-                        result = ProcessDataResult.Error;
+                        result = ProcessDataResult.UnknownProcessDataCode;
                     }
                     break;
 
@@ -1330,11 +1332,11 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     // state.
                     if (this.actualPrintState <= ActualPrintState.Buchungstotal)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
@@ -1342,33 +1344,33 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 case ProcessDataCode.IsDetail:
                     if (this.reportOptions.NoDetails == false)
                     {
-                        return ProcessDataResult.Ok;
+                        return ProcessDataResult.Successful;
                     }
                     else
                     {
-                        return ProcessDataResult.OkAsFalse;
+                        return ProcessDataResult.FalseConditionalBlock;
                     }
 
                 // Ist nicht Detail
                 case ProcessDataCode.IsNoDetail:
                     if (this.reportOptions.NoDetails == false)
                     {
-                        return ProcessDataResult.OkAsFalse;
+                        return ProcessDataResult.FalseConditionalBlock;
                     }
                     else
                     {
-                        return ProcessDataResult.Ok;
+                        return ProcessDataResult.Successful;
                     }
 
                 // Ist der letzte Journaldatensatz
                 case ProcessDataCode.IsLastJournalRecord:
                     if (this.actualPrintState == ActualPrintState.Buchungstotal)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
@@ -1377,33 +1379,33 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     // The journal total row itself is excluded here but included in IsJournal.
                     if (this.actualPrintState < ActualPrintState.Buchungstotal)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
                 case ProcessDataCode.IsReCap:
                     if (this.actualPrintState >= ActualPrintState.KontoRekapitulation)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
                 case ProcessDataCode.IsFirstBooking:
                     if (this.isFirstBooking)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
@@ -1412,40 +1414,40 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     // rows never count.
                     if (this.actualPrintState == ActualPrintState.OPGegenBuchung && this.isFirstBooking != true)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
                 case ProcessDataCode.IsLastBooking:
                     if (isLastBooking)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
 
                     break;
 
                 case ProcessDataCode.IsRead:
-                    return ProcessDataResult.Ok;
+                    return ProcessDataResult.Successful;
 
                 case ProcessDataCode.IsNotRead:
-                    return ProcessDataResult.OkAsFalse;
+                    return ProcessDataResult.FalseConditionalBlock;
 
                 case ProcessDataCode.IsTaxZeile:
                     if (this.actualPrintState == ActualPrintState.MWSTrekapitulation)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
@@ -1453,11 +1455,11 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     if (this.actualPrintState == ActualPrintState.MWSTrekapitulation
                         && this.MWSTRecapIdx == 0)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
@@ -1465,11 +1467,11 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     if (this.actualPrintState == ActualPrintState.KontoRekapitulation
                         && this.kontoRecapIdx == 0)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
@@ -1477,44 +1479,44 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     if (this.actualPrintState >= ActualPrintState.KontoRekapitulation
                         && this.actualPrintState <= ActualPrintState.KontoTotal)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
                 case ProcessDataCode.IsLastKonto:
                     if (this.actualPrintState >= ActualPrintState.KontoTotal)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
                 case ProcessDataCode.IsNoMoreKonto:
                     if (this.actualPrintState >= ActualPrintState.Fremdwaehrungsrekapitulation)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
                 case ProcessDataCode.IsFWRecap:
                     if (this.actualPrintState == ActualPrintState.KontoTotal && this.fwRecap.Count > 0)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
@@ -1523,33 +1525,33 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     // printed once.
                     if (this.actualPrintState == ActualPrintState.Fremdwaehrungsrekapitulation && this.fwRecap.Count > 0 && this.fwRecapIdx == 0)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
                 case ProcessDataCode.IsFWZeile:
                     if (this.actualPrintState == ActualPrintState.Fremdwaehrungsrekapitulation && this.fwRecap.Count > 0)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
                 case ProcessDataCode.IsLastFWRecap:
                     if (this.actualPrintState == ActualPrintState.Fremdwaehrungsrekapitulation && this.fwRecap.Count > 0 && this.fwRecapIdx == this.fwRecap.Count - 1)
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
@@ -1564,7 +1566,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
 
                 case ProcessDataCode.MandantName:
                     callbackValue.ValueString = this.einstellungen.MandantName;
-                    Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                    Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                     break;
 
                 case ProcessDataCode.DiverseStammdaten:
@@ -1577,13 +1579,13 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                             callbackValue.ValueString = this.einstellungen.MandantName; break;
                     }
 
-                    Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                    Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
 
                     break;
 
                 case ProcessDataCode.Leitwaehrungskuerzel:
                     callbackValue.ValueString = this.einstellungen.LeitwaehrungKuerzel;
-                    Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                    Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                     break;
 
                 case ProcessDataCode.AuswertungsdatumUnterdruecken:
@@ -1609,7 +1611,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         callbackValue.ValueString = s;
                     }
 
-                    Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                    Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
 
                     break;
 
@@ -1618,13 +1620,13 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 case ProcessDataCode.KontoNummer:
                     if (this.actualPrintState == ActualPrintState.OPEntstehungsBuchung)
                     {
-                        callbackValue.ValueString = ((AbstractBuchung)((Buchungen)(this.reportData[ProcessDataTable.OPEntstehungsBuchungen])).Current).KontoID;
+                        callbackValue.ValueString = ((Buchung)((Buchungen)(this.reportData[ProcessDataTable.OPEntstehungsBuchungen])).Current).KontoID;
                     }
                     else
                     {
-                        callbackValue.ValueString = ((AbstractBuchung)((Buchungen)(this.reportData[ProcessDataTable.OPGegenBuchungen])).Current).KontoID;
+                        callbackValue.ValueString = ((Buchung)((Buchungen)(this.reportData[ProcessDataTable.OPGegenBuchungen])).Current).KontoID;
                     }
-                    Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                    Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                     break;
 
                 case ProcessDataCode.Buchungsdatum:
@@ -1632,13 +1634,13 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         string dateFormatText = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
                         if (this.actualPrintState == ActualPrintState.OPEntstehungsBuchung)
                         {
-                            DateTime dt = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BuchungsDatum;
+                            DateTime dt = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BuchungsDatum;
                             dt = dt.ToLocalTime();
                             callbackValue.ValueString = dt.ToString(dateFormatText);
                         }
                         else if (this.actualPrintState == ActualPrintState.OPGegenBuchung)
                         {
-                            DateTime dt = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).BuchungsDatum;
+                            DateTime dt = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).BuchungsDatum;
                             dt = dt.ToLocalTime();
                             callbackValue.ValueString = dt.ToString(dateFormatText);
                         }
@@ -1651,7 +1653,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                             callbackValue.ValueString = dt.ToString(dateFormatText);
                         }
 
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
 
                         break;
                     }
@@ -1659,42 +1661,42 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 case ProcessDataCode.Belegnummer:
                     if (this.actualPrintState == ActualPrintState.OPEntstehungsBuchung)
                     {
-                        callbackValue.ValueString = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer.ToString();
+                        callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer.ToString();
                     }
                     else
                     {
-                        callbackValue.ValueString = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).BelegNummer.ToString();
+                        callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).BelegNummer.ToString();
                     }
-                    Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                    Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                     break;
 
                 case ProcessDataCode.PrintFirstBookText:
                     if (this.actualPrintState == ActualPrintState.OPEntstehungsBuchung)
                     {
-                        callbackValue.ValueString = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BuchungsText;
+                        callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BuchungsText;
                     }
                     else
                     {
-                        callbackValue.ValueString = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).BuchungsText;
+                        callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).BuchungsText;
                     }
 
-                    Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                    Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                     break;
 
 
                 case ProcessDataCode.Amount:
-                    Reporting.SendValueBack(this.dbReportDataStoreCallback, this.AmountValue(parameter));
+                    Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.AmountValue(parameter));
                     break;
 
 
                 case ProcessDataCode.AmountTax:
-                    Reporting.SendValueBack(this.dbReportDataStoreCallback, this.AmountTaxValue(parameter));
+                    Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.AmountTaxValue(parameter));
                     break;
 
                 case ProcessDataCode.KostenstelleNummer:
                     if (this.actualPrintState == ActualPrintState.OPGegenBuchung)
                     {
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, this.KostenstelleNummerValue());
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.KostenstelleNummerValue());
                     }
                     break;
 
@@ -1702,23 +1704,23 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 case ProcessDataCode.SteuersatzID:
                     if (this.actualPrintState == ActualPrintState.OPEntstehungsBuchung)
                     {
-                        callbackValue.ValueString = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).SteuersatzID;
+                        callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).SteuersatzID;
                     }
                     else
                     {
-                        callbackValue.ValueString = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).SteuersatzID;
+                        callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).SteuersatzID;
                     }
-                    Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                    Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                     break;
 
 
                 case ProcessDataCode.Buchungsbetrag:
-                    Reporting.SendValueBack(this.dbReportDataStoreCallback, this.BuchungsbetragValue(parameter));
+                    Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.BuchungsbetragValue(parameter));
                     break;
 
 
                 case ProcessDataCode.DiverseBetrag:
-                    Reporting.SendValueBack(this.dbReportDataStoreCallback, this.DiverseBetragValue(parameter));
+                    Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.DiverseBetragValue(parameter));
                     break;
 
 
@@ -1731,7 +1733,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
@@ -1745,11 +1747,11 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         {
                             if (((Belvara.Addin.Reporting.ReportData.OffenerPosten)this.reportData[ProcessDataTable.OffenerPosten]).Current.IstFremdwaehrungsOP)
                             {
-                                result = ProcessDataResult.Ok;
+                                result = ProcessDataResult.Successful;
                             }
                             else
                             {
-                                result = ProcessDataResult.OkAsFalse;
+                                result = ProcessDataResult.FalseConditionalBlock;
                             }
                             break;
                         }
@@ -1760,11 +1762,11 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         {
                             if (((Belvara.Addin.Reporting.ReportData.OffenerPosten)this.reportData[ProcessDataTable.OffenerPosten]).Current.IstFremdwaehrungsOP)
                             {
-                                result = ProcessDataResult.Ok;
+                                result = ProcessDataResult.Successful;
                             }
                             else
                             {
-                                result = ProcessDataResult.OkAsFalse;
+                                result = ProcessDataResult.FalseConditionalBlock;
                             }
                             break;
                         }
@@ -1779,11 +1781,11 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         {
                             if (((Belvara.Addin.Reporting.ReportData.OffenerPosten)this.reportData[ProcessDataTable.OffenerPosten]).Current.IstFremdwaehrungsOP)
                             {
-                                result = ProcessDataResult.OkAsFalse;
+                                result = ProcessDataResult.FalseConditionalBlock;
                             }
                             else
                             {
-                                result = ProcessDataResult.Ok;
+                                result = ProcessDataResult.Successful;
                             }
                             break;
                         }
@@ -1794,11 +1796,11 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         {
                             if (((Belvara.Addin.Reporting.ReportData.OffenerPosten)this.reportData[ProcessDataTable.OffenerPosten]).Current.IstFremdwaehrungsOP)
                             {
-                                result = ProcessDataResult.OkAsFalse;
+                                result = ProcessDataResult.FalseConditionalBlock;
                             }
                             else
                             {
-                                result = ProcessDataResult.Ok;
+                                result = ProcessDataResult.Successful;
                             }
                             break;
                         }
@@ -1811,7 +1813,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 case ProcessDataCode.Rechnungsdatum:
                     if (this.actualPrintState <= ActualPrintState.OPGegenBuchung)
                     {
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, this.RechnungsdatumValue(parameter));
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.RechnungsdatumValue(parameter));
                     }
                     break;
 
@@ -1821,7 +1823,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     if (this.actualPrintState == ActualPrintState.KontoRekapitulation)
                     {
                         callbackValue.ValueString = this.kontoRecap[this.kontoRecapIdx].KontoId;
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                     }
                     break;
 
@@ -1830,7 +1832,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     if (this.actualPrintState == ActualPrintState.KontoRekapitulation)
                     {
                         callbackValue.ValueString = this.kontoRecap[this.kontoRecapIdx].KontoBezeichung;
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                     }
                     break;
 
@@ -1845,28 +1847,28 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     {
                         // For offsetting rows the currency code comes from the contra account. An
                         // unknown contra account yields an empty string rather than null.
-                        var GegenKonto = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).GegenKontoID;
+                        var GegenKonto = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).GegenKontoID;
                         callbackValue.ValueString = ((Belvara.Addin.Reporting.ReportData.Konto)this.reportData[ProcessDataTable.Konto]).Records.Where(konto => konto.KontoID == GegenKonto).Select(item => item.FremdwaehrungKuerzel).FirstOrDefault() ?? string.Empty;
                     }
                     else if (this.actualPrintState == ActualPrintState.OPEntstehungsBuchung)
                     {
                         callbackValue.ValueString = ((Belvara.Addin.Reporting.ReportData.Konto)this.reportData[ProcessDataTable.Konto]).Current.FremdwaehrungKuerzel;
                     }
-                    Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                    Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                     break;
 
                 case ProcessDataCode.Fremdwaehrungskuerzel_820:
                     if (this.actualPrintState == ActualPrintState.Fremdwaehrungsrekapitulation && this.fwRecap.Count > 0)
                     {
                         callbackValue.ValueString = this.fwRecap[this.fwRecapIdx].FWKuerzel;
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                     }
                     break;
 
                 case ProcessDataCode.SummeOP:
                     if (this.actualPrintState == ActualPrintState.Buchungstotal)
                     {
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, this.SummeOPValue(parameter));
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.SummeOPValue(parameter));
                     }
                     break;
 
@@ -1874,14 +1876,14 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 case ProcessDataCode.AnzahlOPTyp:
                     if (this.actualPrintState == ActualPrintState.Buchungstotal)
                     {
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, this.AnzahlOPTypValue(parameter));
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.AnzahlOPTypValue(parameter));
                     }
                     break;
 
                 case ProcessDataCode.AnzahlBuchungenProKontoRecap:
                     if (this.actualPrintState == ActualPrintState.KontoRekapitulation)
                     {
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, this.AnzahlBuchungenProKontoRecapValue(parameter));
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.AnzahlBuchungenProKontoRecapValue(parameter));
                     }
                     break;
 
@@ -1889,7 +1891,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 case ProcessDataCode.BetragBuchungenProKontoRecap:
                     if (this.actualPrintState == ActualPrintState.KontoRekapitulation)
                     {
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, this.BetragBuchungenProKontoRecapValue(parameter));
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.BetragBuchungenProKontoRecapValue(parameter));
                     }
                     break;
 
@@ -1898,7 +1900,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     if (this.actualPrintState == ActualPrintState.KontoTotal)
                     {
                         callbackValue.ValueString = this.kontoRecap.Count.ToString();
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                     }
                     break;
 
@@ -1906,28 +1908,28 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 case ProcessDataCode.AnzahlBuchungenAlleKontoRecap:
                     if (this.actualPrintState == ActualPrintState.KontoTotal)
                     {
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, this.AnzahlBuchungenAlleKontoRecapValue(parameter));
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.AnzahlBuchungenAlleKontoRecapValue(parameter));
                     }
                     break;
 
                 case ProcessDataCode.BetragBuchungenAlleKontoRecap:
                     if (this.actualPrintState == ActualPrintState.KontoTotal)
                     {
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, this.BetragBuchungenAlleKontoRecapValue(parameter));
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.BetragBuchungenAlleKontoRecapValue(parameter));
                     }
                     break;
 
                 case ProcessDataCode.MWSTRecapValue:
                     if (this.actualPrintState == ActualPrintState.MWSTrekapitulation)
                     {
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, this.MWSTRecapValue(parameter));
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.MWSTRecapValue(parameter));
                     }
                     break;
 
                 case ProcessDataCode.BetragFWRecap:
                     if (this.actualPrintState == ActualPrintState.Fremdwaehrungsrekapitulation && this.fwRecap.Count > 0)
                     {
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, this.BetragFWRecapValue(parameter));
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.BetragFWRecapValue(parameter));
                     }
                     break;
 
@@ -1945,7 +1947,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                             // starting with "800" does not match here.
                             if (parameter.IndexOf("800") > 0 || parameter.IndexOf("801") > 0)
                             {
-                                result = ProcessDataResult.Ok;
+                                result = ProcessDataResult.Successful;
                             }
                             else
                             {
@@ -1955,56 +1957,56 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                                 {
                                     if (this.actualPrintState == ActualPrintState.Fremdwaehrungsrekapitulation && this.fwRecap.Count > 0 && this.fwRecapIdx == this.fwRecap.Count - 1)
                                     {
-                                        result = ProcessDataResult.Ok;
+                                        result = ProcessDataResult.Successful;
                                     }
                                     else
                                     {
-                                        result = ProcessDataResult.OkAsFalse;
+                                        result = ProcessDataResult.FalseConditionalBlock;
                                     }
                                     break;
                                 }
 
-                                Reporting.SendValueBack(this.dbReportDataStoreCallback, this.BetragFWRecap_128Value(parameter));
+                                Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.BetragFWRecap_128Value(parameter));
                             }
                             break;
                         }
                     }
 
-                    result = ProcessDataResult.OkAsFalse;
+                    result = ProcessDataResult.FalseConditionalBlock;
                     break;
 
 
                 case ProcessDataCode.BetragFWRecapGesamt:
                     if (this.actualPrintState == ActualPrintState.Fremdwaehrungsrekapitulation && this.fwRecap.Count > 0)
                     {
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, this.BetragFWRecapGesamtValue(parameter));
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, this.BetragFWRecapGesamtValue(parameter));
                     }
                     break;
 
 
                 case ProcessDataCode.Code_129:
-                    result = ProcessDataResult.Ok;
+                    result = ProcessDataResult.Successful;
                     break;
 
                 case ProcessDataCode.Code_800:
-                    result = ProcessDataResult.Ok;
+                    result = ProcessDataResult.Successful;
                     break;
 
 
                 case ProcessDataCode.Code_801:
-                    result = ProcessDataResult.Ok;
+                    result = ProcessDataResult.Successful;
                     break;
 
                 case ProcessDataCode.AnzahlFWRecap:
                     if (this.actualPrintState == ActualPrintState.Fremdwaehrungsrekapitulation && this.fwRecap.Count > 0 && this.fwRecapIdx == this.fwRecap.Count - 1)
                     {
                         callbackValue.ValueString = this.fwRecap.Count.ToString();
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                     }
                     break;
 
                 default:
-                    return ProcessDataResult.Error;
+                    return ProcessDataResult.UnknownProcessDataCode;
 
                 // Recognised codes that deliberately send nothing and report Ok.
                 case ProcessDataCode.Code_111:
@@ -2032,7 +2034,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         DateTime dt = this.reportOptions.ZeitraumVon;
                         dt = dt.ToLocalTime();
                         callbackValue.ValueString = dt.ToString(dateFormatText);
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                         break;
                     }
 
@@ -2041,7 +2043,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         DateTime dt = this.reportOptions.ZeitraumBis;
                         dt = dt.ToLocalTime();
                         callbackValue.ValueString = dt.ToString(dateFormatText);
-                        Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
+                        Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                         break;
                     }
             }
@@ -2081,7 +2083,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 return callbackValue;
             }
 
-            if (!((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).HatKostenstellenBuchung)
+            if (!((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).HatKostenstellenBuchung)
             {
                 return callbackValue;
             }
@@ -2096,14 +2098,14 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 // The cost centre table is positioned again only when the same position is asked
                 // for twice in a row. The position seen last is stored below for the next
                 // comparison.
-                if (this.positioinOfKostenstelleItemBuchungen == ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current).Position)
+                if (this.positioinOfKostenstelleItemBuchungen == ((Buchung)((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current).Position)
                 {
                     ((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).SetPositionByChild(this.reportData[ProcessDataTable.OPGegenBuchungen]);
-                    callbackValue.ValueString = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current).KontoID;
+                    callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current).KontoID;
                 }
                 else
                 {
-                    callbackValue.ValueString = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current).KontoID;
+                    callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current).KontoID;
                 }
             }
             else
@@ -2111,7 +2113,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 return callbackValue;
             }
 
-            this.positioinOfKostenstelleItemBuchungen = ((AbstractBuchung)((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current).Position;
+            this.positioinOfKostenstelleItemBuchungen = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current).Position;
             return callbackValue;
         }
 
@@ -2139,7 +2141,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 return callbackValue;
             }
 
-            decimal betrag = ((AbstractBuchung)buchung.Current).NettoBetragLeitwaehrung;
+            decimal betrag = ((Buchung)buchung.Current).NettoBetragLeitwaehrung;
             // Parameter 0 is the net lead-currency amount, 1 is the gross foreign amount, 2 is the
             // gross foreign amount falling back to net lead when the foreign amount is 0, and 3 is
             // the tax amount. Except for 1, a zero amount is also given an empty text so the cell
@@ -2156,14 +2158,14 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     break;
 
                 case 1:
-                    betrag = ((AbstractBuchung)buchung.Current).BruttoBetragFremdwaehrung;
+                    betrag = ((Buchung)buchung.Current).BruttoBetragFremdwaehrung;
                     betrag = KrediKorrektur(buchung.Current, betrag);
                     callbackValue.ValueZahl = betrag;
                     break;
 
                 case 2:
-                    betrag = ((AbstractBuchung)buchung.Current).BruttoBetragFremdwaehrung;
-                    betrag = betrag == 0 ? ((AbstractBuchung)buchung.Current).NettoBetragLeitwaehrung : ((AbstractBuchung)buchung.Current).BruttoBetragFremdwaehrung;
+                    betrag = ((Buchung)buchung.Current).BruttoBetragFremdwaehrung;
+                    betrag = betrag == 0 ? ((Buchung)buchung.Current).NettoBetragLeitwaehrung : ((Buchung)buchung.Current).BruttoBetragFremdwaehrung;
                     betrag = KrediKorrektur(buchung.Current, betrag);
                     callbackValue.ValueZahl = betrag;
                     if (callbackValue.ValueZahl == 0)
@@ -2173,7 +2175,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     break;
 
                 case 3:
-                    betrag = ((AbstractBuchung)buchung.Current).SteuerBetragLeitwaehrung;
+                    betrag = ((Buchung)buchung.Current).SteuerBetragLeitwaehrung;
                     betrag = KrediKorrektur(buchung.Current, betrag);
                     callbackValue.ValueZahl = betrag;
                     if (callbackValue.ValueZahl == 0)
@@ -2216,7 +2218,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 return callbackValue;
             }
 
-            decimal betrag = ((AbstractBuchung)buchung.Current).SteuerBetragLeitwaehrung;
+            decimal betrag = ((Buchung)buchung.Current).SteuerBetragLeitwaehrung;
             // The ledger sign correction is applied only for parameters above 10. Lower values
             // return the raw tax amount.
             if (Convert.ToInt32(parameter) > 10)
@@ -2240,7 +2242,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             Belvara.Business.Domain.OffenerPosten op = ((Belvara.Addin.Reporting.ReportData.OffenerPosten)this.reportData[ProcessDataTable.OffenerPosten]).Current;
             if (Convert.ToInt32(parameter) == 0)
             {
-                DateTime dt = op.ValutaDatumUTC;
+                DateTime dt = op.ValutaDatumZeitUTC;
                 dt = dt.ToLocalTime();
                 callbackValue.ValueString = dt.ToString(dateFormatText);
             }
@@ -2282,24 +2284,24 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             switch (parameterToInt32)
             {
                 case 10:
-                    callbackValue.ValueZahl = ((AbstractBuchung)buchungen.Current).NettoBetragLeitwaehrung;
+                    callbackValue.ValueZahl = ((Buchung)buchungen.Current).NettoBetragLeitwaehrung;
                     break;
 
                 case 1: 
                 case 11:
-                    callbackValue.ValueZahl = ((AbstractBuchung)buchungen.Current).BruttoBetragFremdwaehrung;
+                    callbackValue.ValueZahl = ((Buchung)buchungen.Current).BruttoBetragFremdwaehrung;
                     break;
 
                 case 2: 
                 case 12:
-                    callbackValue.ValueZahl = ((AbstractBuchung)buchungen.Current).BruttoBetragFremdwaehrung == 0 ? ((AbstractBuchung)buchungen.Current).NettoBetragLeitwaehrung
-                        : ((AbstractBuchung)buchungen.Current).BruttoBetragFremdwaehrung;
+                    callbackValue.ValueZahl = ((Buchung)buchungen.Current).BruttoBetragFremdwaehrung == 0 ? ((Buchung)buchungen.Current).NettoBetragLeitwaehrung
+                        : ((Buchung)buchungen.Current).BruttoBetragFremdwaehrung;
                     break;
 
                 case 3:
-                    if (((AbstractBuchung)buchungen.Current).BuchungsTyp == BuchungsTyp.Steuer)
+                    if (((Buchung)buchungen.Current).BuchungsTyp == BuchungsTyp.Steuerbuchung)
                     {
-                        callbackValue.ValueZahl = ((AbstractBuchung)buchungen.Current).SteuerBetragLeitwaehrung;
+                        callbackValue.ValueZahl = ((Buchung)buchungen.Current).SteuerBetragLeitwaehrung;
                     }
                     break;
 
@@ -2313,7 +2315,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             // example, 1234.5 on a credit booking gives "1,234.50 H" under an en-US culture.
             if (parameterToInt32 >= 10 && parameterToInt32 <= 12)
             {
-                if (((AbstractBuchung)buchungen.Current).IstHabenBuchung)
+                if (((Buchung)buchungen.Current).IstHabenBuchung)
                 {
                     callbackValue.ValueString = callbackValue.ValueZahl.ToString("N") + " H";
                 }
@@ -2365,7 +2367,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         /// <param name="parameter"></param>
         private ProcessDataResult IsOPBuchungValue(string parameter)
         {
-            var result = ProcessDataResult.Ok;
+            var result = ProcessDataResult.Successful;
 
             Buchungen buchung = null;
             if (this.actualPrintState == ActualPrintState.OPEntstehungsBuchung)
@@ -2394,29 +2396,29 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             switch (Convert.ToInt32(parameter))
             {
                 case 0:
-                    if (string.IsNullOrEmpty(((AbstractBuchung)buchung.Current).OpID))
+                    if (string.IsNullOrEmpty(((Buchung)buchung.Current).OpID))
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     else
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     break;
 
                 case 1:
-                    if (string.IsNullOrEmpty(((AbstractBuchung)buchung.Current).OpID))
+                    if (string.IsNullOrEmpty(((Buchung)buchung.Current).OpID))
                     {
-                        result = ProcessDataResult.Ok;
+                        result = ProcessDataResult.Successful;
                     }
                     else
                     {
-                        result = ProcessDataResult.OkAsFalse;
+                        result = ProcessDataResult.FalseConditionalBlock;
                     }
                     break;
 
                 default:
-                    result = ProcessDataResult.OkAsFalse;
+                    result = ProcessDataResult.FalseConditionalBlock;
                     break;
             }
             return result;
@@ -2826,14 +2828,14 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             // on a customer report and stays 100 on a supplier report.
             if (this.reportOptions.IstKrediModus)
             {
-                if (!((AbstractBuchung)buchung).IstSollBuchung)
+                if (!((Buchung)buchung).IstSollBuchung)
                 {
                     betrag = -betrag;
                 }
             }
             else
             {
-                if (((AbstractBuchung)buchung).IstSollBuchung)
+                if (((Buchung)buchung).IstSollBuchung)
                 {
                     betrag = -betrag;
                 }
@@ -2866,7 +2868,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 var offenerPosten = ((Belvara.Addin.Reporting.ReportData.OffenerPosten)this.reportData[ProcessDataTable.OffenerPosten]).Current;
 
                 // Gutschrift, Rechnung, Akonto
-                if (offenerPosten.OffenerPostenTyp == OffenerPostenTyp.Akonto)
+                if (offenerPosten.OffenerPostenTyp == OffenerPostenTyp.Akontozahlung)
                 {
                     // Down payment open items are counted apart from the rest. Of the others,
                     // negative gross amounts count as credit notes and zero or positive amounts as
@@ -2915,10 +2917,10 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 Buchung buchung = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current;
 
                 // Tax is summed over both sides, but only debit net amounts go into RechSum.
-                this.buchungRecap.TotalMWST += ((AbstractBuchung)buchung).SteuerBetragLeitwaehrung;
-                if (((AbstractBuchung)buchung).IstSollBuchung)
+                this.buchungRecap.TotalMWST += ((Buchung)buchung).SteuerBetragLeitwaehrung;
+                if (((Buchung)buchung).IstSollBuchung)
                 {
-                    this.buchungRecap.RechSum += ((AbstractBuchung)buchung).NettoBetragLeitwaehrung;
+                    this.buchungRecap.RechSum += ((Buchung)buchung).NettoBetragLeitwaehrung;
                 }
 
                 result = this.reportData[ProcessDataTable.OPEntstehungsBuchungen].Next();
@@ -2936,10 +2938,10 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             {
                 Buchung buchung = ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current;
 
-                this.buchungRecap.TotalMWST += ((AbstractBuchung)buchung).SteuerBetragLeitwaehrung;
-                if (((AbstractBuchung)buchung).IstSollBuchung)
+                this.buchungRecap.TotalMWST += ((Buchung)buchung).SteuerBetragLeitwaehrung;
+                if (((Buchung)buchung).IstSollBuchung)
                 {
-                    this.buchungRecap.RechSum += ((AbstractBuchung)buchung).NettoBetragLeitwaehrung;
+                    this.buchungRecap.RechSum += ((Buchung)buchung).NettoBetragLeitwaehrung;
                 }
 
                 result = this.reportData[ProcessDataTable.OPGegenBuchungen].Next();
@@ -2979,17 +2981,17 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 }
 
                 Buchung buchung = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current;
-                Belvara.Business.Domain.Konto xKonto = ((Belvara.Addin.Reporting.ReportData.Konto)this.reportData[ProcessDataTable.Konto]).Records.Where(_konto => _konto.KontoID == ((AbstractBuchung)buchung).KontoID).FirstOrDefault();
+                Belvara.Business.Domain.Konto xKonto = ((Belvara.Addin.Reporting.ReportData.Konto)this.reportData[ProcessDataTable.Konto]).Records.Where(_konto => _konto.KontoID == ((Buchung)buchung).KontoID).FirstOrDefault();
 
                 // One recap entry per account ID, created the first time the account appears.
                 // Later bookings only add to counts and sums on their debit or credit side.
-                KontoRecap xRecap = this.kontoRecap.Find(recap => recap.KontoId == ((AbstractBuchung)buchung).KontoID);
-                decimal amount = ((AbstractBuchung)buchung).NettoBetragLeitwaehrung;
-                decimal fwAmount = ((AbstractBuchung)buchung).BruttoBetragFremdwaehrung;
+                KontoRecap xRecap = this.kontoRecap.Find(recap => recap.KontoId == ((Buchung)buchung).KontoID);
+                decimal amount = ((Buchung)buchung).NettoBetragLeitwaehrung;
+                decimal fwAmount = ((Buchung)buchung).BruttoBetragFremdwaehrung;
 
                 if (xRecap != null)
                 {
-                    if (((AbstractBuchung)buchung).IstSollBuchung)
+                    if (((Buchung)buchung).IstSollBuchung)
                     {
                         xRecap.SollCnt++;
                         xRecap.SollBetrag += amount;
@@ -3005,7 +3007,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 else
                 {
                     xRecap = new KontoRecap();
-                    xRecap.KontoId = ((AbstractBuchung)buchung).KontoID;
+                    xRecap.KontoId = ((Buchung)buchung).KontoID;
                     // A new entry reads the account master data, so every booked account must be
                     // present in the Konto table.
                     xRecap.KontoBezeichung = xKonto.BezeichnungOhneZeilenumbruch;
@@ -3021,7 +3023,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         xRecap.Fremdwaehrungskuerzel = string.Empty;
                     }
 
-                    if (((AbstractBuchung)buchung).IstSollBuchung)
+                    if (((Buchung)buchung).IstSollBuchung)
                     {
                         xRecap.SollCnt++;
                         xRecap.SollBetrag += amount;
@@ -3090,7 +3092,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 }
 
                 Buchung buchung = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current;
-                Belvara.Business.Domain.Konto xKonto = ((Belvara.Addin.Reporting.ReportData.Konto)this.reportData[ProcessDataTable.Konto]).Records.Where(_konto => _konto.KontoID == ((AbstractBuchung)buchung).KontoID).FirstOrDefault();
+                Belvara.Business.Domain.Konto xKonto = ((Belvara.Addin.Reporting.ReportData.Konto)this.reportData[ProcessDataTable.Konto]).Records.Where(_konto => _konto.KontoID == ((Buchung)buchung).KontoID).FirstOrDefault();
 
                 // An account without a currency code counts as lead currency and is left out. Only
                 // real foreign currencies get a recap entry.
@@ -3100,32 +3102,32 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     FremdwaehrungRecap xRecap = this.fwRecap.Find(recap => recap.FWKuerzel == sWaehrungKuerzel);
                     if (xRecap != null)
                     {
-                        if (((AbstractBuchung)buchung).IstSollBuchung)
+                        if (((Buchung)buchung).IstSollBuchung)
                         {
-                            xRecap.SollBetrag += ((AbstractBuchung)buchung).BruttoBetragFremdwaehrung;
+                            xRecap.SollBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
                             // Soll and Haben collect gross foreign amounts. The total adds an
                             // amount when it lies on the account's normal side and subtracts it
                             // otherwise. For example, a Soll of 80 on a Haben account adds 80 to
                             // Soll and -80 to the total.
                             if (xKonto.IstSollKonto)
                             {
-                                xRecap.TotalBetrag += ((AbstractBuchung)buchung).BruttoBetragFremdwaehrung;
+                                xRecap.TotalBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
                             }
                             else
                             {
-                                xRecap.TotalBetrag += (-1 * ((AbstractBuchung)buchung).BruttoBetragFremdwaehrung);
+                                xRecap.TotalBetrag += (-1 * ((Buchung)buchung).BruttoBetragFremdwaehrung);
                             }
                         }
                         else
                         {
-                            xRecap.HabenBetrag += ((AbstractBuchung)buchung).BruttoBetragFremdwaehrung;
+                            xRecap.HabenBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
                             if (xKonto.IstHabenKonto)
                             {
-                                xRecap.TotalBetrag += ((AbstractBuchung)buchung).BruttoBetragFremdwaehrung;
+                                xRecap.TotalBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
                             }
                             else
                             {
-                                xRecap.TotalBetrag += (-1 * ((AbstractBuchung)buchung).BruttoBetragFremdwaehrung);
+                                xRecap.TotalBetrag += (-1 * ((Buchung)buchung).BruttoBetragFremdwaehrung);
                             }
                         }
                     }
@@ -3134,28 +3136,28 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         xRecap = new FremdwaehrungRecap();
                         xRecap.FWKuerzel = sWaehrungKuerzel;
 
-                        if (((AbstractBuchung)buchung).IstSollBuchung)
+                        if (((Buchung)buchung).IstSollBuchung)
                         {
-                            xRecap.SollBetrag += ((AbstractBuchung)buchung).BruttoBetragFremdwaehrung;
+                            xRecap.SollBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
                             if (xKonto.IstSollKonto)
                             {
-                                xRecap.TotalBetrag += ((AbstractBuchung)buchung).BruttoBetragFremdwaehrung;
+                                xRecap.TotalBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
                             }
                             else
                             {
-                                xRecap.TotalBetrag += (-1 * ((AbstractBuchung)buchung).BruttoBetragFremdwaehrung);
+                                xRecap.TotalBetrag += (-1 * ((Buchung)buchung).BruttoBetragFremdwaehrung);
                             }
                         }
                         else
                         {
-                            xRecap.HabenBetrag += ((AbstractBuchung)buchung).BruttoBetragFremdwaehrung;
+                            xRecap.HabenBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
                             if (xKonto.IstHabenKonto)
                             {
-                                xRecap.TotalBetrag += ((AbstractBuchung)buchung).BruttoBetragFremdwaehrung;
+                                xRecap.TotalBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
                             }
                             else
                             {
-                                xRecap.TotalBetrag += (-1 * ((AbstractBuchung)buchung).BruttoBetragFremdwaehrung);
+                                xRecap.TotalBetrag += (-1 * ((Buchung)buchung).BruttoBetragFremdwaehrung);
                             }
                         }
 
@@ -3209,20 +3211,20 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
 
                 Buchung buchung = ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current;
 
-                if (!string.IsNullOrEmpty(((AbstractBuchung)buchung).SteuersatzID))
+                if (!string.IsNullOrEmpty(((Buchung)buchung).SteuersatzID))
                 {
-                    decimal amount = ((AbstractBuchung)buchung).NettoBetragLeitwaehrung;
+                    decimal amount = ((Buchung)buchung).NettoBetragLeitwaehrung;
                     // Debit amounts are negated for both net and tax. For example, a debit with
                     // net 100 and tax 8 adds -100 and -8. The tax also goes into the journal's
                     // TotalMWST.
-                    amount = ((AbstractBuchung)buchung).IstSollBuchung ? -1 * amount : amount;
+                    amount = ((Buchung)buchung).IstSollBuchung ? -1 * amount : amount;
 
-                    decimal tax = ((AbstractBuchung)buchung).SteuerBetragLeitwaehrung;
-                    tax = ((AbstractBuchung)buchung).IstSollBuchung ? -1 * tax : tax;
+                    decimal tax = ((Buchung)buchung).SteuerBetragLeitwaehrung;
+                    tax = ((Buchung)buchung).IstSollBuchung ? -1 * tax : tax;
 
                     this.buchungRecap.TotalMWST += tax;
 
-                    MWSTRecap xRecap = this.MWSTRecap.Find(recap => recap.MWSTKuerzel == ((AbstractBuchung)buchung).SteuersatzID);
+                    MWSTRecap xRecap = this.MWSTRecap.Find(recap => recap.MWSTKuerzel == ((Buchung)buchung).SteuersatzID);
                     if (xRecap != null)
                     {
                         xRecap.MWSTCount++;
@@ -3232,7 +3234,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     else
                     {
                         xRecap = new MWSTRecap();
-                        xRecap.MWSTKuerzel = ((AbstractBuchung)buchung).SteuersatzID;
+                        xRecap.MWSTKuerzel = ((Buchung)buchung).SteuersatzID;
                         xRecap.MWSTCount++;
                         xRecap.NettoBetrag += amount;
                         xRecap.SteuerBetrag += tax;
@@ -3373,7 +3375,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     dynamic recap = new System.Dynamic.ExpandoObject();
                     if (item.IstFremdwaehrung)
                     {
-                        if (item.NebenbuecherTyp == NebenbuecherTyp.Kreditornebenbuch)
+                        if (item.NebenbuecherTyp == NebenbuecherTyp.Kreditoren)
                         {
                             // A supplier balance grows with Haben and a customer balance with
                             // Soll. For example, carried forward 100, Soll 30 and Haben 50 give
@@ -3391,7 +3393,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     }
                     else
                     {
-                        if (item.NebenbuecherTyp == NebenbuecherTyp.Kreditornebenbuch)
+                        if (item.NebenbuecherTyp == NebenbuecherTyp.Kreditoren)
                         {
                             recap.Betrag = item.SaldoVortrag - item.TotalSoll + item.TotalHaben;
                         }
@@ -3501,7 +3503,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         /// <summary>
         /// Recap der Position 'index'
         /// </summary>
-        public object GetRecapElement(int index)
+        public dynamic GetRecapElement(int index)
         {
             return this.FWRecaps[index];
         }

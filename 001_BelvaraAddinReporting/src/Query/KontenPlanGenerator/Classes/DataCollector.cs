@@ -165,7 +165,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 				filter.CriteriaList.AddRange(reportFilter.CriteriaList);
 			}
 
-			IFilterCriteria filterCriteria = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsDatumMinMax,
+			IFilterCriteria filterCriteria = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon,
 				this.dbReport.KontenPlanReportOptions.BudgetPeriode1VonDatumUTC,
 				this.dbReport.KontenPlanReportOptions.BudgetPeriode1BisDatumUTC);
 			filter.CriteriaList.Add(filterCriteria);
@@ -197,7 +197,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 			// The previous period's date criterion must be removed before the next one is added,
 			// or the periods would narrow each other down.
 			filter.CriteriaList.Remove(filterCriteria);
-			filterCriteria = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsDatumMinMax,
+			filterCriteria = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon,
 				this.dbReport.KontenPlanReportOptions.BudgetPeriode2VonDatumUTC,
 				this.dbReport.KontenPlanReportOptions.BudgetPeriode2BisDatumUTC);
 			filter.CriteriaList.Add(filterCriteria);
@@ -227,7 +227,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 			}
 
 			filter.CriteriaList.Remove(filterCriteria);
-			filterCriteria = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsDatumMinMax,
+			filterCriteria = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon,
 				this.dbReport.KontenPlanReportOptions.BudgetPeriode3VonDatumUTC,
 				this.dbReport.KontenPlanReportOptions.BudgetPeriode3BisDatumUTC);
 			filter.CriteriaList.Add(filterCriteria);
@@ -257,7 +257,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 			}
 
 			filter.CriteriaList.Remove(filterCriteria);
-			filterCriteria = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsDatumMinMax,
+			filterCriteria = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon,
 				this.dbReport.KontenPlanReportOptions.BudgetPeriode4VonDatumUTC,
 				this.dbReport.KontenPlanReportOptions.BudgetPeriode4BisDatumUTC);
 			filter.CriteriaList.Add(filterCriteria);
@@ -309,14 +309,14 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 				vorjahrBudgetDatenBisDatumUTC = vorjahresEinstellungen.GeschaeftsjahrVonDatumUTC;
 			}
 
-			IFilter buchungsFilter = FilterFactory.CreateBuchungFilter(FilterBuchungCriteriaID.BuchungsDatumMinMax,
+			IFilter buchungsFilter = FilterFactory.CreateBuchungFilter(FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon,
 				vorjahresDatenVonDatumUTC,
 				this.dbReport.KontenPlanReportOptions.VorjahresdatenDatumBisUTC);
 			// All report criteria except the posting date are carried over, because the prior-year
 			// range replaces the report's own date criterion.
 			foreach (IFilterCriteria filterCriteria in this.dbReport.Filter.CriteriaList)
 			{
-				if (filterCriteria.CriteriaID != (int)FilterBuchungCriteriaID.BuchungsDatumMinMax)
+				if (filterCriteria.CriteriaID != (int)FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon)
 				{
 					buchungsFilter.CriteriaList.Add(filterCriteria);
 				}
@@ -572,7 +572,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 			if ((budgetID >= Constants.MinimumBudgetID && budgetID <= Constants.MaximumBudgetID) ||
 				budgetID >= Constants.MinimaleBudgetFormelIdInnerhalbUILogik)
 			{
-				IBudgetRechner budgetRechner = BusinessObjectFactoryRegistry.BusinessObjectFactory
+				IBudgetRechner budgetRechner = Business.BusinessObjectFactoryRegistry.BusinessObjectFactory
 					.CreateBudgetRechner(budgetID, kostenstelleId, dbAccess);
 
 				// Forecast and budget values are mutually exclusive; both take the report's own
@@ -600,13 +600,13 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 			if (this.dbReport.Filter != null)
 			{
 				List<IFilterCriteria> filterCtrs =
-					this.dbReport.Filter.CriteriaList.Where(criteria => criteria.CriteriaID != (int)FilterBuchungCriteriaID.BuchungsDatumMinMax)
+					this.dbReport.Filter.CriteriaList.Where(criteria => criteria.CriteriaID != (int)FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon)
 						.ToList();
 				buchungsFilter.CriteriaList.AddRange(filterCtrs);
 			}
 
 			IFilterCriteria buchungsDatumFilterCtr = FilterFactory.CreateBuchungFilterCriteria(
-				FilterBuchungCriteriaID.BuchungsDatumMinMax, budgetDatumVonUTC, budgetDatumBisUTC);
+				FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon, budgetDatumVonUTC, budgetDatumBisUTC);
 			buchungsFilter.CriteriaList.Add(buchungsDatumFilterCtr);
 			return buchungsFilter;
 		}
@@ -674,9 +674,9 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 
 			// A cost-centre criterion already present in the filter is kept; otherwise the
 			// selection is limited to this single cost centre.
-			if (FilterUtility.HasFilterCriteria(usedBuchungsFilter, (int)FilterBuchungCriteriaID.KostenstelleMinMax) == false)
+			if (FilterUtility.HasFilterCriteria(usedBuchungsFilter, (int)FilterBuchungCriteriaID.KostenstelleID) == false)
 			{
-				IFilterCriteria kstFilterCtr = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.KostenstelleMinMax,
+				IFilterCriteria kstFilterCtr = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.KostenstelleID,
 					kostenstelleId, kostenstelleId);
 				usedBuchungsFilter.CriteriaList.Add(kstFilterCtr);
 			}
@@ -727,9 +727,9 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 				usedBuchungsFilter = FilterFactory.CloneFilter(buchungsFilter);
 			}
 
-			if (FilterUtility.HasFilterCriteria(usedBuchungsFilter, (int)FilterBuchungCriteriaID.KostenstelleMinMax) == false)
+			if (FilterUtility.HasFilterCriteria(usedBuchungsFilter, (int)FilterBuchungCriteriaID.KostenstelleID) == false)
 			{
-				IFilterCriteria kstFilterCtr = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.KostenstelleMinMax,
+				IFilterCriteria kstFilterCtr = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.KostenstelleID,
 					kostenstelleId, kostenstelleId);
 				usedBuchungsFilter.CriteriaList.Add(kstFilterCtr);
 			}

@@ -317,7 +317,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
                 case KontenplanEintragTyp.GewinnVerlust:
                     currentRecordPrintTyp = RecordPrintTyp.GewinnVerlust;
                     break;
-                case KontenplanEintragTyp.Kommentar:
+                case KontenplanEintragTyp.Kommentarzeile:
                     currentRecordPrintTyp = RecordPrintTyp.Kommentar;
                     break;
                 case KontenplanEintragTyp.Kennzahl:
@@ -422,7 +422,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 
                     break;
 
-                case KontenplanEintragTyp.Kommentar:
+                case KontenplanEintragTyp.Kommentarzeile:
                     currentRecordPrintTyp = RecordPrintTyp.Kommentar;
                     break;
 
@@ -483,7 +483,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
                     case KontenplanEintragTyp.GewinnVerlust:
                         currentRecordPrintTyp = RecordPrintTyp.GewinnVerlust;
                         break;
-                    case KontenplanEintragTyp.Kommentar:
+                    case KontenplanEintragTyp.Kommentarzeile:
                         currentRecordPrintTyp = RecordPrintTyp.Kommentar;
                         break;
                     case KontenplanEintragTyp.Kennzahl:

@@ -47,7 +47,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
         /// ResultZahl is always zero. With base 100, basiswert 200 and vergleichswert 50, the
         /// result is "25.0".
         /// </summary>
-        protected static ResultStruct CalcProzentWert(decimal prozentBasisWert, decimal basiswert, decimal vergleichswert, ResultFormatBeiUeberschreitungMinMax resultFormat)
+        protected static ResultStruct CalcProzentWert(decimal prozentBasisWert, decimal basiswert, decimal vergleichswert, ResultFormatBeiUeberschreitungMinMax resultFormat = ResultFormatBeiUeberschreitungMinMax.Anzeige)
         {
             // A zero base would divide by zero. A zero comparison value is also shown as blank
             // instead of "0.0".
@@ -141,7 +141,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
         /// A null entry or an unknown kind gives 0 instead of throwing. mitSaldoVortrag affects
         /// only Saldo and Forecast.
         /// </summary>
-        protected static decimal GetWert(KontenplanEintrag kontenplanEintrag, VergleichsWertArt vergleichsWertArt, bool mitSaldoVortrag)
+        protected static decimal GetWert(KontenplanEintrag kontenplanEintrag, VergleichsWertArt vergleichsWertArt, bool mitSaldoVortrag = false)
         {
             decimal resultZahl = new decimal(0);
 

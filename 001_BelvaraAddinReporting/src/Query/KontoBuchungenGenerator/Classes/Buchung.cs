@@ -136,7 +136,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
       {
         if (Buchung.dbColumnProvider == null)
         {
-          Buchung.dbColumnProvider = new DbColumnProvider(DbTableType.Journal, Buchung.columnList);
+          Buchung.dbColumnProvider = new DbColumnProvider(DbTableType.Buchung, Buchung.columnList);
         }
         return Buchung.dbColumnProvider;
       }
@@ -156,7 +156,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
     public bool IsBeforeReportedPeriod(ReportOptions reportOptions)
     {
       if (reportOptions.IstDatumVonUTCGesetzt)
-        return this.BuchungsDatumUTC.CompareTo(reportOptions.DatumVonUTC) < 0;
+        return this.BuchungsDatumZeitUTC.CompareTo(reportOptions.DatumVonUTC) < 0;
       else
         return false;
     }
@@ -164,7 +164,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
     public bool IsAfterReportedPeriod(ReportOptions reportOptions)
     {
       if (reportOptions.IstDatumBisUTCGesetzt)
-        return this.BuchungsDatumUTC.CompareTo(reportOptions.DatumBisUTC) > 0;
+        return this.BuchungsDatumZeitUTC.CompareTo(reportOptions.DatumBisUTC) > 0;
       else
         return false;
     }

@@ -175,9 +175,9 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
             // Kontenplan holen.
             Kontenplan kontenplan = DalObjectFactory.CreateKontenplanFinder(this.dbAccess).FindByKontenplanID(
                 Constants.HauptKontenplanID, this.kontoColumnProvider);
-            // FixpunktTyp.None turns off the fixpoint filter, so AllNodes returns every entry of
+            // FixpunktTyp.Alle turns off the fixpoint filter, so AllNodes returns every entry of
             // the main chart of accounts.
-            kontenplan.FixpunktFilter = FixpunktTyp.None;
+            kontenplan.FixpunktFilter = FixpunktTyp.Alle;
 
             return kontenplan.AllNodes.ToList();
         }
@@ -194,7 +194,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
                 kontenplanId, this.kontoColumnProvider);
             // As in CollectKontenplanEintraege, the fixpoint filter is cleared so that
             // NodeForKonto can find every konto.
-            kontenplan.FixpunktFilter = FixpunktTyp.None;
+            kontenplan.FixpunktFilter = FixpunktTyp.Alle;
 
             // Ist Werte updaten.
             var kontenplanUpdater =  new KontenplanUpdater(this.dbAccess, kontenplan, false, null, string.Empty);
@@ -605,9 +605,9 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
         /// <returns></returns>
         private List<Konto> GetKostenstellenDaten()
         {
-            // Only kontos whose type is above KontoTyp.Konto count as cost centres. The range is
+            // Only kontos whose type is above KontoTyp.Ertrag count as cost centres. The range is
             // not sorted again here.
-            return this.kontoFinder.FindByKontoIDRange(reportOptions.KontoVon, reportOptions.KontoBis).Where(konto => konto.KontoTyp > KontoTyp.Konto).ToList();
+            return this.kontoFinder.FindByKontoIDRange(reportOptions.KontoVon, reportOptions.KontoBis).Where(konto => konto.KontoTyp > KontoTyp.Ertrag).ToList();
         }
 
         private bool ShouldSkipKonto(Konto konto, ILookup<string, Buchung> buchungen)
@@ -634,7 +634,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
                 {
                     kontoSaldo = konto.SaldoVortragLeitwaehrung;
                     kontoSaldoFW = konto.SaldoVortragFremdwaehrung;
-                    foreach(Buchung buchung in buchungen[konto.KontoID].Where(n => n.BuchungsDatumUTC <= this.reportOptions.DatumBisUTC))
+                    foreach(Buchung buchung in buchungen[konto.KontoID].Where(n => n.BuchungsDatumZeitUTC <= this.reportOptions.DatumBisUTC))
                     {
                         if (buchung.IstSollBuchung)
                         {
@@ -704,7 +704,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
                 case TransitorischerBuchungsTyp.KontoAbschluss:
                     if (this.reportOptions.IstDatumBisUTCGesetzt)
                     {
-                        if (buchung.BuchungsDatumUTC.CompareTo(this.reportOptions.DatumBisUTC) == 0)
+                        if (buchung.BuchungsDatumZeitUTC.CompareTo(this.reportOptions.DatumBisUTC) == 0)
                             res = false;
                     }
                     else
@@ -717,7 +717,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
                 case TransitorischerBuchungsTyp.KontoEroeffnung:
                     if (this.reportOptions.IstDatumVonUTCGesetzt)
                     {
-                        if (buchung.BuchungsDatumUTC.CompareTo(this.reportOptions.DatumVonUTC) == 0)
+                        if (buchung.BuchungsDatumZeitUTC.CompareTo(this.reportOptions.DatumVonUTC) == 0)
                             res = false;
                     }
                     else
@@ -745,7 +745,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
             {
                 foreach (IFilterCriteria criteria in this.filter.CriteriaList)
                 {
-                    if (criteria.IstAktiv && criteria.CriteriaID == (int)FilterBuchungCriteriaID.BuchungsdatumZeitUTC)
+                    if (criteria.IstAktiv && criteria.CriteriaID == (int)FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon)
                     {
                         return true;
                     }
@@ -765,7 +765,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
             // first criterion with this ID is used, and filter must not be null.
             foreach (IFilterCriteria criteria in filter.CriteriaList)
             {
-                if (criteria.CriteriaID == (int)FilterBuchungCriteriaID.BuchungsdatumZeitUTC)
+                if (criteria.CriteriaID == (int)FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon)
                 {
                     return ((FilterComparer.IsValueBeforeRange(
                         criteria.ToValueRangeCriteria(),
@@ -785,7 +785,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
         {
             foreach (IFilterCriteria criteria in filter.CriteriaList)
             {
-                if (criteria.CriteriaID == (int)FilterBuchungCriteriaID.BuchungsdatumZeitUTC)
+                if (criteria.CriteriaID == (int)FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon)
                 {
                     return ((FilterComparer.IsValueInRange(
                         criteria.ToValueRangeCriteria(),
@@ -817,7 +817,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
                         if (FilterComparer.IsValueInRange(criteria.ToValueRangeCriteria(), buchung.BelegNummer)) continue;
                         return false;
 
-                    case FilterBuchungCriteriaID.BuchungsdatumZeitUTC:
+                    case FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon:
                         if (ignoreBuchungsDatumZeitUTC || FilterComparer.IsValueInRange(criteria.ToValueRangeCriteria(), buchung.BuchungsDatumZeitUTC)) continue;
                         return false;
 
@@ -855,22 +855,22 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
                     case FilterBuchungCriteriaID.PersonalKarteiID:
                         // Kartei criteria only match bookings from that kartei. Bookings from any
                         // other origin fail, whatever the range is.
-                        if (BuchungsUrsprung.PersonalKartei != buchung.BuchungsUrsprung) return false;
+                        if (BuchungsUrsprung.Kreditorenbuchhaltung != buchung.BuchungsUrsprung) return false;
                         if (FilterComparer.IsValueInRange(criteria.ToValueRangeCriteria(), buchung.PkID)) continue;
                         return false;
 
                     case FilterBuchungCriteriaID.PersonalKarteiOPID:
-                        if (BuchungsUrsprung.PersonalKartei != buchung.BuchungsUrsprung) return false;
+                        if (BuchungsUrsprung.Kreditorenbuchhaltung != buchung.BuchungsUrsprung) return false;
                         if (FilterComparer.IsValueInRange(criteria.ToValueRangeCriteria(), buchung.OpID)) continue;
                         return false;
 
                     case FilterBuchungCriteriaID.DebitorenkarteiID:
-                        if (BuchungsUrsprung.DebitorenKartei != buchung.BuchungsUrsprung) return false;
+                        if (BuchungsUrsprung.Debitorenbuchhaltung != buchung.BuchungsUrsprung) return false;
                         if (FilterComparer.IsValueInRange(criteria.ToValueRangeCriteria(), buchung.PkID)) continue;
                         return false;
 
                     case FilterBuchungCriteriaID.DebitorenkarteiOPID:
-                        if (BuchungsUrsprung.DebitorenKartei != buchung.BuchungsUrsprung) return false;
+                        if (BuchungsUrsprung.Debitorenbuchhaltung != buchung.BuchungsUrsprung) return false;
                         if (FilterComparer.IsValueInRange(criteria.ToValueRangeCriteria(), buchung.OpID)) continue;
                         return false;
 
@@ -926,7 +926,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
                         if (!FilterComparer.IsValueInList(criteria.ToSingleValueCriteria(), buchung.SteuersatzID)) continue;
                         return false;
 
-                    case FilterBuchungCriteriaID.MwstFixierNummer:
+                    case FilterBuchungCriteriaID.MwstFixierung:
                         if (FilterComparer.IsValueInRange(criteria.ToValueRangeCriteria(), buchung.MwstFixierNummer)) continue;
                         return false;
 
@@ -989,13 +989,13 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
                     case FilterBuchungCriteriaID.B2be:
                         // When the flag is set, bookings of the named origin are excluded. When it
                         // is not set, the criterion accepts every booking.
-                        if (!FilterComparer.IsValueTrue(criteria.ToSingleValueCriteria()) || BuchungsUrsprung.Buchhaltung != buchung.BuchungsUrsprung) continue;
+                        if (!FilterComparer.IsValueTrue(criteria.ToSingleValueCriteria()) || BuchungsUrsprung.Hauptbuchhaltung != buchung.BuchungsUrsprung) continue;
                         return false;
                     case FilterBuchungCriteriaID.Geb:
-                        if (!FilterComparer.IsValueTrue(criteria.ToSingleValueCriteria()) || BuchungsUrsprung.PersonalKartei != buchung.BuchungsUrsprung) continue;
+                        if (!FilterComparer.IsValueTrue(criteria.ToSingleValueCriteria()) || BuchungsUrsprung.Kreditorenbuchhaltung != buchung.BuchungsUrsprung) continue;
                         return false;
                     case FilterBuchungCriteriaID.Lohn:
-                        if (!FilterComparer.IsValueTrue(criteria.ToSingleValueCriteria()) || BuchungsUrsprung.DebitorenKartei != buchung.BuchungsUrsprung) continue;
+                        if (!FilterComparer.IsValueTrue(criteria.ToSingleValueCriteria()) || BuchungsUrsprung.Debitorenbuchhaltung != buchung.BuchungsUrsprung) continue;
                         return false;
                     case FilterBuchungCriteriaID.WebApp:
                         if (!FilterComparer.IsValueTrue(criteria.ToSingleValueCriteria()) || BuchungsUrsprung.WebApp != buchung.BuchungsUrsprung) continue;

@@ -314,16 +314,16 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
 
       // make sure valid enumeration value
       if (!Enum.IsDefined(typeof(ProcessDataCode), code)) 
-        return ProcessDataResult.UnknownCode;
+        return ProcessDataResult.UnknownProcessDataCode;
       
       switch ((ProcessDataCode)code) {
 
         // empty sections of the report, “If“ with no contents
         case ProcessDataCode.If_AufgabeUnbekannt12:
-          return ProcessDataResult.UnknownCode;
+          return ProcessDataResult.UnknownProcessDataCode;
 
         case ProcessDataCode.If_AufgabeUnbekannt19:
-          return ProcessDataResult.UnknownCode;
+          return ProcessDataResult.UnknownProcessDataCode;
 
         // fetches the mandant, from the Mandant table
         case ProcessDataCode.MandantName:
@@ -403,7 +403,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
             return ProcessDataResult.Successful;
           }
           else
-            return ProcessDataResult.False;
+            return ProcessDataResult.FalseConditionalBlock;
 
         case ProcessDataCode.If_LetzteDetailzeileKostenstelle:
 
@@ -411,7 +411,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
             return ProcessDataResult.Successful;
           }
           else
-            return ProcessDataResult.False;
+            return ProcessDataResult.FalseConditionalBlock;
 
         case ProcessDataCode.LiesKontoErneut:
           this.dbReportDataStoreCallback.SetValue(String.Empty);
@@ -529,12 +529,12 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
               // A missing second text line suppresses the whole line, instead of printing it
               // blank.
               if (String.IsNullOrEmpty(textZeile2))
-                return ProcessDataResult.SuppressLine;
+                return ProcessDataResult.FalseConditionalBlock;
               else
                 this.dbReportDataStoreCallback.SetValue(textZeile2);
             }
             else {
-              return ProcessDataResult.SuppressLine;
+              return ProcessDataResult.FalseConditionalBlock;
             }
 
           }
@@ -557,7 +557,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
                   HandleBuchungBetrag(parameter, this.currentKontoInfo.CurrentReportRow, this.currentKontoInfo.Konto, haben, this.dbReportDataStoreCallback);
                 }
                 else
-                  return ProcessDataResult.SuppressLine;
+                  return ProcessDataResult.FalseConditionalBlock;
 
               }
               else {
@@ -657,7 +657,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
         case ProcessDataCode.If_ThisPassHasNoData:
 
           if (this.thisPassHasNoDataFlag)
-            return ProcessDataResult.False;
+            return ProcessDataResult.FalseConditionalBlock;
           else
             return ProcessDataResult.Successful;
 
@@ -673,14 +673,14 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
               return ProcessDataResult.Successful;
           }
           else
-            return ProcessDataResult.False;
+            return ProcessDataResult.FalseConditionalBlock;
 
         case ProcessDataCode.If_KontoHasMoreBuchungen:
 
           if (this.thisPassHasNoBuchungenFlag)
             return ProcessDataResult.Successful;
           else
-            return ProcessDataResult.False;
+            return ProcessDataResult.FalseConditionalBlock;
 
         case ProcessDataCode.If_BuchungsTextHasNotTwoLines:
 
@@ -688,37 +688,37 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
 
             if (!this.currentKontoInfo.CurrentReportRow.Gerafft) {
               if (String.IsNullOrEmpty(this.currentKontoInfo.CurrentReportRow.Buchung.BuchungsTextZeile2))
-                return ProcessDataResult.False;
+                return ProcessDataResult.FalseConditionalBlock;
               else
                 return ProcessDataResult.Successful;
             }
             else
-              return ProcessDataResult.False;
+              return ProcessDataResult.FalseConditionalBlock;
           }
           else
-            return ProcessDataResult.False;
+            return ProcessDataResult.FalseConditionalBlock;
 
         case ProcessDataCode.If_NotNeuesKontoAndNotNeueSeite:
 
           if (this.newKontoFlag || this.newPageFlag)
             return ProcessDataResult.Successful;
           else
-            return ProcessDataResult.False;
+            return ProcessDataResult.FalseConditionalBlock;
 
         case ProcessDataCode.If_NotLastLine:
 
           // On the last konto this suppresses the line. On every other konto the condition is
           // false.
           if (this.currentKontoInfo == this.KontoInfos.Last())
-            return ProcessDataResult.SuppressLine;
+            return ProcessDataResult.FalseConditionalBlock;
           else
-            return ProcessDataResult.False;
+            return ProcessDataResult.FalseConditionalBlock;
 
         case ProcessDataCode.If_NeuesKontoAndNoData:
 
           // False only on a konto's first pass when that konto has no rows.
           if (this.newKontoFlag && this.thisPassHasNoDataFlag) {
-            return ProcessDataResult.False;
+            return ProcessDataResult.FalseConditionalBlock;
           }
           else
             return ProcessDataResult.Successful;
@@ -732,19 +732,19 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
               if (BuchungOrGegenKontoIsFremdwaehrung(this.currentKontoInfo.CurrentReportRow.Buchung, this.gegenKontoInfos))
                 return ProcessDataResult.Successful;
               else
-                return ProcessDataResult.False;
+                return ProcessDataResult.FalseConditionalBlock;
             }
             else {
               if (this.currentKontoInfo.Konto.IstFremdwaehrungsKonto) {
                 return ProcessDataResult.Successful;
               }
               else {
-                return ProcessDataResult.False;
+                return ProcessDataResult.FalseConditionalBlock;
               }
             }
           }
           else {
-            return ProcessDataResult.False;
+            return ProcessDataResult.FalseConditionalBlock;
           }
 
         case ProcessDataCode.If_BuchungOrGegenKontoIsFremdwaehrung:
@@ -752,13 +752,13 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
 
             if (!this.currentKontoInfo.CurrentReportRow.Gerafft) {
               if (BuchungOrGegenKontoIsFremdwaehrung(this.currentKontoInfo.CurrentReportRow.Buchung, this.gegenKontoInfos))
-                return ProcessDataResult.False;
+                return ProcessDataResult.FalseConditionalBlock;
               else
                 return ProcessDataResult.Successful;
             }
             else {
               if (this.currentKontoInfo.Konto.IstFremdwaehrungsKonto) {
-                return ProcessDataResult.False;
+                return ProcessDataResult.FalseConditionalBlock;
               }
               else {
                 return ProcessDataResult.Successful;
@@ -766,7 +766,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
             }
           }
           else {
-            return ProcessDataResult.False;
+            return ProcessDataResult.FalseConditionalBlock;
           }
 
         case ProcessDataCode.If_NotKontoRaffen:
@@ -777,11 +777,11 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
               return ProcessDataResult.Successful;
 
             case KontenRaffen.AlleKontenRaffen:
-              return ProcessDataResult.False;
+              return ProcessDataResult.FalseConditionalBlock;
 
             case KontenRaffen.MarkierteKontenRaffen:
               if (this.currentKontoInfo.Konto.Raffen)
-                return ProcessDataResult.False;
+                return ProcessDataResult.FalseConditionalBlock;
               else
                 return ProcessDataResult.Successful;
 
@@ -796,7 +796,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
           switch (kontenRaffen) {
 
             case KontenRaffen.NichtRaffen:
-              return ProcessDataResult.False;
+              return ProcessDataResult.FalseConditionalBlock;
 
             case KontenRaffen.AlleKontenRaffen:
               return ProcessDataResult.Successful;
@@ -805,7 +805,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
               if (this.currentKontoInfo.Konto.Raffen)
                 return ProcessDataResult.Successful;
               else
-                return ProcessDataResult.False;
+                return ProcessDataResult.FalseConditionalBlock;
 
             default:
               string message = string.Format("Unsupported value for enumeration KontenRaffen: {0}", kontenRaffen.ToString());
@@ -820,7 +820,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
         case ProcessDataCode.Code99:
 
           if (this.thisPassHasNoDataFlag)
-            return ProcessDataResult.False;
+            return ProcessDataResult.FalseConditionalBlock;
           else
             return ProcessDataResult.Successful;
 
@@ -1120,7 +1120,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
         case ProcessDataCode.If_KeineFremdwaehrung: {
             // On lead-currency kontos the whole foreign-currency block is skipped.
             if (!this.currentKontoInfo.Konto.IstFremdwaehrungsKonto)
-              return ProcessDataResult.SkipBlock;
+              return ProcessDataResult.FalseConditionalBlock;
             else
               return ProcessDataResult.Successful;
           }
@@ -1137,14 +1137,14 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
             // False hides the block when the second description line is empty. Otherwise the code
             // ends as successful.
             if (string.IsNullOrEmpty(bezeichnungZeile2)) {
-              return ProcessDataResult.False;
+              return ProcessDataResult.FalseConditionalBlock;
             }
             break;
           }
 
         // Default when this class does not implement a specified code
         default: {
-            return ProcessDataResult.UnknownCode;
+            return ProcessDataResult.UnknownProcessDataCode;
           }
       }
 

@@ -39,7 +39,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
                 if (dbColumnProvider == null)
                 {
                     dbColumnProvider = new DbColumnProvider(
-                        Belvara.Components.DbTableType.Base,
+                        Belvara.Components.DbTableType.Konto,
                         columnList);
                 }
 

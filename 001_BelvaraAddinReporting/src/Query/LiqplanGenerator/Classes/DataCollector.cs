@@ -6,7 +6,6 @@ using Belvara.Addin.Reporting.ReportData;
 using static Belvara.Addin.Reporting.ReportData.ProcessDataCodeInterpreter;
 using Belvara.Business.Domain;
 using Belvara.Business.ExternalAddress;
-using Belvara.Business.I18N;
 using Belvara.Components.Reporting;
 using Belvara.DAL.DbAccess;
 using Belvara.DAL.Finder;

@@ -89,7 +89,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
 
         public DbReportDataStoreType ReportDataStoreType
         {
-            get { return DbReportDataStoreType.Query; }
+            get { return DbReportDataStoreType.QueryDataStore; }
         }
 
         public IDbReport DbReport
@@ -136,7 +136,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
 
         public ProcessDataResult InterpretProcessDataCode(int code, string parameter)
         {
-            ProcessDataResult retval = ProcessDataResult.PseudoCode;
+            ProcessDataResult retval = ProcessDataResult.UnknownProcessDataCode;
             if (Enum.IsDefined(typeof(ProcessDataCode), code))
             {
                 retval = this.InterpretDataCode(code, parameter);
@@ -148,7 +148,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
 
         private ProcessDataResult InterpretDataCode(int code, string parameter)
         {
-            ProcessDataResult retval = ProcessDataResult.PlainText;
+            ProcessDataResult retval = ProcessDataResult.Successful;
 
             // A fresh callback value on every call, so a parameter outside 0 to 4 sends back an
             // empty value instead of the previous date.
@@ -157,26 +157,26 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
             switch (code)
             {
                 case (int)ProcessDataCode.PseudoCode:
-                    retval = ProcessDataResult.PseudoCode;
+                    retval = ProcessDataResult.UnknownProcessDataCode;
                     break;
                 case (int)ProcessDataCode.Unbenutzt_1:
-                    retval = ProcessDataResult.PseudoCode;
+                    retval = ProcessDataResult.UnknownProcessDataCode;
                     break;
                 case (int)ProcessDataCode.Unbenutzt_2:
-                    retval = ProcessDataResult.PseudoCode;
+                    retval = ProcessDataResult.UnknownProcessDataCode;
                     break;
                 case (int)ProcessDataCode.Zusatztext:
-                    retval = ProcessDataResult.PseudoCode;
+                    retval = ProcessDataResult.UnknownProcessDataCode;
                     break;
         
                 case (int)ProcessDataCode.ReportTitle:
-                    retval = ProcessDataResult.PseudoCode;
+                    retval = ProcessDataResult.UnknownProcessDataCode;
                     break;
                 case (int)ProcessDataCode.Unbenutzt_13:
-                    retval = ProcessDataResult.PseudoCode;
+                    retval = ProcessDataResult.UnknownProcessDataCode;
                     break;
                 case (int)ProcessDataCode.Unbenutzt_20:
-                    retval = ProcessDataResult.PseudoCode;
+                    retval = ProcessDataResult.UnknownProcessDataCode;
                     break;
                 case (int)ProcessDataCode.StichDatum:
                     string dateTimeFormat = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
@@ -208,7 +208,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
                     Helper.Reporting.SendValueBack(this.DbReportDataStoreCallback, this.CallbackValue);
                     break;
                 default:
-                    return ProcessDataResult.PseudoCode;
+                    return ProcessDataResult.UnknownProcessDataCode;
             }
             return retval;
         }

@@ -1,10 +1,8 @@
 using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.DebiKrediDetail;
 using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Dauerauftrag;
 using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.GeldKonten;
-using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.UebersichtGeldkonten;
 using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Zahlungslauf;
 using Belvara.Addin.Reporting.ReportData.Aggregate;
-using Belvara.Addin.Reporting.Types.LiqPlan;
 using Belvara.Business.Domain;
 using System.Collections.Generic;
 using System.Linq;
@@ -352,7 +350,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
             // and the final liquidity total. Sammelposten adds the group headers and subtotals.
             // Position adds one row per entry. Detail also adds the sub-rows under each entry.
             // Reordering the enum values would change which rows appear.
-            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.Abschnitt)
+            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.NurTotal)
             {
                 detailAbschnitt.Add(new LiqPlanAggregat
                 {
@@ -363,7 +361,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
                 });
             }
 
-            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.Sammelposten)
+            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.MitTitel)
             {
                 // This header is the same resource for receivables and payables. Only its closing
                 // subtotal title differs by side.
@@ -382,7 +380,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
             List<LiqPlanAggregat> offenePosten = GenDebiKrediDetailZeile(detailAbschnittDataContainer.OffenePostenZeilen, detailStufe, debiKrediDetailDataContainer.LeitWaehrungsCode);
             detailAbschnitt.AddRange(offenePosten);
 
-            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.Sammelposten)
+            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.MitTitel)
             {
                 // The property order in this initializer is only textual. Each column is still
                 // assigned from the matching X-column of the total.
@@ -400,7 +398,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
                 });
             }
 
-            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.Sammelposten)
+            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.MitTitel)
             {
                 detailAbschnitt.Add(new LiqPlanAggregat
                 {
@@ -416,7 +414,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
             List<LiqPlanAggregat> offeneLaeufe = GenZahlungslaeufeZeile(detailAbschnittDataContainer.ZahlungslaufZeilen, detailStufe, debiKrediDetailDataContainer.LeitWaehrungsCode);
             detailAbschnitt.AddRange(offeneLaeufe);
 
-            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.Sammelposten)
+            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.MitTitel)
             {
                 detailAbschnitt.Add(new LiqPlanAggregat
                 {
@@ -432,7 +430,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
                 });
             }
 
-            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.Sammelposten)
+            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.MitTitel)
             {
                 detailAbschnitt.Add(new LiqPlanAggregat
                 {
@@ -445,7 +443,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
 
             // Standing orders have no Detail sub-level here. Position and Detail list the same
             // rows, and levels below Position show only the header and subtotal.
-            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.Position)
+            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.MitPKsUndDauerauftraege)
             {
                 foreach (DauerauftragZeile dauerauftragZeile in detailAbschnittDataContainer.DauerauftragZeilen)
                 {
@@ -454,7 +452,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
                 }
             }
 
-            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.Sammelposten)
+            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.MitTitel)
             {
                 detailAbschnitt.Add(new LiqPlanAggregat
                 {
@@ -475,7 +473,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
             // skipped, including its header and subtotal.
             if (isKredi && !vorerfasssteOPsAusschliessen) //Nur für Kreditoren anzeigen
             {
-                if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.Sammelposten)
+                if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.MitTitel)
                 {
                     detailAbschnitt.Add(new LiqPlanAggregat
                         {
@@ -491,7 +489,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
                 offenePosten = GenDebiKrediDetailZeile(detailAbschnittDataContainer.OffenePostenZeilenVorerfasste, detailStufe, debiKrediDetailDataContainer.LeitWaehrungsCode);
                 detailAbschnitt.AddRange(offenePosten);
 
-                if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.Sammelposten)
+                if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.MitTitel)
                 {
                     detailAbschnitt.Add(new LiqPlanAggregat
                         {
@@ -511,7 +509,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
             // This total is gated on Abschnitt like the section title, so the lowest level still
             // shows a title and a closing liquidity row. The intermediate subtotals are not shown
             // at that level.
-            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.Abschnitt)
+            if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.NurTotal)
             {
                 detailAbschnitt.Add(new LiqPlanAggregat
                 {
@@ -567,7 +565,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
 
             foreach (DebiKrediDetailZeile debiKrediDetailZeile in debiKrediDetailZeilen)
             {
-                if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.Position)
+                if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.MitPKsUndDauerauftraege)
                 {
                     // Entry rows carry no due date or money account. Only the Detail sub-rows
                     // below set Faelligkeit and GeldKonto.
@@ -588,7 +586,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
                 // This check is independent of the Position check above. Whether Detail can show
                 // sub-rows without their parent row therefore depends only on how the DetailStufe
                 // values are ordered.
-                if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.Detail)
+                if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.MitOPs)
                 {
                     foreach (DebiKrediDetailZeile detailZeile in debiKrediDetailZeile.OffenePostenDetailZeilen)
                     {
@@ -625,7 +623,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
 
             foreach (ZahlungslaufZeile zahlungslaufZeile in zahlungslaufZeilen)
             {
-                if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.Position)
+                if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.MitPKsUndDauerauftraege)
                 {
                     liqPlanAggregate.Add(new LiqPlanAggregat
                         {
@@ -641,7 +639,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes
                         });
                 }
 
-                if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.Detail)
+                if (detailStufe >= DebiKrediDetailDataContainer.DetailStufe.MitOPs)
                 {
                     // The nested rows are of the same type as their parent, but only one level is
                     // expanded. Deeper nested ZahlungslaufZeilen are not output.

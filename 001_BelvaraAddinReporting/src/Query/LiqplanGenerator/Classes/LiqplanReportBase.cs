@@ -1,16 +1,10 @@
 using log4net;
-using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Geldkonto;
-using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Debitor;
-using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Kreditor;
 using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Zahlungslauf;
 using Belvara.DAL.DbAccess;
 using Belvara.DAL.Finder;
 using Belvara.Business.Domain;
-using Belvara.DAL.CompositeFindStruct;
-using Belvara.DAL.Work;
 using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.DebiKrediDetail;
 using Belvara.Components.Reporting;
-using Belvara.DAL.Util;
 using Belvara.Business;
 using Belvara.Components;
 using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Dauerauftrag;

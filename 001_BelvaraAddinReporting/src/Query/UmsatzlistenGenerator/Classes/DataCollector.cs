@@ -1,9 +1,5 @@
 using log4net;
 using Microsoft.SqlServer.Server;
-using Belvara.Addin.Reporting.Query.UmsatzlistenGenerator.Classes.Controller;
-using Belvara.Addin.Reporting.Query.UmsatzlistenGenerator.Classes.CustomEventArgs;
-using Belvara.Addin.Reporting.Query.UmsatzlistenGenerator.Classes.CustomExceptions;
-using Belvara.Addin.Reporting.Query.UmsatzlistenGenerator.Classes.Options;
 using Belvara.Business.Domain;
 using Belvara.Components;
 using Belvara.Components.Database;
@@ -211,7 +207,7 @@ namespace Belvara.Addin.Reporting.Query.UmsatzlistenGenerator.Classes
             string credebKtoTypeQueryPart = string.Format("and KTO3.ktype = {0}", fhabenVzFaktor);
 
             // bei SQL-Ausgabe: alle unterstuetzten DBMS initialisieren ...
-            if (dbAccess.DbmsType == Belvara.Components.DbmsType.SqlServer)
+            if (dbAccess.DbmsType == Belvara.Components.DbmsType.MsSqlServer)
             {
                 // aktueller Mandant ist für alle Berichtstypen zuständig
                 DbCommand sqlCommand = null;
@@ -447,11 +443,11 @@ namespace Belvara.Addin.Reporting.Query.UmsatzlistenGenerator.Classes
             // table for creditors.
             if (!this.dbReport.UmsatzlistenReportOptions.IsKredi)
             {
-                result.Add(SqlQueryTables.Personenkonto, matchingSqlGenerator.TableName(new DbTableProperties(DbTableType.Debitor)));
+                result.Add(SqlQueryTables.Personenkonto, matchingSqlGenerator.TableName(new DbTableProperties(DbTableType.PersonenkontoDebitor)));
             }
             else
             {
-                result.Add(SqlQueryTables.Personenkonto, matchingSqlGenerator.TableName(new DbTableProperties(DbTableType.Kreditor)));
+                result.Add(SqlQueryTables.Personenkonto, matchingSqlGenerator.TableName(new DbTableProperties(DbTableType.PersonenkontoKreditor)));
             }
             return result;
         }

@@ -2,7 +2,6 @@ namespace Belvara.Addin.Reporting.Query.UmsatzlistenGenerator.Classes
 {
     using Belvara.Components.Reporting;
     using Belvara.DAL.DbAccess;
-    using Belvara.Components.Exceptions;
     using Belvara.Components.Utility;
 
     internal class UmsatzlistenBase : AbstractDbReport

@@ -48,7 +48,7 @@ namespace Belvara.Business.Domain
     }
 
     /// <summary>The budget of one account (and cost centre): a value per calendar month.</summary>
-    public class BudgetEintrag : AbstractDomainObject
+    public partial class BudgetEintrag : AbstractDomainObject
     {
         private readonly decimal[] werte = new decimal[12];
 

@@ -14,6 +14,7 @@ namespace Belvara.Business.Domain
         Vorkostenstelle,
         Projektkostenstelle,
         Hauptkostenstelle,
+        Fremdwaehrung,
     }
 
     /// <summary>Debit (Soll) or credit (Haben) side.</summary>
@@ -44,6 +45,21 @@ namespace Belvara.Business.Domain
         KontoKopie8,
         KontoKopie9,
         KontoKopie10,
+        Fixpunkt,
+        Einnahme,
+        Ausgabe,
+        InterneVerrechnung,
+        AktiveBilanzkonto,
+        PassiveBilanzkonto,
+        AktiverDebitor,
+        PassiverDebitor,
+        AktiverKreditor,
+        PassiverKreditor,
+        AktiveMWSt,
+        PassiveMWSt,
+        SonstigerErtrag,
+        SonstigerAufwand,
+        GewinnVerlust,
     }
 
     /// <summary>The ledger a booking was entered in.</summary>
@@ -52,6 +68,7 @@ namespace Belvara.Business.Domain
         Hauptbuchhaltung,
         Debitorenbuchhaltung,
         Kreditorenbuchhaltung,
+        WebApp,
     }
 
     public enum BuchungsTyp
@@ -59,6 +76,15 @@ namespace Belvara.Business.Domain
         Normal,
         /// <summary>A booking of the tax amount only.</summary>
         Steuerbuchung,
+        Gutschrift,
+        OpGutschrift,
+        Rabatt,
+        Skonto,
+        Split,
+        SteuerRafftRechnung,
+        SteuerRechnung,
+        StornoA,
+        UmbuchungA,
     }
 
     /// <summary>Full tax rate, or flat-rate taxation (Pauschalsteuersatz).</summary>
@@ -101,6 +127,7 @@ namespace Belvara.Business.Domain
         Aktueller_Mandant,
         Debitoren,
         Kreditoren,
+        Liq,
     }
 
     /// <summary>Keys of the mandate settings.</summary>
@@ -121,6 +148,7 @@ namespace Belvara.Business.Domain
         ErloesminderungsLimit,
         BelegNummernkreisID,
         BelegGruppe,
+        Leitwaehrungskuerzel,
     }
 
     /// <summary>Period of the VAT return.</summary>
@@ -171,6 +199,44 @@ namespace Belvara.Business.Domain
         MwstAkonto,
         HatEMwst,
         MwstFixierung,
+        B2be,
+        BelegGruppeEnthalten,
+        BelegGruppeNichtEnthalten,
+        BelegNummer,
+        Benutzername,
+        BruttoBetrag,
+        BruttoBetragFW,
+        BuchungsText,
+        BuchungsText2,
+        BuchungsTextExact,
+        DebitorenkarteiID,
+        DebitorenkarteiOPID,
+        DokumentID,
+        Geb,
+        GegenKontoID,
+        GeschaeftsfallNummer,
+        HasOp,
+        IDKey,
+        IstDebitorenBuchung,
+        IstKreditorenBuchung,
+        JournalNummer,
+        Journalisiert,
+        KontoID,
+        KostenstelleID,
+        Lohn,
+        NettoBetrag,
+        PersonalKarteiID,
+        PersonalKarteiOPID,
+        SteuerBetrag,
+        SteuersatzIDEnthalten,
+        SteuersatzIDIstLeer,
+        SteuersatzIDIstNichtLeer,
+        SteuersatzIDNichtEnthalten,
+        Storno,
+        TimestampDatumZeitUTC,
+        Transitorisch,
+        UmbuchungA,
+        WebApp,
     }
 
     public enum AnschriftTyp

@@ -9,7 +9,7 @@ namespace Belvara.Business.Domain
     /// A personal account (debtor or creditor) with its master data and the totals kept
     /// denormalized on it (counts, turnover and balances of its bookings and open items).
     /// </summary>
-    public abstract class Personenkonto : AbstractDatabaseDomainObject
+    public abstract partial class Personenkonto : AbstractDatabaseDomainObject
     {
         protected Personenkonto() : base(new string[0])
         {

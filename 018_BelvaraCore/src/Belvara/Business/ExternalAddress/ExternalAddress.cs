@@ -1,7 +1,7 @@
 namespace Belvara.Business.ExternalAddress
 {
     /// <summary>An address, from the mandate's own table or from the external address source.</summary>
-    public interface IAdresse
+    public partial interface IAdresse
     {
         string AdresseID { get; }
         string AdresseKuerzel { get; }

@@ -9,7 +9,7 @@ namespace Belvara.Business.Filter
     /// Applies a booking filter to bookings in memory: a booking passes when it meets every active
     /// booking criterion of the filter.
     /// </summary>
-    public static class BuchungFilter
+    public partial class BuchungFilter
     {
         /// <summary>A voucher with the same header and only the bookings that pass.</summary>
         public static Beleg FilterBeleg(Beleg beleg, IFilter filter)

@@ -8,7 +8,7 @@ namespace Belvara.Components.DatumZeit
     /// local midnight of the first day and of the day after the last day (exclusive), as UTC
     /// instants. DateTime.MinValue and DateTime.MaxValue.Date mark open ends.
     /// </summary>
-    public class DateRange
+    public partial class DateRange
     {
         public DateRange(DateTime vonDatum, DateTime bisDatum)
         {

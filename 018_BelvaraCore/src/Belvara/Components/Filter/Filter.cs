@@ -6,13 +6,13 @@ using System.Linq;
 namespace Belvara.Components.Filter
 {
     /// <summary>A user's view on the data: a list of criteria that a row must all meet.</summary>
-    public interface IFilter
+    public partial interface IFilter
     {
         List<IFilterCriteria> CriteriaList { get; }
     }
 
     /// <summary>One criterion: its ID, whether it is switched on, and its values.</summary>
-    public interface IFilterCriteria
+    public partial interface IFilterCriteria
     {
         int CriteriaID { get; }
         bool IstAktiv { get; set; }
@@ -32,7 +32,7 @@ namespace Belvara.Components.Filter
         public object BisWert { get; private set; }
     }
 
-    public class Filter : IFilter
+    public partial class Filter : IFilter
     {
         public Filter()
         {
@@ -42,7 +42,7 @@ namespace Belvara.Components.Filter
         public List<IFilterCriteria> CriteriaList { get; private set; }
     }
 
-    public class FilterCriteria : IFilterCriteria
+    public partial class FilterCriteria : IFilterCriteria
     {
         public FilterCriteria(int criteriaID, object vonWert, object bisWert)
         {
@@ -63,7 +63,7 @@ namespace Belvara.Components.Filter
         }
     }
 
-    public static class FilterFactory
+    public static partial class FilterFactory
     {
         /// <summary>A new filter holding the same criteria, so criteria can be added and removed without changing the original.</summary>
         public static IFilter CloneFilter(IFilter filter)
@@ -88,7 +88,7 @@ namespace Belvara.Components.Filter
         }
     }
 
-    public static class FilterUtility
+    public static partial class FilterUtility
     {
         /// <summary>The first criterion with the ID, or null.</summary>
         public static IFilterCriteria SearchFilterCriteria(IFilter filter, int criteriaID)
@@ -102,7 +102,7 @@ namespace Belvara.Components.Filter
         }
     }
 
-    public static class FilterComparer
+    public static partial class FilterComparer
     {
         /// <summary>True when the value lies in the range; texts compare ordinally, so account 1000 lies between 1000 and 1999.</summary>
         public static bool IsValueInRange(ValueRangeCriteria criteria, object value)

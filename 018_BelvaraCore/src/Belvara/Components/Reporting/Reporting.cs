@@ -35,6 +35,8 @@ namespace Belvara.Components.Reporting
         void SetValue(string value);
 
         void SetValue(decimal value);
+
+        void SetValue(DateTime value);
     }
 
     /// <summary>A report the host can run: it collects its data for the mandate, options and filter set on it.</summary>

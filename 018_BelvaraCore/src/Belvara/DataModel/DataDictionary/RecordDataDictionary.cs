@@ -61,6 +61,12 @@ namespace Belvara.DataModel.DataDictionary
             { DbTableType.Kontakt, new[] { "m_KontNr", "m_AdrId", "m_Typ", "m_Vorname", "m_Name" } },
             { DbTableType.Anschrift, new[] { "m_KontNr", "m_Typ", "m_TelGeschaeft" } },
             { DbTableType.BelegNummernkreis, new[] { "m_NkId", "m_Descr", "m_LetzteNr" } },
+            { DbTableType.Kontenplan, new[] { "m_KplId", "m_Pos", "m_Stufe", "m_Typ", "m_KtoId", "m_Descr", "m_Fixpunkt" } },
+            { DbTableType.ZahlungslaufDebi, new[] { "m_LaufNr", "m_Datum", "m_Valuta", "m_CurId", "m_Info" } },
+            { DbTableType.ZahlungslaufKredi, new[] { "m_LaufNr", "m_Datum", "m_Valuta", "m_CurId", "m_Info" } },
+            { DbTableType.ZahlungslaufEintragDebi, new[] { "m_LaufNr", "m_OpId" } },
+            { DbTableType.ZahlungslaufEintragKredi, new[] { "m_LaufNr", "m_OpId" } },
+            { DbTableType.Dauerauftrag, new[] { "m_AuftragsNr", "m_Text", "m_BankId", "m_Empfaenger", "m_Betrag", "m_DatumStart", "m_DatumEnd", "m_Periode", "m_Tage", "m_Buecher" } },
         };
 
         public RecordDataDictionary(IDbTableProperties tableProperties)

@@ -1,6 +1,5 @@
 using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Base;
 using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Dauerauftrag;
-using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Gldata;
 using Belvara.Business.Domain;
 using Belvara.DAL.DbAccess;
 using System;

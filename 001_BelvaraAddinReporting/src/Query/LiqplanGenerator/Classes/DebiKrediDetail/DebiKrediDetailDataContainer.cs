@@ -49,12 +49,12 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.DebiKrediDetail
 
             // Person accounts are loaded after the open items because only the account IDs that
             // occur in those items are fetched.
-            PersonenkontenDebi = GetPersonenKontenPerOffenePosten(OffenePostenDebi, DbTableType.Debitor);
-            PersonenkontenKredi = GetPersonenKontenPerOffenePosten(OffenePostenKredi, DbTableType.Kreditor);
+            PersonenkontenDebi = GetPersonenKontenPerOffenePosten(OffenePostenDebi, DbTableType.PersonenkontoDebitor);
+            PersonenkontenKredi = GetPersonenKontenPerOffenePosten(OffenePostenKredi, DbTableType.PersonenkontoKreditor);
 
             if (!ReportOptions.VorerfasssteOPsAusschliessen)
             {
-                PersonenkontenKrediVorerfasst = GetPersonenKontenPerOffenePosten(OffenePostenKrediVorerfasste, DbTableType.Kreditor);
+                PersonenkontenKrediVorerfasst = GetPersonenKontenPerOffenePosten(OffenePostenKrediVorerfasste, DbTableType.PersonenkontoKreditor);
             }
         }
 
@@ -241,7 +241,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.DebiKrediDetail
         /// </summary>
         private int GetPersonenKontenDebiBonitaetInTagen(int pkKey)
         {
-            return DalObjectFactory.CreatePersonenkontoFinder(DbAccess, DbTableType.Debitor).CalcBonitaetByPkKey(pkKey);
+            return DalObjectFactory.CreatePersonenkontoFinder(DbAccess, DbTableType.PersonenkontoDebitor).CalcBonitaetByPkKey(pkKey);
         }
 
         /// <summary>

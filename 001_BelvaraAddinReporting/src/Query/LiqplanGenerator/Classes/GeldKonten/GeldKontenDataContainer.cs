@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Belvara.Addin.ListAndLabel;
 using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Base;
 using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Dauerauftrag;
 using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.DebiKrediDetail;
@@ -108,16 +107,16 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.GeldKonten
                 decimal anfangBestand = 0.0m;
                 switch (targetStichDatumSpalte)
                 {
-                    case StichDatumSpalte.Stichdatum:
+                    case StichDatumSpalte.stichDatum:
                         anfangBestand = CalcAnfangbestandStichdatumFromDB(interneBank.FibuKontoID, vonDatum, bisDatum);
                         break;
 
                     // Opening balance of a later column is the closing balance of the column
                     // before it, so balances carry forward week by week.
-                    case StichDatumSpalte.Plus7:
-                    case StichDatumSpalte.Plus14:
-                    case StichDatumSpalte.Plus21:
-                    case StichDatumSpalte.Plus28:
+                    case StichDatumSpalte.stichDatumX1:
+                    case StichDatumSpalte.stichDatumX2:
+                    case StichDatumSpalte.stichDatumX3:
+                    case StichDatumSpalte.stichDatumX4:
                         anfangBestand = DetailGeldkontenAbschnitte[i].Spalten[targetStichDatumSpalteIndex - 1].Schlussbestand;
                         break;
                 }
@@ -141,7 +140,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.GeldKonten
                 schlussSaldo -= DetailGeldkontenAbschnitte[i].Spalten[targetStichDatumSpalteIndex].LiqAbflussKredi;
                 // General-ledger standing orders count only from Plus7 on, not for the
                 // reference-date column.
-                if (targetStichDatumSpalte != StichDatumSpalte.Stichdatum)
+                if (targetStichDatumSpalte != StichDatumSpalte.stichDatum)
                 {
                     foreach (var dauerauftrag in DetailGeldkontenAbschnitte[i].DauerauftragZeilen)
                     {
@@ -154,7 +153,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.GeldKonten
                 // The first standing order of this bank gets a zero amount for the reference-date
                 // column; this runs after the closing balance, so it changes only the stored row
                 // value.
-                if (targetStichDatumSpalte == StichDatumSpalte.Stichdatum)
+                if (targetStichDatumSpalte == StichDatumSpalte.stichDatum)
                 {
                     DauerauftragZeile firstDauerauftrag = DetailGeldkontenAbschnitte[i].DauerauftragZeilen.FirstOrDefault();
                     if (firstDauerauftrag != null)

@@ -26,8 +26,8 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Zahlungslauf
             this.ZahlunglaeufeDebi = GetZahlungslaeufe(this.ZahlungsLaufEintraegeDebi, NebenbuecherTyp.Debitoren);
             this.ZahlungsLaufEintraegeKredi = GetZahlungslauefe(DbTableType.ZahlungslaufEintragKredi);
             this.ZahlunglaeufeKredi = GetZahlungslaeufe(this.ZahlungsLaufEintraegeKredi, NebenbuecherTyp.Kreditoren);
-            this.OffenerPostenDebi = GetOPsByZahlungslaeufe(this.ZahlungsLaufEintraegeDebi, DbTableType.OffenerPostenDebi);
-            this.OffenerPostenKredi = GetOPsByZahlungslaeufe(this.ZahlungsLaufEintraegeKredi, DbTableType.OffenerPostenKredi);
+            this.OffenerPostenDebi = GetOPsByZahlungslaeufe(this.ZahlungsLaufEintraegeDebi, DbTableType.OffenerPostenDebitor);
+            this.OffenerPostenKredi = GetOPsByZahlungslaeufe(this.ZahlungsLaufEintraegeKredi, DbTableType.OffenerPostenKreditor);
         }
 
         public List<ZahlungslaufEintrag> ZahlungsLaufEintraegeDebi { get; set; }

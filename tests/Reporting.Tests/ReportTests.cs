@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Xunit;
+
+namespace Reporting.Tests
+{
+    /// <summary>The ledger, chart-of-accounts and booking-list reports on the demo mandate, through the report factory as the host runs them.</summary>
+    public class ReportTests : IClassFixture<DemoMandantFixture>
+    {
+        private const int KontoID = 50, BuchungBetragSoll = 62, BuchungBetragHaben = 63, KontoStartSaldo = 66, KontoSollTotal = 67, KontoHabenTotal = 68;
+        private readonly DemoMandantFixture demo;
+
+        public ReportTests(DemoMandantFixture demo)
+        {
+            this.demo = demo;
+        }
+
+        private static decimal Zahl(string text)
+        {
+            return decimal.Parse(text, CultureInfo.InvariantCulture);
+        }
+
+        [Fact]
+        public void KontoblattTotalsAndOpeningBalanceAgreeWithTheBookings()
+        {
+            var rows = demo.Run("Kontoblatt", null, KontoID, KontoStartSaldo, KontoSollTotal, KontoHabenTotal);
+
+            var bank = rows.Last(row => row[KontoID] == "1020");
+            Assert.Equal(demo.Summe("select m_Vortrag from Konto where m_KtoId = '1020'"), Zahl(bank[KontoStartSaldo]));
+            Assert.Equal(demo.Summe("select sum(m_Betrag) from Buchung where m_KtoId = '1020' and m_SollHaben = 1"), Zahl(bank[KontoHabenTotal]));
+            var debitoren = rows.Last(row => row[KontoID] == "1100");
+            Assert.Equal(demo.Summe("select sum(m_Betrag) from Buchung where m_KtoId = '1100' and m_SollHaben = 0"), Zahl(debitoren[KontoSollTotal]));
+        }
+
+        [Fact]
+        public void AnAccountRangeWithoutBookingsGivesNoData()
+        {
+            Assert.Empty(demo.Run("Kontoblatt", new Dictionary<string, object> { { "KontoVon", "8000" }, { "KontoBis", "8999" } }, KontoID));
+        }
+
+        [Fact]
+        public void AnUnknownReportNameGivesNoReport()
+        {
+            Assert.Null(demo.Run("Kassabuch", null, KontoID));
+        }
+
+        [Fact]
+        public void BuchungslisteListsEveryBookingWithItsAmount()
+        {
+            var rows = demo.Run("Buchungsliste", null, KontoID, BuchungBetragSoll, BuchungBetragHaben);
+
+            Assert.Equal((int)demo.Summe("select count(*) from Buchung"), rows.Count);
+            Assert.Equal(demo.Summe("select sum(m_Betrag) from Buchung where m_SollHaben = 0"),
+                rows.Where(row => row.ContainsKey(BuchungBetragSoll)).Sum(row => Zahl(row[BuchungBetragSoll])));
+        }
+    }
+}
