@@ -63,10 +63,12 @@ namespace ReportingExample
                 report.Filter = new Filter();
                 var von = new DateTime(mandant.MandateFiscalYear, 1, 1, 0, 0, 0, DateTimeKind.Local).ToUniversalTime();
                 var bis = new DateTime(mandant.MandateFiscalYear, 12, 31, 0, 0, 0, DateTimeKind.Local).ToUniversalTime();
+                // Budgets run to the end of the period, exclusive: the start of the next year.
+                var budgetBis = new DateTime(mandant.MandateFiscalYear + 1, 1, 1, 0, 0, 0, DateTimeKind.Local).ToUniversalTime();
                 foreach (var option in new Dictionary<string, object>
                 {
                     { "DatumVonUTC", von }, { "DatumBisUTC", bis }, { "DatumBisUTCAdjusted", bis },
-                    { "BudgetDatumVonUTC", von }, { "BudgetDatumBisUTC", bis }, { "MitKonten", true },
+                    { "BudgetDatumVonUTC", von }, { "BudgetDatumBisUTC", budgetBis }, { "MitKonten", true },
                     { "ApplyKontenplanID", 1 }, { "ApplyBudgetID", 1 }, { "MitBudgetDaten", true },
                     { "Fixpunkt", reportName.EndsWith(".Bilanz") ? 1 : reportName.EndsWith(".Erfolgsrechnung") ? 2 : 0 },
                 })

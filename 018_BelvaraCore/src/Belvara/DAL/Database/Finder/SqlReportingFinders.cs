@@ -328,14 +328,29 @@ namespace Belvara.DAL.Database.Finder
         public Zahlungslauf FindByZahlungslaufNummer(int zahlungslaufNummer, bool mitEintraegen) { throw SqlBuchungFinder.NichtImBuild(); }
     }
 
+    /// <summary>The open items taken into the payment runs of a subledger (table ZahlungslaufEintragDebi or ...Kredi).</summary>
     public class SqlZahlungslaufEintragFinder : SqlFinder, IZahlungslaufEintragFinder
     {
+        private readonly DbTableType tableType;
+
         public SqlZahlungslaufEintragFinder(DbAccess.DbAccess dbAccess, DbTableType tableType) : base(dbAccess)
         {
+            this.tableType = tableType;
         }
 
-        public int ZahlungslaufAnzahlOp(int zahlungslaufNummer) { throw SqlBuchungFinder.NichtImBuild(); }
-        public List<ZahlungslaufEintrag> FindAllZahlungslauf() { throw SqlBuchungFinder.NichtImBuild(); }
+        public int ZahlungslaufAnzahlOp(int zahlungslaufNummer)
+        {
+            return Convert.ToInt32(Fill("select count(*) from " + Table(tableType) + " where m_LaufNr = @LaufNr", "@LaufNr", zahlungslaufNummer).Rows[0][0]);
+        }
+
+        public List<ZahlungslaufEintrag> FindAllZahlungslauf()
+        {
+            return Fill("select * from " + Table(tableType) + " order by m_LaufNr, m_OpId").Rows.Cast<DataRow>().Select(row => new ZahlungslaufEintrag
+            {
+                ZahlungslaufNummer = (int)row["m_LaufNr"],
+                OpId = Text(row, "m_OpId"),
+            }).ToList();
+        }
     }
 
     public partial class SqlZahlungsbedingungFinder
