@@ -70,6 +70,8 @@ namespace Belvara.Addin.Reporting.ReportData
                 // Both cases cast reportData to Buchungen, so an OffenerPosten child that is not a
                 // Buchungen throws InvalidCastException.
                 case ProcessDataCodeInterpreter.ProcessDataTable.Buchungen:
+                case ProcessDataCodeInterpreter.ProcessDataTable.OPEntstehungsBuchungen:
+                case ProcessDataCodeInterpreter.ProcessDataTable.OPGegenBuchungen:
                 case ProcessDataCodeInterpreter.ProcessDataTable.OffenerPosten:
                     // Position nach Buchungen
                     string KontoID = ((Buchungen)reportData).Current.KontoID;

@@ -117,6 +117,8 @@ namespace Belvara.Addin.Reporting.ReportData
             switch (reportData.RepresentingDataTable)
             {
                 case ProcessDataCodeInterpreter.ProcessDataTable.Buchungen:
+                case ProcessDataCodeInterpreter.ProcessDataTable.OPEntstehungsBuchungen:
+                case ProcessDataCodeInterpreter.ProcessDataTable.OPGegenBuchungen:
                     // Position nach Buchungen
                     string buOPID = ((Buchungen)reportData).Current.OpID;
 
