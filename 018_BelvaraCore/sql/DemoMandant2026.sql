@@ -19,12 +19,11 @@ INSERT INTO Konto (m_KtoId, m_Descr, m_KtoTyp, m_CurId, m_TaxId) VALUES
 UPDATE Konto SET m_Vortrag = 50000, m_SaldoVJ = 50000 WHERE m_KtoId = '1020';
 UPDATE Konto SET m_Vortrag = -50000, m_SaldoVJ = -50000 WHERE m_KtoId = '2800';
 INSERT INTO Kontenplan (m_KplId, m_Pos, m_Stufe, m_Typ, m_KtoId, m_Descr, m_Fixpunkt) VALUES
- (1, 1, 0, 18, '', 'Bilanz', 1), (1, 2, 1, 0, '', 'Aktiven', 0), (1, 3, 2, 1, '1020', '', 0), (1, 4, 2, 1, '1100', '', 0),
- (1, 5, 2, 1, '1170', '', 0), (1, 6, 1, 0, '', 'Passiven', 0), (1, 7, 2, 1, '2000', '', 0), (1, 8, 2, 1, '2200', '', 0),
- (1, 9, 2, 1, '2800', '', 0), (1, 10, 0, 18, '', 'Erfolgsrechnung', 2), (1, 11, 1, 0, '', 'Ertrag', 0), (1, 12, 2, 1, '3200', '', 0),
- (1, 13, 2, 1, '3400', '', 0), (1, 14, 2, 1, '3090', '', 0), (1, 15, 2, 1, '3091', '', 0), (1, 16, 1, 0, '', 'Aufwand', 0),
- (1, 17, 2, 1, '4200', '', 0), (1, 18, 2, 1, '6000', '', 0), (1, 19, 1, 0, '', 'Kostenstellen', 0), (1, 20, 2, 1, 'K100', '', 0),
- (1, 21, 2, 1, 'K200', '', 0);
+ (1, 1, 0, 18, '', 'Bilanz', 1), (1, 2, 1, 0, 'A', 'Aktiven', 0), (1, 3, 2, 22, '1020', '', 0), (1, 4, 2, 24, '1100', '', 0),
+ (1, 5, 2, 28, '1170', '', 0), (1, 6, 1, 0, 'P', 'Passiven', 0), (1, 7, 2, 27, '2000', '', 0), (1, 8, 2, 29, '2200', '', 0),
+ (1, 9, 2, 23, '2800', '', 0), (1, 10, 0, 18, '', 'Erfolgsrechnung', 2), (1, 11, 1, 0, 'E', 'Ertrag', 0), (1, 12, 2, 19, '3200', '', 0),
+ (1, 13, 2, 19, '3400', '', 0), (1, 14, 2, 19, '3090', '', 0), (1, 15, 2, 19, '3091', '', 0), (1, 16, 1, 0, 'AU', 'Aufwand', 0),
+ (1, 17, 2, 20, '4200', '', 0), (1, 18, 2, 20, '6000', '', 0);
 
 INSERT INTO Steuersatz (m_TaxId, m_Descr, m_Rate, m_BuchText, m_KtoId) VALUES
  ('V81', 'Umsatzsteuer 8.1%', 0.081, 'MWST $0', '2200'), ('V26', 'Umsatzsteuer 2.6%', 0.026, 'MWST $0', '2200'),
@@ -44,11 +43,11 @@ INSERT INTO Adresse (m_AdrId, m_Kuerzel, m_Firma, m_Strasse, m_PLZ, m_Ort, m_Fir
 INSERT INTO Kontakt (m_KontNr, m_AdrId, m_Typ, m_Vorname, m_Name) VALUES ('K1', 'A1001', 1, 'Hans', 'Muster');
 INSERT INTO Anschrift (m_KontNr, m_Typ, m_TelGeschaeft) VALUES ('K1', 0, '044 123 45 67');
 
-INSERT INTO PersonenkontoDebitor (m_PkKey, m_AdrId, m_Kurzname, m_Descr, m_KtoId, m_ZbId) VALUES
+INSERT INTO PersonenkontoDebitor (m_PkKey, m_AdrId, m_SortId2, m_Bezeichnung2, m_KtoId, m_ZbId) VALUES
  (1001, 'A1001', 'MUSTER', 'Muster AG', '1100', '1'), (1002, 'A1002', 'BEISPIEL', '', '1100', '2'),
  (1003, 'A1003', 'DREI', 'Kunde Drei', '1100', '1');
 UPDATE PersonenkontoDebitor SET m_DescrObsolet = 'Beispiel GmbH' WHERE m_PkKey = 1002;
-INSERT INTO PersonenkontoKreditor (m_PkKey, m_AdrId, m_Kurzname, m_Descr, m_KtoId, m_ZbId) VALUES
+INSERT INTO PersonenkontoKreditor (m_PkKey, m_AdrId, m_SortId2, m_Bezeichnung2, m_KtoId, m_ZbId) VALUES
  (2001, 'A2001', 'LIEFERANT', 'Lieferant AG', '2000', '1');
 INSERT INTO BankverbindungDebi (pkID, bankverbindungID, kontoNummerIBAN) VALUES (1001, 'STANDARD', 'CH9300762011623852957');
 INSERT INTO BankverbindungKredi (pkID, bankverbindungID, kontoNummerIBAN) VALUES (2001, 'STANDARD', 'CH5604835012345678009');
@@ -59,8 +58,15 @@ INSERT INTO OffenerPostenDebitor (m_OpId, m_PkKey, m_ZbId, m_OpDatum, m_FibuDate
  ('R-1003', 1003, '1', '2026-02-15', '2026-02-15', 'Rechnung R-1003', 205.20, 205.20);
 INSERT INTO OffenerPostenKreditor (m_OpId, m_PkKey, m_ZbId, m_OpDatum, m_FibuDate, m_BuchText, m_Betrag, m_Saldo) VALUES
  ('E-2001', 2001, '1', '2026-01-20', '2026-01-20', 'Rechnung E-2001', 540.50, 540.50);
+-- Due dates spread over the buckets of 31.12.2026 (not due, 1-30, 31-60, over 90 days overdue), dunning levels 0 to 3.
+UPDATE OffenerPostenDebitor SET m_Soll = m_Betrag, m_NSoll = 1, m_Faellig = '2027-01-09', m_MtId = 0 WHERE m_OpId = 'R-1001';
+UPDATE OffenerPostenDebitor SET m_Soll = m_Betrag, m_NSoll = 1, m_Faellig = '2026-12-15', m_MtId = 1 WHERE m_OpId = 'R-1002';
+UPDATE OffenerPostenDebitor SET m_Soll = m_Betrag, m_NSoll = 1, m_Faellig = '2026-11-15', m_MtId = 2 WHERE m_OpId = 'R-1003';
+UPDATE OffenerPostenKreditor SET m_IsKredi = 1, m_Haben = m_Betrag, m_NHaben = 1, m_Faellig = '2026-09-01', m_MtId = 3, m_LaufNr = 1 WHERE m_OpId = 'E-2001';
+INSERT INTO ZahlungslaufKredi (m_LaufNr, m_Datum, m_Valuta, m_CurId, m_Info) VALUES (1, '2026-12-20', '2026-12-22', 'CHF', 'Zahlungslauf Dezember');
+INSERT INTO ZahlungslaufEintragKredi (m_LaufNr, m_OpId) VALUES (1, 'E-2001');
 
-INSERT INTO Buchung (m_BelegNr, m_Position, m_Date, m_KtoId, m_SollHaben, m_Ursprung, m_BuchText, m_Betrag, m_Steuer, m_TaxId, m_IsOp, m_IsOpEntstehung, m_OpId, m_PkKey, m_KstId) VALUES
+INSERT INTO Buchung (beleg, [index], [date], konto, fhaben, origin, m_BuchText, amount, tax, taxid, m_IsOp, firstBOP, OpId, PkKey, m_KstId) VALUES
  (1, 1, '2026-01-10', '1100', 0, 1, 'Rechnung R-1001', 1081.00, 0, '', 1, 1, 'R-1001', 1001, ''),
  (1, 2, '2026-01-10', '3200', 1, 1, 'Rechnung R-1001', 1000.00, 81.00, 'V81', 0, 0, '', 0, 'K100'),
  (1, 3, '2026-01-10', '2200', 1, 1, 'Rechnung R-1001', 81.00, 0, '', 0, 0, '', 0, ''),
@@ -77,15 +83,21 @@ INSERT INTO Buchung (m_BelegNr, m_Position, m_Date, m_KtoId, m_SollHaben, m_Ursp
  (5, 2, '2026-01-31', '1020', 1, 0, 'Miete Januar', 1500.00, 0, '', 0, 0, '', 0, '');
 INSERT INTO BelegNummernkreis (m_NkId, m_Descr, m_LetzteNr) VALUES (1, 'Belege', 5);
 
-INSERT INTO Budget (m_BudgetId, m_Descr) VALUES (1, 'Budget 2026'), (2, 'Budget 2026 Zusatz');
+INSERT INTO Budget (m_BudgetId, m_Descr) VALUES (0, 'Hauptbudget'), (1, 'Budget 2026'), (2, 'Budget 2026 Zusatz');
 INSERT INTO BudgetEintrag (m_BudgetId, m_KtoId, m_KstId, m_M01, m_M02, m_M03, m_M04, m_M05, m_M06, m_M07, m_M08, m_M09, m_M10, m_M11, m_M12) VALUES
  (1, '3200', '', 1000, 1000, 1000, 1000, 1000, 1000, 1000, 1000, 1000, 1000, 1000, 1200),
  (1, '3200', 'K100', 500, 500, 500, 500, 500, 500, 500, 500, 500, 500, 500, 500),
  (1, '6000', 'K200', 1500, 1500, 1500, 1500, 1500, 1500, 1500, 1500, 1500, 1500, 1500, 1500),
- (2, '3200', '', 310, 280, 310, 300, 310, 300, 310, 310, 300, 310, 300, 310);
+ (2, '3200', '', 310, 280, 310, 300, 310, 300, 310, 310, 300, 310, 300, 310),
+ (0, '3200', 'K100', 900, 900, 900, 900, 900, 900, 900, 900, 900, 900, 900, 900),
+ (0, '6000', 'K200', 1500, 1500, 1500, 1500, 1500, 1500, 1500, 1500, 1500, 1500, 1500, 1500),
+ (0, '4200', '', 400, 400, 400, 400, 400, 400, 400, 400, 400, 400, 400, 400);
 INSERT INTO BudgetFormel (m_FormelId, m_Descr, m_Formel) VALUES (1, 'Halbes Budget plus Zusatz', 'bud01 * 0.5 + bud02');
 
-INSERT INTO InterneBank (m_BankId, m_Descr, m_KtoId) VALUES ('BANK1', 'Hausbank', '1020');
+INSERT INTO InterneBank (m_BankId, m_Descr, m_KtoId, m_Kreditlimite) VALUES ('BANK1', 'Hausbank', '1020', 10000);
+INSERT INTO Dauerauftrag (m_AuftragsNr, m_Text, m_BankId, m_Empfaenger, m_Betrag, m_DatumStart, m_DatumEnd, m_Periode, m_Tage) VALUES
+ (1, 'Miete', 'BANK1', 'Immobilien AG', 2500, '2026-01-01', '2027-12-31', 2, 0),
+ (2, 'Versicherung', 'BANK1', 'Versicherung AG', 1200, '2026-01-01', '2027-12-31', 0, 90);
 INSERT INTO Kontoauszug (m_KaId, m_BankId, m_Datum) VALUES ('KA-2026-03', 'BANK1', '2026-03-10');
 INSERT INTO KontoauszugPosition (m_PosId, m_KaId, m_Buchungsdatum, m_Text) VALUES
  ('P1', 'KA-2026-03', '2026-03-05', 'Gutschrift Muster AG'), ('P2', 'KA-2026-03', '2026-02-08', 'Gutschrift Beispiel GmbH'),

@@ -23,14 +23,14 @@ CREATE TABLE Steuersatz (m_TaxId nvarchar(10) NOT NULL PRIMARY KEY, m_Descr nvar
   m_IstNetto bit NOT NULL DEFAULT (0), m_BuchText nvarchar(100) NOT NULL DEFAULT (''), m_KtoId nvarchar(20) NOT NULL DEFAULT (''));
 
 DROP TABLE IF EXISTS Buchung;
-CREATE TABLE Buchung (RecordId int IDENTITY(1,1) PRIMARY KEY, m_BelegNr int NOT NULL, m_Position int NOT NULL,
-  m_BelegGruppe nvarchar(10) NOT NULL DEFAULT (''), m_Date datetime NOT NULL, m_KtoId nvarchar(20) NOT NULL, m_SollHaben int NOT NULL,
-  m_BuchTyp int NOT NULL DEFAULT (0), m_Ursprung int NOT NULL DEFAULT (0), m_BuchText nvarchar(100) NOT NULL DEFAULT (''),
-  m_Betrag decimal(19,2) NOT NULL, m_Steuer decimal(19,2) NOT NULL DEFAULT (0), m_BetragFW decimal(19,2) NOT NULL DEFAULT (0),
-  m_TaxId nvarchar(10) NOT NULL DEFAULT (''), m_MwstFix int NOT NULL DEFAULT (0), m_MwstAkonto bit NOT NULL DEFAULT (0),
-  m_IsOp bit NOT NULL DEFAULT (0), m_IsOpEntstehung bit NOT NULL DEFAULT (0), m_OpId nvarchar(20) NOT NULL DEFAULT (''),
-  m_PkKey int NOT NULL DEFAULT (0), m_KstId nvarchar(20) NOT NULL DEFAULT (''));
-CREATE INDEX IX_Buchung_Beleg ON Buchung (m_BelegNr, m_Position);
+CREATE TABLE Buchung (RecordId int IDENTITY(1,1) PRIMARY KEY, beleg int NOT NULL, [index] int NOT NULL,
+  m_BelegGruppe nvarchar(10) NOT NULL DEFAULT (''), [date] datetime NOT NULL, konto nvarchar(20) NOT NULL, fhaben int NOT NULL,
+  buchtype int NOT NULL DEFAULT (0), origin int NOT NULL DEFAULT (0), _origin int NOT NULL DEFAULT (0), m_BuchText nvarchar(100) NOT NULL DEFAULT (''),
+  amount decimal(19,2) NOT NULL, tax decimal(19,2) NOT NULL DEFAULT (0), fwamount decimal(19,2) NOT NULL DEFAULT (0),
+  taxid nvarchar(10) NOT NULL DEFAULT (''), m_MwstFix int NOT NULL DEFAULT (0), m_MwstAkonto bit NOT NULL DEFAULT (0),
+  m_IsOp bit NOT NULL DEFAULT (0), firstBOP bit NOT NULL DEFAULT (0), OpId nvarchar(20) NOT NULL DEFAULT (''),
+  PkKey int NOT NULL DEFAULT (0), m_KstId nvarchar(20) NOT NULL DEFAULT (''));
+CREATE INDEX IX_Buchung_Beleg ON Buchung (beleg, [index]);
 
 DROP TABLE IF EXISTS BelegNummernkreis;
 CREATE TABLE BelegNummernkreis (m_NkId int NOT NULL PRIMARY KEY, m_Descr nvarchar(60) NOT NULL DEFAULT (''), m_LetzteNr int NOT NULL);
@@ -41,36 +41,50 @@ CREATE TABLE Zahlungsbedingung (m_ZbId nvarchar(10) NOT NULL PRIMARY KEY, m_Desc
   m_Skonto2Tage int NOT NULL DEFAULT (0), m_Skonto2Satz decimal(9,4) NOT NULL DEFAULT (0));
 
 DROP TABLE IF EXISTS PersonenkontoDebitor;
-CREATE TABLE PersonenkontoDebitor (m_PkKey int NOT NULL PRIMARY KEY, m_AdrId nvarchar(20) NOT NULL DEFAULT (''), m_Kurzname nvarchar(30) NOT NULL DEFAULT (''),
-  m_Descr nvarchar(60) NOT NULL DEFAULT (''), m_DescrObsolet nvarchar(60) NOT NULL DEFAULT (''), m_Kontaktperson nvarchar(60) NOT NULL DEFAULT (''),
+CREATE TABLE PersonenkontoDebitor (m_PkKey int NOT NULL PRIMARY KEY, m_AdrId nvarchar(20) NOT NULL DEFAULT (''), m_SortId2 nvarchar(30) NOT NULL DEFAULT (''),
+  m_Bezeichnung2 nvarchar(60) NOT NULL DEFAULT (''), m_DescrObsolet nvarchar(60) NOT NULL DEFAULT (''), m_Kontaktperson nvarchar(60) NOT NULL DEFAULT (''),
   m_TelKontakt nvarchar(30) NOT NULL DEFAULT (''), m_KtoId nvarchar(20) NOT NULL, m_ZbId nvarchar(10) NOT NULL DEFAULT (''), m_CurId nvarchar(3) NOT NULL DEFAULT (''),
   m_IsFW bit NOT NULL DEFAULT (0), m_AnzOp int NOT NULL DEFAULT (0), m_NSoll int NOT NULL DEFAULT (0), m_NHaben int NOT NULL DEFAULT (0),
   m_Umsatz decimal(19,2) NOT NULL DEFAULT (0), m_Soll decimal(19,2) NOT NULL DEFAULT (0), m_Haben decimal(19,2) NOT NULL DEFAULT (0),
   m_SollFW decimal(19,2) NOT NULL DEFAULT (0), m_HabenFW decimal(19,2) NOT NULL DEFAULT (0), m_Vortrag decimal(19,2) NOT NULL DEFAULT (0),
   m_VortragFW decimal(19,2) NOT NULL DEFAULT (0), m_Timestamp datetime NULL, m_MahnLock bit NOT NULL DEFAULT (0),
-  m_MahnGebuehrLock bit NOT NULL DEFAULT (0), single bit NOT NULL DEFAULT (0));
+  m_MahnGebuehrLock bit NOT NULL DEFAULT (0), single bit NOT NULL DEFAULT (0), m_Umsatz1 decimal(19,2) NOT NULL DEFAULT (0),
+  m_Umsatz2 decimal(19,2) NOT NULL DEFAULT (0), m_Code2 nvarchar(20) NOT NULL DEFAULT (''));
 
 DROP TABLE IF EXISTS PersonenkontoKreditor;
-CREATE TABLE PersonenkontoKreditor (m_PkKey int NOT NULL PRIMARY KEY, m_AdrId nvarchar(20) NOT NULL DEFAULT (''), m_Kurzname nvarchar(30) NOT NULL DEFAULT (''),
-  m_Descr nvarchar(60) NOT NULL DEFAULT (''), m_DescrObsolet nvarchar(60) NOT NULL DEFAULT (''), m_Kontaktperson nvarchar(60) NOT NULL DEFAULT (''),
+CREATE TABLE PersonenkontoKreditor (m_PkKey int NOT NULL PRIMARY KEY, m_AdrId nvarchar(20) NOT NULL DEFAULT (''), m_SortId2 nvarchar(30) NOT NULL DEFAULT (''),
+  m_Bezeichnung2 nvarchar(60) NOT NULL DEFAULT (''), m_DescrObsolet nvarchar(60) NOT NULL DEFAULT (''), m_Kontaktperson nvarchar(60) NOT NULL DEFAULT (''),
   m_TelKontakt nvarchar(30) NOT NULL DEFAULT (''), m_KtoId nvarchar(20) NOT NULL, m_ZbId nvarchar(10) NOT NULL DEFAULT (''), m_CurId nvarchar(3) NOT NULL DEFAULT (''),
   m_IsFW bit NOT NULL DEFAULT (0), m_AnzOp int NOT NULL DEFAULT (0), m_NSoll int NOT NULL DEFAULT (0), m_NHaben int NOT NULL DEFAULT (0),
   m_Umsatz decimal(19,2) NOT NULL DEFAULT (0), m_Soll decimal(19,2) NOT NULL DEFAULT (0), m_Haben decimal(19,2) NOT NULL DEFAULT (0),
   m_SollFW decimal(19,2) NOT NULL DEFAULT (0), m_HabenFW decimal(19,2) NOT NULL DEFAULT (0), m_Vortrag decimal(19,2) NOT NULL DEFAULT (0),
   m_VortragFW decimal(19,2) NOT NULL DEFAULT (0), m_Timestamp datetime NULL, m_MahnLock bit NOT NULL DEFAULT (0),
-  m_MahnGebuehrLock bit NOT NULL DEFAULT (0), single bit NOT NULL DEFAULT (0));
+  m_MahnGebuehrLock bit NOT NULL DEFAULT (0), single bit NOT NULL DEFAULT (0), m_Umsatz1 decimal(19,2) NOT NULL DEFAULT (0),
+  m_Umsatz2 decimal(19,2) NOT NULL DEFAULT (0), m_Code2 nvarchar(20) NOT NULL DEFAULT (''));
 
 DROP TABLE IF EXISTS OffenerPostenDebitor;
 CREATE TABLE OffenerPostenDebitor (RecordId int IDENTITY(1,1) PRIMARY KEY, m_OpId nvarchar(20) NOT NULL, m_PkKey int NOT NULL,
   m_ZbId nvarchar(10) NOT NULL DEFAULT (''), m_OpDatum datetime NOT NULL, m_FibuDate datetime NOT NULL, m_BuchText nvarchar(100) NOT NULL DEFAULT (''),
   m_Betrag decimal(19,2) NOT NULL, m_BetragFW decimal(19,2) NOT NULL DEFAULT (0), m_Saldo decimal(19,2) NOT NULL,
-  m_SaldoFW decimal(19,2) NOT NULL DEFAULT (0), m_CurId nvarchar(3) NOT NULL DEFAULT (''), m_OpType int NOT NULL DEFAULT (0));
+  m_SaldoFW decimal(19,2) NOT NULL DEFAULT (0), m_CurId nvarchar(3) NOT NULL DEFAULT (''), m_OpType int NOT NULL DEFAULT (0),
+  m_IsKredi bit NOT NULL DEFAULT (0), m_IsFW bit NOT NULL DEFAULT (0), m_NSoll int NOT NULL DEFAULT (0), m_NHaben int NOT NULL DEFAULT (0),
+  m_Vortrag decimal(19,2) NOT NULL DEFAULT (0), m_VortragFW decimal(19,2) NOT NULL DEFAULT (0), m_Soll decimal(19,2) NOT NULL DEFAULT (0),
+  m_SollFW decimal(19,2) NOT NULL DEFAULT (0), m_Haben decimal(19,2) NOT NULL DEFAULT (0), m_HabenFW decimal(19,2) NOT NULL DEFAULT (0),
+  m_LaufNr int NOT NULL DEFAULT (0), m_LzBetrag decimal(19,2) NOT NULL DEFAULT (0), m_LzSkonto decimal(19,2) NOT NULL DEFAULT (0),
+  m_GFNum int NOT NULL DEFAULT (0), m_MtId int NOT NULL DEFAULT (0), m_KontNr nvarchar(20) NOT NULL DEFAULT (''),
+  m_Zahlungsgrund_4 nvarchar(60) NOT NULL DEFAULT (''), m_Faellig datetime NULL, m_TaxId nvarchar(10) NOT NULL DEFAULT (''));
 
 DROP TABLE IF EXISTS OffenerPostenKreditor;
 CREATE TABLE OffenerPostenKreditor (RecordId int IDENTITY(1,1) PRIMARY KEY, m_OpId nvarchar(20) NOT NULL, m_PkKey int NOT NULL,
   m_ZbId nvarchar(10) NOT NULL DEFAULT (''), m_OpDatum datetime NOT NULL, m_FibuDate datetime NOT NULL, m_BuchText nvarchar(100) NOT NULL DEFAULT (''),
   m_Betrag decimal(19,2) NOT NULL, m_BetragFW decimal(19,2) NOT NULL DEFAULT (0), m_Saldo decimal(19,2) NOT NULL,
-  m_SaldoFW decimal(19,2) NOT NULL DEFAULT (0), m_CurId nvarchar(3) NOT NULL DEFAULT (''), m_OpType int NOT NULL DEFAULT (0));
+  m_SaldoFW decimal(19,2) NOT NULL DEFAULT (0), m_CurId nvarchar(3) NOT NULL DEFAULT (''), m_OpType int NOT NULL DEFAULT (0),
+  m_IsKredi bit NOT NULL DEFAULT (0), m_IsFW bit NOT NULL DEFAULT (0), m_NSoll int NOT NULL DEFAULT (0), m_NHaben int NOT NULL DEFAULT (0),
+  m_Vortrag decimal(19,2) NOT NULL DEFAULT (0), m_VortragFW decimal(19,2) NOT NULL DEFAULT (0), m_Soll decimal(19,2) NOT NULL DEFAULT (0),
+  m_SollFW decimal(19,2) NOT NULL DEFAULT (0), m_Haben decimal(19,2) NOT NULL DEFAULT (0), m_HabenFW decimal(19,2) NOT NULL DEFAULT (0),
+  m_LaufNr int NOT NULL DEFAULT (0), m_LzBetrag decimal(19,2) NOT NULL DEFAULT (0), m_LzSkonto decimal(19,2) NOT NULL DEFAULT (0),
+  m_GFNum int NOT NULL DEFAULT (0), m_MtId int NOT NULL DEFAULT (0), m_KontNr nvarchar(20) NOT NULL DEFAULT (''),
+  m_Zahlungsgrund_4 nvarchar(60) NOT NULL DEFAULT (''), m_Faellig datetime NULL, m_TaxId nvarchar(10) NOT NULL DEFAULT (''));
 
 DROP TABLE IF EXISTS BankverbindungDebi;
 CREATE TABLE BankverbindungDebi (RecordId int IDENTITY(1,1) PRIMARY KEY, pkID int NOT NULL, bankverbindungID varchar(13) NOT NULL,
@@ -87,7 +101,8 @@ CREATE TABLE BankverbindungKredi (RecordId int IDENTITY(1,1) PRIMARY KEY, pkID i
   revision int NOT NULL DEFAULT (0), revisionTimestampUTC datetime2 NULL, revisionInfoID int NOT NULL DEFAULT (0));
 
 DROP TABLE IF EXISTS InterneBank;
-CREATE TABLE InterneBank (m_BankId nvarchar(10) NOT NULL PRIMARY KEY, m_Descr nvarchar(60) NOT NULL DEFAULT (''), m_KtoId nvarchar(20) NOT NULL);
+CREATE TABLE InterneBank (m_BankId nvarchar(10) NOT NULL PRIMARY KEY, m_Descr nvarchar(60) NOT NULL DEFAULT (''), m_KtoId nvarchar(20) NOT NULL,
+  m_Kreditlimite decimal(19,2) NOT NULL DEFAULT (0), m_NoLiqPlan bit NOT NULL DEFAULT (0));
 
 DROP TABLE IF EXISTS Kontoauszug;
 CREATE TABLE Kontoauszug (m_KaId nvarchar(20) NOT NULL PRIMARY KEY, m_BankId nvarchar(10) NOT NULL, m_Datum datetime NOT NULL);
@@ -134,3 +149,19 @@ CREATE TABLE Anschrift (m_KontNr nvarchar(20) NOT NULL, m_Typ int NOT NULL, m_Te
 
 DROP TABLE IF EXISTS DatabaseLock;
 CREATE TABLE DatabaseLock (m_LockType int NOT NULL PRIMARY KEY);
+
+DROP TABLE IF EXISTS ZahlungslaufDebi;
+CREATE TABLE ZahlungslaufDebi (m_LaufNr int NOT NULL PRIMARY KEY, m_Datum datetime NOT NULL, m_Valuta datetime NOT NULL,
+  m_CurId nvarchar(3) NOT NULL DEFAULT (''), m_Info nvarchar(60) NOT NULL DEFAULT (''));
+DROP TABLE IF EXISTS ZahlungslaufKredi;
+CREATE TABLE ZahlungslaufKredi (m_LaufNr int NOT NULL PRIMARY KEY, m_Datum datetime NOT NULL, m_Valuta datetime NOT NULL,
+  m_CurId nvarchar(3) NOT NULL DEFAULT (''), m_Info nvarchar(60) NOT NULL DEFAULT (''));
+DROP TABLE IF EXISTS ZahlungslaufEintragDebi;
+CREATE TABLE ZahlungslaufEintragDebi (m_LaufNr int NOT NULL, m_OpId nvarchar(20) NOT NULL, PRIMARY KEY (m_LaufNr, m_OpId));
+DROP TABLE IF EXISTS ZahlungslaufEintragKredi;
+CREATE TABLE ZahlungslaufEintragKredi (m_LaufNr int NOT NULL, m_OpId nvarchar(20) NOT NULL, PRIMARY KEY (m_LaufNr, m_OpId));
+
+DROP TABLE IF EXISTS Dauerauftrag;
+CREATE TABLE Dauerauftrag (m_AuftragsNr int NOT NULL PRIMARY KEY, m_Text nvarchar(60) NOT NULL DEFAULT (''), m_BankId nvarchar(10) NOT NULL DEFAULT (''),
+  m_Empfaenger nvarchar(60) NOT NULL DEFAULT (''), m_Betrag decimal(19,2) NOT NULL, m_DatumStart datetime NOT NULL, m_DatumEnd datetime NOT NULL,
+  m_Periode int NOT NULL DEFAULT (0), m_Tage int NOT NULL DEFAULT (0), m_Buecher int NOT NULL DEFAULT (1));

@@ -108,12 +108,12 @@ namespace BelvaraData.Tests
         public void Vat_StopsOnATaxOnlyBookingUnderFlatRate_AndOnAnUnknownTaxRate()
         {
             var mandant = Mandant.Neu("J13");
-            Mandant.Schreiben(mandant, "insert into Buchung (m_BelegNr, m_Position, m_Date, m_KtoId, m_SollHaben, m_BuchTyp, m_Betrag, m_Steuer, m_TaxId) values (9, 1, @Datum, '2200', 1, 1, 8.10, 100.00, 'V81')",
+            Mandant.Schreiben(mandant, "insert into Buchung (beleg, [index], [date], konto, fhaben, buchtype, amount, tax, taxid) values (9, 1, @Datum, '2200', 1, 1, 8.10, 100.00, 'V81')",
                 "@Datum", new DateTime(2026, 3, 1));
             Mandant.Schreiben(mandant, "update Einstellung set m_Value = '1' where m_Key = 'MwstAbrechnungNachPauschalSteuersatz'");
             Assert.Throws<InvalidDataException>(() => new MwstRechner(mandant, new Filter()).BerechneMehrwertsteuer());
 
-            Mandant.Schreiben(mandant, "update Buchung set m_BuchTyp = 0, m_TaxId = 'XX' where m_BelegNr = 9");
+            Mandant.Schreiben(mandant, "update Buchung set buchtype = 0, taxid = 'XX' where beleg = 9");
             Assert.Throws<InvalidReferenceException>(() => new MwstRechner(mandant, new Filter()).BerechneMehrwertsteuer());
         }
     }

@@ -16,7 +16,7 @@ namespace BelvaraData.Tests
             Assert.Equal(4, controller.PersonenkontenNeuAufbauen());
             Assert.Equal(new[] { "Personenkonto 1002: die fehlende Standard-Bankverbindung wurde erstellt.", "Personenkonto 1003: die fehlende Standard-Bankverbindung wurde erstellt." }, controller.Fehler);
 
-            var debitoren = Mandant.Lesen(mandant, "select m_PkKey, m_Descr, m_AnzOp, m_NSoll, m_Soll, m_Umsatz, m_Vortrag, m_Kontaktperson, m_TelKontakt from PersonenkontoDebitor order by m_PkKey")
+            var debitoren = Mandant.Lesen(mandant, "select m_PkKey, m_Bezeichnung2, m_AnzOp, m_NSoll, m_Soll, m_Umsatz, m_Vortrag, m_Kontaktperson, m_TelKontakt from PersonenkontoDebitor order by m_PkKey")
                 .Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)).ToList();
             Assert.Equal(new[]
             {
@@ -38,8 +38,8 @@ namespace BelvaraData.Tests
         public void Rebuild_ReportsDuplicateShortNames_AndAnAddressThatCannotBeRead()
         {
             var mandant = Mandant.Neu("J12Fehler");
-            Mandant.Schreiben(mandant, "update PersonenkontoDebitor set m_AdrId = '', m_Kurzname = 'MUSTER' where m_PkKey = 1003");
-            Mandant.Schreiben(mandant, "update PersonenkontoDebitor set m_AdrId = 'A9', m_Kurzname = 'NIEMAND' where m_PkKey = 1002");
+            Mandant.Schreiben(mandant, "update PersonenkontoDebitor set m_AdrId = '', m_SortId2 = 'MUSTER' where m_PkKey = 1003");
+            Mandant.Schreiben(mandant, "update PersonenkontoDebitor set m_AdrId = 'A9', m_SortId2 = 'NIEMAND' where m_PkKey = 1002");
             var controller = new BuecherNeuAufbauenController(mandant);
             string gemeldet = null;
             controller.ReportError += (sender, e) => gemeldet = gemeldet ?? e.ErrorMessage;

@@ -25,7 +25,7 @@ namespace BelvaraData.Tests
 
         private static List<string> Buchungen(Belvara.Components.Configuration.Mandate.MandateConfiguration mandant, int belegNr)
         {
-            return Mandant.Lesen(mandant, "select m_KtoId, m_SollHaben, m_Betrag, m_Steuer, m_TaxId from Buchung where m_BelegNr = @Nr order by m_Position", "@Nr", belegNr)
+            return Mandant.Lesen(mandant, "select konto, fhaben, amount, tax, taxid from Buchung where beleg = @Nr order by [index]", "@Nr", belegNr)
                 .Rows.Cast<DataRow>().Select(r => string.Format("{0} {1} {2:0.00} {3:0.00} {4}", r[0], (int)r[1] == 0 ? "S" : "H", r[2], r[3], r[4]).Trim()).ToList();
         }
 
@@ -102,7 +102,7 @@ namespace BelvaraData.Tests
             Assert.Equal(ProtocolLevel.Fehler, ohneNummernkreis.TransactionContext.ProtocolComposer.Items.Last().Level);
             ohneNummernkreis.Dispose();
 
-            Assert.Equal(2, (int)Mandant.Lesen(mandant, "select count(*) from Buchung where m_BelegNr > 5").Rows[0][0]);
+            Assert.Equal(2, (int)Mandant.Lesen(mandant, "select count(*) from Buchung where beleg > 5").Rows[0][0]);
             Assert.Equal(0, (int)Mandant.Lesen(mandant, "select m_Status from KontoauszugPositionDetail where m_DetailId = 'D2'").Rows[0][0]);
         }
 

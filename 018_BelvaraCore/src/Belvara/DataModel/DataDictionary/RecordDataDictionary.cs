@@ -20,14 +20,16 @@ namespace Belvara.DataModel.DataDictionary
 
         private static readonly string[] PersonenkontoColumns =
         {
-            "m_PkKey", "m_AdrId", "m_Kurzname", "m_Descr", "m_DescrObsolet", "m_Kontaktperson", "m_TelKontakt", "m_KtoId", "m_ZbId",
+            "m_PkKey", "m_AdrId", "m_SortId2", "m_Bezeichnung2", "m_DescrObsolet", "m_Kontaktperson", "m_TelKontakt", "m_KtoId", "m_ZbId",
             "m_CurId", "m_IsFW", "m_AnzOp", "m_NSoll", "m_NHaben", "m_Umsatz", "m_Soll", "m_Haben", "m_SollFW", "m_HabenFW", "m_Vortrag",
-            "m_VortragFW", "m_Timestamp", "m_MahnLock", "m_MahnGebuehrLock", "single",
+            "m_VortragFW", "m_Timestamp", "m_MahnLock", "m_MahnGebuehrLock", "single", "m_Umsatz1", "m_Umsatz2", "m_Code2",
         };
 
         private static readonly string[] OffenerPostenColumns =
         {
             "m_OpId", "m_PkKey", "m_ZbId", "m_OpDatum", "m_FibuDate", "m_BuchText", "m_Betrag", "m_BetragFW", "m_Saldo", "m_SaldoFW", "m_CurId", "m_OpType",
+            "m_IsKredi", "m_IsFW", "m_NSoll", "m_NHaben", "m_Vortrag", "m_VortragFW", "m_Soll", "m_SollFW", "m_Haben", "m_HabenFW", "m_LaufNr",
+            "m_LzBetrag", "m_LzSkonto", "m_GFNum", "m_MtId", "m_KontNr", "m_Zahlungsgrund_4", "m_Faellig", "m_TaxId",
         };
 
         private static readonly string[] Monatswerte = { "m_M01", "m_M02", "m_M03", "m_M04", "m_M05", "m_M06", "m_M07", "m_M08", "m_M09", "m_M10", "m_M11", "m_M12" };
@@ -43,8 +45,8 @@ namespace Belvara.DataModel.DataDictionary
             { DbTableType.V_EBanking_FreigegebenerAuftrag, new[]
                 { "m_lngID", "m_lngBelegID", "m_lngContractRightsID", "stampdate", "stampid", "Revision", "RevisionTimestamp", "RevisionInfoID" } },
             { DbTableType.Konto, new[] { "m_KtoId", "m_Descr", "m_KtoTyp", "m_CurId", "m_TaxId", "m_Vortrag", "m_VortragFW", "m_SaldoVJ", "m_DescrFW", "m_Secret", "m_Raffen" } },
-            { DbTableType.Buchung, new[] { "m_BelegNr", "m_Position", "m_BelegGruppe", "m_Date", "m_KtoId", "m_SollHaben", "m_BuchTyp", "m_Ursprung", "m_BuchText",
-                "m_Betrag", "m_Steuer", "m_BetragFW", "m_TaxId", "m_MwstFix", "m_MwstAkonto", "m_IsOp", "m_IsOpEntstehung", "m_OpId", "m_PkKey", "m_KstId" } },
+            { DbTableType.Buchung, new[] { "beleg", "index", "m_BelegGruppe", "date", "konto", "fhaben", "buchtype", "origin", "_origin", "m_BuchText",
+                "amount", "tax", "fwamount", "taxid", "m_MwstFix", "m_MwstAkonto", "m_IsOp", "firstBOP", "OpId", "PkKey", "m_KstId" } },
             { DbTableType.Steuersatz, new[] { "m_TaxId", "m_Descr", "m_Rate", "m_PauschalRate", "m_Quote", "m_HatQuote", "m_IstNetto", "m_BuchText", "m_KtoId" } },
             { DbTableType.Einstellung, new[] { "m_Section", "m_Key", "m_Value" } },
             { DbTableType.Budget, new[] { "m_BudgetId", "m_Descr" } },
@@ -53,7 +55,7 @@ namespace Belvara.DataModel.DataDictionary
             { DbTableType.Kontoauszug, new[] { "m_KaId", "m_BankId", "m_Datum" } },
             { DbTableType.KontoauszugPosition, new[] { "m_PosId", "m_KaId", "m_Buchungsdatum", "m_Text" } },
             { DbTableType.KontoauszugPositionDetail, new[] { "m_DetailId", "m_PosId", "m_Betrag", "m_CurId", "m_Referenz", "m_Status", "m_BelegNr", "m_Kontoinhaber" } },
-            { DbTableType.InterneBank, new[] { "m_BankId", "m_Descr", "m_KtoId" } },
+            { DbTableType.InterneBank, new[] { "m_BankId", "m_Descr", "m_KtoId", "m_Kreditlimite", "m_NoLiqPlan" } },
             { DbTableType.Zahlungsbedingung, new[] { "m_ZbId", "m_Descr", "m_TageNetto", "m_Skonto1Tage", "m_Skonto1Satz", "m_Skonto2Tage", "m_Skonto2Satz" } },
             { DbTableType.Waehrungskurs, new[] { "m_CurId", "m_Datum", "m_Kurs" } },
             { DbTableType.Adresse, new[] { "m_AdrId", "m_Kuerzel", "m_Firma", "m_Zusatz1", "m_Zusatz2", "m_Strasse", "m_PLZ", "m_Ort",

@@ -147,37 +147,37 @@ namespace Belvara.DAL.Database.Finder
 
         public List<Buchung> FindByPkID(int pkID)
         {
-            return Find(" where m_PkKey = @PkKey", "@PkKey", pkID);
+            return Find(" where PkKey = @PkKey", "@PkKey", pkID);
         }
 
         public List<Buchung> FindByBelegNummer(int belegNummer)
         {
-            return Find(" where m_BelegNr = @BelegNr", "@BelegNr", belegNummer);
+            return Find(" where beleg = @BelegNr", "@BelegNr", belegNummer);
         }
 
         private List<Buchung> Find(string where, params object[] parameters)
         {
-            return Fill("select * from " + Table(DbTableType.Buchung) + where + " order by m_BelegNr, m_Position", parameters).Rows
+            return Fill("select * from " + Table(DbTableType.Buchung) + where + " order by beleg, [index]", parameters).Rows
                 .Cast<DataRow>().Select(row => new Buchung
                 {
                     RecordId = Convert.ToInt64(row["RecordId"]),
-                    BelegNummer = (int)row["m_BelegNr"],
-                    Position = (int)row["m_Position"],
-                    BuchungsDatumZeitUTC = Utc(row, "m_Date"),
-                    KontoID = Text(row, "m_KtoId"),
-                    SollHaben = (SollHaben)(int)row["m_SollHaben"],
-                    BuchungsTyp = (BuchungsTyp)(int)row["m_BuchTyp"],
-                    BuchungsUrsprung = (BuchungsUrsprung)(int)row["m_Ursprung"],
+                    BelegNummer = (int)row["beleg"],
+                    Position = (int)row["index"],
+                    BuchungsDatumZeitUTC = Utc(row, "date"),
+                    KontoID = Text(row, "konto"),
+                    SollHaben = (SollHaben)(int)row["fhaben"],
+                    BuchungsTyp = (BuchungsTyp)(int)row["buchtype"],
+                    BuchungsUrsprung = (BuchungsUrsprung)(int)row["origin"],
                     BuchungsText = Text(row, "m_BuchText"),
-                    NettoBetragLeitwaehrung = (decimal)row["m_Betrag"],
-                    SteuerBetragLeitwaehrung = (decimal)row["m_Steuer"],
-                    BruttoBetragFremdwaehrung = (decimal)row["m_BetragFW"],
-                    SteuersatzID = Text(row, "m_TaxId"),
+                    NettoBetragLeitwaehrung = (decimal)row["amount"],
+                    SteuerBetragLeitwaehrung = (decimal)row["tax"],
+                    BruttoBetragFremdwaehrung = (decimal)row["fwamount"],
+                    SteuersatzID = Text(row, "taxid"),
                     MwstFixierNummer = (int)row["m_MwstFix"],
                     IstOPBuchung = (bool)row["m_IsOp"],
-                    IstEntstehungsbuchungOP = (bool)row["m_IsOpEntstehung"],
-                    OpID = Text(row, "m_OpId"),
-                    PkID = (int)row["m_PkKey"],
+                    IstEntstehungsbuchungOP = (bool)row["firstBOP"],
+                    OpID = Text(row, "OpId"),
+                    PkID = (int)row["PkKey"],
                 }).ToList();
         }
     }
@@ -255,8 +255,8 @@ namespace Belvara.DAL.Database.Finder
                 pk.PkID = (int)row["m_PkKey"];
                 pk.NebenbuecherTyp = nebenbuecherTyp;
                 pk.AdresseID = Text(row, "m_AdrId");
-                pk.Kurzname = Text(row, "m_Kurzname");
-                pk.Bezeichnung = Text(row, "m_Descr");
+                pk.Kurzname = Text(row, "m_SortId2");
+                pk.Bezeichnung = Text(row, "m_Bezeichnung2");
                 pk.BezeichnungObsolet = Text(row, "m_DescrObsolet");
                 pk.Kontaktperson = Text(row, "m_Kontaktperson");
                 pk.TelefonKontaktperson = Text(row, "m_TelKontakt");

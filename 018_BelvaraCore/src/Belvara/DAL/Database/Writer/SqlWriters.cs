@@ -47,7 +47,7 @@ namespace Belvara.DAL.Database.Writer
             int rows = 0;
             if (domainObject is Personenkonto pk)
             {
-                rows = Execute("update " + DbAccess.SqlGenerator.TableName(tableProperties) + " set m_AdrId = @AdrId, m_Kurzname = @Kurzname, m_Descr = @Descr,"
+                rows = Execute("update " + DbAccess.SqlGenerator.TableName(tableProperties) + " set m_AdrId = @AdrId, m_SortId2 = @Kurzname, m_Bezeichnung2 = @Descr,"
                     + " m_Kontaktperson = @Kontaktperson, m_TelKontakt = @TelKontakt, m_IsFW = @IsFW, m_AnzOp = @AnzOp, m_NSoll = @NSoll, m_NHaben = @NHaben,"
                     + " m_Umsatz = @Umsatz, m_Soll = @Soll, m_Haben = @Haben, m_SollFW = @SollFW, m_HabenFW = @HabenFW, m_Vortrag = @Vortrag,"
                     + " m_VortragFW = @VortragFW, m_Timestamp = @Timestamp where m_PkKey = @PkKey",
@@ -126,10 +126,9 @@ namespace Belvara.DAL.Database.Writer
                 buchung.BelegNummer = beleg.BelegNummer;
                 buchung.Position = ++position;
                 buchung.RecordId = Convert.ToInt64(DatabaseObjectFactory.Fill(DbAccess, "insert into " + Table(DbTableType.Buchung)
-                    + " (m_BelegNr, m_Position, m_BelegGruppe, m_Date, m_KtoId, m_SollHaben, m_BuchTyp, m_Ursprung, m_BuchText, m_Betrag, m_Steuer,"
-                    + " m_BetragFW, m_TaxId, m_MwstFix, m_IsOp, m_IsOpEntstehung, m_OpId, m_PkKey) values (@BelegNr, @Position, @BelegGruppe, @Date,"
-                    + " @KtoId, @SollHaben, @BuchTyp, @Ursprung, @BuchText, @Betrag, @Steuer, @BetragFW, @TaxId, @MwstFix, @IsOp, @IsOpEntstehung, @OpId,"
-                    + " @PkKey) select SCOPE_IDENTITY()",
+                    + " (beleg, [index], m_BelegGruppe, [date], konto, fhaben, buchtype, origin, m_BuchText, amount, tax, fwamount, taxid, m_MwstFix,"
+                    + " m_IsOp, firstBOP, OpId, PkKey) values (@BelegNr, @Position, @BelegGruppe, @Date, @KtoId, @SollHaben, @BuchTyp, @Ursprung, @BuchText,"
+                    + " @Betrag, @Steuer, @BetragFW, @TaxId, @MwstFix, @IsOp, @IsOpEntstehung, @OpId, @PkKey) select SCOPE_IDENTITY()",
                     "@BelegNr", beleg.BelegNummer, "@Position", buchung.Position, "@BelegGruppe", beleg.BelegGruppe ?? string.Empty,
                     "@Date", buchung.BuchungsDatumZeitUTC, "@KtoId", buchung.KontoID, "@SollHaben", (int)buchung.SollHaben,
                     "@BuchTyp", (int)buchung.BuchungsTyp, "@Ursprung", (int)buchung.BuchungsUrsprung, "@BuchText", buchung.BuchungsText,

@@ -48,8 +48,8 @@ namespace Belvara.DAL.Database.SqlGenerator.SqlClient
         /// <summary>The booking criteria and the columns of the booking table they restrict.</summary>
         private static readonly Dictionary<FilterBuchungCriteriaID, string> BuchungColumns = new Dictionary<FilterBuchungCriteriaID, string>
         {
-            { FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon, "m_Date" },
-            { FilterBuchungCriteriaID.SteuersatzID, "m_TaxId" },
+            { FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon, "[date]" },
+            { FilterBuchungCriteriaID.SteuersatzID, "taxid" },
             { FilterBuchungCriteriaID.MwstAkonto, "m_MwstAkonto" },
             { FilterBuchungCriteriaID.MwstFixierung, "m_MwstFix" },
         };
