@@ -118,10 +118,47 @@ namespace Belvara.Addin.Reporting.ReportData
             throw new NotSupportedException();
         }
 
-        /// <summary>The data store answers the codes of the cross-check itself.</summary>
+        /// <summary>The values of the current line; the data store answers the line conditions and the header.</summary>
+        private enum ProcessDataCode
+        {
+            KontoNummer = 250,
+            Buchungsdatum = 251,
+            Belegnummer = 252,
+            Gegenkonto = 258,
+            BuchungsText = 259,
+            BetragNetto = 283,
+            SteuerGebucht = 284,
+            SteuersatzID = 286,
+            PKID = 300,
+            SteuerSatz = 161,
+            SteuerErrechnet = 162,
+            Differenz = 163,
+        }
+
         public override ProcessDataResult InterpretProcessDataCode(int code, string parameter)
         {
-            return ProcessDataResult.UnknownProcessDataCode;
+            if (!Enum.IsDefined(typeof(ProcessDataCode), code) || Current == null)
+            {
+                return ProcessDataResult.UnknownProcessDataCode;
+            }
+            var wert = new Helper.CallbackValue();
+            switch ((ProcessDataCode)code)
+            {
+                case ProcessDataCode.KontoNummer: wert.ValueString = Current.BuchungKonto; break;
+                case ProcessDataCode.Buchungsdatum: wert.SetFormatedValue(Current.BuchungsDatum); break;
+                case ProcessDataCode.Belegnummer: wert.ValueString = Current.BelegNummer.ToString(); break;
+                case ProcessDataCode.Gegenkonto: wert.ValueString = Current.BuchungGegenkonto; break;
+                case ProcessDataCode.BuchungsText: wert.ValueString = Current.BuchungsText; break;
+                case ProcessDataCode.SteuersatzID: wert.ValueString = Current.SteuerKuerzel; break;
+                case ProcessDataCode.PKID: wert.ValueString = Current.PkKey.ToString(); break;
+                case ProcessDataCode.BetragNetto: wert.ValueZahl = Current.BetragNetto; break;
+                case ProcessDataCode.SteuerGebucht: wert.ValueZahl = Current.BetragSteuerGebucht; break;
+                case ProcessDataCode.SteuerSatz: wert.ValueZahl = Current.SteuerSatz; break;
+                case ProcessDataCode.SteuerErrechnet: wert.ValueZahl = Current.BetragSteuerErrechnet; break;
+                case ProcessDataCode.Differenz: wert.ValueZahl = Current.BetragDifferenz; break;
+            }
+            Helper.Reporting.SendValueBack(DataStoreCallback, wert);
+            return ProcessDataResult.Successful;
         }
     }
 }
