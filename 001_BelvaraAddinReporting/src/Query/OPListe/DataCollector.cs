@@ -317,7 +317,7 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                     }
 
                     string accountingControlTable = sqlGenerator.TableName(
-                        new DbTableProperties((Belvara.Components.DbTableType.OffenerPostenDebitor)));
+                        new DbTableProperties((Belvara.Components.DbTableType.Konto)));
                     string customerTable = sqlGenerator.TableName(
                         new DbTableProperties((Belvara.Components.DbTableType.PersonenkontoDebitor)));
 

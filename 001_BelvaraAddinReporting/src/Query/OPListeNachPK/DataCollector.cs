@@ -474,7 +474,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
             }
 
             // Tables and fields names used in the queries
-            string tableNameProduktiv = sqlGenerator.TableName(new DbTableProperties(DbTableType.OffenerPostenDebitor));
+            string tableNameProduktiv = sqlGenerator.TableName(new DbTableProperties(DbTableType.Konto));
             string tableNameTax = sqlGenerator.TableName(new DbTableProperties(DbTableType.Steuersatz));
 
             string tableNameDebiKredi;
@@ -482,13 +482,13 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
             string fieldListDebiKredi;
             if (!dbReport.OPListeReportOptions.IsKredi)
             {
-              tableNameDebiKredi = sqlGenerator.TableName(new DbTableProperties(DbTableType.PersonenkontoDebitor));
+              tableNameDebiKredi = sqlGenerator.TableName(new DbTableProperties(DbTableType.OffenerPostenDebitor));
               tableNamePK = sqlGenerator.TableName(new DbTableProperties(DbTableType.PersonenkontoDebitor));
               fieldListDebiKredi = sqlGenerator.FieldListWithRecordId(OffenerPosten.DbColumnProviderDebi);
             }
             else
             {
-              tableNameDebiKredi = sqlGenerator.TableName(new DbTableProperties(DbTableType.PersonenkontoKreditor));
+              tableNameDebiKredi = sqlGenerator.TableName(new DbTableProperties(DbTableType.OffenerPostenKreditor));
               tableNamePK = sqlGenerator.TableName(new DbTableProperties(DbTableType.PersonenkontoKreditor));
               fieldListDebiKredi = sqlGenerator.FieldListWithRecordId(OffenerPosten.DbColumnProviderKredi);
             }
