@@ -28,9 +28,9 @@ namespace Reporting.Tests
 
             var bank = rows.Last(row => row[KontoID] == "1020");
             Assert.Equal(demo.Summe("select m_Vortrag from Konto where m_KtoId = '1020'"), Zahl(bank[KontoStartSaldo]));
-            Assert.Equal(demo.Summe("select sum(m_Betrag) from Buchung where m_KtoId = '1020' and m_SollHaben = 1"), Zahl(bank[KontoHabenTotal]));
+            Assert.Equal(demo.Summe("select sum(amount) from Buchung where konto = '1020' and fhaben = 1"), Zahl(bank[KontoHabenTotal]));
             var debitoren = rows.Last(row => row[KontoID] == "1100");
-            Assert.Equal(demo.Summe("select sum(m_Betrag) from Buchung where m_KtoId = '1100' and m_SollHaben = 0"), Zahl(debitoren[KontoSollTotal]));
+            Assert.Equal(demo.Summe("select sum(amount) from Buchung where konto = '1100' and fhaben = 0"), Zahl(debitoren[KontoSollTotal]));
         }
 
         [Fact]
@@ -46,12 +46,26 @@ namespace Reporting.Tests
         }
 
         [Fact]
+        public void BilanzGroupTotalsAreTheBalancesOfTheirAccounts()
+        {
+            const int ID = 50, Saldo = 60, Zeilenart = 53;
+            var rows = demo.Run("Bilanz", new Dictionary<string, object> { { "Fixpunkt", 1 } }, ID, Saldo, Zeilenart);
+
+            var konten = rows.Where(row => row[Zeilenart] == "Konto").ToDictionary(row => row[ID], row => Zahl(row[Saldo]));
+            Assert.Equal(demo.Summe("select m_Vortrag from Konto where m_KtoId = '1020'")
+                + demo.Summe("select sum(case when fhaben = 0 then amount else -amount end) from Buchung where konto = '1020'"), konten["1020"]);
+            Assert.DoesNotContain("3200", konten.Keys);
+            var aktivenTotal = rows.First(row => row[Zeilenart] == "GruppenTotal");
+            Assert.Equal(new[] { "1020", "1100", "1170" }.Sum(konto => konten[konto]), Zahl(aktivenTotal[Saldo]));
+        }
+
+        [Fact]
         public void BuchungslisteListsEveryBookingWithItsAmount()
         {
             var rows = demo.Run("Buchungsliste", null, KontoID, BuchungBetragSoll, BuchungBetragHaben);
 
             Assert.Equal((int)demo.Summe("select count(*) from Buchung"), rows.Count);
-            Assert.Equal(demo.Summe("select sum(m_Betrag) from Buchung where m_SollHaben = 0"),
+            Assert.Equal(demo.Summe("select sum(amount) from Buchung where fhaben = 0"),
                 rows.Where(row => row.ContainsKey(BuchungBetragSoll)).Sum(row => Zahl(row[BuchungBetragSoll])));
         }
     }

@@ -37,8 +37,8 @@ namespace Belvara.DAL.Database.Finder
         /// <summary>The accounts with their balances: carried forward, plus the net amounts of their bookings.</summary>
         internal List<Konto> FindMitSalden(string where, params object[] parameters)
         {
-            var summen = Fill("select m_KtoId, m_SollHaben, count(*) as Anzahl, sum(m_Betrag) as Betrag, sum(m_BetragFW) as BetragFW from "
-                + Table(DbTableType.Buchung) + " group by m_KtoId, m_SollHaben").Rows.Cast<DataRow>().ToList();
+            var summen = Fill("select konto, fhaben, count(*) as Anzahl, sum(amount) as Betrag, sum(fwamount) as BetragFW from "
+                + Table(DbTableType.Buchung) + " group by konto, fhaben").Rows.Cast<DataRow>().ToList();
             return Fill("select * from " + Table(DbTableType.Konto) + where + " order by m_KtoId", parameters).Rows.Cast<DataRow>().Select(row =>
             {
                 var konto = ToKonto(row);
@@ -48,9 +48,9 @@ namespace Belvara.DAL.Database.Finder
                 konto.SaldoVortragLeitwaehrung = Spalte(row, "m_Vortrag", 0m);
                 konto.SaldoVortragFremdwaehrung = Spalte(row, "m_VortragFW", 0m);
                 konto.SaldoVorjahrLeitwaehrung = Spalte(row, "m_SaldoVJ", 0m);
-                var kontoSummen = summen.Where(s => Text(s, "m_KtoId") == konto.KontoID).ToList();
+                var kontoSummen = summen.Where(s => Text(s, "konto") == konto.KontoID).ToList();
                 konto.AnzahlBuchungen = kontoSummen.Sum(s => Convert.ToInt32(s["Anzahl"]));
-                Func<string, decimal> saldo = spalte => kontoSummen.Sum(s => ((int)s["m_SollHaben"] == (int)SollHaben.Soll ? 1 : -1) * Convert.ToDecimal(s[spalte]));
+                Func<string, decimal> saldo = spalte => kontoSummen.Sum(s => (Convert.ToInt32(s["fhaben"]) == (int)SollHaben.Soll ? 1 : -1) * Convert.ToDecimal(s[spalte]));
                 konto.SaldoLeitwaehrung = konto.SaldoVortragLeitwaehrung + saldo("Betrag");
                 konto.SaldoFremdwaehrung = konto.SaldoVortragFremdwaehrung + saldo("BetragFW");
                 konto.SaldoAktuellesJahrLeitwaehrung = konto.SaldoLeitwaehrung;
@@ -291,8 +291,8 @@ namespace Belvara.DAL.Database.Finder
 
         public decimal GetTotalAmount(KontoBuchungenEinstellungen einstellungen, AuswahlSollHaben sollHaben, bool inFremdwaehrung)
         {
-            var total = Fill("select sum(" + (inFremdwaehrung ? "m_BetragFW" : "m_Betrag") + ") as Total from " + Table(DbTableType.Buchung)
-                + " where m_KtoId >= @Von and m_KtoId <= @Bis and m_Date >= @DatumVon and m_Date <= @DatumBis and m_SollHaben = @SollHaben",
+            var total = Fill("select sum(" + (inFremdwaehrung ? "fwamount" : "amount") + ") as Total from " + Table(DbTableType.Buchung)
+                + " where konto >= @Von and konto <= @Bis and [date] >= @DatumVon and [date] <= @DatumBis and fhaben = @SollHaben",
                 "@Von", einstellungen.KontoVon, "@Bis", einstellungen.KontoBis, "@DatumVon", einstellungen.DatumVonUTC, "@DatumBis", einstellungen.DatumBisUTC,
                 "@SollHaben", sollHaben == AuswahlSollHaben.Soll ? (int)SollHaben.Soll : (int)SollHaben.Haben).Rows[0]["Total"];
             return total is DBNull ? 0m : Convert.ToDecimal(total);
