@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Belvara.Components.Utility
 {
     /// <summary>Named values, e.g. the options a report is run with.</summary>
     public interface IKeyValueStore
     {
-        /// <summary>True when the key is stored; value is the stored value converted to T, or T's default.</summary>
+        /// <summary>True when the key is stored; value is the stored value converted to T, or T's default when it can't be.</summary>
         bool GetValue<T>(string key, out T value);
 
         bool HasValue(string key);
@@ -22,28 +23,13 @@ namespace Belvara.Components.Utility
 
         public bool GetValue<T>(string key, out T value)
         {
-            value = default(T);
             object rawValue;
-            if (!values.TryGetValue(key, out rawValue))
+            bool stored = values.TryGetValue(key, out rawValue);
+            if (!TryConvert(rawValue, out value))
             {
-                return false;
+                value = default(T);
             }
-            if (rawValue is T typedValue)
-            {
-                value = typedValue;
-            }
-            else if (rawValue != null)
-            {
-                try
-                {
-                    var targetType = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
-                    value = (T)(targetType.IsEnum ? Enum.ToObject(targetType, rawValue) : Convert.ChangeType(rawValue, targetType, System.Globalization.CultureInfo.InvariantCulture));
-                }
-                catch (System.Exception exception) when (exception is InvalidCastException || exception is FormatException || exception is OverflowException || exception is ArgumentException)
-                {
-                }
-            }
-            return true;
+            return stored;
         }
 
         public bool HasValue(string key)
@@ -61,6 +47,31 @@ namespace Belvara.Components.Utility
         {
             values[key] = value;
         }
+
+        /// <summary>The value as T: itself, an enum from its number, or converted (invariant culture); false for null or an unconvertible value.</summary>
+        public static bool TryConvert<T>(object rawValue, out T value)
+        {
+            value = default(T);
+            if (rawValue is T typedValue)
+            {
+                value = typedValue;
+                return true;
+            }
+            if (rawValue == null)
+            {
+                return false;
+            }
+            var targetType = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+            try
+            {
+                value = (T)(targetType.IsEnum ? Enum.ToObject(targetType, rawValue) : Convert.ChangeType(rawValue, targetType, CultureInfo.InvariantCulture));
+                return true;
+            }
+            catch (System.Exception exception) when (exception is InvalidCastException || exception is FormatException || exception is OverflowException || exception is ArgumentException)
+            {
+                return false;
+            }
+        }
     }
 
     /// <summary>Typed reads of a key-value store, with a default for a missing or unreadable value.</summary>
@@ -76,25 +87,7 @@ namespace Belvara.Components.Utility
         public T GetValue<T>(string key, T defaultValue)
         {
             T value;
-            if (keyValueStore == null || !keyValueStore.HasValue(key) || keyValueStore.GetRawValue(key) == null)
-            {
-                return defaultValue;
-            }
-            object rawValue = keyValueStore.GetRawValue(key);
-            var targetType = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
-            if (!(rawValue is T) && !(rawValue is IConvertible) && !targetType.IsEnum)
-            {
-                return defaultValue;
-            }
-            try
-            {
-                keyValueStore.GetValue(key, out value);
-                return rawValue is T || targetType.IsEnum ? value : (T)Convert.ChangeType(rawValue, targetType, System.Globalization.CultureInfo.InvariantCulture);
-            }
-            catch (System.Exception exception) when (exception is InvalidCastException || exception is FormatException || exception is OverflowException || exception is ArgumentException)
-            {
-                return defaultValue;
-            }
+            return keyValueStore != null && KeyValueStore.TryConvert(keyValueStore.GetRawValue(key), out value) ? value : defaultValue;
         }
 
         /// <summary>True when the key holds a value of the type.</summary>

@@ -100,10 +100,10 @@ namespace Belvara.Business.Domain
             get { return Konto != null; }
         }
 
-        /// <summary>Rows whose balance lies on the credit side.</summary>
+        /// <summary>Rows whose balance lies on the credit side: credit accounts, and groups of only such rows.</summary>
         public bool IstHabenEintrag
         {
-            get { return Konto != null ? Konto.IstHabenKonto : Children.Count(c => c.IstHabenEintrag) > Children.Count / 2; }
+            get { return Konto != null ? Konto.IstHabenKonto : Children.Count > 0 && Children.All(c => c.IstHabenEintrag); }
         }
 
         public decimal BetragSollLeitwaehrung { get { return Summe(e => e.betragSollLeitwaehrung); } set { betragSollLeitwaehrung = value; } }
