@@ -75,6 +75,16 @@ namespace ReportingExample
                 {
                     report.ReportOptions.SetValue(option.Key, option.Value);
                 }
+                // The budget reports: budgets 1 and 2 compared, the year's quarters as their periods.
+                report.ReportOptions.SetValue("BudgetVergleichBudgetIDPeriode1", 1);
+                report.ReportOptions.SetValue("BudgetVergleichBudgetIDPeriode2", 2);
+                report.ReportOptions.SetValue("BudgetauszugVergleichsBudgetID", 2);
+                for (int quartal = 1; quartal <= 4; quartal++)
+                {
+                    var quartalVon = new DateTime(mandant.MandateFiscalYear, quartal * 3 - 2, 1, 0, 0, 0, DateTimeKind.Local);
+                    report.ReportOptions.SetValue("BudgetPeriode" + quartal + "VonDatumUTC", quartalVon.ToUniversalTime());
+                    report.ReportOptions.SetValue("BudgetPeriode" + quartal + "BisDatumUTC", quartalVon.AddMonths(3).ToUniversalTime());
+                }
                 foreach (var option in optionen ?? new Dictionary<string, object>())
                 {
                     report.ReportOptions.SetValue(option.Key, option.Value);
