@@ -85,6 +85,13 @@ namespace ReportingExample
                     report.ReportOptions.SetValue("BudgetPeriode" + quartal + "VonDatumUTC", quartalVon.ToUniversalTime());
                     report.ReportOptions.SetValue("BudgetPeriode" + quartal + "BisDatumUTC", quartalVon.AddMonths(3).ToUniversalTime());
                 }
+                // The balance sheet and income statement show the previous year beside the current one.
+                if (reportName.EndsWith(".Bilanz") || reportName.EndsWith(".Erfolgsrechnung"))
+                {
+                    report.ReportOptions.SetValue("VorjahresdatenInUse", true);
+                    report.ReportOptions.SetValue("VorjahresdatenDatumVonUTC", von.AddYears(-1));
+                    report.ReportOptions.SetValue("VorjahresdatenDatumBisUTC", bis.AddYears(-1));
+                }
                 foreach (var option in optionen ?? new Dictionary<string, object>())
                 {
                     report.ReportOptions.SetValue(option.Key, option.Value);
