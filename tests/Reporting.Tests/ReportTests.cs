@@ -60,6 +60,17 @@ namespace Reporting.Tests
         }
 
         [Fact]
+        public void ErfolgsrechnungShowsRevenueNetOfItsTax()
+        {
+            const int ID = 50, Saldo = 60;
+            var rows = demo.Run("Erfolgsrechnung", new Dictionary<string, object> { { "Fixpunkt", 2 } }, ID, Saldo);
+
+            Assert.Equal(-demo.Summe("select sum(amount) from Buchung where konto = '3200' and fhaben = 1"),
+                Zahl(rows.First(row => row.ContainsKey(ID) && row[ID] == "3200")[Saldo]));
+            Assert.DoesNotContain(rows, row => row.ContainsKey(ID) && row[ID] == "1020");
+        }
+
+        [Fact]
         public void BuchungslisteListsEveryBookingWithItsAmount()
         {
             var rows = demo.Run("Buchungsliste", null, KontoID, BuchungBetragSoll, BuchungBetragHaben);

@@ -201,8 +201,8 @@ namespace Belvara.Business.Kontenplan
                 List<Buchung> kontoBuchungen;
                 proKonto.TryGetValue(eintrag.Konto.KontoID, out kontoBuchungen);
                 kontoBuchungen = kontoBuchungen ?? new List<Buchung>();
-                eintrag.BetragSollLeitwaehrung = kontoBuchungen.Where(b => b.IstSollBuchung).Sum(b => b.BruttoBetragLeitwaehrung);
-                eintrag.BetragHabenLeitwaehrung = kontoBuchungen.Where(b => b.IstHabenBuchung).Sum(b => b.BruttoBetragLeitwaehrung);
+                eintrag.BetragSollLeitwaehrung = kontoBuchungen.Where(b => b.IstSollBuchung).Sum(b => b.NettoBetragLeitwaehrung);
+                eintrag.BetragHabenLeitwaehrung = kontoBuchungen.Where(b => b.IstHabenBuchung).Sum(b => b.NettoBetragLeitwaehrung);
                 eintrag.SaldoVortragLeitwaehrung = mitSaldoVortrag ? eintrag.Konto.SaldoVortragLeitwaehrung : 0m;
                 eintrag.SaldoVorjahrLeitwaehrung = SpaltenIgnorieren != null && SpaltenIgnorieren(eintrag.Konto, IgnorierbareSpalte.Vorjahr)
                     ? 0m : eintrag.Konto.SaldoVorjahrLeitwaehrung;
