@@ -4,7 +4,7 @@ INSERT INTO Einstellung (m_Section, m_Key, m_Value) VALUES
  ('Aktueller_Mandant', 'MwstAbrechnungNachPauschalSteuersatz', '0'), ('Aktueller_Mandant', 'SteuerBetraegeAufFuenferRunden', '0');
 INSERT INTO Konto (m_KtoId, m_Descr, m_KtoTyp, m_CurId, m_TaxId) VALUES
  ('1020', 'Bank', 1, '', ''), ('1100', 'Debitoren', 1, '', ''), ('2200', 'Geschuldete MWST', 2, '', ''), ('3200', 'Warenertrag', 4, '', 'V81');
-INSERT INTO Steuersatz (m_TaxId, m_Descr, m_Rate, m_BuchText, m_KtoId) VALUES ('V81', 'Umsatzsteuer 8.1%', 0.081, 'MWST $0', '2200');
+INSERT INTO Steuersatz (m_Id, m_Descr, m_Rate, m_BuchText, m_KtoId) VALUES ('V81', 'Umsatzsteuer 8.1%', 0.081, 'MWST $0', '2200');
 INSERT INTO PersonenkontoDebitor (m_PkKey, m_AdrId, m_SortId2, m_Bezeichnung2, m_KtoId, m_ZbId) VALUES (1001, 'A1001', 'MUSTER', 'Muster AG', '1100', '1');
 INSERT INTO OffenerPostenDebitor (m_OpId, m_PkKey, m_ZbId, m_OpDatum, m_FibuDate, m_BuchText, m_Betrag, m_Saldo) VALUES
  ('R-0901', 1001, '1', '2025-11-15', '2025-11-15', 'Rechnung R-0901', 2162.00, 0);

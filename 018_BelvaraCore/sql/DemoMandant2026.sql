@@ -25,7 +25,7 @@ INSERT INTO Kontenplan (m_KplId, m_Pos, m_Stufe, m_Typ, m_KtoId, m_Descr, m_Fixp
  (1, 13, 2, 19, '3400', '', 0), (1, 14, 2, 19, '3090', '', 0), (1, 15, 2, 19, '3091', '', 0), (1, 16, 1, 0, 'AU', 'Aufwand', 0),
  (1, 17, 2, 20, '4200', '', 0), (1, 18, 2, 20, '6000', '', 0);
 
-INSERT INTO Steuersatz (m_TaxId, m_Descr, m_Rate, m_BuchText, m_KtoId) VALUES
+INSERT INTO Steuersatz (m_Id, m_Descr, m_Rate, m_BuchText, m_KtoId) VALUES
  ('V81', 'Umsatzsteuer 8.1%', 0.081, 'MWST $0', '2200'), ('V26', 'Umsatzsteuer 2.6%', 0.026, 'MWST $0', '2200'),
  ('VS81', 'Vorsteuer 8.1%', 0.081, 'Vorsteuer $0', '1170');
 
@@ -53,11 +53,15 @@ INSERT INTO BankverbindungDebi (pkID, bankverbindungID, kontoNummerIBAN) VALUES 
 INSERT INTO BankverbindungKredi (pkID, bankverbindungID, kontoNummerIBAN) VALUES (2001, 'STANDARD', 'CH5604835012345678009');
 
 INSERT INTO OffenerPostenDebitor (m_OpId, m_PkKey, m_ZbId, m_OpDatum, m_FibuDate, m_BuchText, m_Betrag, m_Saldo) VALUES
+ ('R-1000', 1001, '1', '2026-01-05', '2026-01-05', 'Rechnung R-1000', 324.35, 0),
  ('R-1001', 1001, '1', '2026-01-10', '2026-01-10', 'Rechnung R-1001', 1081.00, 1081.00),
  ('R-1002', 1002, '2', '2026-02-01', '2026-02-01', 'Rechnung R-1002', 540.50, 540.50),
  ('R-1003', 1003, '1', '2026-02-15', '2026-02-15', 'Rechnung R-1003', 205.20, 205.20);
 INSERT INTO OffenerPostenKreditor (m_OpId, m_PkKey, m_ZbId, m_OpDatum, m_FibuDate, m_BuchText, m_Betrag, m_Saldo) VALUES
  ('E-2001', 2001, '1', '2026-01-20', '2026-01-20', 'Rechnung E-2001', 540.50, 540.50);
+UPDATE OffenerPostenDebitor SET m_Soll = m_Betrag, m_NSoll = 1, m_Haben = m_Betrag, m_NHaben = 1, m_Faellig = '2026-02-04' WHERE m_OpId = 'R-1000';
+UPDATE OffenerPostenDebitor SET m_BankId = 'BANK1';
+UPDATE OffenerPostenKreditor SET m_BankId = 'BANK1';
 -- Due dates spread over the buckets of 31.12.2026 (not due, 1-30, 31-60, over 90 days overdue), dunning levels 0 to 3.
 UPDATE OffenerPostenDebitor SET m_Soll = m_Betrag, m_NSoll = 1, m_Faellig = '2027-01-09', m_MtId = 0 WHERE m_OpId = 'R-1001';
 UPDATE OffenerPostenDebitor SET m_Soll = m_Betrag, m_NSoll = 1, m_Faellig = '2026-12-15', m_MtId = 1 WHERE m_OpId = 'R-1002';
@@ -66,22 +70,31 @@ UPDATE OffenerPostenKreditor SET m_IsKredi = 1, m_Haben = m_Betrag, m_NHaben = 1
 INSERT INTO ZahlungslaufKredi (m_LaufNr, m_Datum, m_Valuta, m_CurId, m_Info) VALUES (1, '2026-12-20', '2026-12-22', 'CHF', 'Zahlungslauf Dezember');
 INSERT INTO ZahlungslaufEintragKredi (m_LaufNr, m_OpId) VALUES (1, 'E-2001');
 
-INSERT INTO Buchung (beleg, [index], [date], konto, fhaben, origin, m_BuchText, amount, tax, taxid, m_IsOp, firstBOP, OpId, PkKey, m_KstId) VALUES
- (1, 1, '2026-01-10', '1100', 0, 1, 'Rechnung R-1001', 1081.00, 0, '', 1, 1, 'R-1001', 1001, ''),
- (1, 2, '2026-01-10', '3200', 1, 1, 'Rechnung R-1001', 1000.00, 81.00, 'V81', 0, 0, '', 0, 'K100'),
- (1, 3, '2026-01-10', '2200', 1, 1, 'Rechnung R-1001', 81.00, 0, '', 0, 0, '', 0, ''),
- (2, 1, '2026-02-01', '1100', 0, 1, 'Rechnung R-1002', 540.50, 0, '', 1, 1, 'R-1002', 1002, ''),
- (2, 2, '2026-02-01', '3200', 1, 1, 'Rechnung R-1002', 500.00, 40.50, 'V81', 0, 0, '', 0, 'K100'),
- (2, 3, '2026-02-01', '2200', 1, 1, 'Rechnung R-1002', 40.50, 0, '', 0, 0, '', 0, ''),
- (3, 1, '2026-02-15', '1100', 0, 1, 'Rechnung R-1003', 205.20, 0, '', 1, 1, 'R-1003', 1003, ''),
- (3, 2, '2026-02-15', '3400', 1, 1, 'Rechnung R-1003', 200.00, 5.20, 'V26', 0, 0, '', 0, ''),
- (3, 3, '2026-02-15', '2200', 1, 1, 'Rechnung R-1003', 5.20, 0, '', 0, 0, '', 0, ''),
- (4, 1, '2026-01-20', '4200', 0, 2, 'Rechnung E-2001', 500.00, 40.50, 'VS81', 0, 0, '', 0, ''),
- (4, 2, '2026-01-20', '1170', 0, 2, 'Rechnung E-2001', 40.50, 0, '', 0, 0, '', 0, ''),
- (4, 3, '2026-01-20', '2000', 1, 2, 'Rechnung E-2001', 540.50, 0, '', 1, 1, 'E-2001', 2001, ''),
- (5, 1, '2026-01-31', '6000', 0, 0, 'Miete Januar', 1500.00, 0, '', 0, 0, '', 0, 'K200'),
- (5, 2, '2026-01-31', '1020', 1, 0, 'Miete Januar', 1500.00, 0, '', 0, 0, '', 0, '');
-INSERT INTO BelegNummernkreis (m_NkId, m_Descr, m_LetzteNr) VALUES (1, 'Belege', 5);
+INSERT INTO Buchung (beleg, [index], [date], konto, fhaben, origin, m_BuchText, amount, tax, taxid, m_IsOp, firstBOP, OpId, PkKey, m_KstId, kstidx) VALUES
+ (1, 1, '2026-01-10', '1100', 0, 1, 'Rechnung R-1001', 1081.00, 0, '', 1, 1, 'R-1001', 1001, '', 0),
+ (1, 2, '2026-01-10', '3200', 1, 1, 'Rechnung R-1001', 1000.00, 81.00, 'V81', 0, 0, '', 0, 'K100', 4),
+ (1, 3, '2026-01-10', '2200', 1, 1, 'Rechnung R-1001', 81.00, 0, '', 0, 0, '', 0, '', 0),
+ (1, 4, '2026-01-10', 'K100', 1, 1, 'Rechnung R-1001', 1000.00, 0, '', 0, 0, '', 0, 'K100', 0),
+ (2, 1, '2026-02-01', '1100', 0, 1, 'Rechnung R-1002', 540.50, 0, '', 1, 1, 'R-1002', 1002, '', 0),
+ (2, 2, '2026-02-01', '3200', 1, 1, 'Rechnung R-1002', 500.00, 40.50, 'V81', 0, 0, '', 0, 'K100', 4),
+ (2, 3, '2026-02-01', '2200', 1, 1, 'Rechnung R-1002', 40.50, 0, '', 0, 0, '', 0, '', 0),
+ (2, 4, '2026-02-01', 'K100', 1, 1, 'Rechnung R-1002', 500.00, 0, '', 0, 0, '', 0, 'K100', 0),
+ (3, 1, '2026-02-15', '1100', 0, 1, 'Rechnung R-1003', 205.20, 0, '', 1, 1, 'R-1003', 1003, '', 0),
+ (3, 2, '2026-02-15', '3400', 1, 1, 'Rechnung R-1003', 200.00, 5.20, 'V26', 0, 0, '', 0, '', 0),
+ (3, 3, '2026-02-15', '2200', 1, 1, 'Rechnung R-1003', 5.20, 0, '', 0, 0, '', 0, '', 0),
+ (4, 1, '2026-01-20', '4200', 0, 2, 'Rechnung E-2001', 500.00, 40.50, 'VS81', 0, 0, '', 0, '', 0),
+ (4, 2, '2026-01-20', '1170', 0, 2, 'Rechnung E-2001', 40.50, 0, '', 0, 0, '', 0, '', 0),
+ (4, 3, '2026-01-20', '2000', 1, 2, 'Rechnung E-2001', 540.50, 0, '', 1, 1, 'E-2001', 2001, '', 0),
+ (5, 1, '2026-01-31', '6000', 0, 0, 'Miete Januar', 1500.00, 0, '', 0, 0, '', 0, 'K200', 3),
+ (5, 2, '2026-01-31', '1020', 1, 0, 'Miete Januar', 1500.00, 0, '', 0, 0, '', 0, '', 0),
+ (5, 3, '2026-01-31', 'K200', 0, 0, 'Miete Januar', 1500.00, 0, '', 0, 0, '', 0, 'K200', 0),
+ (6, 1, '2026-01-05', '1100', 0, 1, 'Rechnung R-1000', 324.35, 0, '', 1, 1, 'R-1000', 1001, '', 0),
+ (6, 2, '2026-01-05', '3200', 1, 1, 'Rechnung R-1000', 300.00, 24.35, 'V81', 0, 0, '', 0, '', 0),
+ (6, 3, '2026-01-05', '2200', 1, 1, 'Rechnung R-1000', 24.35, 0, '', 0, 0, '', 0, '', 0),
+ (7, 1, '2026-01-25', '1100', 1, 1, 'Zahlung R-1000', 324.35, 0, '', 1, 0, 'R-1000', 1001, '', 0),
+ (7, 2, '2026-01-25', '1020', 0, 1, 'Zahlung R-1000', 324.35, 0, '', 0, 0, '', 0, '', 0);
+UPDATE Buchung SET m_JourNr = beleg;
+INSERT INTO BelegNummernkreis (m_NkId, m_Descr, m_LetzteNr) VALUES (1, 'Belege', 7);
 
 INSERT INTO Budget (m_BudgetId, m_Descr) VALUES (0, 'Hauptbudget'), (1, 'Budget 2026'), (2, 'Budget 2026 Zusatz');
 INSERT INTO BudgetEintrag (m_BudgetId, m_KtoId, m_KstId, m_M01, m_M02, m_M03, m_M04, m_M05, m_M06, m_M07, m_M08, m_M09, m_M10, m_M11, m_M12) VALUES
@@ -95,9 +108,9 @@ INSERT INTO BudgetEintrag (m_BudgetId, m_KtoId, m_KstId, m_M01, m_M02, m_M03, m_
 INSERT INTO BudgetFormel (m_FormelId, m_Descr, m_Formel) VALUES (1, 'Halbes Budget plus Zusatz', 'bud01 * 0.5 + bud02');
 
 INSERT INTO InterneBank (m_BankId, m_Descr, m_KtoId, m_Kreditlimite) VALUES ('BANK1', 'Hausbank', '1020', 10000);
-INSERT INTO Dauerauftrag (m_AuftragsNr, m_Text, m_BankId, m_Empfaenger, m_Betrag, m_DatumStart, m_DatumEnd, m_Periode, m_Tage) VALUES
- (1, 'Miete', 'BANK1', 'Immobilien AG', 2500, '2026-01-01', '2027-12-31', 2, 0),
- (2, 'Versicherung', 'BANK1', 'Versicherung AG', 1200, '2026-01-01', '2027-12-31', 0, 90);
+INSERT INTO Dauerauftrag (m_AuftragsNr, m_Text, m_BankId, m_Empfaenger, m_Betrag, m_DatumStart, m_DatumEnd, m_Periode, m_Tage, m_Buecher) VALUES
+ (1, 'Miete', 'BANK1', 'Vermieter AG', 1500.00, '2026-01-31', '1970-01-01', 0, 0, 2),
+ (2, 'Versicherung', 'BANK1', 'Versicherung AG', 1200.00, '2026-03-01', '2027-12-31', 4, 90, 2);
 INSERT INTO Kontoauszug (m_KaId, m_BankId, m_Datum) VALUES ('KA-2026-03', 'BANK1', '2026-03-10');
 INSERT INTO KontoauszugPosition (m_PosId, m_KaId, m_Buchungsdatum, m_Text) VALUES
  ('P1', 'KA-2026-03', '2026-03-05', 'Gutschrift Muster AG'), ('P2', 'KA-2026-03', '2026-02-08', 'Gutschrift Beispiel GmbH'),

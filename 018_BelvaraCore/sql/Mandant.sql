@@ -18,7 +18,7 @@ CREATE TABLE Kontenplan (m_KplId int NOT NULL, m_Pos int NOT NULL, m_Stufe int N
   PRIMARY KEY (m_KplId, m_Pos));
 
 DROP TABLE IF EXISTS Steuersatz;
-CREATE TABLE Steuersatz (m_TaxId nvarchar(10) NOT NULL PRIMARY KEY, m_Descr nvarchar(60) NOT NULL DEFAULT (''), m_Rate decimal(9,6) NOT NULL,
+CREATE TABLE Steuersatz (m_Id nvarchar(10) NOT NULL PRIMARY KEY, m_Descr nvarchar(60) NOT NULL DEFAULT (''), m_Rate decimal(9,6) NOT NULL,
   m_PauschalRate decimal(9,6) NOT NULL DEFAULT (0), m_Quote decimal(9,6) NOT NULL DEFAULT (0), m_HatQuote bit NOT NULL DEFAULT (0),
   m_IstNetto bit NOT NULL DEFAULT (0), m_BuchText nvarchar(100) NOT NULL DEFAULT (''), m_KtoId nvarchar(20) NOT NULL DEFAULT (''));
 
@@ -29,7 +29,7 @@ CREATE TABLE Buchung (RecordId int IDENTITY(1,1) PRIMARY KEY, beleg int NOT NULL
   amount decimal(19,2) NOT NULL, tax decimal(19,2) NOT NULL DEFAULT (0), fwamount decimal(19,2) NOT NULL DEFAULT (0),
   taxid nvarchar(10) NOT NULL DEFAULT (''), m_MwstFix int NOT NULL DEFAULT (0), m_MwstAkonto bit NOT NULL DEFAULT (0),
   m_IsOp bit NOT NULL DEFAULT (0), firstBOP bit NOT NULL DEFAULT (0), OpId nvarchar(20) NOT NULL DEFAULT (''),
-  PkKey int NOT NULL DEFAULT (0), m_KstId nvarchar(20) NOT NULL DEFAULT (''));
+  PkKey int NOT NULL DEFAULT (0), m_KstId nvarchar(20) NOT NULL DEFAULT (''), kstidx int NOT NULL DEFAULT (0), m_JourNr int NOT NULL DEFAULT (0));
 CREATE INDEX IX_Buchung_Beleg ON Buchung (beleg, [index]);
 
 DROP TABLE IF EXISTS BelegNummernkreis;
@@ -72,7 +72,8 @@ CREATE TABLE OffenerPostenDebitor (RecordId int IDENTITY(1,1) PRIMARY KEY, m_OpI
   m_SollFW decimal(19,2) NOT NULL DEFAULT (0), m_Haben decimal(19,2) NOT NULL DEFAULT (0), m_HabenFW decimal(19,2) NOT NULL DEFAULT (0),
   m_LaufNr int NOT NULL DEFAULT (0), m_LzBetrag decimal(19,2) NOT NULL DEFAULT (0), m_LzSkonto decimal(19,2) NOT NULL DEFAULT (0),
   m_GFNum int NOT NULL DEFAULT (0), m_MtId int NOT NULL DEFAULT (0), m_KontNr nvarchar(20) NOT NULL DEFAULT (''),
-  m_Zahlungsgrund_4 nvarchar(60) NOT NULL DEFAULT (''), m_Faellig datetime NULL, m_TaxId nvarchar(10) NOT NULL DEFAULT (''));
+  m_Zahlungsgrund_4 nvarchar(60) NOT NULL DEFAULT (''), m_Faellig datetime NULL, m_TaxId nvarchar(10) NOT NULL DEFAULT (''),
+  m_BankId nvarchar(10) NOT NULL DEFAULT (''));
 
 DROP TABLE IF EXISTS OffenerPostenKreditor;
 CREATE TABLE OffenerPostenKreditor (RecordId int IDENTITY(1,1) PRIMARY KEY, m_OpId nvarchar(20) NOT NULL, m_PkKey int NOT NULL,
@@ -84,7 +85,8 @@ CREATE TABLE OffenerPostenKreditor (RecordId int IDENTITY(1,1) PRIMARY KEY, m_Op
   m_SollFW decimal(19,2) NOT NULL DEFAULT (0), m_Haben decimal(19,2) NOT NULL DEFAULT (0), m_HabenFW decimal(19,2) NOT NULL DEFAULT (0),
   m_LaufNr int NOT NULL DEFAULT (0), m_LzBetrag decimal(19,2) NOT NULL DEFAULT (0), m_LzSkonto decimal(19,2) NOT NULL DEFAULT (0),
   m_GFNum int NOT NULL DEFAULT (0), m_MtId int NOT NULL DEFAULT (0), m_KontNr nvarchar(20) NOT NULL DEFAULT (''),
-  m_Zahlungsgrund_4 nvarchar(60) NOT NULL DEFAULT (''), m_Faellig datetime NULL, m_TaxId nvarchar(10) NOT NULL DEFAULT (''));
+  m_Zahlungsgrund_4 nvarchar(60) NOT NULL DEFAULT (''), m_Faellig datetime NULL, m_TaxId nvarchar(10) NOT NULL DEFAULT (''),
+  m_BankId nvarchar(10) NOT NULL DEFAULT (''));
 
 DROP TABLE IF EXISTS BankverbindungDebi;
 CREATE TABLE BankverbindungDebi (RecordId int IDENTITY(1,1) PRIMARY KEY, pkID int NOT NULL, bankverbindungID varchar(13) NOT NULL,

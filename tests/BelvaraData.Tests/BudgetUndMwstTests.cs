@@ -62,11 +62,11 @@ namespace BelvaraData.Tests
         public void Vat_PerTaxRate_BookedAndRecalculated_AlsoForOneMonth()
         {
             var resultate = new MwstRechner(fixture.Mandant, new Filter()).BerechneMehrwertsteuer();
-            Assert.Equal(new[] { "V26 200.00 5.20 5.20", "V81 1500.00 121.50 121.50", "VS81 500.00 40.50 40.50" },
+            Assert.Equal(new[] { "V26 200.00 5.20 5.20", "V81 1800.00 145.85 145.80", "VS81 500.00 40.50 40.50" },
                 resultate.Values.OrderBy(r => r.SteuersatzID).Select(r => string.Format("{0} {1:0.00} {2:0.00} {3:0.00}", r.SteuersatzID, r.NettoBetragLeitwaehrung, r.SteuerBetragLeitwaehrung, r.SteuerBetragLeitwaehrungBerechnetEmwst)));
 
             var januar = new MwstRechner(fixture.Mandant, new Filter()) { BuchungsDatumFilter = new DateRange(new DateTime(2026, 1, 1), new DateTime(2026, 1, 31)) };
-            Assert.Equal(new[] { "V81 1000.00", "VS81 500.00" },
+            Assert.Equal(new[] { "V81 1300.00", "VS81 500.00" },
                 januar.BerechneMehrwertsteuer().Values.OrderBy(r => r.SteuersatzID).Select(r => string.Format("{0} {1:0.00}", r.SteuersatzID, r.NettoBetragLeitwaehrung)));
         }
     }

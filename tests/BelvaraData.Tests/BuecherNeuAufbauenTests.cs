@@ -20,7 +20,7 @@ namespace BelvaraData.Tests
                 .Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)).ToList();
             Assert.Equal(new[]
             {
-                "1001|Muster AG|1|1|1081.00|1081.00|0.00|Hans Muster|044 123 45 67",
+                "1001|Muster AG|2|2|1405.35|1405.35|0.00|Hans Muster|044 123 45 67",
                 "1002|Beispiel GmbH|1|1|540.50|540.50|0.00||",
                 "1003|Kunde Drei|1|1|205.20|205.20|0.00||",
             }, debitoren);

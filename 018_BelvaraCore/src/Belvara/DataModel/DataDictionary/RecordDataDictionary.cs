@@ -29,7 +29,7 @@ namespace Belvara.DataModel.DataDictionary
         {
             "m_OpId", "m_PkKey", "m_ZbId", "m_OpDatum", "m_FibuDate", "m_BuchText", "m_Betrag", "m_BetragFW", "m_Saldo", "m_SaldoFW", "m_CurId", "m_OpType",
             "m_IsKredi", "m_IsFW", "m_NSoll", "m_NHaben", "m_Vortrag", "m_VortragFW", "m_Soll", "m_SollFW", "m_Haben", "m_HabenFW", "m_LaufNr",
-            "m_LzBetrag", "m_LzSkonto", "m_GFNum", "m_MtId", "m_KontNr", "m_Zahlungsgrund_4", "m_Faellig", "m_TaxId",
+            "m_LzBetrag", "m_LzSkonto", "m_GFNum", "m_MtId", "m_KontNr", "m_Zahlungsgrund_4", "m_Faellig", "m_TaxId", "m_BankId",
         };
 
         private static readonly string[] Monatswerte = { "m_M01", "m_M02", "m_M03", "m_M04", "m_M05", "m_M06", "m_M07", "m_M08", "m_M09", "m_M10", "m_M11", "m_M12" };
@@ -46,8 +46,8 @@ namespace Belvara.DataModel.DataDictionary
                 { "m_lngID", "m_lngBelegID", "m_lngContractRightsID", "stampdate", "stampid", "Revision", "RevisionTimestamp", "RevisionInfoID" } },
             { DbTableType.Konto, new[] { "m_KtoId", "m_Descr", "m_KtoTyp", "m_CurId", "m_TaxId", "m_Vortrag", "m_VortragFW", "m_SaldoVJ", "m_DescrFW", "m_Secret", "m_Raffen" } },
             { DbTableType.Buchung, new[] { "beleg", "index", "m_BelegGruppe", "date", "konto", "fhaben", "buchtype", "origin", "_origin", "m_BuchText",
-                "amount", "tax", "fwamount", "taxid", "m_MwstFix", "m_MwstAkonto", "m_IsOp", "firstBOP", "OpId", "PkKey", "m_KstId" } },
-            { DbTableType.Steuersatz, new[] { "m_TaxId", "m_Descr", "m_Rate", "m_PauschalRate", "m_Quote", "m_HatQuote", "m_IstNetto", "m_BuchText", "m_KtoId" } },
+                "amount", "tax", "fwamount", "taxid", "m_MwstFix", "m_MwstAkonto", "m_IsOp", "firstBOP", "OpId", "PkKey", "m_KstId", "kstidx", "m_JourNr" } },
+            { DbTableType.Steuersatz, new[] { "m_Id", "m_Descr", "m_Rate", "m_PauschalRate", "m_Quote", "m_HatQuote", "m_IstNetto", "m_BuchText", "m_KtoId" } },
             { DbTableType.Einstellung, new[] { "m_Section", "m_Key", "m_Value" } },
             { DbTableType.Budget, new[] { "m_BudgetId", "m_Descr" } },
             { DbTableType.BudgetEintrag, Concat(new[] { "m_BudgetId", "m_KtoId", "m_KstId" }, Monatswerte) },

@@ -113,11 +113,11 @@ namespace Belvara.DAL.Database.Finder
         {
             var steuersaetze = new Steuersaetze();
             var kontoFinder = new SqlKontoFinder(DbAccess);
-            foreach (DataRow row in Fill("select * from " + Table(DbTableType.Steuersatz) + " order by m_TaxId").Rows)
+            foreach (DataRow row in Fill("select * from " + Table(DbTableType.Steuersatz) + " order by m_Id").Rows)
             {
                 steuersaetze.Add(new Steuersatz
                 {
-                    SteuersatzID = Text(row, "m_TaxId"),
+                    SteuersatzID = Text(row, "m_Id"),
                     SteuersatzFaktor = (decimal)row["m_Rate"],
                     PauschalSteuersatzFaktor = (decimal)row["m_PauschalRate"],
                     QuoteFaktor = (decimal)row["m_Quote"],

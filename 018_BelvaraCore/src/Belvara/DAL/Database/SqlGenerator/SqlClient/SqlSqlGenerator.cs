@@ -52,6 +52,7 @@ namespace Belvara.DAL.Database.SqlGenerator.SqlClient
             { FilterBuchungCriteriaID.SteuersatzID, "taxid" },
             { FilterBuchungCriteriaID.MwstAkonto, "m_MwstAkonto" },
             { FilterBuchungCriteriaID.MwstFixierung, "m_MwstFix" },
+            { FilterBuchungCriteriaID.JournalNummer, "m_JourNr" },
         };
 
         /// <summary>
