@@ -29,6 +29,7 @@ INSERT INTO Steuersatz (m_Id, m_Descr, m_Rate, m_BuchText, m_KtoId) VALUES
  ('V81', 'Umsatzsteuer 8.1%', 0.081, 'MWST $0', '2200'), ('V26', 'Umsatzsteuer 2.6%', 0.026, 'MWST $0', '2200'),
  ('VS81', 'Vorsteuer 8.1%', 0.081, 'Vorsteuer $0', '1170');
 
+INSERT INTO Allgemein ([id], konto) VALUES ('CHF', '1020');
 INSERT INTO Waehrungskurs (m_CurId, m_Datum, m_Kurs) VALUES
  ('EUR', '2026-01-01', 0.95), ('EUR', '2026-03-01', 0.94), ('USD', '2026-01-01', 0.88);
 

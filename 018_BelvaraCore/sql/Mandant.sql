@@ -167,3 +167,7 @@ DROP TABLE IF EXISTS Dauerauftrag;
 CREATE TABLE Dauerauftrag (m_AuftragsNr int NOT NULL PRIMARY KEY, m_Text nvarchar(60) NOT NULL DEFAULT (''), m_BankId nvarchar(10) NOT NULL DEFAULT (''),
   m_Empfaenger nvarchar(60) NOT NULL DEFAULT (''), m_Betrag decimal(19,2) NOT NULL, m_DatumStart datetime NOT NULL, m_DatumEnd datetime NOT NULL,
   m_Periode int NOT NULL DEFAULT (0), m_Tage int NOT NULL DEFAULT (0), m_Buecher int NOT NULL DEFAULT (1));
+
+-- General values by ID: a currency's account (id = currency code, konto = account).
+DROP TABLE IF EXISTS Allgemein;
+CREATE TABLE Allgemein ([id] nvarchar(20) NOT NULL PRIMARY KEY, konto nvarchar(20) NOT NULL DEFAULT (''));

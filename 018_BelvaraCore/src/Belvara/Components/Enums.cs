@@ -34,6 +34,8 @@ namespace Belvara.Components
         ZahlungslaufKredi,
         Kontenplan,
         Dauerauftrag,
+        /// <summary>General values by ID, e.g. a currency's account.</summary>
+        Allgemein,
     }
 
     /// <summary>Database systems the DAL can work with.</summary>

@@ -69,6 +69,7 @@ namespace Belvara.DataModel.DataDictionary
             { DbTableType.ZahlungslaufEintragDebi, new[] { "m_LaufNr", "m_OpId" } },
             { DbTableType.ZahlungslaufEintragKredi, new[] { "m_LaufNr", "m_OpId" } },
             { DbTableType.Dauerauftrag, new[] { "m_AuftragsNr", "m_Text", "m_BankId", "m_Empfaenger", "m_Betrag", "m_DatumStart", "m_DatumEnd", "m_Periode", "m_Tage", "m_Buecher" } },
+            { DbTableType.Allgemein, new[] { "id", "konto" } },
         };
 
         public RecordDataDictionary(IDbTableProperties tableProperties)
