@@ -187,7 +187,7 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                 // not synchronized, so concurrent first calls may each create one.
                 if (OffenerPosten.dbColumnProviderDebi == null)
                 {
-                    dbColumnProviderDebi = new DbColumnProvider(DbTableType.PersonenkontoDebitor, columnList);
+                    dbColumnProviderDebi = new DbColumnProvider(DbTableType.OffenerPostenDebitor, columnList);
                 }
 
                 return dbColumnProviderDebi;
@@ -200,7 +200,7 @@ namespace Belvara.Addin.Reporting.Query.OPListe
             {
                 if (OffenerPosten.dbColumnProviderKredi == null)
                 {
-                    dbColumnProviderKredi = new DbColumnProvider(DbTableType.PersonenkontoKreditor, columnList);
+                    dbColumnProviderKredi = new DbColumnProvider(DbTableType.OffenerPostenKreditor, columnList);
                 }
 
                 return dbColumnProviderKredi;

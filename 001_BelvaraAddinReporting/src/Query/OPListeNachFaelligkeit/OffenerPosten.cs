@@ -31,7 +31,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
             "m_LzSkonto",
             "m_GFNum",
             "m_OpType",
-            "m_Taxid",
+            "m_TaxId",
             "m_Faellig",
             "m_ZbId",
             "m_FibuDate"
@@ -85,7 +85,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
 
         // "m_OpType" -> Wird von den Basisklassen ausgewertet
 
-        // "m_Taxid" -> Wird von den Basisklassen ausgewertet
+        // "m_TaxId" -> Wird von den Basisklassen ausgewertet
         
         // "m_Faellig" -> Wird von den Basisklassen ausgewertet
 

@@ -27,7 +27,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                                                            "m_Betrag", "m_BetragFW", "m_Vortrag", "m_VortragFW",
                                                            "m_Soll", "m_SollFW", "m_Haben", "m_HabenFW",
                                                            "m_LaufNr", "m_LzBetrag", "m_LzSkonto", "m_GFNum",
-                                                           "m_OpType", "m_Taxid", "m_ZbId", "m_Faellig", "m_FibuDate"};
+                                                           "m_OpType", "m_TaxId", "m_ZbId", "m_Faellig", "m_FibuDate"};
 
         /// <summary>
         /// Built lazily on first access and then reused for every instance; the lazy check is not
