@@ -610,7 +610,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
               );
             break;
           case QueryType.Fremdwaehrungsdaten:
-            string tableNameAllgemein = sqlGenerator.TableName(new DbTableProperties(DbTableType.Waehrungskurs));
+            string tableNameAllgemein = sqlGenerator.TableName(new DbTableProperties(DbTableType.Allgemein));
             string whereClauseAllgemein = string.Empty;
 
             // With no id, every row with a non-empty id is selected.
