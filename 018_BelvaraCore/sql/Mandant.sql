@@ -44,22 +44,22 @@ DROP TABLE IF EXISTS PersonenkontoDebitor;
 CREATE TABLE PersonenkontoDebitor (m_PkKey int NOT NULL PRIMARY KEY, m_AdrId nvarchar(20) NOT NULL DEFAULT (''), m_SortId2 nvarchar(30) NOT NULL DEFAULT (''),
   m_Bezeichnung2 nvarchar(60) NOT NULL DEFAULT (''), m_DescrObsolet nvarchar(60) NOT NULL DEFAULT (''), m_Kontaktperson nvarchar(60) NOT NULL DEFAULT (''),
   m_TelKontakt nvarchar(30) NOT NULL DEFAULT (''), m_KtoId nvarchar(20) NOT NULL, m_ZbId nvarchar(10) NOT NULL DEFAULT (''), m_CurId nvarchar(3) NOT NULL DEFAULT (''),
-  m_IsFW bit NOT NULL DEFAULT (0), m_AnzOp int NOT NULL DEFAULT (0), m_NSoll int NOT NULL DEFAULT (0), m_NHaben int NOT NULL DEFAULT (0),
+  m_IsFW int NOT NULL DEFAULT (0), m_AnzOp int NOT NULL DEFAULT (0), m_NSoll int NOT NULL DEFAULT (0), m_NHaben int NOT NULL DEFAULT (0),
   m_Umsatz decimal(19,2) NOT NULL DEFAULT (0), m_Soll decimal(19,2) NOT NULL DEFAULT (0), m_Haben decimal(19,2) NOT NULL DEFAULT (0),
   m_SollFW decimal(19,2) NOT NULL DEFAULT (0), m_HabenFW decimal(19,2) NOT NULL DEFAULT (0), m_Vortrag decimal(19,2) NOT NULL DEFAULT (0),
-  m_VortragFW decimal(19,2) NOT NULL DEFAULT (0), m_Timestamp datetime NULL, m_MahnLock bit NOT NULL DEFAULT (0),
-  m_MahnGebuehrLock bit NOT NULL DEFAULT (0), single bit NOT NULL DEFAULT (0), m_Umsatz1 decimal(19,2) NOT NULL DEFAULT (0),
+  m_VortragFW decimal(19,2) NOT NULL DEFAULT (0), m_Timestamp datetime NULL, m_MahnLock int NOT NULL DEFAULT (0),
+  m_MahnGebuehrLock int NOT NULL DEFAULT (0), single int NOT NULL DEFAULT (0), m_Umsatz1 decimal(19,2) NOT NULL DEFAULT (0),
   m_Umsatz2 decimal(19,2) NOT NULL DEFAULT (0), m_Code2 nvarchar(20) NOT NULL DEFAULT (''));
 
 DROP TABLE IF EXISTS PersonenkontoKreditor;
 CREATE TABLE PersonenkontoKreditor (m_PkKey int NOT NULL PRIMARY KEY, m_AdrId nvarchar(20) NOT NULL DEFAULT (''), m_SortId2 nvarchar(30) NOT NULL DEFAULT (''),
   m_Bezeichnung2 nvarchar(60) NOT NULL DEFAULT (''), m_DescrObsolet nvarchar(60) NOT NULL DEFAULT (''), m_Kontaktperson nvarchar(60) NOT NULL DEFAULT (''),
   m_TelKontakt nvarchar(30) NOT NULL DEFAULT (''), m_KtoId nvarchar(20) NOT NULL, m_ZbId nvarchar(10) NOT NULL DEFAULT (''), m_CurId nvarchar(3) NOT NULL DEFAULT (''),
-  m_IsFW bit NOT NULL DEFAULT (0), m_AnzOp int NOT NULL DEFAULT (0), m_NSoll int NOT NULL DEFAULT (0), m_NHaben int NOT NULL DEFAULT (0),
+  m_IsFW int NOT NULL DEFAULT (0), m_AnzOp int NOT NULL DEFAULT (0), m_NSoll int NOT NULL DEFAULT (0), m_NHaben int NOT NULL DEFAULT (0),
   m_Umsatz decimal(19,2) NOT NULL DEFAULT (0), m_Soll decimal(19,2) NOT NULL DEFAULT (0), m_Haben decimal(19,2) NOT NULL DEFAULT (0),
   m_SollFW decimal(19,2) NOT NULL DEFAULT (0), m_HabenFW decimal(19,2) NOT NULL DEFAULT (0), m_Vortrag decimal(19,2) NOT NULL DEFAULT (0),
-  m_VortragFW decimal(19,2) NOT NULL DEFAULT (0), m_Timestamp datetime NULL, m_MahnLock bit NOT NULL DEFAULT (0),
-  m_MahnGebuehrLock bit NOT NULL DEFAULT (0), single bit NOT NULL DEFAULT (0), m_Umsatz1 decimal(19,2) NOT NULL DEFAULT (0),
+  m_VortragFW decimal(19,2) NOT NULL DEFAULT (0), m_Timestamp datetime NULL, m_MahnLock int NOT NULL DEFAULT (0),
+  m_MahnGebuehrLock int NOT NULL DEFAULT (0), single int NOT NULL DEFAULT (0), m_Umsatz1 decimal(19,2) NOT NULL DEFAULT (0),
   m_Umsatz2 decimal(19,2) NOT NULL DEFAULT (0), m_Code2 nvarchar(20) NOT NULL DEFAULT (''));
 
 DROP TABLE IF EXISTS OffenerPostenDebitor;

@@ -78,9 +78,17 @@ namespace Belvara.DAL.Database.Finder
             return ToEinstellungen(Fill("select * from " + Table(DbTableType.Einstellung)));
         }
 
-        private static Einstellungen ToEinstellungen(DataTable table)
+        /// <summary>The stored settings; the business year is the mandate's fiscal year.</summary>
+        private Einstellungen ToEinstellungen(DataTable table)
         {
-            var einstellungen = new Einstellungen { Leitwaehrung = string.Empty, VorjahresMandantVerzeichnis = string.Empty };
+            int jahr = DbAccess.MandateConfiguration.MandateFiscalYear;
+            var einstellungen = new Einstellungen
+            {
+                Leitwaehrung = string.Empty,
+                VorjahresMandantVerzeichnis = string.Empty,
+                GeschaeftsjahrVonDatumUTC = new DateTime(jahr, 1, 1, 0, 0, 0, DateTimeKind.Local).ToUniversalTime(),
+                GeschaeftsjahrBisDatumUTC = new DateTime(jahr, 12, 31, 0, 0, 0, DateTimeKind.Local).ToUniversalTime(),
+            };
             foreach (DataRow row in table.Rows)
             {
                 string section = Text(row, "m_Section"), key = Text(row, "m_Key"), wert = Text(row, "m_Value");
@@ -264,7 +272,7 @@ namespace Belvara.DAL.Database.Finder
                 pk.KontoIsHaben = !(row["m_KtoTyp"] is DBNull) && new Konto { KontoTyp = (KontoTyp)(int)row["m_KtoTyp"] }.IstHabenKonto;
                 pk.ZahlungsbedingungID = IdAusText(Text(row, "m_ZbId"));
                 pk.HasCurrency = Text(row, "m_CurId").Length > 0;
-                pk.IstFremdwaehrungsPK = (bool)row["m_IsFW"];
+                pk.IstFremdwaehrungsPK = Convert.ToBoolean(row["m_IsFW"]);
                 pk.AnzahlOffenePosten = Convert.ToInt16(row["m_AnzOp"]);
                 pk.AnzahlSollBuchungen = Convert.ToInt16(row["m_NSoll"]);
                 pk.AnzahlHabenBuchungen = Convert.ToInt16(row["m_NHaben"]);

@@ -52,7 +52,7 @@ namespace Belvara.DAL.Database.Writer
                     + " m_Umsatz = @Umsatz, m_Soll = @Soll, m_Haben = @Haben, m_SollFW = @SollFW, m_HabenFW = @HabenFW, m_Vortrag = @Vortrag,"
                     + " m_VortragFW = @VortragFW, m_Timestamp = @Timestamp where m_PkKey = @PkKey",
                     "@AdrId", pk.AdresseID, "@Kurzname", pk.Kurzname, "@Descr", pk.Bezeichnung, "@Kontaktperson", pk.Kontaktperson,
-                    "@TelKontakt", pk.TelefonKontaktperson, "@IsFW", pk.IstFremdwaehrungsPK, "@AnzOp", (int)pk.AnzahlOffenePosten,
+                    "@TelKontakt", pk.TelefonKontaktperson, "@IsFW", pk.IstFremdwaehrungsPK ? 1 : 0, "@AnzOp", (int)pk.AnzahlOffenePosten,
                     "@NSoll", (int)pk.AnzahlSollBuchungen, "@NHaben", (int)pk.AnzahlHabenBuchungen, "@Umsatz", pk.UmsatzAktuellesJahrLeitwaehrung,
                     "@Soll", pk.TotalSollBuchungenLeitwaehrung, "@Haben", pk.TotalHabenBuchungenLeitwaehrung, "@SollFW", pk.TotalSollBuchungenFremdwaehrung,
                     "@HabenFW", pk.TotalHabenBuchungenFremdwaehrung, "@Vortrag", pk.SaldoVortragLeitwaehrung, "@VortragFW", pk.SaldoVortragFremdwaehrung,
