@@ -14,4 +14,6 @@ INSERT INTO Buchung (beleg, [index], [date], konto, fhaben, origin, m_BuchText, 
  (1, 3, '2025-11-15', '2200', 1, 1, 'Rechnung R-0901', 162.00, 0, '', 0, 0, '', 0),
  (2, 1, '2025-12-10', '1100', 1, 1, 'Zahlung R-0901', 2162.00, 0, '', 1, 0, 'R-0901', 1001),
  (2, 2, '2025-12-10', '1020', 0, 1, 'Zahlung R-0901', 2162.00, 0, '', 0, 0, '', 0);
+UPDATE Buchung SET gkonto = (SELECT TOP 1 g.konto FROM Buchung g WHERE g.beleg = Buchung.beleg AND g.fhaben <> Buchung.fhaben ORDER BY g.[index]);
+UPDATE Konto SET ktype = CASE m_KtoTyp WHEN 1 THEN 0 WHEN 2 THEN 1 WHEN 3 THEN 2 WHEN 4 THEN 3 ELSE 0 END;
 INSERT INTO BelegNummernkreis (m_NkId, m_Descr, m_LetzteNr) VALUES (1, 'Belege', 2);

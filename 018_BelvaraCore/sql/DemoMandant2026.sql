@@ -70,6 +70,9 @@ UPDATE OffenerPostenDebitor SET m_Soll = m_Betrag, m_NSoll = 1, m_Faellig = '202
 UPDATE OffenerPostenKreditor SET m_IsKredi = 1, m_Haben = m_Betrag, m_NHaben = 1, m_Faellig = '2026-09-01', m_MtId = 3, m_LaufNr = 1 WHERE m_OpId = 'E-2001';
 INSERT INTO ZahlungslaufKredi (m_LaufNr, m_Datum, m_Valuta, m_CurId, m_Info) VALUES (1, '2026-12-20', '2026-12-22', 'CHF', 'Zahlungslauf Dezember');
 INSERT INTO ZahlungslaufEintragKredi (m_LaufNr, m_OpId) VALUES (1, 'E-2001');
+INSERT INTO ZahlungslaufDebi (m_LaufNr, m_Datum, m_Valuta, m_CurId, m_Info) VALUES (2, '2026-12-28', '2026-12-30', 'CHF', 'Lastschrift Dezember');
+INSERT INTO ZahlungslaufEintragDebi (m_LaufNr, m_OpId) VALUES (2, 'R-1001');
+UPDATE OffenerPostenDebitor SET m_LaufNr = 2 WHERE m_OpId = 'R-1001';
 
 INSERT INTO Buchung (beleg, [index], [date], konto, fhaben, origin, m_BuchText, amount, tax, taxid, m_IsOp, firstBOP, OpId, PkKey, m_KstId, kstidx) VALUES
  (1, 1, '2026-01-10', '1100', 0, 1, 'Rechnung R-1001', 1081.00, 0, '', 1, 1, 'R-1001', 1001, '', 0),
@@ -95,6 +98,8 @@ INSERT INTO Buchung (beleg, [index], [date], konto, fhaben, origin, m_BuchText, 
  (7, 1, '2026-01-25', '1100', 1, 1, 'Zahlung R-1000', 324.35, 0, '', 1, 0, 'R-1000', 1001, '', 0),
  (7, 2, '2026-01-25', '1020', 0, 1, 'Zahlung R-1000', 324.35, 0, '', 0, 0, '', 0, '', 0);
 UPDATE Buchung SET m_JourNr = beleg;
+UPDATE Buchung SET gkonto = (SELECT TOP 1 g.konto FROM Buchung g WHERE g.beleg = Buchung.beleg AND g.fhaben <> Buchung.fhaben ORDER BY g.[index]);
+UPDATE Konto SET ktype = CASE m_KtoTyp WHEN 1 THEN 0 WHEN 2 THEN 1 WHEN 3 THEN 2 WHEN 4 THEN 3 ELSE 0 END;
 INSERT INTO BelegNummernkreis (m_NkId, m_Descr, m_LetzteNr) VALUES (1, 'Belege', 7);
 
 INSERT INTO Budget (m_BudgetId, m_Descr) VALUES (0, 'Hauptbudget'), (1, 'Budget 2026'), (2, 'Budget 2026 Zusatz');

@@ -9,7 +9,7 @@ DROP TABLE IF EXISTS Konto;
 CREATE TABLE Konto (m_KtoId nvarchar(20) NOT NULL PRIMARY KEY, m_Descr nvarchar(60) NOT NULL DEFAULT (''), m_KtoTyp int NOT NULL,
   m_CurId nvarchar(3) NOT NULL DEFAULT (''), m_TaxId nvarchar(10) NOT NULL DEFAULT (''), m_Vortrag decimal(19,2) NOT NULL DEFAULT (0),
   m_VortragFW decimal(19,2) NOT NULL DEFAULT (0), m_SaldoVJ decimal(19,2) NOT NULL DEFAULT (0), m_DescrFW nvarchar(60) NOT NULL DEFAULT (''),
-  m_Secret bit NOT NULL DEFAULT (0), m_Raffen bit NOT NULL DEFAULT (0));
+  m_Secret bit NOT NULL DEFAULT (0), m_Raffen bit NOT NULL DEFAULT (0), ktype int NOT NULL DEFAULT (0));
 
 -- The chart of accounts as a tree, rows in print order (m_Typ: KontenplanEintragTyp, m_Fixpunkt: FixpunktTyp).
 DROP TABLE IF EXISTS Kontenplan;
@@ -29,7 +29,7 @@ CREATE TABLE Buchung (RecordId int IDENTITY(1,1) PRIMARY KEY, beleg int NOT NULL
   amount decimal(19,2) NOT NULL, tax decimal(19,2) NOT NULL DEFAULT (0), fwamount decimal(19,2) NOT NULL DEFAULT (0),
   taxid nvarchar(10) NOT NULL DEFAULT (''), m_MwstFix int NOT NULL DEFAULT (0), m_MwstAkonto bit NOT NULL DEFAULT (0),
   m_IsOp bit NOT NULL DEFAULT (0), firstBOP bit NOT NULL DEFAULT (0), OpId nvarchar(20) NOT NULL DEFAULT (''),
-  PkKey int NOT NULL DEFAULT (0), m_KstId nvarchar(20) NOT NULL DEFAULT (''), kstidx int NOT NULL DEFAULT (0), m_JourNr int NOT NULL DEFAULT (0));
+  PkKey int NOT NULL DEFAULT (0), m_KstId nvarchar(20) NOT NULL DEFAULT (''), kstidx int NOT NULL DEFAULT (0), m_JourNr int NOT NULL DEFAULT (0), gkonto nvarchar(20) NOT NULL DEFAULT (''));
 CREATE INDEX IX_Buchung_Beleg ON Buchung (beleg, [index]);
 
 DROP TABLE IF EXISTS BelegNummernkreis;
@@ -49,7 +49,7 @@ CREATE TABLE PersonenkontoDebitor (m_PkKey int NOT NULL PRIMARY KEY, m_AdrId nva
   m_SollFW decimal(19,2) NOT NULL DEFAULT (0), m_HabenFW decimal(19,2) NOT NULL DEFAULT (0), m_Vortrag decimal(19,2) NOT NULL DEFAULT (0),
   m_VortragFW decimal(19,2) NOT NULL DEFAULT (0), m_Timestamp datetime NULL, m_MahnLock int NOT NULL DEFAULT (0),
   m_MahnGebuehrLock int NOT NULL DEFAULT (0), single int NOT NULL DEFAULT (0), m_Umsatz1 decimal(19,2) NOT NULL DEFAULT (0),
-  m_Umsatz2 decimal(19,2) NOT NULL DEFAULT (0), m_Code2 nvarchar(20) NOT NULL DEFAULT (''));
+  m_Umsatz2 decimal(19,2) NOT NULL DEFAULT (0), m_Code2 nvarchar(20) NOT NULL DEFAULT (''), notActive int NOT NULL DEFAULT (0));
 
 DROP TABLE IF EXISTS PersonenkontoKreditor;
 CREATE TABLE PersonenkontoKreditor (m_PkKey int NOT NULL PRIMARY KEY, m_AdrId nvarchar(20) NOT NULL DEFAULT (''), m_SortId2 nvarchar(30) NOT NULL DEFAULT (''),
@@ -60,7 +60,7 @@ CREATE TABLE PersonenkontoKreditor (m_PkKey int NOT NULL PRIMARY KEY, m_AdrId nv
   m_SollFW decimal(19,2) NOT NULL DEFAULT (0), m_HabenFW decimal(19,2) NOT NULL DEFAULT (0), m_Vortrag decimal(19,2) NOT NULL DEFAULT (0),
   m_VortragFW decimal(19,2) NOT NULL DEFAULT (0), m_Timestamp datetime NULL, m_MahnLock int NOT NULL DEFAULT (0),
   m_MahnGebuehrLock int NOT NULL DEFAULT (0), single int NOT NULL DEFAULT (0), m_Umsatz1 decimal(19,2) NOT NULL DEFAULT (0),
-  m_Umsatz2 decimal(19,2) NOT NULL DEFAULT (0), m_Code2 nvarchar(20) NOT NULL DEFAULT (''));
+  m_Umsatz2 decimal(19,2) NOT NULL DEFAULT (0), m_Code2 nvarchar(20) NOT NULL DEFAULT (''), notActive int NOT NULL DEFAULT (0));
 
 DROP TABLE IF EXISTS OffenerPostenDebitor;
 CREATE TABLE OffenerPostenDebitor (RecordId int IDENTITY(1,1) PRIMARY KEY, m_OpId nvarchar(20) NOT NULL, m_PkKey int NOT NULL,

@@ -22,7 +22,7 @@ namespace Belvara.DataModel.DataDictionary
         {
             "m_PkKey", "m_AdrId", "m_SortId2", "m_Bezeichnung2", "m_DescrObsolet", "m_Kontaktperson", "m_TelKontakt", "m_KtoId", "m_ZbId",
             "m_CurId", "m_IsFW", "m_AnzOp", "m_NSoll", "m_NHaben", "m_Umsatz", "m_Soll", "m_Haben", "m_SollFW", "m_HabenFW", "m_Vortrag",
-            "m_VortragFW", "m_Timestamp", "m_MahnLock", "m_MahnGebuehrLock", "single", "m_Umsatz1", "m_Umsatz2", "m_Code2",
+            "m_VortragFW", "m_Timestamp", "m_MahnLock", "m_MahnGebuehrLock", "single", "m_Umsatz1", "m_Umsatz2", "m_Code2", "notActive",
         };
 
         private static readonly string[] OffenerPostenColumns =
@@ -44,9 +44,9 @@ namespace Belvara.DataModel.DataDictionary
             { DbTableType.BankverbindungKredi, BankverbindungColumns },
             { DbTableType.V_EBanking_FreigegebenerAuftrag, new[]
                 { "m_lngID", "m_lngBelegID", "m_lngContractRightsID", "stampdate", "stampid", "Revision", "RevisionTimestamp", "RevisionInfoID" } },
-            { DbTableType.Konto, new[] { "m_KtoId", "m_Descr", "m_KtoTyp", "m_CurId", "m_TaxId", "m_Vortrag", "m_VortragFW", "m_SaldoVJ", "m_DescrFW", "m_Secret", "m_Raffen" } },
+            { DbTableType.Konto, new[] { "m_KtoId", "m_Descr", "m_KtoTyp", "m_CurId", "m_TaxId", "m_Vortrag", "m_VortragFW", "m_SaldoVJ", "m_DescrFW", "m_Secret", "m_Raffen", "ktype" } },
             { DbTableType.Buchung, new[] { "beleg", "index", "m_BelegGruppe", "date", "konto", "fhaben", "buchtype", "origin", "_origin", "m_BuchText",
-                "amount", "tax", "fwamount", "taxid", "m_MwstFix", "m_MwstAkonto", "m_IsOp", "firstBOP", "OpId", "PkKey", "m_KstId", "kstidx", "m_JourNr" } },
+                "amount", "tax", "fwamount", "taxid", "m_MwstFix", "m_MwstAkonto", "m_IsOp", "firstBOP", "OpId", "PkKey", "m_KstId", "kstidx", "m_JourNr", "gkonto" } },
             { DbTableType.Steuersatz, new[] { "m_Id", "m_Descr", "m_Rate", "m_PauschalRate", "m_Quote", "m_HatQuote", "m_IstNetto", "m_BuchText", "m_KtoId" } },
             { DbTableType.Einstellung, new[] { "m_Section", "m_Key", "m_Value" } },
             { DbTableType.Budget, new[] { "m_BudgetId", "m_Descr" } },

@@ -44,6 +44,8 @@ namespace Belvara.DAL.Database.Finder
                 KontoTyp = (KontoTyp)Convert.ToInt32(row["m_KtoTyp"]),
                 FremdwaehrungKuerzel = Text(row, "m_CurId"),
                 SteuersatzID = Text(row, "m_TaxId"),
+                SaldoVortragLeitwaehrung = (decimal)row["m_Vortrag"],
+                SaldoVortragFremdwaehrung = (decimal)row["m_VortragFW"],
             };
         }
     }

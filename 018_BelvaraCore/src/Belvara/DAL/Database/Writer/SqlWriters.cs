@@ -102,8 +102,9 @@ namespace Belvara.DAL.Database.Writer
     }
 
     /// <summary>
-    /// Writes a voucher: takes the next number of the number range, inserts its bookings and
-    /// lowers the balance of each open item paid by an open-item booking.
+    /// Writes a voucher: takes the next number of the number range, inserts its bookings (each with
+    /// the first account of the other side as its counter account) and lowers the balance of each
+    /// open item paid by an open-item booking.
     /// </summary>
     public class SqlBelegWriter : SqlDalObject, IBelegWriter
     {
@@ -127,14 +128,15 @@ namespace Belvara.DAL.Database.Writer
                 buchung.Position = ++position;
                 buchung.RecordId = Convert.ToInt64(DatabaseObjectFactory.Fill(DbAccess, "insert into " + Table(DbTableType.Buchung)
                     + " (beleg, [index], m_BelegGruppe, [date], konto, fhaben, buchtype, origin, m_BuchText, amount, tax, fwamount, taxid, m_MwstFix,"
-                    + " m_IsOp, firstBOP, OpId, PkKey) values (@BelegNr, @Position, @BelegGruppe, @Date, @KtoId, @SollHaben, @BuchTyp, @Ursprung, @BuchText,"
-                    + " @Betrag, @Steuer, @BetragFW, @TaxId, @MwstFix, @IsOp, @IsOpEntstehung, @OpId, @PkKey) select SCOPE_IDENTITY()",
+                    + " m_IsOp, firstBOP, OpId, PkKey, gkonto) values (@BelegNr, @Position, @BelegGruppe, @Date, @KtoId, @SollHaben, @BuchTyp, @Ursprung, @BuchText,"
+                    + " @Betrag, @Steuer, @BetragFW, @TaxId, @MwstFix, @IsOp, @IsOpEntstehung, @OpId, @PkKey, @GegenKonto) select SCOPE_IDENTITY()",
                     "@BelegNr", beleg.BelegNummer, "@Position", buchung.Position, "@BelegGruppe", beleg.BelegGruppe ?? string.Empty,
                     "@Date", buchung.BuchungsDatumZeitUTC, "@KtoId", buchung.KontoID, "@SollHaben", (int)buchung.SollHaben,
                     "@BuchTyp", (int)buchung.BuchungsTyp, "@Ursprung", (int)buchung.BuchungsUrsprung, "@BuchText", buchung.BuchungsText,
                     "@Betrag", buchung.NettoBetragLeitwaehrung, "@Steuer", buchung.SteuerBetragLeitwaehrung, "@BetragFW", buchung.BruttoBetragFremdwaehrung,
                     "@TaxId", buchung.SteuersatzID, "@MwstFix", buchung.MwstFixierNummer, "@IsOp", buchung.IstOPBuchung,
-                    "@IsOpEntstehung", buchung.IstEntstehungsbuchungOP, "@OpId", buchung.OpID, "@PkKey", buchung.PkID).Rows[0][0]);
+                    "@IsOpEntstehung", buchung.IstEntstehungsbuchungOP, "@OpId", buchung.OpID, "@PkKey", buchung.PkID,
+                    "@GegenKonto", beleg.Buchungen.FirstOrDefault(b => b.SollHaben != buchung.SollHaben)?.KontoID ?? string.Empty).Rows[0][0]);
 
                 if (buchung.IstOPBuchung && !buchung.IstEntstehungsbuchungOP)
                 {
