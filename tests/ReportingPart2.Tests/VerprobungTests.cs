@@ -9,7 +9,7 @@ namespace ReportingPart2.Tests
     [Collection("Demo mandate")]
     public class VerprobungTests
     {
-        private const string Beleg = "252", SteuerCode = "286", Netto = "283", Errechnet = "162", Differenz = "163", DetailZeile = "82";
+        private const string Beleg = "252", Netto = "283", Gebucht = "284", Errechnet = "162", Differenz = "163", DetailZeile = "82";
         private readonly DemoMandantFixture demo;
 
         public VerprobungTests(DemoMandantFixture demo)
@@ -17,17 +17,21 @@ namespace ReportingPart2.Tests
             this.demo = demo;
         }
 
+        private static decimal Zahl(Dictionary<string, string> row, string code)
+        {
+            return decimal.Parse(row[code], CultureInfo.InvariantCulture);
+        }
+
         [Fact]
         public void ThePlausibilityCheckListsOnlyBookingsWhoseTaxIsNotTheRateOfTheirNetAmount()
         {
-            var rows = demo.Run("MWStVerprobung", new Dictionary<string, object> { { "Detailliert", true } }, DetailZeile, Beleg, SteuerCode, Netto, Errechnet, Differenz);
+            var rows = demo.Run("MWStVerprobung", new Dictionary<string, object> { { "Detailliert", true } }, DetailZeile, Beleg, Netto, Gebucht, Errechnet, Differenz);
 
             var details = rows.Where(row => row.ContainsKey(DetailZeile)).ToList();
-            var beleg = Assert.Single(details);
-            decimal netto = decimal.Parse(beleg[Netto], CultureInfo.InvariantCulture);
-            Assert.Equal(demo.Summe("select beleg from Buchung where taxid = 'V81' and tax <> round(amount * 0.081, 2)"), decimal.Parse(beleg[Beleg], CultureInfo.InvariantCulture));
-            Assert.Equal(decimal.Round(netto * 0.081m, 2), decimal.Parse(beleg[Errechnet], CultureInfo.InvariantCulture));
-            Assert.Equal(demo.Summe("select sum(tax - round(amount * 0.081, 2)) from Buchung where taxid = 'V81'"), decimal.Parse(beleg[Differenz], CultureInfo.InvariantCulture));
+            const string Abweichend = " from Buchung b inner join Steuersatz s on s.m_Id = b.taxid where b.tax <> round(b.amount * s.m_Rate, 2)";
+            Assert.Equal(demo.Summe("select count(*)" + Abweichend), details.Count);
+            Assert.Equal(demo.Summe("select sum(b.tax - round(b.amount * s.m_Rate, 2))" + Abweichend), details.Sum(row => Zahl(row, Differenz)));
+            Assert.All(details, row => Assert.Equal(Zahl(row, Gebucht) - Zahl(row, Errechnet), Zahl(row, Differenz)));
         }
     }
 }
