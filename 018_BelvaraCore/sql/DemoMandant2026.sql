@@ -10,7 +10,7 @@ INSERT INTO Einstellung (m_Section, m_Key, m_Value) VALUES
  ('Debitoren', 'BelegNummernkreisID', '1'), ('Debitoren', 'BelegGruppe', 'ZE');
 
 INSERT INTO Konto (m_KtoId, m_Descr, m_KtoTyp, m_CurId, m_TaxId) VALUES
- ('1020', 'Bank', 1, '', ''), ('1100', 'Debitoren', 1, '', ''), ('1170', 'Vorsteuer', 1, '', ''),
+ ('1020', 'Bank', 1, '', ''), ('1025', 'Bank EUR', 1, 'EUR', ''), ('1100', 'Debitoren', 1, '', ''), ('1170', 'Vorsteuer', 1, '', ''),
  ('2000', 'Kreditoren', 2, '', ''), ('2200', 'Geschuldete MWST', 2, '', ''), ('2800', 'Eigenkapital', 2, '', ''),
  ('3200', 'Warenertrag', 4, '', 'V81'), ('3400', 'Dienstleistungsertrag', 4, '', 'V26'),
  ('3090', 'Skonti', 4, '', 'V81'), ('3091', 'Erloesminderungen', 4, '', ''),
@@ -19,11 +19,7 @@ INSERT INTO Konto (m_KtoId, m_Descr, m_KtoTyp, m_CurId, m_TaxId) VALUES
 UPDATE Konto SET m_Vortrag = 50000, m_SaldoVJ = 50000 WHERE m_KtoId = '1020';
 UPDATE Konto SET m_Vortrag = -50000, m_SaldoVJ = -50000 WHERE m_KtoId = '2800';
 INSERT INTO Kontenplan (m_KplId, m_Pos, m_Stufe, m_Typ, m_KtoId, m_Descr, m_Fixpunkt) VALUES
- (1, 1, 0, 18, '', 'Bilanz', 1), (1, 2, 1, 0, 'A', 'Aktiven', 0), (1, 3, 2, 22, '1020', '', 0), (1, 4, 2, 24, '1100', '', 0),
- (1, 5, 2, 28, '1170', '', 0), (1, 6, 1, 0, 'P', 'Passiven', 0), (1, 7, 2, 27, '2000', '', 0), (1, 8, 2, 29, '2200', '', 0),
- (1, 9, 2, 23, '2800', '', 0), (1, 10, 0, 18, '', 'Erfolgsrechnung', 2), (1, 11, 1, 0, 'E', 'Ertrag', 0), (1, 12, 2, 19, '3200', '', 0),
- (1, 13, 2, 19, '3400', '', 0), (1, 14, 2, 19, '3090', '', 0), (1, 15, 2, 19, '3091', '', 0), (1, 16, 1, 0, 'AU', 'Aufwand', 0),
- (1, 17, 2, 20, '4200', '', 0), (1, 18, 2, 20, '6000', '', 0);
+ (1, 1, 0, 18, '', 'Bilanz', 1), (1, 2, 1, 0, 'A', 'Aktiven', 0), (1, 3, 2, 22, '1020', '', 0), (1, 4, 2, 22, '1025', '', 0), (1, 5, 2, 24, '1100', '', 0), (1, 6, 2, 28, '1170', '', 0), (1, 7, 1, 0, 'P', 'Passiven', 0), (1, 8, 2, 27, '2000', '', 0), (1, 9, 2, 29, '2200', '', 0), (1, 10, 2, 23, '2800', '', 0), (1, 11, 0, 18, '', 'Erfolgsrechnung', 2), (1, 12, 1, 0, 'E', 'Ertrag', 0), (1, 13, 2, 19, '3200', '', 0), (1, 14, 2, 19, '3400', '', 0), (1, 15, 2, 19, '3090', '', 0), (1, 16, 2, 19, '3091', '', 0), (1, 17, 1, 0, 'AU', 'Aufwand', 0), (1, 18, 2, 20, '4200', '', 0), (1, 19, 2, 20, '6000', '', 0);
 
 INSERT INTO Steuersatz (m_Id, m_Descr, m_Rate, m_BuchText, m_KtoId) VALUES
  ('V81', 'Umsatzsteuer 8.1%', 0.081, 'MWST $0', '2200'), ('V26', 'Umsatzsteuer 2.6%', 0.026, 'MWST $0', '2200'),
@@ -96,11 +92,15 @@ INSERT INTO Buchung (beleg, [index], [date], konto, fhaben, origin, m_BuchText, 
  (6, 2, '2026-01-05', '3200', 1, 1, 'Rechnung R-1000', 300.00, 24.35, 'V81', 0, 0, '', 0, '', 0),
  (6, 3, '2026-01-05', '2200', 1, 1, 'Rechnung R-1000', 24.35, 0, '', 0, 0, '', 0, '', 0),
  (7, 1, '2026-01-25', '1100', 1, 1, 'Zahlung R-1000', 324.35, 0, '', 1, 0, 'R-1000', 1001, '', 0),
- (7, 2, '2026-01-25', '1020', 0, 1, 'Zahlung R-1000', 324.35, 0, '', 0, 0, '', 0, '', 0);
+ (7, 2, '2026-01-25', '1020', 0, 1, 'Zahlung R-1000', 324.35, 0, '', 0, 0, '', 0, '', 0),
+ (8, 1, '2026-03-02', '1025', 0, 0, 'Barverkauf EUR 1000.00', 940.00, 0, '', 0, 0, '', 0, '', 0),
+ (8, 2, '2026-03-02', '3200', 1, 0, 'Barverkauf EUR 1000.00', 869.57, 70.43, 'V81', 0, 0, '', 0, '', 0),
+ (8, 3, '2026-03-02', '2200', 1, 0, 'Barverkauf EUR 1000.00', 70.43, 0, '', 0, 0, '', 0, '', 0);
+UPDATE Buchung SET fwamount = 1000.00 WHERE beleg = 8 AND [index] = 1;
 UPDATE Buchung SET m_JourNr = beleg;
 UPDATE Buchung SET gkonto = (SELECT TOP 1 g.konto FROM Buchung g WHERE g.beleg = Buchung.beleg AND g.fhaben <> Buchung.fhaben ORDER BY g.[index]);
 UPDATE Konto SET ktype = CASE m_KtoTyp WHEN 1 THEN 0 WHEN 2 THEN 1 WHEN 3 THEN 2 WHEN 4 THEN 3 ELSE 0 END;
-INSERT INTO BelegNummernkreis (m_NkId, m_Descr, m_LetzteNr) VALUES (1, 'Belege', 7);
+INSERT INTO BelegNummernkreis (m_NkId, m_Descr, m_LetzteNr) VALUES (1, 'Belege', 8);
 
 INSERT INTO Budget (m_BudgetId, m_Descr) VALUES (0, 'Hauptbudget'), (1, 'Budget 2026'), (2, 'Budget 2026 Zusatz');
 INSERT INTO BudgetEintrag (m_BudgetId, m_KtoId, m_KstId, m_M01, m_M02, m_M03, m_M04, m_M05, m_M06, m_M07, m_M08, m_M09, m_M10, m_M11, m_M12) VALUES

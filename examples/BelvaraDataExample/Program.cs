@@ -51,7 +51,7 @@ namespace BelvaraDataExample
             {
                 Console.WriteLine();
                 Console.WriteLine("Belege aus der Datenbank:");
-                foreach (var buchung in DalObjectFactory.CreateBuchungFinder(dbAccess).FindAll(new Filter()).Where(b => b.BelegNummer > 7))
+                foreach (var buchung in DalObjectFactory.CreateBuchungFinder(dbAccess).FindAll(new Filter()).Where(b => b.BelegNummer > 8))
                 {
                     Console.WriteLine("  Beleg {0,2}/{1} {2:yyyy-MM-dd} {3,-5} {4,-5} {5,9:0.00} Steuer {6,6:0.00} {7,-4} {8}{9}", buchung.BelegNummer, buchung.Position,
                         buchung.BuchungsDatumZeitUTC.ToLocalTime(), buchung.KontoID, buchung.SollHaben, buchung.NettoBetragLeitwaehrung, buchung.SteuerBetragLeitwaehrung,

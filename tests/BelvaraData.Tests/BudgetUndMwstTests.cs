@@ -62,7 +62,7 @@ namespace BelvaraData.Tests
         public void Vat_PerTaxRate_BookedAndRecalculated_AlsoForOneMonth()
         {
             var resultate = new MwstRechner(fixture.Mandant, new Filter()).BerechneMehrwertsteuer();
-            Assert.Equal(new[] { "V26 200.00 5.20 5.20", "V81 1800.00 145.85 145.80", "VS81 500.00 40.50 40.50" },
+            Assert.Equal(new[] { "V26 200.00 5.20 5.20", "V81 2669.57 216.28 216.24", "VS81 500.00 40.50 40.50" },
                 resultate.Values.OrderBy(r => r.SteuersatzID).Select(r => string.Format("{0} {1:0.00} {2:0.00} {3:0.00}", r.SteuersatzID, r.NettoBetragLeitwaehrung, r.SteuerBetragLeitwaehrung, r.SteuerBetragLeitwaehrungBerechnetEmwst)));
 
             var januar = new MwstRechner(fixture.Mandant, new Filter()) { BuchungsDatumFilter = new DateRange(new DateTime(2026, 1, 1), new DateTime(2026, 1, 31)) };

@@ -36,24 +36,24 @@ namespace BelvaraData.Tests
             var transaktion = Verbuchen(mandant, OpRestschuldVerbuchen.BeiVollstaendigemAusgleichErfassen, "D1", "D2", "D3", "D4");
 
             var resultate = transaktion.VerbuchenResultate.ToDictionary(r => r.PositionDetailID);
-            Assert.Equal(new[] { 8, 9, 10 }, new[] { "D1", "D2", "D3" }.Select(id => resultate[id].Beleg.BelegNummer));
+            Assert.Equal(new[] { 9, 10, 11 }, new[] { "D1", "D2", "D3" }.Select(id => resultate[id].Beleg.BelegNummer));
             Assert.True(new[] { "D1", "D2", "D3" }.All(id => resultate[id].Verbucht));
             Assert.False(resultate["D4"].Verbucht);
             Assert.Contains("R-9999", resultate["D4"].ErrorMessage);
             Assert.Equal(3, transaktion.ProposedBookings.Count);
 
-            Assert.Equal(new[] { "1100 H 1081.00 0.00", "1020 S 1081.00 0.00" }, Buchungen(mandant, 8));
+            Assert.Equal(new[] { "1100 H 1081.00 0.00", "1020 S 1081.00 0.00" }, Buchungen(mandant, 9));
             // 2 % discount of 540.50 rounded to 0.05 (10.80), its VAT of 8.1 % split off onto the tax account.
-            Assert.Equal(new[] { "1100 H 540.50 0.00", "1020 S 529.70 0.00", "3090 S 9.99 0.81 V81", "2200 S 0.81 0.00" }, Buchungen(mandant, 9));
+            Assert.Equal(new[] { "1100 H 540.50 0.00", "1020 S 529.70 0.00", "3090 S 9.99 0.81 V81", "2200 S 0.81 0.00" }, Buchungen(mandant, 10));
             // The rest of 2.20 lies within the write-off limit of 5.00.
-            Assert.Equal(new[] { "1100 H 205.20 0.00", "1020 S 203.00 0.00", "3091 S 2.20 0.00" }, Buchungen(mandant, 10));
+            Assert.Equal(new[] { "1100 H 205.20 0.00", "1020 S 203.00 0.00", "3091 S 2.20 0.00" }, Buchungen(mandant, 11));
 
             var details = Mandant.Lesen(mandant, "select m_DetailId, m_Status, m_BelegNr, m_Kontoinhaber from KontoauszugPositionDetail order by m_DetailId").Rows.Cast<DataRow>()
                 .Select(r => string.Format("{0} {1} {2} {3}", r[0], (KontoabgleichStatus)(int)r[1], r[2], r[3])).ToList();
-            Assert.Equal(new[] { "D1 Verbucht 8 Muster AG", "D2 Verbucht 9 ", "D3 Verbucht 10 Kunde Drei", "D4 Offen 0 " }, details);
+            Assert.Equal(new[] { "D1 Verbucht 9 Muster AG", "D2 Verbucht 10 ", "D3 Verbucht 11 Kunde Drei", "D4 Offen 0 " }, details);
             var saldi = Mandant.Lesen(mandant, "select m_Saldo from OffenerPostenDebitor order by m_OpId").Rows.Cast<DataRow>().Select(r => (decimal)r[0]);
             Assert.Equal(new[] { 0m, 0m, 0m, 0m }, saldi);
-            Assert.Equal(10, (int)Mandant.Lesen(mandant, "select m_LetzteNr from BelegNummernkreis").Rows[0][0]);
+            Assert.Equal(11, (int)Mandant.Lesen(mandant, "select m_LetzteNr from BelegNummernkreis").Rows[0][0]);
 
             var protokoll = transaktion.TransactionContext.ProtocolComposer.Items;
             Assert.Equal(5, protokoll.Count);
@@ -67,8 +67,8 @@ namespace BelvaraData.Tests
             Mandant.Schreiben(mandant, "update KontoauszugPosition set m_Buchungsdatum = @Datum where m_PosId = 'P2'", "@Datum", new DateTime(2026, 2, 20));
             var transaktion = Verbuchen(mandant, OpRestschuldVerbuchen.KeineErfassung, "D3", "D2");
             Assert.True(transaktion.VerbuchenResultate.All(r => r.Verbucht));
-            Assert.Equal(new[] { "1100 H 529.70 0.00", "1020 S 529.70 0.00" }, Buchungen(mandant, 8));
-            Assert.Equal(new[] { "1100 H 203.00 0.00", "1020 S 203.00 0.00" }, Buchungen(mandant, 9));
+            Assert.Equal(new[] { "1100 H 529.70 0.00", "1020 S 529.70 0.00" }, Buchungen(mandant, 9));
+            Assert.Equal(new[] { "1100 H 203.00 0.00", "1020 S 203.00 0.00" }, Buchungen(mandant, 10));
 
             // D4 names no existing open item; the caller chooses R-1003 for it.
             using (var einzeln = new KontoauszugVerbuchenTransactionDebi(mandant, "D4", "R-1003", OpRestschuldVerbuchen.BeiVollstaendigemAusgleichErfassen))
@@ -102,7 +102,7 @@ namespace BelvaraData.Tests
             Assert.Equal(ProtocolLevel.Fehler, ohneNummernkreis.TransactionContext.ProtocolComposer.Items.Last().Level);
             ohneNummernkreis.Dispose();
 
-            Assert.Equal(2, (int)Mandant.Lesen(mandant, "select count(*) from Buchung where beleg > 7").Rows[0][0]);
+            Assert.Equal(2, (int)Mandant.Lesen(mandant, "select count(*) from Buchung where beleg > 8").Rows[0][0]);
             Assert.Equal(0, (int)Mandant.Lesen(mandant, "select m_Status from KontoauszugPositionDetail where m_DetailId = 'D2'").Rows[0][0]);
         }
 
