@@ -64,13 +64,19 @@ namespace ReportingPart2.Tests
             }
         }
 
-        /// <summary>A value read straight from the mandate's database.</summary>
+        /// <summary>A number read straight from the mandate's database.</summary>
         public decimal Summe(string sql)
+        {
+            var wert = Wert(sql);
+            return wert is DBNull ? 0m : Convert.ToDecimal(wert);
+        }
+
+        /// <summary>A value read straight from the mandate's database.</summary>
+        public object Wert(string sql)
         {
             using (var dbAccess = DbAccessFactory.CreateDbAccess(Mandant))
             {
-                var wert = DatabaseObjectFactory.Fill(dbAccess, sql).Rows[0][0];
-                return wert is DBNull ? 0m : Convert.ToDecimal(wert);
+                return DatabaseObjectFactory.Fill(dbAccess, sql).Rows[0][0];
             }
         }
 
