@@ -156,6 +156,9 @@ namespace Belvara.Business.Domain
                 switch (columnName)
                 {
                     case "beleg": BelegNummer = Convert.ToInt32(value); break;
+                    case "origin": BuchungsUrsprung = (BuchungsUrsprung)Convert.ToInt32(value); break;
+                    case "_origin": OriginObsolete = Convert.ToInt32(value); break;
+                    case "OpId": OpID = ((string)value).Trim(); break;
                     case "index": Position = Convert.ToInt32(value); break;
                     case "konto": KontoID = ((string)value).Trim(); break;
                     case "date": BuchungsDatumZeitUTC = DateTime.SpecifyKind((DateTime)value, DateTimeKind.Utc); break;

@@ -24,7 +24,8 @@ namespace Belvara.Business.Domain
     /// <summary>Category of an account as the raw SQL of the reports reads it (ktype).</summary>
     public enum KontoKategorie
     {
-        Bilanz,
+        Aktiven,
+        Passiven,
         Aufwand,
         Ertrag,
     }

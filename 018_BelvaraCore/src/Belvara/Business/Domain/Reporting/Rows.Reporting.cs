@@ -55,11 +55,11 @@ namespace Belvara.Business.Domain
                     case "m_BuchText": BuchungsText = ((string)value).Trim(); break;
                     case "m_Betrag": BruttoBetragLeitwaehrung = Convert.ToDecimal(value); break;
                     case "m_BetragFW": BruttoBetragFremdwaehrung = Convert.ToDecimal(value); break;
-                    case "m_Vortrag": BruttoSaldoVortragLeitwaehrung = Convert.ToDecimal(value); break;
+                    case "m_Vortrag": BruttoSaldoVortragLeitwaehrung = Convert.ToDecimal(value); BruttoSaldoLeitwaehrung += BruttoSaldoVortragLeitwaehrung; break;
                     case "m_VortragFW": BruttoSaldoVortragFremdwaehrung = Convert.ToDecimal(value); break;
-                    case "m_Soll": TotalSollBuchungenLeitwaehrung = Convert.ToDecimal(value); break;
+                    case "m_Soll": TotalSollBuchungenLeitwaehrung = Convert.ToDecimal(value); BruttoSaldoLeitwaehrung += NebenbuecherTyp == Components.NebenbuecherTyp.Kreditoren ? -TotalSollBuchungenLeitwaehrung : TotalSollBuchungenLeitwaehrung; break;
                     case "m_SollFW": TotalSollBuchungenFremdwaehrung = Convert.ToDecimal(value); break;
-                    case "m_Haben": TotalHabenBuchungenLeitwaehrung = Convert.ToDecimal(value); break;
+                    case "m_Haben": TotalHabenBuchungenLeitwaehrung = Convert.ToDecimal(value); BruttoSaldoLeitwaehrung += NebenbuecherTyp == Components.NebenbuecherTyp.Kreditoren ? TotalHabenBuchungenLeitwaehrung : -TotalHabenBuchungenLeitwaehrung; break;
                     case "m_HabenFW": TotalHabenBuchungenFremdwaehrung = Convert.ToDecimal(value); break;
                     case "m_LaufNr": ZahlungslaufNummer = Convert.ToInt32(value); break;
                     case "m_LzBetrag": LzBetrag = Convert.ToDecimal(value); break;
@@ -72,7 +72,7 @@ namespace Belvara.Business.Domain
                     case "m_ZbId": ZahlungsbedingungID = Convert.ToInt32(value); break;
                     case "m_TaxId": SteuersatzID = ((string)value).Trim(); break;
                     case "m_IsKredi": NebenbuecherTyp = Convert.ToBoolean(value) ? Components.NebenbuecherTyp.Kreditoren : Components.NebenbuecherTyp.Debitoren; break;
-                    case "m_IsFW": case "m_NSoll": case "m_NHaben": case "m_KontNr": break;
+                    case "m_IsFW": case "m_NSoll": case "m_NHaben": case "m_KontNr": case "m_Zahlungsgrund_4": break;
                     default: base[columnName] = value; break;
                 }
             }

@@ -124,23 +124,9 @@ namespace Belvara.DAL.Database.Finder
             return buchungen;
         }
 
-        public List<Buchung> FindAllSteuerBuchungen() { throw NichtImBuild(); }
         public List<Buchung> FindAll() { return MitGegenKonto(FindAll(new Components.Filter.Filter())); }
         public List<Buchung> FindByPkID(IFilter filter, int pkID) { return MitGegenKonto(FindAll(filter ?? new Components.Filter.Filter())).Where(b => b.PkID == pkID).ToList(); }
-        public List<Buchung> FindFilteredSteuerBuchungen(IFilter filter, bool istPlausibilisierung) { throw NichtImBuild(); }
-        public IEnumerable<Buchung> FindBelegeByOpID(string opID) { throw NichtImBuild(); }
-        public List<Buchung> FindKostenstellenBuchungen(List<int> belegIDList) { throw NichtImBuild(); }
-        public List<Buchung> FindSteuerBuchungen(List<int> belegIDList) { throw NichtImBuild(); }
-        public IEnumerable<Buchung> FindOPBuchungen(IFilter filter, OPBuchungTyp opBuchungTyp) { throw NichtImBuild(); }
-        public List<Buchung> FindOPBuchungenFromBelegIdList(List<int> belegIDList) { throw NichtImBuild(); }
-        public List<Buchung> FindOPGegenBuchungen(List<int> belegIDList, bool isFaktura) { throw NichtImBuild(); }
-        public IEnumerable<Buchung> FindOPZahlungsBuchungen(IFilter filter, OPBuchungTyp opBuchungTyp, List<int> belegNummerList) { throw NichtImBuild(); }
-        public Dictionary<string, DateTime> FindZahldatumProOffenerPosten(NebenbuecherTyp nebenbuecherTyp) { throw NichtImBuild(); }
 
-        internal static NotSupportedException NichtImBuild()
-        {
-            return new NotSupportedException("The debtor/creditor reports' finders come with those reports; they are not part of this build yet.");
-        }
     }
 
     public partial class SqlBudgetFinder
@@ -154,22 +140,11 @@ namespace Belvara.DAL.Database.Finder
     public partial class SqlOffenerPostenFinder
     {
         public IDbColumnProvider ColumnProvider { get; set; }
-        public List<OffenerPosten> FindByOpIDList(List<string> opIDList) { throw SqlBuchungFinder.NichtImBuild(); }
-        public List<OffenerPosten> FindByPkIds(List<int> pkIDs) { throw SqlBuchungFinder.NichtImBuild(); }
-        public List<OffenerPosten> FindByZahlungslaufAndQRR(int zahlungslaufNummer, bool ohneQRR) { throw SqlBuchungFinder.NichtImBuild(); }
-        public List<OffenerPosten> FindByMahnStufeUndStichDatum(int mahnStufe, DateTime stichdatum) { throw SqlBuchungFinder.NichtImBuild(); }
-        public List<OffenerPosten> FindByFaelligkeitsDate(DateTime bisDatum, bool mahnStufeBeachten, int mahnStufe) { throw SqlBuchungFinder.NichtImBuild(); }
-        public List<OffenerPosten> FindAlleVorerfasstenOPs() { throw SqlBuchungFinder.NichtImBuild(); }
     }
 
     public partial class SqlPersonenkontoFinder
     {
         public IDbColumnProvider ColumnProvider { get; set; }
-        public List<Personenkonto> FindByPkIDList(List<int> pkIDList) { throw SqlBuchungFinder.NichtImBuild(); }
-        public List<Personenkonto> FindIDByPKKurzzeichen(string pkKurzzeichen) { throw SqlBuchungFinder.NichtImBuild(); }
-        public int CalcBonitaetByPkKey(int pkKey) { throw SqlBuchungFinder.NichtImBuild(); }
-        public List<Personenkonto> FindOrderedByPkNr(PersonenkontoFilterType filterType, int pkIDVon, int pkIDBis, bool ohneEinmalOderInaktive, bool ohneMahnung, bool ohneMahnGebuehr, string pkCodeFilter) { throw SqlBuchungFinder.NichtImBuild(); }
-        public List<Personenkonto> FindOrderedByPkName(PersonenkontoFilterType filterType, string vonName, string bisName, bool ohneEinmalOderInaktive, bool ohneMahnung, bool ohneMahnGebuehr, string pkCodeFilter) { throw SqlBuchungFinder.NichtImBuild(); }
     }
 
     /// <summary>The chart of accounts from the table Kontenplan (rows in print order with their level), with the accounts of its account rows.</summary>
@@ -254,7 +229,7 @@ namespace Belvara.DAL.Database.Finder
         }
     }
 
-    public class SqlInterneBankFinder : SqlFinder, IInterneBankFinder
+    public partial class SqlInterneBankFinder : SqlFinder, IInterneBankFinder
     {
         public SqlInterneBankFinder(DbAccess.DbAccess dbAccess) : base(dbAccess)
         {
@@ -270,7 +245,6 @@ namespace Belvara.DAL.Database.Finder
             }).ToList();
         }
 
-        public List<InterneBank> FindInterneBankOhneLiqPlanUnterdrueckung() { throw SqlBuchungFinder.NichtImBuild(); }
     }
 
     /// <summary>The currencies with their latest rate.</summary>
@@ -313,34 +287,8 @@ namespace Belvara.DAL.Database.Finder
         }
     }
 
-    public class SqlDauerauftragFinder : SqlFinder, IDauerauftragFinder
-    {
-        public SqlDauerauftragFinder(DbAccess.DbAccess dbAccess) : base(dbAccess)
-        {
-        }
 
-        public List<Dauerauftrag> FindByParameters(bool nurAktive, bool mitGeloeschten) { throw SqlBuchungFinder.NichtImBuild(); }
-    }
 
-    public class SqlBankverbindungFinder : SqlFinder, IBankverbindungFinder
-    {
-        public SqlBankverbindungFinder(DbAccess.DbAccess dbAccess, NebenbuecherTyp nebenbuecherTyp) : base(dbAccess)
-        {
-        }
-
-        public List<Bankverbindung> FindAllByPkId(int pkID) { throw SqlBuchungFinder.NichtImBuild(); }
-    }
-
-    public class SqlZahlungslaufFinder : SqlFinder, IZahlungslaufFinder
-    {
-        public SqlZahlungslaufFinder(DbAccess.DbAccess dbAccess, NebenbuecherTyp nebenbuecherTyp) : base(dbAccess)
-        {
-        }
-
-        public List<Zahlungslauf> FindAll() { throw SqlBuchungFinder.NichtImBuild(); }
-        public List<Zahlungslauf> FindByZahlungslaufNummern(List<int> zahlungslaufNummern) { throw SqlBuchungFinder.NichtImBuild(); }
-        public Zahlungslauf FindByZahlungslaufNummer(int zahlungslaufNummer, bool mitEintraegen) { throw SqlBuchungFinder.NichtImBuild(); }
-    }
 
     /// <summary>The open items taken into the payment runs of a subledger (table ZahlungslaufEintragDebi or ...Kredi).</summary>
     public class SqlZahlungslaufEintragFinder : SqlFinder, IZahlungslaufEintragFinder
