@@ -5,15 +5,15 @@ internal partial class DalWrapperInterop {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     internal static extern unsafe void* @new(uint p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("mfc140.dll", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     internal static extern unsafe sbyte* GetString(ATL.CSimpleString* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("mfc140.dll", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int GetLength(ATL.CSimpleString* p0);
-    [System.Runtime.InteropServices.DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
+    [System.Runtime.InteropServices.DllImport("mfc140.dll", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int ExitInstanceBase(CWinApp* p0);
@@ -23,7 +23,7 @@ internal partial class DalWrapperInterop {
         return (Belvara_DAL_Wrapper.DbAccessMode)GetBtrieveWrapperProperties((BtrievePropertiesRoot*)((nint)self + 4)).DbAccessMode;
     }
     internal static unsafe void BtrieveWrapperProperties_SetDbAccessMode(Belvara_DAL_Wrapper.BtrieveWrapperPropertiesWrapper* self, Belvara_DAL_Wrapper.DbAccessMode dbAccessMode) {
-        GetBtrieveWrapperProperties((BtrievePropertiesRoot*)((nint)self + 4)).DbAccessMode = dbAccessMode;
+        GetBtrieveWrapperProperties((BtrievePropertiesRoot*)((nint)self + 4)).DbAccessMode = (Belvara.DAL.Btrieve.Wrapper.DbAccessMode)dbAccessMode;
     }
     [System.Security.SecuritySafeCritical]
     internal static unsafe Belvara.DAL.Btrieve.Wrapper.IBtrieveWrapperProperties GetBtrieveWrapperProperties(BtrievePropertiesRoot* root) {
@@ -200,7 +200,7 @@ internal partial class DalWrapperInterop {
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_CreateTable(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_Components_Wrapper.DbTableType dbTableType, int tableID) {
         // The table type and ID are passed to the managed wrapper unchanged.
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).CreateTable(dbTableType, tableID);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).CreateTable((Belvara.Components.DbTableType)dbTableType, tableID);
     }
     [System.Security.SecuritySafeCritical]
     internal static unsafe Belvara.DAL.Btrieve.Wrapper.IBtrieveWrapper GetBtrieveWrapper(BtrieveWrapperRoot* root) {
@@ -292,13 +292,13 @@ internal partial class DalWrapperInterop {
     /// </summary>
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool DbAccess_TryGetExclusiveLock(Belvara_DAL_Wrapper.DbAccessWrapper* self, Belvara_DAL_Wrapper.ExclusiveLockType exclusiveLockType) {
-        return GetDbAccess((DbAccessRoot*)((nint)self + 4)).TryGetExclusiveLock(exclusiveLockType);
+        return GetDbAccess((DbAccessRoot*)((nint)self + 4)).TryGetExclusiveLock((Belvara.DAL.DbAccess.ExclusiveLockType)exclusiveLockType);
     }
     /// <summary>
     /// Releases only the given lock type. ReleaseAllLocks on the lock manager clears every lock.
     /// </summary>
     internal static unsafe void DbAccess_ReleaseExclusiveLock(Belvara_DAL_Wrapper.DbAccessWrapper* self, Belvara_DAL_Wrapper.ExclusiveLockType exclusiveLockType) {
-        GetDbAccess((DbAccessRoot*)((nint)self + 4)).ReleaseExclusiveLock(exclusiveLockType);
+        GetDbAccess((DbAccessRoot*)((nint)self + 4)).ReleaseExclusiveLock((Belvara.DAL.DbAccess.ExclusiveLockType)exclusiveLockType);
     }
     internal static unsafe Belvara_DAL_Wrapper.DatabaseVersionUpdateResult DbAccess_TryUpdateDatabaseVersion(Belvara_DAL_Wrapper.DbAccessWrapper* self) {
         return (Belvara_DAL_Wrapper.DatabaseVersionUpdateResult)GetDbAccess((DbAccessRoot*)((nint)self + 4)).TryUpdateDatabaseVersion();
@@ -333,7 +333,7 @@ internal partial class DalWrapperInterop {
         default:
             return null;
         }
-        Belvara.DAL.Finder.IZahlungslaufEintragFinder managedFinder = Belvara.DAL.DbAccess.DalObjectFactory.CreateZahlungslaufEintragFinder(managedDbAccess, dbTableType);
+        Belvara.DAL.Finder.IZahlungslaufEintragFinder managedFinder = Belvara.DAL.DbAccess.DalObjectFactory.CreateZahlungslaufEintragFinder(managedDbAccess, (Belvara.Components.DbTableType)dbTableType);
         // Two native objects are built, and each is 8 bytes: one 4-byte slot plus one 4-byte
         // pointer. The inner wrapper keeps the managed handle root at offset 4. The outer finder
         // keeps the inner wrapper pointer at offset 4, which is what
@@ -398,7 +398,7 @@ internal partial class DalWrapperInterop {
     internal static unsafe void MigrationProperties_SetStringFieldTooLongBehaviour(Belvara_DAL_Wrapper.MigrationPropertiesWrapper* self, Belvara_DAL_Wrapper.StringFieldTooLongBehaviour stringFieldTooLongBehaviour) {
         // The behaviour value is cast by number, so the native and managed enums must stay
         // aligned.
-        GetMigrationProperties((MigrationPropertiesRoot*)((nint)self + 4)).StringFieldTooLongBehaviour = stringFieldTooLongBehaviour;
+        GetMigrationProperties((MigrationPropertiesRoot*)((nint)self + 4)).StringFieldTooLongBehaviour = (Belvara.DAL.Migration.StringFieldTooLongBehaviour)stringFieldTooLongBehaviour;
     }
     [System.Security.SecuritySafeCritical]
     internal static unsafe Belvara.DAL.Migration.IDbMigrationProperties GetMigrationProperties(MigrationPropertiesRoot* root) {
@@ -448,7 +448,7 @@ internal partial class DalWrapperInterop {
         return System.Reflection.Assembly.LoadFrom(assemblyPath);
     }
     internal static unsafe Belvara_DAL_Wrapper.IBlobData* BlobDataFactory_CreateBlobData(Belvara_DAL_Wrapper.IDbAccess* dbAccess, Belvara_Components_Wrapper.DbTableType dbTableType) {
-        Belvara.DAL.Writer.IBlobData blobData = Belvara.DAL.DbAccess.DalObjectFactory.CreateBlobData(Belvara_DAL_Wrapper.DbAccessUtility.MarshalIDbAccessAsDbAccess(dbAccess), dbTableType);
+        Belvara.DAL.Writer.IBlobData blobData = Belvara.DAL.DbAccess.DalObjectFactory.CreateBlobData(Belvara_DAL_Wrapper.DbAccessUtility.MarshalIDbAccessAsDbAccess(dbAccess), (Belvara.Components.DbTableType)dbTableType);
         // A null blob object from the factory becomes a null native pointer, and nothing is
         // allocated.
         if (null == (object)blobData) {
