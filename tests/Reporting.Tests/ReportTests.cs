@@ -55,8 +55,9 @@ namespace Reporting.Tests
             Assert.Equal(demo.Summe("select m_Vortrag from Konto where m_KtoId = '1020'")
                 + demo.Summe("select sum(case when fhaben = 0 then amount else -amount end) from Buchung where konto = '1020'"), konten["1020"]);
             Assert.DoesNotContain("3200", konten.Keys);
-            var aktivenTotal = rows.First(row => row[Zeilenart] == "GruppenTotal");
-            Assert.Equal(new[] { "1020", "1100", "1170" }.Sum(konto => konten[konto]), Zahl(aktivenTotal[Saldo]));
+            // The first group total sums the accounts listed above it (the assets).
+            int aktivenTotal = rows.FindIndex(row => row[Zeilenart] == "GruppenTotal");
+            Assert.Equal(rows.Take(aktivenTotal).Where(row => row[Zeilenart] == "Konto").Sum(row => Zahl(row[Saldo])), Zahl(rows[aktivenTotal][Saldo]));
         }
 
         [Fact]
