@@ -23,6 +23,9 @@ namespace BelvaraData.Tests
             string leer = Path.Combine(Path.GetTempPath(), "BelvaraDataTests", "KeinMandant");
             Directory.CreateDirectory(leer);
             Assert.Null(DbAccessFactory.TryCreateDbAccess(leer));
+            Assert.False(DbAccessFactory.CheckIfExists(leer, fixture.Mandant.DatabaseName));
+            Assert.True(DbAccessFactory.CheckIfExists(fixture.Mandant.MandateFolder, fixture.Mandant.DatabaseName));
+            Assert.False(DbAccessFactory.CheckIfExists(fixture.Mandant.MandateFolder, "KeineSolcheDatenbank"));
 
             using (var erste = DbAccessFactory.TryCreateDbAccess(fixture.Mandant.MandateFolder))
             using (var zweite = DbAccessFactory.TryCreateDbAccess(fixture.Mandant.MandateFolder))

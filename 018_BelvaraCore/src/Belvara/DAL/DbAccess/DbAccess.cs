@@ -198,5 +198,31 @@ namespace Belvara.DAL.DbAccess
             var mandateConfiguration = ConfigurationFactoryRegistry.ConfigurationFactory.TryCreateMandateConfiguration(mandatePath);
             return mandateConfiguration == null ? null : new DbAccess(mandateConfiguration);
         }
+
+        /// <summary>
+        /// True when the mandate in the folder has a configuration and its server holds the named
+        /// database (the server refuses a login to a database it does not have).
+        /// </summary>
+        public static bool CheckIfExists(string mandatePath, string databaseName)
+        {
+            var mandateConfiguration = ConfigurationFactoryRegistry.ConfigurationFactory.TryCreateMandateConfiguration(mandatePath);
+            if (mandateConfiguration == null)
+            {
+                return false;
+            }
+            var builder = new SqlConnectionStringBuilder(mandateConfiguration.ConnectionString) { InitialCatalog = databaseName, ConnectRetryCount = 0 };
+            try
+            {
+                using (var connection = new SqlConnection(builder.ConnectionString))
+                {
+                    connection.Open();
+                    return true;
+                }
+            }
+            catch (SqlException)
+            {
+                return false;
+            }
+        }
     }
 }
