@@ -85,6 +85,27 @@ namespace ReportingExample
                     report.ReportOptions.SetValue("BudgetPeriode" + quartal + "VonDatumUTC", quartalVon.ToUniversalTime());
                     report.ReportOptions.SetValue("BudgetPeriode" + quartal + "BisDatumUTC", quartalVon.AddMonths(3).ToUniversalTime());
                 }
+                // The debtor/creditor, liquidity, open-item and turnover reports: the debtors of the year, cut off at its end,
+                // the liquidity plan's further columns and the due-date bands 30 and 60 days apart, the quarters as periods.
+                var jahresEnde = new DateTime(mandant.MandateFiscalYear, 12, 31);
+                foreach (var option in new Dictionary<string, object>
+                {
+                    { "ZeitraumVon", von }, { "ZeitraumBis", bis }, { "Nebenbuch", 1 }, { "PKIDVon", 1 }, { "PKIDBis", 9999 }, { "Anzeige", 1 },
+                    { "Stichdatum", jahresEnde }, { "StichdatumX1Tg", jahresEnde.AddDays(30) }, { "StichdatumX2Tg", jahresEnde.AddDays(60) },
+                    { "StichdatumX3Tg", jahresEnde.AddDays(90) }, { "StichdatumX4Tg", jahresEnde.AddDays(120) }, { "DebiKrediDetailliert", true },
+                    { "DatumVon", von }, { "DatumBis", bis }, { "OPDateBis", jahresEnde },
+                    { "PastFirstCheckDate", jahresEnde.AddDays(-60) }, { "PastSecondCheckDate", jahresEnde.AddDays(-30) },
+                    { "InFirstCheckDate", jahresEnde.AddDays(30) }, { "InSecondCheckDate", jahresEnde.AddDays(60) },
+                })
+                {
+                    report.ReportOptions.SetValue(option.Key, option.Value);
+                }
+                for (int quartal = 1; quartal <= 4; quartal++)
+                {
+                    var quartalVon = new DateTime(mandant.MandateFiscalYear, quartal * 3 - 2, 1);
+                    report.ReportOptions.SetValue("DatumPeriode" + quartal + "Von", quartalVon);
+                    report.ReportOptions.SetValue("DatumPeriode" + quartal + "Bis", quartalVon.AddMonths(3).AddDays(-1));
+                }
                 // The balance sheet and income statement show the previous year beside the current one.
                 if (reportName.EndsWith(".Bilanz") || reportName.EndsWith(".Erfolgsrechnung"))
                 {
@@ -113,7 +134,7 @@ namespace ReportingExample
     /// <summary>A plain report engine: walks the rows and asks each field code, printing those that send a value.</summary>
     public class Engine : IDbReportDataStoreCallback
     {
-        private const int HoechsterCode = 999;
+        private const int HoechsterCode = 1020;
         private readonly IDbReportQueryDataStore dataStore;
         private readonly TextWriter ausgabe;
         private string wert;
