@@ -1,10 +1,14 @@
 using Belvara.Business.Command.MandateBackupRestore;
+using Belvara.Business.UI.SqlWaitDialog;
 using Belvara.Components.Configuration.Application;
 using Belvara.DAL.SelfCheck;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using Torrovel.Privolia.Foundation.Service;
 using Xunit;
 
@@ -81,6 +85,10 @@ namespace BelvaraData.Tests
         public void ServerUp_NoTimeout_ServerDown_TimeoutAfterAllAttempts()
         {
             Assert.False(Warten(Belvara.DemoMandant.DemoMandant.StandardDataSource));
+            // The wait dialog is closed when the command returns, and not shown later.
+            Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form is SqlWaitDialog);
+            Thread.Sleep(2000);
+            Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), form => form is SqlWaitDialog);
             // Nothing listens on port 1 of this machine: 36 refused attempts, 5 seconds apart.
             Assert.True(Warten("127.0.0.1,1"));
         }

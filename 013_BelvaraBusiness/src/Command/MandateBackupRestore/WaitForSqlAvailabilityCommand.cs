@@ -52,7 +52,7 @@ namespace Belvara.Business.Command.MandateBackupRestore
 			dialogThread.Start();
 
 			// Wait until the dialog is actually shown on screen
-			dialogReady.Wait(500);
+			dialogReady.Wait();
 
 			bool available = false;
 			// At most 36 attempts with 35 five-second pauses between them, about 175 seconds of
@@ -86,9 +86,8 @@ namespace Belvara.Business.Command.MandateBackupRestore
 			if (waitDialog != null && waitDialog.IsHandleCreated)
 			{
 				// Close must run on the dialog's own UI thread, so it is marshalled with
-				// BeginInvoke. Closing the form ends Application.Run on that thread. When the
-				// handle was never created, the background thread is left running.
-				waitDialog.BeginInvoke((Action)(() => waitDialog.Close()));
+				// Invoke. Closing the form ends Application.Run on that thread.
+				waitDialog.Invoke((Action)(() => waitDialog.Close()));
 			}
 
 			if (!available)
