@@ -107,6 +107,8 @@ namespace Security.Tests
             ISPISecurity security = LoadUserDatabase();
 
             Assert.Equal("Admin\tDemo\tRevisor", security.MELRADEXGetInfo(-3, 0, 0));
+            // 1000: the users whose own rights file holds the start right of the accounting application.
+            Assert.Equal("Admin\tDemo\tRevisor", security.MELRADEXGetInfo(-3, 1000, 0));
             Assert.Equal("Fibu Standard", security.MELRADEXGetInfo(3, 5, 0));
             Assert.Equal("", security.MELRADEXGetInfo(3, 4711, 0));
         }
