@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 
 namespace WinLohnBrowser
 {
@@ -64,7 +65,7 @@ namespace WinLohnBrowser
 
         /// <summary>
         /// One entry per insurance of the person with this domain's insurers: the period of the
-        /// employment within the year and the salary of the wage codes over its months.
+        /// employment within the year's booked months and the salary of the wage codes over its months.
         /// </summary>
         protected List<VersLohn> PersonLoehne(int row)
         {
@@ -86,8 +87,14 @@ namespace WinLohnBrowser
                 }
                 if (Convert.ToInt32(vers["typ"]) != m_Typ)
                     continue;
+                DBclass.Verbuchung ver = new DBclass.Verbuchung();
+                DB.JahrGet(row, LC_Basis, ref ver);
+                // The period ends, as AHV's, with the person's last booked month (or the exit).
+                List<DBclass.LcPeriodType> gebucht = new List<DBclass.LcPeriodType>();
+                DB.InitPeriodesInfos(row, ref gebucht, ver, new Dictionary<int, DBclass.Verbuchung> { { -1, ver } }, 1);
+                if (gebucht.Count == 0) continue;
                 DateTime von = new DateTime(DB.m_ActualJear, 1, 1);
-                DateTime bis = new DateTime(DB.m_ActualJear, 12, 31);
+                DateTime bis = gebucht.Max(p => p.bis);
                 DateTime eintritt = DateTime.MinValue;
                 DateTime austritt = DateTime.MinValue;
                 if (DB.GetEinAustritt(row, ref eintritt, ref austritt))
@@ -97,8 +104,6 @@ namespace WinLohnBrowser
                 }
                 if (von > bis)
                     continue;
-                DBclass.Verbuchung ver = new DBclass.Verbuchung();
-                DB.JahrGet(row, LC_Basis, ref ver);
                 VersLohn l = new VersLohn();
                 l.InstitutionId = InstitutionId(vers);
                 l.Code = z["code"].ToString().Trim();
