@@ -105,6 +105,39 @@ namespace WinLohnBrowser.Tests
             }
         }
 
+        [Fact]
+        public void Insurers_PeriodsEndLikeAhvsAndBvgProjectsTheBookedSalaryToTwelveMonths()
+        {
+            // The client booked through April: the header's last month and no wages from May.
+            nint buffer = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(CTStruct.MANDANTRECSTRU)) + Marshal.SizeOf(typeof(CTStruct.JAHRRECSTRU)));
+            Assert.True(ctree.WL_GetMandant(m_Dir, buffer));
+            Marshal.WriteInt32(buffer, Marshal.OffsetOf(typeof(CTStruct.MANDANTRECSTRU), "jahr_letztermonat_verbuch_am").ToInt32(), 20260400);
+            Assert.True(ctree.WL_ReWriteMandant(m_Dir, buffer));
+            nint handle = ctree.WL_CreateHandle(Path.Combine(m_Dir, "pl_J0001.dat"));
+            for (int rc = ctree.WL_FirstRecord(handle, buffer); rc == 0; rc = ctree.WL_NextRecord(handle, buffer))
+            {
+                CTStruct.JAHRRECSTRU rec = (CTStruct.JAHRRECSTRU)Marshal.PtrToStructure(buffer, typeof(CTStruct.JAHRRECSTRU));
+                Array.Clear(rec.betrag, 4, 8);
+                Marshal.StructureToPtr(rec, buffer, false);
+                Assert.Equal(0, ctree.WL_ReWriteRecord(handle, buffer));
+            }
+            ctree.WL_ReleaseHandle(handle);
+            Marshal.FreeCoTaskMem(buffer);
+            using (Erstellen dlg = new Erstellen())
+            {
+                dlg.Erstelle();
+                PersonType[] staff = dlg.DB._SalaryRequest.SalaryDeclaration.Company.Staff;
+                // Hans 4 x 6500, Anna 4 x (1500 + 4000), Pierre (entered 1 March) 2 x 5800.
+                Assert.Equal(new[] { 78000M, 66000M, 69600M }, Array.ConvertAll(staff, p => ((BVGLPPSalaryType)p.BVGLPPSalaries.Items[0]).AnnualSalary));
+                foreach (PersonType p in staff)
+                {
+                    TimePeriodType ahv = p.AHVAVSSalaries[0].AccountingTime;
+                    Assert.All(new[] { p.UVGLAASalaries[0].AccountingTime, p.KTGAMCSalaries?[0].AccountingTime ?? ahv, p.UVGZLAACSalaries?[0].AccountingTime ?? ahv },
+                        t => Assert.Equal((ahv.from, ahv.until), (t.from, t.until)));
+                }
+            }
+        }
+
         private void SetAustritt(int key, int austritt)
         {
             nint handle = ctree.WL_CreateHandle(Path.Combine(m_Dir, "pl_00013.dat"));
