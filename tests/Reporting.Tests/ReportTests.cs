@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using ReportingPart2.Tests;
 using Xunit;
 
 namespace Reporting.Tests
@@ -8,7 +9,7 @@ namespace Reporting.Tests
     /// <summary>The ledger, chart-of-accounts and booking-list reports on the demo mandate, through the report factory as the host runs them.</summary>
     public class ReportTests : IClassFixture<DemoMandantFixture>
     {
-        private const int KontoID = 50, BuchungBetragSoll = 62, BuchungBetragHaben = 63, KontoStartSaldo = 66, KontoSollTotal = 67, KontoHabenTotal = 68;
+        private const string KontoID = "50", BuchungBetragSoll = "62", BuchungBetragHaben = "63", KontoStartSaldo = "66", KontoSollTotal = "67", KontoHabenTotal = "68";
         private readonly DemoMandantFixture demo;
 
         public ReportTests(DemoMandantFixture demo)
@@ -48,7 +49,7 @@ namespace Reporting.Tests
         [Fact]
         public void BilanzGroupTotalsAreTheBalancesOfTheirAccounts()
         {
-            const int ID = 50, Saldo = 60, Zeilenart = 53;
+            const string ID = "50", Saldo = "60", Zeilenart = "53";
             var rows = demo.Run("Bilanz", new Dictionary<string, object> { { "Fixpunkt", 1 } }, ID, Saldo, Zeilenart);
 
             var konten = rows.Where(row => row[Zeilenart] == "Konto").ToDictionary(row => row[ID], row => Zahl(row[Saldo]));
@@ -63,7 +64,7 @@ namespace Reporting.Tests
         [Fact]
         public void ErfolgsrechnungShowsRevenueNetOfItsTax()
         {
-            const int ID = 50, Saldo = 60;
+            const string ID = "50", Saldo = "60";
             var rows = demo.Run("Erfolgsrechnung", new Dictionary<string, object> { { "Fixpunkt", 2 } }, ID, Saldo);
 
             Assert.Equal(-demo.Summe("select sum(amount) from Buchung where konto = '3200' and fhaben = 1"),

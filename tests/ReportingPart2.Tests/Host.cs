@@ -26,8 +26,10 @@ namespace ReportingPart2.Tests
 
         public DemoMandantFixture()
         {
+            // Each test project has its own folder and databases (ReportingTests, ReportingPart2Tests): they may run at once.
+            string name = GetType().Assembly.GetName().Name.Replace(".", string.Empty);
             Mandant = ConfigurationFactoryRegistry.ConfigurationFactory.TryCreateMandateConfiguration(
-                DemoMandant.Create(Path.Combine(Path.GetTempPath(), "ReportingPart2Tests"), DemoMandant.StandardDataSource, "RP2"));
+                DemoMandant.Create(Path.Combine(Path.GetTempPath(), name), DemoMandant.StandardDataSource, name));
             addin.OnConnect(null, 1);
         }
 
@@ -37,12 +39,16 @@ namespace ReportingPart2.Tests
 
         /// <summary>
         /// Runs a report over the fiscal year as the host does, the debtors' subledger unless the options say otherwise;
-        /// per row the values of the asked codes (a code with a parameter as "code:parameter"); null without data.
+        /// per row the values of the asked codes (a code with a parameter as "code:parameter"); null without data or report.
         /// </summary>
         public List<Dictionary<string, string>> Run(string reportName, IDictionary<string, object> optionen, params string[] codes)
         {
             using (var report = ReportFactoryRegistry.CreateDbReport("Belvara.Addin.Reporting." + reportName))
             {
+                if (report == null)
+                {
+                    return null;
+                }
                 report.MandateConfiguration = Mandant;
                 report.Filter = new Filter();
                 var von = new DateTime(Mandant.MandateFiscalYear, 1, 1, 0, 0, 0, DateTimeKind.Local).ToUniversalTime();
@@ -50,7 +56,8 @@ namespace ReportingPart2.Tests
                 foreach (var option in new Dictionary<string, object>
                 {
                     { "ZeitraumVon", von }, { "ZeitraumBis", bis }, { "Nebenbuch", 1 }, { "PKIDVon", 1 }, { "PKIDBis", 9999 },
-                    { "Stichdatum", JahresEnde }, { "DatumVon", von }, { "DatumBis", bis },
+                    { "Stichdatum", JahresEnde }, { "DatumVon", von }, { "DatumBis", bis }, { "DatumVonUTC", von }, { "DatumBisUTC", bis },
+                    { "DatumBisUTCAdjusted", bis }, { "ApplyKontenplanID", 1 },
                 })
                 {
                     report.ReportOptions.SetValue(option.Key, option.Value);
