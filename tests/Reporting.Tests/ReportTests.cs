@@ -73,6 +73,18 @@ namespace Reporting.Tests
         }
 
         [Fact]
+        public void JournalListsTheBookingsInJournalLineOrderMarkedAsJournalised()
+        {
+            const string Beleg = "52", Journalisiert = "53";
+            var rows = demo.Run("Journal", null, Beleg, Journalisiert);
+
+            // The demo journalises each voucher as one journal line (m_JourNr = beleg).
+            var belege = rows.Select(row => int.Parse(row[Beleg])).ToList();
+            Assert.Equal(belege.OrderBy(beleg => beleg), belege);
+            Assert.Equal(demo.Summe("select count(*) from Buchung where m_JourNr > 0"), rows.Count(row => row[Journalisiert] == "."));
+        }
+
+        [Fact]
         public void BuchungslisteListsEveryBookingWithItsAmount()
         {
             var rows = demo.Run("Buchungsliste", null, KontoID, BuchungBetragSoll, BuchungBetragHaben);

@@ -188,6 +188,7 @@ namespace Belvara.DAL.Database.Finder
                     IstEntstehungsbuchungOP = (bool)row["firstBOP"],
                     OpID = Text(row, "OpId"),
                     PkID = (int)row["PkKey"],
+                    JournalzeilenNummer = (int)row["m_JourNr"],
                 }).ToList();
         }
     }

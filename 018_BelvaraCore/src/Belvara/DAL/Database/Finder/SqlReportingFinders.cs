@@ -88,14 +88,14 @@ namespace Belvara.DAL.Database.Finder
         }
 
         /// <summary>
-        /// Sets per booking its cost-centre line (PositionKostenstellenBuchungEinsBasiert: that line's Position + 1), its journal
-        /// number, its counter account (the first booking of the voucher on the other side) and the tax rate of tax bookings
+        /// Sets per booking its cost-centre line (PositionKostenstellenBuchungEinsBasiert: that line's Position + 1), its
+        /// counter account (the first booking of the voucher on the other side) and the tax rate of tax bookings
         /// from the booking they belong to (the one before them in the voucher), marking that booking's tax line.
         /// </summary>
         private List<Buchung> MitGegenKonto(List<Buchung> buchungen)
         {
-            // The cost-centre line of a booking (kstidx: its [index]) and the journal number.
-            var zusatz = Fill("select beleg, [index], kstidx, m_JourNr from " + Table(DbTableType.Buchung)).Rows.Cast<DataRow>()
+            // The cost-centre line of a booking (kstidx: its [index]).
+            var zusatz = Fill("select beleg, [index], kstidx from " + Table(DbTableType.Buchung)).Rows.Cast<DataRow>()
                 .ToDictionary(row => Convert.ToInt32(row["beleg"]) + "/" + Convert.ToInt32(row["index"]));
             foreach (var buchung in buchungen)
             {
@@ -104,7 +104,6 @@ namespace Belvara.DAL.Database.Finder
                 {
                     int kstIndex = Convert.ToInt32(row["kstidx"]);
                     buchung.PositionKostenstellenBuchungEinsBasiert = kstIndex > 0 ? kstIndex + 1 : 0;
-                    buchung.JournalzeilenNummer = Convert.ToInt32(row["m_JourNr"]);
                 }
             }
             foreach (var beleg in buchungen.GroupBy(b => b.BelegNummer))
