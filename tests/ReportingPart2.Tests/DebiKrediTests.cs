@@ -50,6 +50,15 @@ namespace ReportingPart2.Tests
         }
 
         [Fact]
+        public void PKAdressGivesTheAddressStreetAndPlace()
+        {
+            const string Zusatz = "600:3", Strasse = "600:5", Ort = "600:6";
+            var muster = demo.Run("PKAdress", null, PKID, Zusatz, Strasse, Ort).Single(row => row[PKID] == "1001");
+
+            Assert.Equal(new[] { "", "Bahnhofstrasse 1", "8001 Zuerich" }, new[] { muster[Zusatz], muster[Strasse], muster[Ort] });
+        }
+
+        [Fact]
         public void BetreibungslisteListsTheItemsFromTheAskedDunningLevelWithTheirTotal()
         {
             const string Total = "100";

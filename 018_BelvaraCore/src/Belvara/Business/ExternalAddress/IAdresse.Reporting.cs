@@ -15,13 +15,13 @@ namespace Belvara.Business.ExternalAddress
         string Homepage { get; }
         string BriefAnrede { get; }
 
-        /// <summary>Company and street, one per line.</summary>
+        /// <summary>Company and postcode with place, one per line.</summary>
         string Adresse2Zeilen { get; }
 
-        /// <summary>Company, street and postcode with place, one per line.</summary>
+        /// <summary>Company, addition and postcode with place, one per line.</summary>
         string Adresse3Zeilen { get; }
 
-        /// <summary>Company, addition, street and postcode with place, one per line.</summary>
+        /// <summary>Company, addition, street and postcode with place, one per line (an empty one keeps its line).</summary>
         string Adresse4Zeilen { get; }
     }
 }

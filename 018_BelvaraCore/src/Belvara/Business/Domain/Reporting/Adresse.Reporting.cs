@@ -1,6 +1,3 @@
-using System;
-using System.Linq;
-
 namespace Belvara.Business.Domain
 {
     public partial class Adresse
@@ -12,8 +9,8 @@ namespace Belvara.Business.Domain
         public string Homepage { get; set; }
         public string BriefAnrede { get; set; }
 
-        public string Adresse2Zeilen { get { return Zeilen(Firma, Strasse); } }
-        public string Adresse3Zeilen { get { return Zeilen(Firma, Strasse, PlzOrt); } }
+        public string Adresse2Zeilen { get { return Zeilen(Firma, PlzOrt); } }
+        public string Adresse3Zeilen { get { return Zeilen(Firma, Zusatz1, PlzOrt); } }
         public string Adresse4Zeilen { get { return Zeilen(Firma, Zusatz1, Strasse, PlzOrt); } }
 
         private string PlzOrt
@@ -23,7 +20,7 @@ namespace Belvara.Business.Domain
 
         private static string Zeilen(params string[] zeilen)
         {
-            return string.Join(Environment.NewLine, zeilen.Where(zeile => !string.IsNullOrWhiteSpace(zeile)));
+            return string.Join("\n", zeilen);
         }
     }
 }
