@@ -73,6 +73,17 @@ namespace Reporting.Tests
         }
 
         [Fact]
+        public void KontenplanClosesTheBalanceSheetBeforeTheIncomeStatement()
+        {
+            const string Bezeichnung = "51", Zeilenart = "53";
+            var rows = demo.Run("Kontenplan", null, Bezeichnung, Zeilenart).Select(row => row[Bezeichnung] + " " + row[Zeilenart]).ToList();
+
+            int bilanzTotal = rows.IndexOf("Bilanz GruppenTotal");
+            Assert.Equal(new[] { "Passiven GruppenTotal", "Bilanz GruppenTotal", "Erfolgsrechnung GruppenTitel" }, rows.Skip(bilanzTotal - 1).Take(3));
+            Assert.Equal("Erfolgsrechnung GruppenTotal", rows.Last());
+        }
+
+        [Fact]
         public void JournalListsTheBookingsInJournalLineOrderMarkedAsJournalised()
         {
             const string Beleg = "52", Journalisiert = "53";

@@ -376,6 +376,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
                     break;
 
                 case KontenplanEintragTyp.Gruppe:
+                case KontenplanEintragTyp.Fixpunkt:
                     // Peek throws on an empty stack, so a group, counter or profit-and-loss entry
                     // after an ungrouped row needs an open group.
                     if (gruppenStack.Peek().Stufe >= kontenplan[currentRecordCursor + 1].Stufe)
@@ -453,8 +454,8 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
         {
             bool result = true;
 
-            // Peek throws when no group is open.
-            if (kontenplan[currentRecordCursor + 1].Stufe > gruppenStack.Peek().Stufe)
+            // With no group open (a fixpoint part closed) the next entry starts anew.
+            if (gruppenStack.Count == 0 || kontenplan[currentRecordCursor + 1].Stufe > gruppenStack.Peek().Stufe)
             {
                 switch (kontenplan[currentRecordCursor + 1].Typ)
                 {
@@ -474,6 +475,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
                         currentRecordPrintTyp = RecordPrintTyp.Konto;
                         break;
                     case KontenplanEintragTyp.Gruppe:   //sollte unmöglich sein
+                    case KontenplanEintragTyp.Fixpunkt:
                         currentRecordPrintTyp = RecordPrintTyp.GruppenTitel;
                         break;
 
