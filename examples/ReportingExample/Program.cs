@@ -85,12 +85,14 @@ namespace ReportingExample
                     report.ReportOptions.SetValue("BudgetPeriode" + quartal + "VonDatumUTC", quartalVon.ToUniversalTime());
                     report.ReportOptions.SetValue("BudgetPeriode" + quartal + "BisDatumUTC", quartalVon.AddMonths(3).ToUniversalTime());
                 }
-                // The debtor/creditor, liquidity, open-item and turnover reports: the debtors of the year, cut off at its end,
+                // The debtor/creditor, liquidity, open-item and turnover reports: the debtors of the year (not the creditors' mode),
+                // the payment journal with the payments, cut off at the year's end,
                 // the liquidity plan's further columns and the due-date bands 30 and 60 days apart, the quarters as periods.
                 var jahresEnde = new DateTime(mandant.MandateFiscalYear, 12, 31);
                 foreach (var option in new Dictionary<string, object>
                 {
                     { "ZeitraumVon", von }, { "ZeitraumBis", bis }, { "Nebenbuch", 1 }, { "PKIDVon", 1 }, { "PKIDBis", 9999 }, { "Anzeige", 1 },
+                    { "IstKrediModus", false }, { "IstZahlungsjournal", reportName.EndsWith(".ZahlungsJournal") },
                     { "Stichdatum", jahresEnde }, { "StichdatumX1Tg", jahresEnde.AddDays(30) }, { "StichdatumX2Tg", jahresEnde.AddDays(60) },
                     { "StichdatumX3Tg", jahresEnde.AddDays(90) }, { "StichdatumX4Tg", jahresEnde.AddDays(120) }, { "DebiKrediDetailliert", true },
                     { "DatumVon", von }, { "DatumBis", bis }, { "OPDateBis", jahresEnde },
