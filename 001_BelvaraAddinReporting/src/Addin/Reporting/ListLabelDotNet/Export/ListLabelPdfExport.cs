@@ -30,6 +30,7 @@ namespace Addin.Reporting.ListLabelDotNet.Export
          catch (Exception exception)
          {
             Console.WriteLine(exception.Message);
+            throw;
          }
          finally
          {
