@@ -346,6 +346,7 @@ namespace Addin.Reporting.ListLabelDotNet
                // Abort
                if (e != null)
                {
+                  this.listLabel.Core.LlPrintEnd();
                   return false;
                }
             }
@@ -357,6 +358,7 @@ namespace Addin.Reporting.ListLabelDotNet
                                                     "Information",
                                                     System.Windows.Forms.MessageBoxButtons.OK,
                                                     System.Windows.Forms.MessageBoxIcon.Asterisk);
+               this.listLabel.Core.LlPrintEnd();
                return false;
             }
          }
