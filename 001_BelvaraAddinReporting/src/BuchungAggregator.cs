@@ -187,9 +187,10 @@ namespace Belvara.Addin.Reporting
 				}
 				else
 				{
-					// Unlike the matching branch, steuerSaldoLeitwaehrung is not reduced here.
+					// As in the matching branch, steuerSaldoLeitwaehrung is changed here too.
 					aggregat.rowTotalSteuerLeitwaehrung -= buchung.SteuerBetragLeitwaehrung;
 					aggregat.kontoTotalSteuerLeitwaehrung -= buchung.SteuerBetragLeitwaehrung;
+					aggregat.steuerSaldoLeitwaehrung -= buchung.SteuerBetragLeitwaehrung;
 				}
 
 				if(((!BuchungIsMitGtoSteuerRechnung) && (!BuchungIsRafftenSteuerRechnung)))
