@@ -91,11 +91,11 @@ namespace Belvara.Addin.Reporting.Helper
 
         public void SetFormatedValue(DateTime value)
         {
-            // The date follows the current culture's short date pattern. ToLocalTime treats an
-            // unspecified Kind as UTC.
+            // The date follows the current culture's short date pattern. A value with an
+            // unspecified Kind is shown as is, without conversion to local time.
             var cultureInfo = CultureInfo.CurrentCulture;
             var dpLocale    = cultureInfo.DateTimeFormat.ShortDatePattern;
-            ValueString = value.ToLocalTime().ToString(dpLocale);
+            ValueString = (value.Kind == DateTimeKind.Unspecified ? value : value.ToLocalTime()).ToString(dpLocale);
         }
 
         #endregion
