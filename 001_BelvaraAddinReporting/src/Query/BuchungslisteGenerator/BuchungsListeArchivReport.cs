@@ -14,10 +14,10 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator
 
 
         /// <summary>
-        /// Passes JournalReport.reportName to the base instead of this class's own reportName.
+        /// Passes this class's own reportName to the base.
         /// </summary>
         public BuchungslisteArchivReport()
-            : base(JournalReport.reportName)
+            : base(reportName)
         {
 
         }
