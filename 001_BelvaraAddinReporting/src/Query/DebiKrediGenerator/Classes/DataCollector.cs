@@ -681,6 +681,17 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                             }
                         }
                     }
+                    if (aggregate.FirstData && !aggregate.LastData)
+                    {
+                        aggregate.LastData = true;
+                        aggregate.HabenTotalPK = totalHabenPK;
+                        aggregate.SollFWTotalPK = totalSollFWPK;
+                        aggregate.SollTotalPK = totalSollPK;
+                        aggregate.HabenFWTotalPK = totalHabenFWPK;
+                        aggregate.BetragLWSummiert = BetragLwPk;
+                        aggregate.Saldo = betrag;
+                        aggregate.SaldoFW = fwBetrag;
+                    }
                 }
                 else
                 {
@@ -905,9 +916,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 aggregate.BuchungsText = item.BuchungsText;
                 aggregate.BruttoBetrag = item.BruttoBetragLeitwaehrung;
                 aggregate.BruttoBetragFw = item.BruttoBetragFremdwaehrung;
-                // currency is only checked for null when the currency code is set. Here it is read
-                // without that check.
-                aggregate.Konto = currency.KontoID;
+                aggregate.Konto = currency != null ? currency.KontoID : pkData.KontoID;
                 aggregate.Mathnstufe = item.MahnStufe;
                 aggregate.Sprachcode = spracheCode;
                 aggregate.Waehrung = currencyCode;
