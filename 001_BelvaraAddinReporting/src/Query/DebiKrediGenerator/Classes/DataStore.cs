@@ -848,12 +848,13 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         else if (this.reportData[ProcessDataTable.OPEntstehungsBuchungen].Next())
                         {
                             this.actualPrintState = ActualPrintState.OPEntstehungsBuchung;
+                            this.actualBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
                             result = this.SetRelationalData(result);
                         }
                         else
                         {
                             this.actualPrintState = ActualPrintState.Buchungstotal;
-                            result = false;
+                            result = true;
                         }
                     }
                     break;
