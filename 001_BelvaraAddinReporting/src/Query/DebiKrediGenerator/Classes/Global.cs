@@ -38,7 +38,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
 
             if (obj != null)
             {
-                returnlist = CopyObject<List<T>>(obj);
+                returnlist = CopyObject<List<T>>(obj.ToList());
             }
 
             return returnlist;
