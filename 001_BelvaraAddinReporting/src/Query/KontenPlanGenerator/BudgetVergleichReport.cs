@@ -58,12 +58,12 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator
                 {
                     if (KontenPlanReportOptions.MitBudgetForecast)
                     {
-                        // Forecast with period 2 later: budget ids keep their periods, and period
-                        // 1 becomes main despite the earlier date.
-                        ok = this.dataCollector.CollectMainKontenplanParser_BudgetVergleich(DataStore.ReportData, budgetIDPeriode1, KontenPlanReportOptions.BudgetPeriode1VonDatumUTC, KontenPlanReportOptions.BudgetPeriode1BisDatumUTC);
+                        // Forecast with period 2 later: the later dates of period 2 drive the main
+                        // parser.
+                        ok = this.dataCollector.CollectMainKontenplanParser_BudgetVergleich(DataStore.ReportData, budgetIDPeriode1, KontenPlanReportOptions.BudgetPeriode2VonDatumUTC, KontenPlanReportOptions.BudgetPeriode2BisDatumUTC);
                         if (ok)
                         {
-                            ok = this.dataCollector.CollectVergleichsKontenplanParser_BudgetVergleich(DataStore.ReportData, budgetIDPeriode2, KontenPlanReportOptions.BudgetPeriode2VonDatumUTC, KontenPlanReportOptions.BudgetPeriode2BisDatumUTC);
+                            ok = this.dataCollector.CollectVergleichsKontenplanParser_BudgetVergleich(DataStore.ReportData, budgetIDPeriode2, KontenPlanReportOptions.BudgetPeriode1VonDatumUTC, KontenPlanReportOptions.BudgetPeriode1BisDatumUTC);
                         }
                     }
                     else
