@@ -301,7 +301,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 			DbAccess vorjahresMandantDbAccess = this.dbAccess.CreateDbAccessVorjahresMandant(vorjahresMandantEinstellungen);
 
 			DateTime vorjahresDatenVonDatumUTC = this.dbReport.KontenPlanReportOptions.VorjahresdatenDatumVonUTC;
-			DateTime vorjahrBudgetDatenBisDatumUTC = this.dbReport.KontenPlanReportOptions.BudgetDatumBisUTC;
+			DateTime vorjahrBudgetDatenBisDatumUTC = this.dbReport.KontenPlanReportOptions.BudgetDatumVonUTC;
 			if (setVonDatum2GJBeginn)
 			{
 				Einstellungen vorjahresEinstellungen = DalObjectFactory.CreateEinstellungFinder(vorjahresMandantDbAccess).FindAll();
@@ -500,9 +500,9 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 				&& (this.dbReport.KontenPlanReportOptions.ReportIsBudgetAuszug || this.dbReport.KontenPlanReportOptions.ReportIsBudgetVegleich))
 			{
 				IEnumerable<Buchung> ursprungsBuchungenDerKostenstelle =
-					this.GetKostenstellenUrsprungsBuchungen(buchungsFilter, kostenstelleId, this.dbAccess);
+					this.GetKostenstellenUrsprungsBuchungen(buchungsFilter, kostenstelleId, dbAccess);
 				IEnumerable<Buchung> echteKostenstellenBuchungen =
-						this.GetKostenstellenBuchungen(buchungsFilter, kostenstelleId, this.dbAccess);
+						this.GetKostenstellenBuchungen(buchungsFilter, kostenstelleId, dbAccess);
 				if (echteKostenstellenBuchungen.Count() > 0)
 				{
 					((List<Buchung>)ursprungsBuchungenDerKostenstelle).AddRange(echteKostenstellenBuchungen);
