@@ -80,14 +80,14 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
                     // The Haben flag of the current-year entry is passed so that the sign of the
                     // deviation can follow the account side. The budget and forecast paths do not
                     // pass it.
-                    result = CalcBetragAbweichung(GetWert(aktuellesJahrKontenplanEintrag, VergleichsWertArt.Saldo, mitSaldoVortrag), GetWertVorjahr(vorjahrKontenplanEintrag, aktuellesJahrKontenplanEintrag, VergleichsWertArt.Saldo, mitSaldoVortrag), aktuellesJahrKontenplanEintrag.IstHabenEintrag);
+                    result = CalcBetragAbweichung(GetWert(aktuellesJahrKontenplanEintrag, VergleichsWertArt.Saldo, mitSaldoVortrag), GetWertVorjahr(vorjahrKontenplanEintrag, aktuellesJahrKontenplanEintrag, VergleichsWertArt.Saldo, mitSaldoVortrag, kontenplanReportOptions), aktuellesJahrKontenplanEintrag.IstHabenEintrag);
                     break;
                     
                 case ResultType.AlsProzentAbweichung:
                     // The prior-year value is fetched twice, once as the base and once as the
                     // third argument. Both fetches read the same entry and options, so they give
                     // the same number.
-                    result = CalcProzentAbweichung(GetWertVorjahr(vorjahrKontenplanEintrag, aktuellesJahrKontenplanEintrag, VergleichsWertArt.Saldo, mitSaldoVortrag), GetWert(aktuellesJahrKontenplanEintrag, VergleichsWertArt.Saldo, mitSaldoVortrag), GetWertVorjahr(vorjahrKontenplanEintrag, aktuellesJahrKontenplanEintrag, VergleichsWertArt.Saldo, mitSaldoVortrag), VergleichswertRechner.ResultFormatBeiUeberschreitungMinMax.Anzeige);
+                    result = CalcProzentAbweichung(GetWertVorjahr(vorjahrKontenplanEintrag, aktuellesJahrKontenplanEintrag, VergleichsWertArt.Saldo, mitSaldoVortrag, kontenplanReportOptions), GetWert(aktuellesJahrKontenplanEintrag, VergleichsWertArt.Saldo, mitSaldoVortrag), GetWertVorjahr(vorjahrKontenplanEintrag, aktuellesJahrKontenplanEintrag, VergleichsWertArt.Saldo, mitSaldoVortrag, kontenplanReportOptions), VergleichswertRechner.ResultFormatBeiUeberschreitungMinMax.Anzeige);
                     break;
             }
             return result;
