@@ -302,7 +302,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
                         // stack and the cursor stay unchanged for this group.
                         return true;
                     }
-                    else if (kontenplan[currentRecordCursor].Stufe > kontenplan[currentRecordCursor + 1].Stufe) //ne aktuelle ist gruppentile folge ist gruppe und die stufe ist gleich dann konto ohne gruppe
+                    else if (kontenplan[currentRecordCursor].Stufe >= kontenplan[currentRecordCursor + 1].Stufe) //ne aktuelle ist gruppentile folge ist gruppe und die stufe ist gleich dann konto ohne gruppe
                     {
                         // eine neue Gruppe starten die bernzt aber nichts
                         currentRecordPrintTyp = RecordPrintTyp.GruppenTotal;
@@ -388,9 +388,9 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
                     }
                     else
                     {
-                        // The next group is pushed here, and it is pushed again when its title
-                        // step runs. Its total can therefore be emitted twice.
-                        gruppenStack.Push(kontenplan[currentRecordCursor + 1]);
+                        // The next group is printed as a title; its title step pushes it onto
+                        // the stack.
+                        currentRecordPrintTyp = RecordPrintTyp.GruppenTitel;
                     }
                     break;
 
