@@ -2464,7 +2464,7 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes {
       if (reportOptions.SaldoNieRapportieren)
         return true;
 
-      if (konto.KontoSaldiGeheim && !reportOptions.MitGeheimSaldoKontiKST) {
+      if (konto != null && konto.KontoSaldiGeheim && !reportOptions.MitGeheimSaldoKontiKST) {
         return true;
       }
 
