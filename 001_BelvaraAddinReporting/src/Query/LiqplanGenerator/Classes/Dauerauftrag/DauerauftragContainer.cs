@@ -156,7 +156,7 @@ namespace Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Dauerauftrag
       }
       return new DauerauftragZeile
       {
-        Bezeichnung = string.Format(dauerauftrag.AuftragsNr + ": " + dauerauftrag.Text),
+        Bezeichnung = string.Format("{0}: {1}", dauerauftrag.AuftragsNr, dauerauftrag.Text),
         FaelligkeitsDatum = GetDauerauftragFaelligkeit((Periode)dauerauftrag.Periode),
         GeldKonto = geldKonto,
         BetragStichdatum = CalcDauerauftragBetragProStichdatum(
