@@ -64,12 +64,13 @@ namespace Belvara.Addin.Reporting.Query.OPListe
         }
 
         /// <summary>
-        /// Resets only the index; currentReportRow keeps the last row, so HasCurrentReportRow stays
-        /// true after a reset.
+        /// Resets the index and clears currentReportRow, so HasCurrentReportRow is false
+        /// after a reset.
         /// </summary>
         public void ResetIterator()
         {
             indexOfCurrentReportRow = -1;
+            currentReportRow = null;
         }
 
         public bool HasCurrentReportRow
