@@ -68,11 +68,11 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
         public void ResetIterator()
         {
             this.indexOfCurrentReportRow = -1;
+            this.currentReportRow = null;
         }
 
         /// <summary>
-        /// Stays true after ResetIterator because currentReportRow is not cleared, while
-        /// CurrentReportRow then reads index -1 and throws.
+        /// True once NextReportRow has returned a row and ResetIterator has not been called since.
         /// </summary>
         public bool HasCurrentReportRow
         {
