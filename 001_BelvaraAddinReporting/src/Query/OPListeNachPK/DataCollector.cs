@@ -784,9 +784,12 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
       }
       if (!string.IsNullOrEmpty(dbReport.OPListeReportOptions.PKCodeFilter))
       {
-        // When a code filter is set, this returns at once, so the single-account, dunning-fee,
-        // dunning and payment-run checks below are not applied.
-        return !op.IsPkCodeMatched(dbReport.OPListeReportOptions.PKCodeFilter);
+        // When a code filter is set, OPs that do not match it are skipped; matching OPs still go
+        // through the single-account, dunning-fee, dunning and payment-run checks below.
+        if (!op.IsPkCodeMatched(dbReport.OPListeReportOptions.PKCodeFilter))
+        {
+          return true;
+        }
       }
       if (dbReport.OPListeReportOptions.NoSinglePK && op.IsSinglePK)
       {
