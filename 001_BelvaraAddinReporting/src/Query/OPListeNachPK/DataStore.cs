@@ -523,9 +523,8 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                         TAXRecap.Betrag = TAXRecap.Betrag + nbetragLW;
                         TAXRecap.SteuerBetrag = TAXRecap.SteuerBetrag + steuerbetragLW;
                         TAXRecap.Count = TAXRecap.Count + 1;
-                        // The break leaves the loop, so after the first booking that hits an
-                        // existing tax id the remaining bookings of this voucher are not added.
-                        break;
+                        // Move on to the next booking of this voucher.
+                        continue;
                     }
 
                     TAXRecap = new TAXRecap();
@@ -1580,10 +1579,10 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                         dbReportDataStoreCallback.SetValue(PKCount);
                     }
                     break;
-                // This returns only the invoice count and leaves down payments out.
+                // This returns the invoice count plus the down-payment count.
                 case (int)OPListeZaehlerFlags.RechAndAktoCount:
                     {
-                        dbReportDataStoreCallback.SetValue(RechCount);
+                        dbReportDataStoreCallback.SetValue(RechCount + AktoCount);
                     }
                     break;
                 case (int)OPListeZaehlerFlags.AktoCount:
