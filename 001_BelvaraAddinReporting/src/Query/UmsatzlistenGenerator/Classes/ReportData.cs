@@ -685,8 +685,8 @@ namespace Belvara.Addin.Reporting.Query.UmsatzlistenGenerator.Classes
         #endregion
         #region Cursor handling
         /// <summary>
-        /// Starts a new pass and must be called before Next. A false result means the PK list, the
-        /// first PK or a recap could not be built.
+        /// Starts a new pass and must be called before Next. A false result means the PK list could
+        /// not be built or is empty, or a recap could not be built.
         /// </summary>
         public bool First()
         {
@@ -750,7 +750,7 @@ namespace Belvara.Addin.Reporting.Query.UmsatzlistenGenerator.Classes
                     string filter = "PKID = {0}";
                     filter = string.Format(filter, pkReferenzList[newPosition]);
                     // If no main row matches the PKID, indexing [0] throws. The catch below then
-                    // turns that into false.
+                    // passes that exception on to the caller.
                     currentMainRow = (PKMainRow)PKMainRowTable.Select(filter)[0];
                 }
                 else
@@ -775,7 +775,7 @@ namespace Belvara.Addin.Reporting.Query.UmsatzlistenGenerator.Classes
             }
             catch (Exception)
             {
-                bOk = false;
+                throw;
             }
             return bOk;
         }
@@ -956,7 +956,7 @@ namespace Belvara.Addin.Reporting.Query.UmsatzlistenGenerator.Classes
             foreach (var row in Periode1DatenTable.Select(currentPKFilterString, currentPKSortString))
             {
                 // Dictionary.Add throws if a PK has two rows with the same KontoID in one period
-                // table. SetCursor catches that exception and returns false, so each PK may hold
+                // table. SetCursor passes that exception on to the caller, so each PK may hold
                 // at most one row per account and table.
                 currentPeriode1Daten.Add(row.KontoID, row);
             }
