@@ -429,9 +429,16 @@ namespace Belvara.Addin.Reporting.ReportData
 
                 }
 
+                Totale vorherige = null;
                 foreach (var item in avisListeVonPkID)
                 {
-                    var avista = new Totale();
+                    var avista = new Totale
+                    {
+                        SumRech = vorherige?.SumRech ?? 0,
+                        SumGut = vorherige?.SumGut ?? 0,
+                        SumSkonto = vorherige?.SumSkonto ?? 0
+                    };
+                    vorherige = avista;
                     totalen[item.Key] = avista;
 
                     var personenKonto = pKontenDict[item.Key];
