@@ -20,7 +20,6 @@ namespace Belvara.Addin.Reporting.ReportData
     class Buchungen : ReportDataBase<Buchung>
     {
         private DbAccess dbAccess;
-        private IDbReportDataStoreCallback dbReportDataStoreCallback;
 
         private enum ProcessDataCode
         {   PseudoCode = 0,
@@ -234,9 +233,9 @@ namespace Belvara.Addin.Reporting.ReportData
             bool valueExists = true;
 
             Reset();
-            // Scans from the first record. Current is read before any Next call, so Records must
-            // not be empty and must be sorted by document number for the match to be the first
-            // posting of that document.
+            if (Current == null) return false;
+            // Scans from the first record. An empty Records returns false. Records must be sorted
+            // by document number for the match to be the first posting of that document.
             while (Current.BelegNummer != belegID)
             {
                 if (!Next()) return false;
@@ -425,9 +424,7 @@ namespace Belvara.Addin.Reporting.ReportData
                     break;
 
                 case ProcessDataCode.AmountTax:
-                    // This case sends through dbReportDataStoreCallback, the only case that uses
-                    // it. No constructor shown here assigns that field.
-                    Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, AmountTaxValue(parameter));
+                    Helper.Reporting.SendValueBack(DataStoreCallback, AmountTaxValue(parameter));
                     break;
 
                 case ProcessDataCode.SteuersatzID:
@@ -613,11 +610,9 @@ namespace Belvara.Addin.Reporting.ReportData
         private decimal KrediKorrektur(Belvara.Business.Domain.Buchung buchung, decimal betrag)
         {
             bool isKrediModus;
-            // Only whether the "IstKrediModus" option exists decides the branch; the value read
-            // into isKrediModus is not used. An option stored as false therefore still takes the
-            // first branch.
+            // The "IstKrediModus" option must exist and be true to take the first branch.
             var krediModusValueExists = ((IDbReportDataStore)this.DataStore).DbReport.ReportOptions.GetValue("IstKrediModus", out isKrediModus);
-            if (krediModusValueExists == true)
+            if (krediModusValueExists == true && isKrediModus)
             {
                 // auf dem Passiv Bericht
                 if (buchung.IstSollBuchung == false)
