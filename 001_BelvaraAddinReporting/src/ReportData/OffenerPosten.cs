@@ -190,13 +190,19 @@ namespace Belvara.Addin.Reporting.ReportData
                     Helper.Reporting.SendValueBack(DataStoreCallback, AmountFWValue(parameter));
                     break;
                 case ProcessDataCode.IsFremdwaehrung:       // 448 True or False
-                    // Unlike the other getters, these two read Current with no null check, so they
-                    // need a positioned record.
-                    callbackValue.ValueZahl = Current.IstFremdwaehrungsOP ? -1 : 0;
+                    // Like the other getters, these two leave the value empty when no record is
+                    // positioned.
+                    if (Current != null)
+                    {
+                        callbackValue.ValueZahl = Current.IstFremdwaehrungsOP ? -1 : 0;
+                    }
                     Helper.Reporting.SendValueBack(DataStoreCallback, callbackValue);
                     break;
                 case ProcessDataCode.IsNotFremdwaehrung:       // 449 True or False
-                    callbackValue.ValueZahl = Current.IstFremdwaehrungsOP ? 0 : -1;
+                    if (Current != null)
+                    {
+                        callbackValue.ValueZahl = Current.IstFremdwaehrungsOP ? 0 : -1;
+                    }
                     Helper.Reporting.SendValueBack(DataStoreCallback, callbackValue);
                     break;
 
