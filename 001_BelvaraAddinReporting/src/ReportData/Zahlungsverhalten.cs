@@ -376,7 +376,7 @@ namespace Belvara.Addin.Reporting.ReportData
                 Zahlungsbedingung = zahlungsbedingung.Text,
                 Saldo = relevanteOffenen.Select(op => CalculateSaldo(op)).DefaultIfEmpty().Sum(),
                 SaldoOffen = relevanteOffenen.Select(op => GetFaelligkeitsdatum(op, zahlungsbedingung.TageNetto) < currentDateTo ? CalculateSaldo(op) : 0).DefaultIfEmpty().Sum(),
-                AverageMahnungen = Convert.ToDecimal(relevanteOffenen.Select(op => op.MahnStufe).DefaultIfEmpty().Average()) * 10,
+                AverageMahnungen = Convert.ToDecimal(relevanteOffenen.Select(op => op.MahnStufe).DefaultIfEmpty().Average()),
                 ZahldauerAbsolut = CalculateZahldauer(offenePosten, zahlungsbedingung.TageNetto, currentDateFrom, currentDateTo, zahldaten)
             };
 
