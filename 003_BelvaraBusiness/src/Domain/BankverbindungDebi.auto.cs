@@ -396,10 +396,11 @@ namespace Belvara.Business.Domain
                 }
                 validationResult = validatableValue.Validate();
                 // When StopValidatingAfterFirstError is set, the loop ends at the first invalid
-                // value and that failing result is not yielded, so callers see only the results
-                // that passed before it.
+                // value once that failing result is yielded, so callers see the results that
+                // passed before it followed by the first failure.
                 if (validationResult.IsValid == false && validatable.StopValidatingAfterFirstError)
                 {
+                  yield return validationResult;
                   break;
                 }
                 yield return validationResult;
