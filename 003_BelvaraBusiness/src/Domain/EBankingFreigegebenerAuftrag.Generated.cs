@@ -171,11 +171,11 @@ namespace Belvara.Business.Domain
 					}
 					
 					var validationResult = validatableValue.Validate();
-					// When the object asks to stop at the first error, the failing result itself
-					// is not yielded; enumeration just ends. Callers therefore see only the valid
-					// results before it.
+					// When the object asks to stop at the first error, the failing result is
+					// yielded and enumeration then ends.
 					if (!validationResult.IsValid && validatable.StopValidatingAfterFirstError)
 					{
+						yield return validationResult;
 						yield break;
 					}
 					
