@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows;
+using System.Xml;
 using System.Xml.Serialization;
 
 namespace Belvara.Components.UI.Config
@@ -87,11 +88,15 @@ namespace Belvara.Components.UI.Config
                 if (isSerializable && property.CanWrite)
                 {
                     // The stored text is read back with the declared property type, so a value
-                    // saved under a derived runtime type may fail to deserialize here.
+                    // saved under a derived runtime type whose root element does not match is skipped.
                     XmlSerializer serializer = new XmlSerializer(property.PropertyType);
                     MemoryStream stream = new MemoryStream(UTF8Encoding.UTF8.GetBytes(persistentData.Data.ToCharArray()));
-                    object deserializedObject = serializer.Deserialize(stream);
-                    property.SetValue(window.WpfWindow.DataContext, deserializedObject, null);
+                    using (XmlReader reader = XmlReader.Create(stream))
+                    {
+                        if (!serializer.CanDeserialize(reader)) continue;
+                        object deserializedObject = serializer.Deserialize(reader);
+                        property.SetValue(window.WpfWindow.DataContext, deserializedObject, null);
+                    }
                 }
             }
         }
