@@ -24,9 +24,13 @@ namespace Belvara.Components.UI.Extension
                 // Only the first path entry is used here, so a top-level target is looked up by
                 // position in the tree's own item list.
                 var topLevelItem = treeViewControl.Items[indexOfTopLevelItem];
-                // Selection is skipped silently when the top-level container does not exist yet;
-                // the result is ignored.
-                TrySelectTopLevelItem(treeViewControl, topLevelItem);
+                // When the top-level container does not exist yet, it is realized first and the
+                // selection is tried again.
+                if (!TrySelectTopLevelItem(treeViewControl, topLevelItem))
+                {
+                    RealizeTreeViewItem(treeViewControl, indexOfTopLevelItem);
+                    TrySelectTopLevelItem(treeViewControl, topLevelItem);
+                }
                 return;
             }
 
