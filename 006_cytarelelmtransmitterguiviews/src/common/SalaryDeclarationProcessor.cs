@@ -396,9 +396,9 @@ namespace cytarel.elm.transmitter.gui.views.common
       var fultEx = ex as FaultException;
       if (fultEx != null)
       {
-        string message = fultEx.Message + Environment.NewLine + _errorMessageStatus;
-
         var fileCommand = HandleErrorOutOfXmlResponse(connector, "response_send");
+
+        string message = fultEx.Message + Environment.NewLine + _errorMessageStatus;
 
         OpenFile(
           Happy.DieElmUebermittlungLiefertEinenFehlerZurueck +
@@ -518,9 +518,9 @@ namespace cytarel.elm.transmitter.gui.views.common
       var fex = e as FaultException;
       if (fex != null)
       {
-        string message = fex.Message + Environment.NewLine + _errorMessageStatus;
+        var fileCommand = HandleErrorOutOfXmlResponse(connector, "response_send");
 
-        var fileCommand = HandleErrorOutOfXmlResponse(connector, "response_status");
+        string message = fex.Message + Environment.NewLine + _errorMessageStatus;
 
         var msg =
           Happy.DieStatusAbfrageLiefertEinenFehlerZurueck +
@@ -712,10 +712,12 @@ namespace cytarel.elm.transmitter.gui.views.common
           elmBuchKreis += bvgLppCustomerIdentificationMultiType.PayrollUnit + " ";
         }
         // Drops the trailing space left by the loop; e.g. contracts "A" and "B" give "A B". An
-        // empty BVGLPP array leaves an empty string, and Substring with length -1 would then
-        // throw.
-        elmVertrag = elmVertrag.Substring(0, elmVertrag.Length - 1);
-        elmBuchKreis = elmBuchKreis.Substring(0, elmBuchKreis.Length - 1);
+        // empty BVGLPP array leaves both strings empty.
+        if (elmVertrag.Length > 0)
+        {
+          elmVertrag = elmVertrag.Substring(0, elmVertrag.Length - 1);
+          elmBuchKreis = elmBuchKreis.Substring(0, elmBuchKreis.Length - 1);
+        }
       }
     }
 
