@@ -84,8 +84,8 @@ namespace cytarel.elm.transmitter.gui.views.common
             if (IsKeyDown(Key.NumPad9) || IsKeyDown(Key.D9)) { sign = "9"; }
             if (IsKeyDown(Key.Subtract)) { sign = "-"; }
             if (IsKeyDown(Key.Add)) { sign = "+"; }
-            // Key.Divide yields a backslash here, not a slash.
-            if (IsKeyDown(Key.Divide)) { sign = @"\"; }
+            // Key.Divide yields a forward slash.
+            if (IsKeyDown(Key.Divide)) { sign = "/"; }
             if (IsKeyDown(Key.Oem1)) { sign = "ü"; }
             if (IsKeyDown(Key.Oem3)) { sign = "¨"; }
             if (IsKeyDown(Key.Oem7)) { sign = "ö"; }
