@@ -31,6 +31,9 @@ namespace cytarel.elm.transmitter.gui.views.common.converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
+            bool refParam;
+            if (value is bool && (bool) value && parameter != null && bool.TryParse(parameter.ToString(), out refParam))
+                return refParam;
             if (value is bool)
                 return (bool) value ? parameter : DependencyProperty.UnsetValue;
 
