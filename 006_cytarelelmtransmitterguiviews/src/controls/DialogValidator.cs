@@ -97,7 +97,7 @@ internal class DialogValidator
         }
 
         // Answers flagged optional skip the check of their inner item.
-        if (answer.optionalSpecified)
+        if (answer.optionalSpecified && answer.optional)
             return true;
 
         // For mandatory answers, the inner value is marked as specified before it is checked.
