@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -405,9 +406,10 @@ namespace cytarel.elm.transmitter.gui.views.controls
 
             var valueStr = value.ToString(tmp);
 
-            if (valueStr.Length > tmp.Length)
+            var signLength = valueStr.StartsWith(NegativeSign) ? NegativeSign.Length : 0;
+            if (valueStr.Length > tmp.Length + signLength)
             {
-                valueStr = valueStr.Substring(valueStr.Length - tmp.Length);
+                valueStr = valueStr.Substring(0, signLength) + valueStr.Substring(valueStr.Length - tmp.Length);
             }
 
             decimal correctedValue;
@@ -452,9 +454,8 @@ namespace cytarel.elm.transmitter.gui.views.controls
                 res += "1";
 
             decimal resDecimal;
-            // The parse uses the current culture; where the decimal separator is not ".", this
-            // result depends on how the culture reads the string.
-            decimal.TryParse(res, out resDecimal);
+            // The parse uses the invariant culture, since the string is built with ".".
+            decimal.TryParse(res, NumberStyles.Number, CultureInfo.InvariantCulture, out resDecimal);
             return resDecimal;
         }
 
@@ -690,7 +691,7 @@ namespace cytarel.elm.transmitter.gui.views.controls
 
         private void HandleBackKey()
         {
-            if (SelectionStart == 0)
+            if (SelectionStart == 0 && SelectionLength == 0)
                 return;
 
             // With no selection Backspace removes the one character left of the caret; otherwise
@@ -743,12 +744,12 @@ namespace cytarel.elm.transmitter.gui.views.controls
                 return;
             }
 
-            // Both branches are identical: they remove the selection plus one character to its
-            // right.
+            // With no selection one character right of the caret is removed; otherwise only the
+            // selection.
             if (SelectionLength == 0)
                 RemoveEntry(SelectionStart, SelectionStart + SelectionLength + 1);
             else
-                RemoveEntry(SelectionStart, SelectionStart + SelectionLength + 1);
+                RemoveEntry(SelectionStart, SelectionStart + SelectionLength);
         }
 
         /// <summary>
@@ -1133,7 +1134,8 @@ namespace cytarel.elm.transmitter.gui.views.controls
 
         protected void OnCutCommandIntern(object sender, ExecutedRoutedEventArgs e)
         {
-            // Cut only deletes; nothing is put on the clipboard.
+            // Cut copies the selection to the clipboard, then deletes it.
+            OnCopyCommandIntern(sender, e);
             HandleDeleteKey();
         }
 
