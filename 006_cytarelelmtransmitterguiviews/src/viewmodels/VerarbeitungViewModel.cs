@@ -270,11 +270,11 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                     ReplyDialogResponse replyDialogResponse = VerarbeitungViewModel.DoReplyDialog(item, detail, pollDialogMessage);
                     // While the result is not yet available, a processing dialog carrying the
                     // expected availability time is returned instead of the questionnaire.
-                    if (ReplyDialogResponseHelper.GetExpectedResultAvailability(replyDialogResponse, out resultAvailability))
+                    if (replyDialogResponse != null && ReplyDialogResponseHelper.GetExpectedResultAvailability(replyDialogResponse, out resultAvailability))
                         return DialogTypeHelper.CreateProcessingDialog(dialogFromDatabase, resultAvailability);
                     // A poll that reports success releases the detail and fetches the result right
                     // away.
-                    if (DialogTypeHelper.GetIsSuccess(replyDialogResponse.Dialog))
+                    if (replyDialogResponse != null && DialogTypeHelper.GetIsSuccess(replyDialogResponse.Dialog))
                     {
                         this.SetFreigegeben(detail);
                         using (new WaitCursor())
