@@ -24,6 +24,8 @@ namespace Belvara.DAL.Database.Utility
         public const int TotalProgressSteps = 150;
         private string _connectionString;
         private IList<Table> _tables;
+        private readonly List<(string TableName, string TableSchema, string ForeignKeyName, string ReferencedSchema, string ReferencedTable, string Script)> _foreignKeyScripts =
+            new List<(string TableName, string TableSchema, string ForeignKeyName, string ReferencedSchema, string ReferencedTable, string Script)>();
 
         private IReadOnlyCollection<string> TablesToIgnore = new List<string>
         {
@@ -80,6 +82,7 @@ namespace Belvara.DAL.Database.Utility
                 CancellationToken?.ThrowIfCancellationRequested();
 
                 CopyData(_tables, sourceDatabaseInfoItem, targetDatabaseName);
+                CreateForeignKeys(targetDatabaseName, sourceDatabaseInfoItem.Year);
 
                 if (sourceDatabaseInfoItem.DropSourceTablesAfterMigration)
                 {
@@ -199,9 +202,24 @@ namespace Belvara.DAL.Database.Utility
             }
         }
 
+        private void CreateForeignKeys(string targetDatabaseName, int targetYear)
+        {
+            foreach (var (tableName, tableSchema, foreignKeyName, referencedSchema, referencedTable, script) in _foreignKeyScripts)
+            {
+                CancellationToken?.ThrowIfCancellationRequested();
+                var referencedName = TablesToIncludeWithoutYearPostFix.Contains(referencedTable) ? referencedTable : referencedTable + targetYear;
+                var foreignKeyScript = script
+                    .Replace($"[{foreignKeyName}]", $"[{foreignKeyName}{targetYear}]")
+                    .Replace($"[{referencedSchema}].[{referencedTable}]", $"[{targetDatabaseName}].[{referencedSchema}].[{referencedName}]")
+                    .Replace($"[{tableSchema}].[{tableName}]", $"[{targetDatabaseName}].[{tableSchema}].[{tableName}{targetYear}]");
+                ExecuteNonQuery(foreignKeyScript);
+            }
+        }
+
         private Dictionary<string, string> GenerateCreateTablesSQLScripts(IList<Table> tables, string sourceDatabaseName)
         {
             var result = new Dictionary<string, string>();
+            _foreignKeyScripts.Clear();
             StringBuilder stringBuilder = new StringBuilder();
             foreach (Table table in tables)
             {
@@ -241,6 +259,11 @@ namespace Belvara.DAL.Database.Utility
                     foreach (string foreignKeyScript in foreignKeyItem.Script(_foreignKeyCopyOptions))
                     {
                         CancellationToken?.ThrowIfCancellationRequested();
+                        if (!TablesToIncludeWithoutYearPostFix.Contains(table.Name))
+                        {
+                            _foreignKeyScripts.Add((table.Name, table.Schema, foreignKeyItem.Name, foreignKeyItem.ReferencedTableSchema, foreignKeyItem.ReferencedTable, foreignKeyScript));
+                            continue;
+                        }
                         stringBuilder.AppendLine(foreignKeyScript);
                     }
                 }
