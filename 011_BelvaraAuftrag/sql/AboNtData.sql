@@ -16,7 +16,7 @@ CREATE TABLE Abo_Abolauf (
     SprachCode nvarchar(1) NULL
 );
 CREATE TABLE Abo_Adresse (
-    ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Auto_Laufnr int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     AboNr nvarchar(10) NULL,
     [Begin] datetime NULL,
     Ende datetime NULL,
@@ -51,7 +51,6 @@ CREATE TABLE Abo_Adresse (
     ABzugProzent float NULL,
     Aktiv bit NULL,
     Code nvarchar(20) NULL,
-    Auto_Laufnr int NULL,
     Name nvarchar(20) NULL
 );
 CREATE TABLE Abo_AdressenVariablen (

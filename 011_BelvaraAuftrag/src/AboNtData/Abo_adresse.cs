@@ -626,7 +626,7 @@ namespace Belvara.Auftrag.AboNtData
         }
         
         /// <summary>
-        /// Auto_Laufnr is both sent in the INSERT and overwritten by Insert with the identity the
+        /// Auto_Laufnr is not sent in the INSERT; Insert overwrites it with the identity the
         /// database reports, so after a successful Insert it always holds the value read back.
         /// </summary>
         public OleDbParameter Parameter__Auto_Laufnr()
@@ -659,10 +659,10 @@ namespace Belvara.Auftrag.AboNtData
         {
             using (OleDbCommand cmd = conn.CreateCommand())
             {
-                // Thirty-six columns map to thirty-six "?" placeholders; OLE DB binds them by
+                // Thirty-five columns map to thirty-five "?" placeholders; OLE DB binds them by
                 // position, so a column added or moved here needs its Add call at the same place
                 // below and one more placeholder.
-                cmd.CommandText = String.Format("INSERT INTO Abo_Adresse ([AboNr], [Begin], [Ende], [Zyklus], [ZyklenAnzahl], [RechZyklus], [RechZyklenAnzahl], [Rechnung_Letzte], [Rechnung_Naechste], [IZeichen], [IBestellung], [AboTyp], [Bemerkung], [AdrNr], [Kdnr], [Firma], [PLZ], [Ort], [AdrNrLiefer], [KdnrLiefer], [LieferFirma], [LieferPLZ], [LieferOrt], [Auto_DokVorlageNr], [Bezeichnung_Versandart], [ID_ZahlBed], [ID_Zuschlag], [ZuschlagBetrag], [ZuschlagProzent], [ID_Abzug], [AbzugBetrag], [ABzugProzent], [Aktiv], [Code], [Auto_Laufnr], [Name]) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)");
+                cmd.CommandText = String.Format("INSERT INTO Abo_Adresse ([AboNr], [Begin], [Ende], [Zyklus], [ZyklenAnzahl], [RechZyklus], [RechZyklenAnzahl], [Rechnung_Letzte], [Rechnung_Naechste], [IZeichen], [IBestellung], [AboTyp], [Bemerkung], [AdrNr], [Kdnr], [Firma], [PLZ], [Ort], [AdrNrLiefer], [KdnrLiefer], [LieferFirma], [LieferPLZ], [LieferOrt], [Auto_DokVorlageNr], [Bezeichnung_Versandart], [ID_ZahlBed], [ID_Zuschlag], [ZuschlagBetrag], [ZuschlagProzent], [ID_Abzug], [AbzugBetrag], [ABzugProzent], [Aktiv], [Code], [Name]) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)");
                 cmd.Parameters.Add(this.Parameter__AboNr());
                 cmd.Parameters.Add(this.Parameter__Begin());
                 cmd.Parameters.Add(this.Parameter__Ende());
@@ -697,7 +697,6 @@ namespace Belvara.Auftrag.AboNtData
                 cmd.Parameters.Add(this.Parameter__ABzugProzent());
                 cmd.Parameters.Add(this.Parameter__Aktiv());
                 cmd.Parameters.Add(this.Parameter__Code());
-                cmd.Parameters.Add(this.Parameter__Auto_Laufnr());
                 cmd.Parameters.Add(this.Parameter__Name());
 
                 // When no row is affected the method throws before the identity query runs, so
