@@ -295,8 +295,7 @@ public class Abo_dokvorlagedetail : DataRecord
   }
 
   /// <summary>
-  /// Inserts the line with all 24 columns and then runs the identity query for
-  /// Abo_DokVorlageDetail. The query's result is written to Auto_dokvorlagenr.
+  /// Inserts the line with all 24 columns. Auto_dokvorlagenr keeps the parent's number.
   /// </summary>
   public void Insert(OleDbConnection conn)
   {
@@ -330,13 +329,9 @@ public class Abo_dokvorlagedetail : DataRecord
       cmd.Parameters.Add(Parameter__Verkaufseinheit());
       cmd.Parameters.Add(Parameter__Gruppe());
 
-      // Zero affected rows raise an exception before any identity is read. The fields then still
-      // hold what the caller set.
+      // Zero affected rows raise an exception.
       if (cmd.ExecuteNonQuery() <= 0)
         throw new Exception("Cannot insert Abo_DokVorlageDetail ");
-
-      cmd.CommandText = m_pDatabase.GetCommand__ReadIdentity("Abo_DokVorlageDetail");
-      Auto_dokvorlagenr = Convert.ToInt32(cmd.ExecuteScalar());
     }
   }
 
