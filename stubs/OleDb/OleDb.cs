@@ -11,7 +11,7 @@ using System.Text;
 
 namespace System.Data.OleDb
 {
-    public enum OleDbType { Boolean, Char, Date, Double, Integer, LongVarChar, SmallInt, TinyInt, VarChar }
+    public enum OleDbType { Boolean, Char, Date, Double, Integer, LongVarChar, SmallInt, TinyInt, UnsignedTinyInt, VarChar }
 
     public sealed class OleDbConnection : DbConnection
     {
@@ -184,6 +184,7 @@ namespace System.Data.OleDb
                 case OleDbType.LongVarChar: sql.SqlDbType = SqlDbType.NVarChar; sql.Size = -1; break;
                 case OleDbType.SmallInt: sql.SqlDbType = SqlDbType.SmallInt; break;
                 case OleDbType.TinyInt: sql.SqlDbType = SqlDbType.TinyInt; break;
+                case OleDbType.UnsignedTinyInt: sql.SqlDbType = SqlDbType.TinyInt; break;
                 default: sql.SqlDbType = SqlDbType.NVarChar; sql.Size = Size; break;
             }
             return sql;

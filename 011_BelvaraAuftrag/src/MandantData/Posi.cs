@@ -191,7 +191,7 @@ namespace Belvara.Auftrag.MandantData
         public string Subnum;
 
         /// <summary>
-        /// Article type of the position. It is sent as a TinyInt, so only values 0 to 255 fit in
+        /// Article type of the position. It is sent as an UnsignedTinyInt, so only values 0 to 255 fit in
         /// the field.
         /// </summary>
         public byte Posartikeltyp;
@@ -562,8 +562,8 @@ namespace Belvara.Auftrag.MandantData
 
         public System.Data.OleDb.OleDbParameter Parameter__PosArtikelTyp()
         {
-            // The byte field is sent as a TinyInt, so the full range 0 to 255 passes through.
-            System.Data.OleDb.OleDbParameter param = new System.Data.OleDb.OleDbParameter("PosArtikelTyp", System.Data.OleDb.OleDbType.TinyInt, 1);
+            // The byte field is sent as an UnsignedTinyInt, so the full range 0 to 255 passes through.
+            System.Data.OleDb.OleDbParameter param = new System.Data.OleDb.OleDbParameter("PosArtikelTyp", System.Data.OleDb.OleDbType.UnsignedTinyInt, 1);
             param.Value = this.Posartikeltyp;
             return param;
         }
