@@ -63,7 +63,7 @@ namespace Belvara.Auftrag.MandantData
         public string Posinum;
         public string Subnum;
         /// <summary>
-        /// PosArtikelTyp and PosLagerVerbuchung are single bytes, bound as TinyInt, so values range
+        /// PosArtikelTyp and PosLagerVerbuchung are single bytes, bound as UnsignedTinyInt, so values range
         /// from 0 to 255.
         /// </summary>
         public byte Posartikeltyp;
@@ -448,7 +448,7 @@ namespace Belvara.Auftrag.MandantData
 
         public OleDbParameter Parameter__PosArtikelTyp()
         {
-            OleDbParameter param = new OleDbParameter("PosArtikelTyp", OleDbType.TinyInt, 1);
+            OleDbParameter param = new OleDbParameter("PosArtikelTyp", OleDbType.UnsignedTinyInt, 1);
 
             param.Value = Posartikeltyp;
 
@@ -457,7 +457,7 @@ namespace Belvara.Auftrag.MandantData
 
         public OleDbParameter Parameter__PosLagerVerbuchung()
         {
-            OleDbParameter param = new OleDbParameter("PosLagerVerbuchung", OleDbType.TinyInt, 1);
+            OleDbParameter param = new OleDbParameter("PosLagerVerbuchung", OleDbType.UnsignedTinyInt, 1);
 
             param.Value = Poslagerverbuchung;
 
