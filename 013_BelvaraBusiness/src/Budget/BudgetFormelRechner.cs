@@ -4,6 +4,7 @@ using Belvara.Components.Filter;
 using Belvara.DAL.DbAccess;
 using System.Data;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using DravaLio;
 
 namespace Belvara.Business.Budget
@@ -135,7 +136,7 @@ namespace Belvara.Business.Budget
 				string strBudgetValue = budgetValue.ToString(CultureInfo.InvariantCulture);
 
 				//die Budget-Nr als Variable wird in der Formel mit den ermittelten Budgetsollwert ersetzt
-				budgetSetFormel = budgetSetFormel.Replace(budgetNr, strBudgetValue);
+				budgetSetFormel = Regex.Replace(budgetSetFormel, Regex.Escape(budgetNr) + @"(?!\d)", strBudgetValue);
 
 				budgetIndex++;
 			}
