@@ -4,7 +4,6 @@ using Belvara.Components;
 using Belvara.Components.Business;
 using Belvara.Components.DatumZeit;
 using Belvara.Components.Exception;
-using Belvara.Components.Extension;
 using Belvara.Business.Properties;
 
 namespace Belvara.Business.Steuer
@@ -29,10 +28,14 @@ namespace Belvara.Business.Steuer
             MandantName = einstellungen.MandantName;
             AbrechnungsDatum = abrechnungsDatum;
             AbrechnungsPeriode = abrechnungsPeriode;
-            // A period that contains the start of the business year but not its end spans the year
-            // boundary and is rejected. A period lying wholly outside the year passes this check.
-            if (AbrechnungsPeriode.IsDateInRange(einstellungen.GeschaeftsjahrVonDatumUTC.ToDateTimeKindUnspecified()) &&
-                !AbrechnungsPeriode.IsDateInRange(einstellungen.GeschaeftsjahrBisDatumUTC.ToDateTimeKindUnspecified()))
+            // A period that contains a boundary day of the business year together with the day beyond it
+            // spans the year boundary and is rejected. A period lying wholly outside the year passes this check.
+            DateTime geschaeftsjahrVon = einstellungen.GeschaeftsjahrVonDatumUTC.ToLocalTime();
+            DateTime geschaeftsjahrBis = einstellungen.GeschaeftsjahrBisDatumUTC.ToLocalTime();
+            if ((AbrechnungsPeriode.IsDateInRange(geschaeftsjahrVon) &&
+                 AbrechnungsPeriode.IsDateInRange(geschaeftsjahrVon.AddDays(-1))) ||
+                (AbrechnungsPeriode.IsDateInRange(geschaeftsjahrBis) &&
+                 AbrechnungsPeriode.IsDateInRange(geschaeftsjahrBis.AddDays(1))))
             {
                 throw new InvalidDataException(Resources.MwstAbrechnung_InvalideDateRange);
             }
