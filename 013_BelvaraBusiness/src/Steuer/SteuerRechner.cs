@@ -155,16 +155,16 @@ namespace Belvara.Business.Steuer
         }
 
         /// <summary>
-        /// This inverts the tax from a net amount without a quota. When a quota is set it applies
-        /// the quota factor again rather than removing it.
+        /// This inverts the tax from a net amount. When a quota is set it removes the quota
+        /// conversion first.
         /// </summary>
         public static decimal NettoBetragAusSteuerBetragOhneRunden(decimal steuerBetrag, Steuersatz steuersatz, BesteuerungsArt besteuerungsArt)
         {
             // Faktor für Berechnung ermitteln (Normaler Steuersatz oder Pauschalsteuersatz)
             var steuersatzFaktor = SteuersatzFaktorNachBesteuerungsArt(steuersatz, besteuerungsArt);
 
-            // Quote wird auf Brutto angewendet, d.h. auch wieder auf Basis Brutto die Steuer auf weniger Betrag reduzieren
-            var steuerBetragNachQuote = steuersatz.HatQuote ? steuerBetrag * steuersatz.QuoteFaktor : steuerBetrag;
+            // Quote wird auf Brutto angewendet, d.h. die Umrechnung der Quote wieder rückgängig machen
+            var steuerBetragNachQuote = steuersatz.HatQuote ? steuerBetrag * (steuersatzFaktor + 1.0m - steuersatzFaktor * steuersatz.QuoteFaktor) / steuersatz.QuoteFaktor : steuerBetrag;
             
             // A factor of zero makes this division throw DivideByZeroException, so a zero rate
             // cannot be reversed into a net amount.
