@@ -220,8 +220,8 @@ namespace WinLohnBrowser
                 if (AHVperiod.von < relevantDate && AHVperiod.bis > relevantDate)
                 {
                     AHVPeriodType p = new AHVPeriodType();
-                    // The second part always runs to December 31 of the year of the original bis.
-                    p.bis = new DateTime(AHVperiod.bis.Year, 12, 31);
+                    // The second part runs to the bis of the original period.
+                    p.bis = AHVperiod.bis;
                     p.MonatBis = p.bis.Month;
                     p.von = new DateTime(relevantDate.Year, relevantDate.Month + 1, 1, 0, 0, 0, relevantDate.Kind);
                     p.MonatVon = p.von.Month;
