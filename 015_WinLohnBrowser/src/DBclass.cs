@@ -1494,9 +1494,9 @@ namespace WinLohnBrowser
                                 temp1 = y + 1;
                         }
                     }
+                    // An id with no nonzero month gets no period.
+                    if (temp2 == 0) continue;
                     lcpl.Id = d.Key;
-                    // temp1 and temp2 stay 0 when an id has no nonzero month; the date then fails
-                    // to parse and TryParse leaves von at DateTime.MinValue.
                     DateTime.TryParse(m_ActualJear.ToString("0000-") + temp1.ToString("00") + "-01", out lcpl.von);
                     DateTime.TryParse(m_ActualJear.ToString("0000-") + temp2.ToString("00") + "-" + System.DateTime.DaysInMonth(m_ActualJear, temp2).ToString("00"), out lcpl.bis);
                     lcpl.MonatVon = lcpl.von.Month;
@@ -1807,6 +1807,8 @@ namespace WinLohnBrowser
                 summe += VerbuchungJahr.betrag[mon];
             }
             int dim = System.DateTime.DaysInMonth(von.Year, von.Month);
+            if (von.Month == bis.Month)
+                return VerbuchungJahr.betrag[von.Month - 1] * (double)(bis.Day - von.Day + 1) / dim;
             double rest = (double)(dim - von.Day + 1) / dim;
             int dim1 = System.DateTime.DaysInMonth(bis.Year, bis.Month);
             double rest1 = (double)bis.Day / dim1;
@@ -1879,8 +1881,8 @@ namespace WinLohnBrowser
         public decimal MathTruncateDecimal(decimal Value, string Format)
         {
             decimal ValueDisplay;
-            // Only Format is converted and returned; Value is not used.
-            ValueDisplay = Convert.ToDecimal(Format, CultureInfo.InvariantCulture);
+            // Value is formatted with Format and converted back to a decimal.
+            ValueDisplay = Convert.ToDecimal(Value.ToString(Format, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
             return ValueDisplay;
         }
         #endregion
