@@ -93,9 +93,12 @@ namespace WinLohnBrowser
         DB.DoMessage(10301, new string[] { DB.getKantonAndEx(KantonsId).ToString() });
       else
       {
-        // The institution id is built from the canton, not from the fund number. DoFAKJobs builds
-        // the same id, so the two references match.
-        T.InstitutionId = "#" + DB.getKantonAndEx(KantonsId);
+        // With an association fund, the institution id is built from the fund number; otherwise from
+        // the canton. DoFAKTotals and DoFAKJobs build the same ids, so the references match.
+        if (DB.getFAKVerband() > 0)
+          T.InstitutionId = "#" + FAK_Data["nummer"].ToString();
+        else
+          T.InstitutionId = "#" + DB.getKantonAndEx(KantonsId);
         T.BranchNumber = FAK_Data["nummer"].ToString();
         T.CustomerNumber = FAK_Data["kunden_nr"].ToString();
         if (string.IsNullOrEmpty(T.InstitutionId) ||
@@ -133,8 +136,7 @@ namespace WinLohnBrowser
         else
         {
           // With an association fund, a single totals block holds every canton. The institution id
-          // here is the fund number, unlike the canton-based ids that addTotal gives to the
-          // salaries.
+          // here is the fund number, the same id that addTotal gives to the salaries.
           sd.Company.SalaryTotals.FAKCAFTotals[0].institutionIDRef = "#" + FAK["nummer"].ToString();
         }
         sd.Company.SalaryTotals.FAKCAFTotals[0].TotalFAKCAFPerCanton = new TotalFAKCAFPerCantonType[m_TotalFAK.Count];
@@ -225,9 +227,9 @@ namespace WinLohnBrowser
         DateTime m_von = period.von;
         DateTime m_bis = period.bis;
         DateTime gebdatum = DB.getDatefromInt(kinder[i]["kind_geb_dat"].ToString());
-        // A child born after the period ends causes the whole detail to be discarded, not just
-        // that child, and the caller then stores a null supplement item.
-        if (gebdatum > m_bis) return null;
+        // A child born after the period ends is left out of the detail; the other children are
+        // kept.
+        if (gebdatum > m_bis) { Kinderzulage[i] = null; continue; }
         // For a child born inside the period, the child's period starts on the first day of the
         // birth month.
         if (gebdatum > m_von && gebdatum < m_bis)
@@ -324,7 +326,9 @@ namespace WinLohnBrowser
             DataRow rr2 = rows[i + 1];
             // A period runs up to the month before the next row starts. For example, if the next
             // row starts on 1 July, MonatBis is 6. The last row always runs to December.
-            PP.MonatBis = DB.getDatefromInt(rr2["von"].ToString()).Month - 1;
+            DateTime nextVon = DB.getDatefromInt(rr2["von"].ToString());
+            if (nextVon.Year <= PP.von.Year)
+              PP.MonatBis = nextVon.Month - 1;
           }
           // Back payment: when the first period that counts starts after January but an earlier
           // period row exists, and the back-payment check code has a nonzero sum from January up
@@ -516,9 +520,8 @@ namespace WinLohnBrowser
       }
       public int CompareTo(FAKTotal tot)
       {
-        // Throws if InstitutionId is null. addTotal always sets it to a non-null value when a fund
-        // row is found.
-        return this.InstitutionId.CompareTo(tot.InstitutionId);
+        // A null InstitutionId, left when no fund row is found, sorts first.
+        return string.Compare(this.InstitutionId, tot.InstitutionId);
       }
     }
     public uint Total_FAKSalaryTags = 0;
