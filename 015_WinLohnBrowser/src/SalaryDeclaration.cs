@@ -1173,7 +1173,7 @@ namespace WinLohnBrowser
 
             // When the accident insurer entry with the ID below has no insurance ID, each employee
             // referring to it gets message 10801 on their grid row.
-            if (DB.m_DoUVG && sd.Company.Institutions.UVGLAA != null)
+            if (DB.m_DoUVG && sd.Company.Institutions != null && sd.Company.Institutions.UVGLAA != null)
             {
                 bool uvg_suva = false;
                 string lookfor_suva = "#UVG-LAA-SUVA";
