@@ -1080,8 +1080,8 @@ namespace WinLohnBrowser
                         dUntil = new DateTime(DB.m_ActualJear, Program.m_PersMonatBis + 1, 1);
                         dUntil = dUntil.AddDays(-1);
                     }
-                    from = dFrom.Year * 10000 + dFrom.Month * 100 + dFrom.Day;
-                    until = dUntil.Year * 10000 + dUntil.Month * 100 + dUntil.Day;
+                    from = Math.Max(from, dFrom.Year * 10000 + dFrom.Month * 100 + dFrom.Day);
+                    until = Math.Min(until, dUntil.Year * 10000 + dUntil.Month * 100 + dUntil.Day);
                 }
             }
 
