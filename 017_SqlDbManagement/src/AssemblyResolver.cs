@@ -72,7 +72,7 @@ namespace SqlDbManagement
                         // Searches all subfolders of the parent folder, which can be slow on large
                         // trees and takes the first match found.
                         string path = Path.GetFullPath(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + @".\..\");
-                        filename = Directory.GetFiles(path, cacheKey, SearchOption.AllDirectories).FirstOrDefault();
+                        filename = FindFile(path, cacheKey);
                     }
                 }
 
@@ -99,6 +99,22 @@ namespace SqlDbManagement
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// First file of that name in the folder or below it; folders that cannot be read are skipped.
+        /// </summary>
+        private static string? FindFile(string folder, string fileName)
+        {
+            try
+            {
+                return Directory.GetFiles(folder, fileName).FirstOrDefault()
+                    ?? Directory.GetDirectories(folder).Select(subfolder => FindFile(subfolder, fileName)).FirstOrDefault(found => found != null);
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return null;
+            }
         }
     }
 }
