@@ -15,7 +15,7 @@ namespace SqlDbManagement
         /// </summary>
         public static void ExportTableToCsv(ServerConnection connectionContext, string mandantDbName, string tableName, string outputPath, string delimiter)
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(outputPath));
+            Directory.CreateDirectory(outputPath);
 
             // Closing brackets are doubled so names stay inside their bracketed identifiers.
             string sql = $"SET NOCOUNT ON; SELECT * FROM [{mandantDbName?.Replace("]", "]]")}].[dbo].[{tableName?.Replace("]", "]]")}]";
@@ -73,12 +73,33 @@ namespace SqlDbManagement
 
                 // A delimiter inside a value splits it, shifting later fields.
                 string[] values = line.Split(new[] { delimiter }, StringSplitOptions.None);
+                // Empty fields in non-string columns become null and "0x" hex becomes bytes, as written
+                // by ExportTableToCsv.
+                object[] row = new object[values.Length];
+                for (int i = 0; i < values.Length; i++)
+                {
+                    Type t = i < dt.Columns.Count ? dt.Columns[i].DataType : typeof(string);
+                    if (values[i].Length == 0 && t != typeof(string))
+                        row[i] = DBNull.Value;
+                    else if (t == typeof(byte[]) && values[i].StartsWith("0x", StringComparison.OrdinalIgnoreCase))
+                        row[i] = HexToBytes(values[i].Substring(2));
+                    else
+                        row[i] = values[i];
+                }
                 // Strings are converted to the column types on add; a bad value or field count
                 // throws.
-                dt.Rows.Add(values);
+                dt.Rows.Add(row);
             }
 
             return dt;
+        }
+
+        private static byte[] HexToBytes(string hex)
+        {
+            byte[] bytes = new byte[hex.Length / 2];
+            for (int i = 0; i < bytes.Length; i++)
+                bytes[i] = Convert.ToByte(hex.Substring(i * 2, 2), 16);
+            return bytes;
         }
     }
 }
