@@ -619,6 +619,7 @@ namespace Addin.Reporting.ListLabelDotNet
          catch (Exception exception)
          {
             Console.WriteLine(exception.Message);
+            throw;
          }
       }
 
