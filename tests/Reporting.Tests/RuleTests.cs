@@ -5,6 +5,7 @@ using Belvara.Business.Domain;
 using Belvara.Business.Kontenplan;
 using Belvara.Components.Utility;
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.IO;
@@ -87,6 +88,30 @@ namespace Reporting.Tests
             Assert.Equal(new[] { "", "A", "1020", "1100" }, parser.KontenplanEintragListe.Select(e => e.ID));
             Assert.Equal(110m, KontenplanProvider.SaldoLeitwaehrungOhneSaldovortrag(aktiven).ResultZahl);
             Assert.False(kontenplan.HasErfolgsrechnungFixpunktEintrag && !kontenplan.HasBilanzFixpunktEintrag);
+        }
+
+        [Fact]
+        public void AnEmptyGroupClosesBeforeItsSiblingAndASubgroupAfterAnAccountOpensWithItsTitle()
+        {
+            var kontenplan = new Kontenplan { KontenplanID = 1 };
+            kontenplan.Eintraege.AddRange(new[]
+            {
+                new KontenplanEintrag { Typ = KontenplanEintragTyp.Gruppe, ID = "A", Stufe = 1 },
+                new KontenplanEintrag { Typ = KontenplanEintragTyp.Gruppe, ID = "AL", Stufe = 2 },
+                new KontenplanEintrag { Typ = KontenplanEintragTyp.Gruppe, ID = "AU", Stufe = 2 },
+                new KontenplanEintrag { Typ = KontenplanEintragTyp.AktiveBilanzkonto, ID = "1020", Stufe = 3 },
+                new KontenplanEintrag { Typ = KontenplanEintragTyp.Gruppe, ID = "AF", Stufe = 3 },
+                new KontenplanEintrag { Typ = KontenplanEintragTyp.AktiverDebitor, ID = "1100", Stufe = 4 },
+            });
+            var daten = new ReportData { KontenplanParser = new KontenplanParser(kontenplan), KontenPlanReportOptions = new ReportOptions(new KeyValueStore()) };
+
+            var zeilen = new List<string>();
+            for (bool weiter = daten.First(); weiter; weiter = daten.Next())
+            {
+                zeilen.Add(daten.CurrentRecord.ID + " " + daten.CurrentRecordPrintTyp);
+            }
+            Assert.Equal(new[] { "A GruppenTitel", "AL GruppenTitel", "AL GruppenTotal", "AU GruppenTitel", "1020 Konto", "AF GruppenTitel", "1100 Konto",
+                "AF GruppenTotal", "AU GruppenTotal", "A GruppenTotal" }, zeilen);
         }
 
         [Fact]
