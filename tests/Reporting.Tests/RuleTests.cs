@@ -142,5 +142,30 @@ namespace Reporting.Tests
             var felder = File.ReadAllLines(datei).Where(zeile => zeile.StartsWith("FIELDS")).ToList();
             Assert.Equal(new[] { "FIELDS\tKontoID=1020\tSaldo=48500", "FIELDS\tKontoID=1100\tSaldo=1826.70" }, felder);
         }
+
+        [Fact]
+        public void ListLabelProcessorSendsTheMailOnlyWhenThePdfWasWritten()
+        {
+            Func<string, int> mails = pdf =>
+            {
+                int gesendet = 0;
+                using (var control = new Control())
+                using (var processor = new ListLabelReportProcessor { TopLevelControl = control, PrintMode = PrintMode.Send })
+                {
+                    processor.Path = Path.Combine(Path.GetTempPath(), "ReportingTests");
+                    processor.AskForRowCount += e => { if (!e.PrintEnd) e.RowCount = 1; };
+                    processor.AskForProjectName += e => e.ProjectName = "Saldo";
+                    processor.GroupChangeCondition += e => e.GroupChangeCondition = true;
+                    processor.AskForCurrentPdfFilePath += e => e.CurrentPdfFilePath = pdf;
+                    processor.SendMail += e => gesendet++;
+                    processor.PrintDone += e => { e.PrintEnd = true; e.RowCount = 0; };
+                    processor.Process();
+                }
+                return gesendet;
+            };
+
+            Assert.Equal(1, mails(Path.Combine(Path.GetTempPath(), "Saldo.pdf")));
+            Assert.Equal(0, mails(Path.Combine(Path.GetTempPath(), "ReportingTests", "fehlt", "Saldo.pdf")));
+        }
     }
 }
