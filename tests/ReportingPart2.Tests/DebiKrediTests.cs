@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -47,6 +48,17 @@ namespace ReportingPart2.Tests
             var saldoJePK = rows.Where(row => Hat(row, Saldo)).GroupBy(row => row[PKID]).ToDictionary(g => g.Key, g => Zahl(g.Last()[Saldo]));
             Assert.Equal(demo.Summe("select sum(m_Saldo) from OffenerPostenDebitor where m_PkKey = 1001"), saldoJePK["1001"]);
             Assert.Equal(demo.Summe("select sum(m_Saldo) from OffenerPostenDebitor where m_PkKey = 1003"), saldoJePK["1003"]);
+        }
+
+        [Fact]
+        public void PKSaldoKeepsAnAccountWhosePostingsAllLieBeforeThePeriod()
+        {
+            const string Saldo = "304:1";
+            var dezember = new DateTime(demo.JahresEnde.Year, 12, 1, 0, 0, 0, DateTimeKind.Local).ToUniversalTime();
+            var rows = demo.Run("PKSaldo", new Dictionary<string, object> { { "ZeitraumVon", dezember } }, PKID, Saldo);
+
+            var muster = rows.Single(row => Hat(row, PKID) && row[PKID] == "1001");
+            Assert.Equal(demo.Summe("select sum(m_Saldo) from OffenerPostenDebitor where m_PkKey = 1001"), Zahl(muster[Saldo]));
         }
 
         [Fact]
