@@ -71,12 +71,13 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
 
 
         /// <summary>
-        /// Only the index goes back; the last returned row stays in place, so HasCurrentReportRow
-        /// is still true.
+        /// Resets the index and clears currentReportRow, so HasCurrentReportRow is false after a
+        /// reset.
         /// </summary>
         public void ResetIterator()
         {
             indexOfCurrentReportRow = -1;
+            currentReportRow = null;
         }
 
 
@@ -86,7 +87,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
         }
 
         /// <summary>
-        /// Throws when the cursor sits before the first row, whatever HasCurrentReportRow reports.
+        /// Throws when the cursor sits before the first row; HasCurrentReportRow is then false.
         /// </summary>
         public ReportRow CurrentReportRow
         {
