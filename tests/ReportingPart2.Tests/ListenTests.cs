@@ -77,5 +77,15 @@ namespace ReportingPart2.Tests
             Assert.Equal(demo.Summe("select sum(case when b.fhaben = 1 then b.amount else -b.amount end)" + Erloese + " and b.[date] < '2026-02-01'"), Zahl(muster[Umsatz]));
             Assert.Equal(demo.Summe("select sum(case when b.fhaben = 1 then b.amount else -b.amount end)" + Erloese), Zahl(muster[Jahr]));
         }
+
+        [Fact]
+        public void ZahlungsverhaltenAveragesTheDunningLevelsOfTheAccountsItems()
+        {
+            const string Mahnstufe = "1002:5";
+            var rows = demo.Run("Zahlungsverhalten", new Dictionary<string, object> { { "ZeitraumTrendberechnung", 365 } }, PKID, Mahnstufe);
+
+            // Account 1003 holds one item, R-1003.
+            Assert.Equal(demo.Summe("select m_MtId from OffenerPostenDebitor where m_OpId = 'R-1003'").ToString("N1"), rows.First(row => row[PKID] == "1003")[Mahnstufe]);
+        }
     }
 }
