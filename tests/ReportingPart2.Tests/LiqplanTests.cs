@@ -1,3 +1,7 @@
+using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes;
+using Belvara.Addin.Reporting.Query.LiqplanGenerator.Classes.Dauerauftrag;
+using Belvara.Components.Utility;
+using Belvara.DAL.DbAccess;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -36,6 +40,24 @@ namespace ReportingPart2.Tests
             Assert.Equal(12 * demo.Summe("select m_Betrag from Dauerauftrag where m_AuftragsNr = 1"), betrag["1: Miete"]);
             Assert.Equal(4 * demo.Summe("select m_Betrag from Dauerauftrag where m_AuftragsNr = 2"), betrag["2: Versicherung"]);
             Assert.Equal(betrag["Anfangsbestand"] + betrag["Liquiditätszufluss Debitoren"] - betrag["Liquiditätsabfluss Kreditoren"], betrag["Schlussbestand"]);
+        }
+
+        [Fact]
+        public void AStandingOrderWhoseTextHoldsABraceIsNamedByItsNumberAndText()
+        {
+            var optionen = new KeyValueStore();
+            foreach (var stichdatum in new[] { "Stichdatum", "StichdatumX1Tg", "StichdatumX2Tg", "StichdatumX3Tg", "StichdatumX4Tg" })
+            {
+                optionen.SetValue(stichdatum, demo.JahresEnde);
+            }
+            using (var dbAccess = DbAccessFactory.CreateDbAccess(demo.Mandant))
+            {
+                var container = new DauerauftragContainer(dbAccess, new ReportOptions(optionen));
+                container.DauerauftragWithRepetitions[0].Dauerauftrag.Text = "Miete {Lager}";
+                container.CollectDauerauftraegZeilen();
+
+                Assert.Equal("1: Miete {Lager}", container.DauerauftragZeilenKredi[0].Bezeichnung);
+            }
         }
     }
 }
