@@ -572,7 +572,7 @@ namespace Belvara.Auftrag.MandantData
         {
             // The field is a byte and is always written as a number. This method never sends
             // DBNull for it.
-            System.Data.OleDb.OleDbParameter param = new System.Data.OleDb.OleDbParameter("PosLagerVerbuchung", System.Data.OleDb.OleDbType.TinyInt, 1);
+            System.Data.OleDb.OleDbParameter param = new System.Data.OleDb.OleDbParameter("PosLagerVerbuchung", System.Data.OleDb.OleDbType.UnsignedTinyInt, 1);
             param.Value = this.Poslagerverbuchung;
             return param;
         }
