@@ -696,9 +696,9 @@ namespace Belvara.Auftrag.MandantData
 		/// <returns><see cref="OleDbParameter"/></returns>
 		public System.Data.OleDb.OleDbParameter Parameter__PosArtikelTyp()
 		{
-			// A byte is sent as TinyInt of size 1, so the range 0..255 of the C# type matches the
+			// A byte is sent as UnsignedTinyInt of size 1, so the range 0..255 of the C# type matches the
 			// declared parameter.
-			System.Data.OleDb.OleDbParameter pParameter = new System.Data.OleDb.OleDbParameter("PosArtikelTyp", OleDbType.TinyInt, 1);
+			System.Data.OleDb.OleDbParameter pParameter = new System.Data.OleDb.OleDbParameter("PosArtikelTyp", OleDbType.UnsignedTinyInt, 1);
 			pParameter.Value = Posartikeltyp;
 			return pParameter;
 		}
@@ -709,7 +709,7 @@ namespace Belvara.Auftrag.MandantData
 		/// <returns><see cref="OleDbParameter"/></returns>
 		public System.Data.OleDb.OleDbParameter Parameter__PosLagerVerbuchung()
 		{
-			System.Data.OleDb.OleDbParameter pParameter = new System.Data.OleDb.OleDbParameter("PosLagerVerbuchung", OleDbType.TinyInt, 1);
+			System.Data.OleDb.OleDbParameter pParameter = new System.Data.OleDb.OleDbParameter("PosLagerVerbuchung", OleDbType.UnsignedTinyInt, 1);
 			pParameter.Value = Poslagerverbuchung;
 			return pParameter;
 		}
