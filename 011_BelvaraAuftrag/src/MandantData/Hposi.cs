@@ -670,9 +670,9 @@ namespace Belvara.Auftrag.MandantData
         /// </summary>
         public OleDbParameter Parameter__PosArtikelTyp()
         {
-            // The byte field maps to TinyInt, so the stored range is 0 to 255, the same range as a
+            // The byte field maps to UnsignedTinyInt, so the stored range is 0 to 255, the same range as a
             // C# byte.
-            OleDbParameter parameter = new OleDbParameter("PosArtikelTyp", OleDbType.TinyInt, 1);
+            OleDbParameter parameter = new OleDbParameter("PosArtikelTyp", OleDbType.UnsignedTinyInt, 1);
             parameter.Value = this.Posartikeltyp;
             return parameter;
         }
@@ -682,7 +682,7 @@ namespace Belvara.Auftrag.MandantData
         /// </summary>
         public OleDbParameter Parameter__PosLagerVerbuchung()
         {
-            OleDbParameter parameter = new OleDbParameter("PosLagerVerbuchung", OleDbType.TinyInt, 1);
+            OleDbParameter parameter = new OleDbParameter("PosLagerVerbuchung", OleDbType.UnsignedTinyInt, 1);
             parameter.Value = this.Poslagerverbuchung;
             return parameter;
         }
