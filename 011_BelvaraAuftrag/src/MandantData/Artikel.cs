@@ -634,7 +634,7 @@ namespace Belvara.Auftrag.MandantData
 		{
 			// ArtikelTyp is a single byte, so only the values 0 to 255 fit. The field's byte type
 			// already enforces this range in code.
-			return new OleDbParameter("ArtikelTyp",OleDbType.TinyInt,1) { Value = this.Artikeltyp };
+			return new OleDbParameter("ArtikelTyp",OleDbType.UnsignedTinyInt,1) { Value = this.Artikeltyp };
 		}
 		public OleDbParameter Parameter__gesperrt()
 		{
@@ -897,7 +897,7 @@ namespace Belvara.Auftrag.MandantData
 			this.Aufwandkostenstelle = ReadString(reader, "AufwandKostenstelle");
 			this.Mandantid = ReadInt32(reader, "MandantID");
 			this.Defaultlieferant = ReadInt32(reader, "DefaultLieferant");
-			// ArtikelTyp is read as a byte, matching the TinyInt parameter used on insert.
+			// ArtikelTyp is read as a byte, matching the UnsignedTinyInt parameter used on insert.
 			this.Artikeltyp = ReadByte(reader, "ArtikelTyp");
 			this.Gesperrt = ReadBoolean(reader, "gesperrt");
 			this.Inventurnr = ReadString(reader, "InventurNr");
