@@ -76,6 +76,16 @@ namespace Belvara.Tests
             Assert.Throws<ArgumentException>(() => gelesen.AssignZahlungsartFrom(new BankverbindungKredi()));
         }
 
+        [Fact]
+        public void ValidationStoppingAtTheFirstErrorReportsThatError()
+        {
+            // Stampid holds at most 4 characters, the ID column 13.
+            var auftrag = new EBankingFreigegebenerAuftrag { Stampid = "ABCDE", StopValidatingAfterFirstError = true };
+            Assert.False(auftrag.IsValid);
+            var verbindung = new BankverbindungDebi { BankverbindungID = "B12345678901234", StopValidatingAfterFirstError = true };
+            Assert.False(verbindung.IsValid);
+        }
+
         private static VerteilMethode Regel(VerteilMethode regel, int prioritaet, BuchungsmethodeVerteilmethodeTyp typ, decimal basiswert)
         {
             regel.Prioritaet = prioritaet;
