@@ -58,6 +58,14 @@ namespace Belvara.Tests
         }
 
         [Fact]
+        public void NetFromTaxWithQuotaInvertsTaxFromNet()
+        {
+            // 105 net at 10 % with a quota of 50 % gives 10.5 * 0.5 / 1.05 = 5 tax, and 5 tax gives 105 net.
+            Assert.Equal(5m, SteuerRechner.SteuerBetragAusNettoBetragMitRunden(105m, Satz(0.1m, quote: 0.5m), false));
+            Assert.Equal(105m, SteuerRechner.NettoBetragAusSteuerBetragMitRunden(5m, Satz(0.1m, quote: 0.5m), false));
+        }
+
+        [Fact]
         public void NetFromTaxFailsAtZeroRateAndUnknownTaxationType()
         {
             Assert.Throws<DivideByZeroException>(() => SteuerRechner.NettoBetragAusSteuerBetragOhneRunden(1m, Satz(0m)));
