@@ -109,5 +109,20 @@ namespace Belvara.Tests
             // A period that runs over the start of the business year is rejected.
             Assert.Throws<InvalidDataException>(() => new MwstAbrechnung(einstellungen, DateTime.Now, new DateRange(new DateTime(2023, 12, 1), new DateTime(2024, 2, 29))));
         }
+
+        [Fact]
+        public void VatReturnForTheFirstAndLastQuarterOfTheBusinessYear()
+        {
+            var einstellungen = new Einstellungen
+            {
+                UID = new UnternehmensIdentifikationsNummer("CHE-123.456.789"),
+                GeschaeftsjahrVonDatumUTC = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Local).ToUniversalTime(),
+                GeschaeftsjahrBisDatumUTC = new DateTime(2024, 12, 31, 0, 0, 0, DateTimeKind.Local).ToUniversalTime(),
+            };
+            Assert.Equal("CHE-123.456.789 20240101 20240331", new MwstAbrechnung(einstellungen, new DateTime(2024, 4, 10), new DateRange(new DateTime(2024, 1, 1), new DateTime(2024, 3, 31))).Aktenzeichen.ToString());
+            Assert.Equal("CHE-123.456.789 20241001 20241231", new MwstAbrechnung(einstellungen, new DateTime(2025, 1, 10), new DateRange(new DateTime(2024, 10, 1), new DateTime(2024, 12, 31))).Aktenzeichen.ToString());
+            // A period that runs over the end of the business year is rejected.
+            Assert.Throws<InvalidDataException>(() => new MwstAbrechnung(einstellungen, DateTime.Now, new DateRange(new DateTime(2024, 12, 1), new DateTime(2025, 1, 31))));
+        }
     }
 }
