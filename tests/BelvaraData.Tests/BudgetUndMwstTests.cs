@@ -71,7 +71,7 @@ namespace BelvaraData.Tests
         }
     }
 
-    /// <summary>J11 budget chart writer, J13 error paths; each on its own mandate.</summary>
+    /// <summary>J10 budget formula, J11 budget chart writer, J13 error paths; each on its own mandate.</summary>
     public class BudgetSchreibenUndMwstFehlerTests
     {
         private class Delegate : IBusinessObjectValidatorDelegate<BudgetKontenplanValidatorErrorCode>
@@ -81,6 +81,21 @@ namespace BelvaraData.Tests
             public void ValidationFailed(object businessObject, ValidationType validationType, BudgetKontenplanValidatorErrorCode errorCode)
             {
                 ErrorCode = errorCode;
+            }
+        }
+
+        [Fact]
+        public void BudgetFormula_WithAVariableThatStartsAnother()
+        {
+            var mandant = Mandant.Neu("J10");
+            // Budgets 1 and 2 become 10 and 100: bud10 * 0.5 + bud100 for February is 1500 * 0.5 + 280.
+            Mandant.Schreiben(mandant, "update Budget set m_BudgetId = case m_BudgetId when 1 then 10 else 100 end where m_BudgetId in (1, 2)");
+            Mandant.Schreiben(mandant, "update BudgetEintrag set m_BudgetId = case m_BudgetId when 1 then 10 else 100 end where m_BudgetId in (1, 2)");
+            Mandant.Schreiben(mandant, "update BudgetFormel set m_Formel = 'bud10 * 0.5 + bud100' where m_FormelId = 1");
+            using (var dbAccess = DbAccessFactory.CreateDbAccess(mandant))
+            {
+                Assert.Equal(1030m, new BudgetFormelRechner(1, string.Empty, dbAccess).BudgetKontoTerminiert(new Konto { KontoID = "3200", KontoTyp = KontoTyp.Ertrag },
+                    new DateTime(2026, 2, 1, 0, 0, 0, DateTimeKind.Local).ToUniversalTime(), new DateTime(2026, 3, 1, 0, 0, 0, DateTimeKind.Local).ToUniversalTime(), null));
             }
         }
 
