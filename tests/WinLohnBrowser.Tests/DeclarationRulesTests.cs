@@ -87,6 +87,12 @@ namespace WinLohnBrowser.Tests
             DB.InitPeriodesInfos(1, ref periods, jahr, perId, 6);
             DBclass.LcPeriodType fak = Assert.Single(periods);
             Assert.Equal((new DateTime(2026, 1, 1), new DateTime(2026, 12, 31), 33000M), (fak.von, fak.bis, fak.Summe));
+
+            // An id whose twelve months are all zero gets no period.
+            periods.Clear();
+            perId[2] = new DBclass.Verbuchung();
+            DB.InitPeriodesInfos(1, ref periods, jahr, perId, 1);
+            Assert.Equal(new[] { 1, 0 }, periods.ConvertAll(p => p.Id));
         }
 
         [Fact]
