@@ -144,6 +144,27 @@ namespace WinLohnBrowser.Tests
             }
         }
 
+        [Fact]
+        public void Fak_CantonWithoutFundRowAndCantonChangeNextYear()
+        {
+            // Hans works in Bern, which has no fund row; Anna moves to Bern on 1 January next year.
+            nint handle = ctree.WL_CreateHandle(Path.Combine(m_Dir, "pl_gueltigkeitRec2.dat"));
+            nint buffer = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(CTStruct.LCGUELTIGKEITRECSTRU2)));
+            Assert.Equal(0, ctree.WL_FirstRecord(handle, buffer));
+            Marshal.StructureToPtr(new CTStruct.LCGUELTIGKEITRECSTRU2 { key = 1, lc = 6, von = 20150101, wert = 4 }, buffer, false);
+            Assert.Equal(0, ctree.WL_ReWriteRecord(handle, buffer));
+            Marshal.StructureToPtr(new CTStruct.LCGUELTIGKEITRECSTRU2 { key = 2, lc = 6, von = 20270101, wert = 4 }, buffer, false);
+            Assert.Equal(0, ctree.WL_AddRecord(handle, buffer));
+            Marshal.FreeCoTaskMem(buffer);
+            ctree.WL_ReleaseHandle(handle);
+            using (Erstellen dlg = new Erstellen())
+            {
+                dlg.Erstelle();
+                FAKCAFSalaryType anna = Assert.Single(dlg.DB._SalaryRequest.SalaryDeclaration.Company.Staff[1].FAKCAFSalaries);
+                Assert.Equal(("#ZH", 33000M), (anna.institutionIDRef, anna.FAKCAFContributorySalary));
+            }
+        }
+
         private void SetAustritt(int key, int austritt)
         {
             nint handle = ctree.WL_CreateHandle(Path.Combine(m_Dir, "pl_00013.dat"));
