@@ -165,6 +165,28 @@ namespace WinLohnBrowser.Tests
             }
         }
 
+        [Fact]
+        public void TaxSalary_DirectPrintOfTheFirstHalfYearStartsAtEntry()
+        {
+            Program.m_DirrektDruck = true;
+            Program.m_PersMonatBis = 6;
+            try
+            {
+                using (Erstellen dlg = new Erstellen())
+                {
+                    dlg.Erstelle();
+                    // Pierre entered on 1 March.
+                    TimePeriodType period = dlg.DB._SalaryRequest.SalaryDeclaration.Company.Staff[2].TaxSalaries.TaxSalary[0].Period;
+                    Assert.Equal((new DateTime(2026, 3, 1), new DateTime(2026, 6, 30)), (period.from, period.until));
+                }
+            }
+            finally
+            {
+                Program.m_DirrektDruck = false;
+                Program.m_PersMonatBis = 12;
+            }
+        }
+
         private void SetAustritt(int key, int austritt)
         {
             nint handle = ctree.WL_CreateHandle(Path.Combine(m_Dir, "pl_00013.dat"));
