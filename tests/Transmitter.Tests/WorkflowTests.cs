@@ -46,5 +46,28 @@ namespace Transmitter.Tests
             Assert.Equal((ResultStatusType.DataPlausible, (bool?)true), plugin.DetailStatus[ahv.Id]);
             Directory.Delete(plugin.DataExchange, true);
         }
+
+        [Fact]
+        public void Send_with_an_empty_pension_institution_list_stores_the_item()
+        {
+            var plugin = new NoBvgPlugin();
+            PluginFactory.Plugin = plugin;
+
+            var sent = new SalaryDeclarationProcessor(new LohnmeldungenModel { Year = 2024 }).Senden(new KontaktInfoModel { Name = "Muster" });
+
+            Assert.Equal(("", ""), (sent.ElmItem.Vertrag, sent.ElmItem.Kreis));
+            Assert.Same(sent.ElmItem, plugin.Items[sent.ElmItem.Id]);
+            Directory.Delete(plugin.DataExchange, true);
+        }
+
+        private class NoBvgPlugin : ElmPlugin, IElmDataProvider
+        {
+            public new DeclareSalaryRequest GetSalary(SalarySelectionParameter selection)
+            {
+                var request = base.GetSalary(selection);
+                request.SalaryDeclaration.Company.Institutions.BVGLPP = new BVGLPPCustomerIdentificationMultiType[0];
+                return request;
+            }
+        }
     }
 }
