@@ -301,12 +301,12 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 			DbAccess vorjahresMandantDbAccess = this.dbAccess.CreateDbAccessVorjahresMandant(vorjahresMandantEinstellungen);
 
 			DateTime vorjahresDatenVonDatumUTC = this.dbReport.KontenPlanReportOptions.VorjahresdatenDatumVonUTC;
-			DateTime vorjahrBudgetDatenBisDatumUTC = this.dbReport.KontenPlanReportOptions.BudgetDatumVonUTC;
+			DateTime vorjahrBudgetDatenVonDatumUTC = this.dbReport.KontenPlanReportOptions.BudgetDatumVonUTC;
 			if (setVonDatum2GJBeginn)
 			{
 				Einstellungen vorjahresEinstellungen = DalObjectFactory.CreateEinstellungFinder(vorjahresMandantDbAccess).FindAll();
 				vorjahresDatenVonDatumUTC = vorjahresEinstellungen.GeschaeftsjahrVonDatumUTC;
-				vorjahrBudgetDatenBisDatumUTC = vorjahresEinstellungen.GeschaeftsjahrVonDatumUTC;
+				vorjahrBudgetDatenVonDatumUTC = vorjahresEinstellungen.GeschaeftsjahrVonDatumUTC;
 			}
 
 			IFilter buchungsFilter = FilterFactory.CreateBuchungFilter(FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon,
@@ -327,7 +327,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 				this.dbReport.KontenPlanReportOptions.FixpunktEnum,
 				this.dbReport.KontenPlanReportOptions.ApplyKontenplanID,
 				this.dbReport.KontenPlanReportOptions.ApplyBudgetID,
-				vorjahrBudgetDatenBisDatumUTC,
+				vorjahrBudgetDatenVonDatumUTC,
 				this.dbReport.KontenPlanReportOptions.BudgetDatumBisUTC,
 				buchungsFilter);
 
