@@ -752,8 +752,8 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         private IFilter BuildBuchungsFilter(IFilter filter, ReportOptions reportOptions)
         {
             IFilter buchungsFilter = FilterFactory.CloneFilter(filter);
-            var randomFilter = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon, reportOptions.ZeitraumVon, reportOptions.ZeitraumBis);
-            buchungsFilter.CriteriaList.Add(randomFilter);
+            var zeitraumFilter = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon, reportOptions.ZeitraumVon, reportOptions.ZeitraumBis);
+            buchungsFilter.CriteriaList.Add(zeitraumFilter);
             if (reportOptions.GFNummer != 0)
             {
                 var filterCrit = FilterFactory.CreateBuchungFilterCriteria(
@@ -782,8 +782,8 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         {
             // Im Filter muss ein Datum von bis angegeben werden
             IFilter buchungsFilter = FilterFactory.CloneFilter(this.dbReport.Filter);
-            var randomFilter = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon, reportOptions.ZeitraumVon, reportOptions.ZeitraumBis);
-            buchungsFilter.CriteriaList.Add(randomFilter);
+            var zeitraumFilter = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon, reportOptions.ZeitraumVon, reportOptions.ZeitraumBis);
+            buchungsFilter.CriteriaList.Add(zeitraumFilter);
             // und bleibt der PK-Filter
             var pkFilter = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.IDKey, PKId, PKId);
             buchungsFilter.CriteriaList.Add(pkFilter);
@@ -799,8 +799,8 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         {
             // Im Filter muss ein Datum von bis angegeben werden
             IFilter buchungsFilter = FilterFactory.CloneFilter(this.dbReport.Filter);
-            var randomFilter = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon, reportOptions.ZeitraumVon, reportOptions.ZeitraumBis);
-            buchungsFilter.CriteriaList.Add(randomFilter);
+            var zeitraumFilter = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.BuchungsdatumzeitUTCVon, reportOptions.ZeitraumVon, reportOptions.ZeitraumBis);
+            buchungsFilter.CriteriaList.Add(zeitraumFilter);
             // und bleibt der PK-Filter
             var filterCriteria = FilterFactory.CreateBuchungFilterCriteria(FilterBuchungCriteriaID.IDKey, PKIdVon, PKIdBis);
             buchungsFilter.CriteriaList.Add(filterCriteria);
