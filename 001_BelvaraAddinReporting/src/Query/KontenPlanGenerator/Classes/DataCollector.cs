@@ -495,7 +495,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 			}
 
 			// Der Field-Kostenstelle-Filter auf den Budgetauszug und die -vergleich funktioniert non-standard Wise, da nur die Buchungen der letzten
-			// Bebuchungsstelle betrachtet werden. Dies wird von den Estimate-Formeln gebraucht. Siehe Bug [6409]
+			// Bebuchungsstelle betrachtet werden. Dies wird von den Estimate-Formeln gebraucht.
 			if (this.dbReport.KontenPlanReportOptions.FilterKostenstellenId 
 				&& (this.dbReport.KontenPlanReportOptions.ReportIsBudgetAuszug || this.dbReport.KontenPlanReportOptions.ReportIsBudgetVegleich))
 			{
@@ -655,7 +655,7 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator.Classes
 		private IEnumerable<Buchung> GetKostenstellenUrsprungsBuchungen(IFilter buchungsFilter, string kostenstelleId, DbAccess dbAccess)
 		{
 			// Der Kostenstellenfilter des Kontenplans funktioniert non-standard Wise, es werden ja nur die letzten Bebuchungen betrachtet.
-			// Fuer ein Kostenstellen Hochlegung wollen wir aber auch die Ursprungsbuchungen betrachten. Siehe Bug [6409]
+			// Fuer ein Kostenstellen Hochlegung wollen wir aber auch die Ursprungsbuchungen betrachten.
 			//
 			// Ziel: Es sollen auch ohne Kostenstellen-FilterCriterium alle Ursprungsbuchungen der Kostenstelle betrachtet werden,
 			// also wenn z.B. die Kostenstelle auf 2 dritten Buchungsstellen benutzt werden, sollen auch die entsprechenden 
