@@ -667,13 +667,13 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             if (this.reportData[ProcessDataTable.OPEntstehungsBuchungen].Count > 0)
             {
                 result = this.SetRelationalData(result);
-                this.actualBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
+                this.actualBelegID = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.BelegNummer;
                 // The last voucher numbers of both lists let IsLastBuchung recognise the final
                 // voucher of the journal.
-                this.lastEntstehungsBuchunungBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Records.LastOrDefault()).BelegNummer;
+                this.lastEntstehungsBuchunungBelegID = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Records.LastOrDefault().BelegNummer;
                 if (((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.Count() > 0)
                 {
-                    this.lastGegenBuchungBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.LastOrDefault()).BelegNummer;
+                    this.lastGegenBuchungBelegID = ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.LastOrDefault().BelegNummer;
                 }
 
                 isFirstBooking = false;
@@ -848,7 +848,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         else if (this.reportData[ProcessDataTable.OPEntstehungsBuchungen].Next())
                         {
                             this.actualPrintState = ActualPrintState.OPEntstehungsBuchung;
-                            this.actualBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
+                            this.actualBelegID = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.BelegNummer;
                             result = this.SetRelationalData(result);
                         }
                         else
@@ -876,7 +876,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                             if (this.reportData[ProcessDataTable.OPEntstehungsBuchungen].Next())
                             {
                                 this.actualPrintState = ActualPrintState.OPEntstehungsBuchung;
-                                this.actualBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
+                                this.actualBelegID = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.BelegNummer;
                                 result = this.SetRelationalData(result);
                             }
                             else
@@ -927,7 +927,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         {
                             // The cursor has already moved onto a new voucher. The count rises
                             // here because the voucher change is seen on the originating list.
-                            if (((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer != this.actualBelegID)
+                            if (((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.BelegNummer != this.actualBelegID)
                             {
                                 buchungRecap.BelegCnt++;
                             }
@@ -956,7 +956,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                                 else
                                 {
                                     this.actualPrintState = ActualPrintState.OPEntstehungsBuchung;
-                                    this.actualBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
+                                    this.actualBelegID = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.BelegNummer;
                                     isLastBooking = false;
                                     result = this.SetRelationalData(result);
                                 }
@@ -964,7 +964,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                             else
                             {
                                 this.actualPrintState = ActualPrintState.OPEntstehungsBuchung;
-                                this.actualBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
+                                this.actualBelegID = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.BelegNummer;
                                 isLastBooking = false;
                                 result = this.SetRelationalData(result);
                             }
@@ -980,14 +980,14 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                             this.actualPrintState = ActualPrintState.OPGegenBuchung;
                             result = true;
                         }
-                        else if (((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer != this.actualBelegID)
+                        else if (((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.BelegNummer != this.actualBelegID)
                         {
                             isFirstBooking = true;
                             this.actualPrintState = ActualPrintState.OPEntstehungsBuchung;
-                            this.actualBelegID = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
+                            this.actualBelegID = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.BelegNummer;
                             result = this.SetRelationalData(result);
                         }
-                        else if (((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).BelegNummer == this.actualBelegID)
+                        else if (((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current.BelegNummer == this.actualBelegID)
                         {
                             isFirstBooking = false;
                             isLastBooking = true;
@@ -1149,7 +1149,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         {
             // True when any offsetting booking carries the voucher number of the current
             // originating booking.
-            int Belegnummer = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
+            int Belegnummer = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.BelegNummer;
 
             return ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer).Count() > 0;
         }
@@ -1162,8 +1162,8 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             // True when no originating booking of the same voucher with an open item ID sits at
             // the next position. For example, positions 1 and 2 with open items make position 1
             // not last and position 2 last.
-            int Belegnummer = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer;
-            int NextPosition = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).Position + 1;
+            int Belegnummer = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.BelegNummer;
+            int NextPosition = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.Position + 1;
             return ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer && buchung.Position == NextPosition && buchung.OpID != string.Empty).Count() <= 0;
         }
 
@@ -1172,7 +1172,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         /// </summary>
         private bool isLastGegenbuchung(int BelegNummer)
         {
-            int NextPosition = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).Position + 1;
+            int NextPosition = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.Position + 1;
             return ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Records.Where(buchung => buchung.BelegNummer == BelegNummer && buchung.Position == NextPosition && buchung.OpID == string.Empty).Count() <= 0;
         }
 
@@ -1183,8 +1183,8 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         {
             // Compares the current offsetting position with the highest position of the voucher.
             // Last() throws InvalidOperationException if the voucher has no offsetting bookings.
-            int NextPosition = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).Position + 1;
-            return ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer).Last()).Position < NextPosition;
+            int NextPosition = ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current.Position + 1;
+            return ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer).Last().Position < NextPosition;
         }
 
         /// <summary>
@@ -1192,7 +1192,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         /// </summary>
         private bool NextBuchungIsGegenbuchung(int Belegnummer)
         {
-            int NextPosition = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).Position + 1;
+            int NextPosition = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.Position + 1;
             return ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer && buchung.Position == NextPosition && buchung.OpID == string.Empty).Count() > 0;
         }
 
@@ -1204,8 +1204,8 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
         {
             // Scans the positions after the current offsetting booking, up to the voucher's last
             // offsetting position, for an originating booking that has an open item ID.
-            int NextPosition = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).Position + 1;
-            int LastPosition = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer).Last()).Position;
+            int NextPosition = ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current.Position + 1;
+            int LastPosition = ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer).Last().Position;
             while (NextPosition <= LastPosition)
             {
                 if (((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Records.Where(buchung => buchung.BelegNummer == Belegnummer && buchung.Position == NextPosition && buchung.OpID != string.Empty).Count() > 0)
@@ -1285,12 +1285,12 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 // The cost centre and tax tables are positioned only when the current offsetting
                 // booking has such a sub-booking. Their result replaces the earlier one, so the
                 // return value reflects the last step performed.
-                if (((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current != null && ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).HatKostenstellenBuchung)
+                if (((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current != null && ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current.HatKostenstellenBuchung)
                 {
                     result = this.reportData[ProcessDataTable.KostenstelleBuchungen].SetPositionByChild(this.reportData[ProcessDataTable.OPGegenBuchungen]);
                 }
 
-                if (((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current != null && ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).HatSteuerBuchung)
+                if (((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current != null && ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current.HatSteuerBuchung)
                 {
                     result = this.reportData[ProcessDataTable.SteuerBuchungen].SetPositionByChild(this.reportData[ProcessDataTable.OPGegenBuchungen]);
                 }
@@ -1621,11 +1621,11 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 case ProcessDataCode.KontoNummer:
                     if (this.actualPrintState == ActualPrintState.OPEntstehungsBuchung)
                     {
-                        callbackValue.ValueString = ((Buchung)((Buchungen)(this.reportData[ProcessDataTable.OPEntstehungsBuchungen])).Current).KontoID;
+                        callbackValue.ValueString = ((Buchungen)(this.reportData[ProcessDataTable.OPEntstehungsBuchungen])).Current.KontoID;
                     }
                     else
                     {
-                        callbackValue.ValueString = ((Buchung)((Buchungen)(this.reportData[ProcessDataTable.OPGegenBuchungen])).Current).KontoID;
+                        callbackValue.ValueString = ((Buchungen)(this.reportData[ProcessDataTable.OPGegenBuchungen])).Current.KontoID;
                     }
                     Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                     break;
@@ -1635,13 +1635,13 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         string dateFormatText = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
                         if (this.actualPrintState == ActualPrintState.OPEntstehungsBuchung)
                         {
-                            DateTime dt = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BuchungsDatum;
+                            DateTime dt = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.BuchungsDatum;
                             dt = dt.ToLocalTime();
                             callbackValue.ValueString = dt.ToString(dateFormatText);
                         }
                         else if (this.actualPrintState == ActualPrintState.OPGegenBuchung)
                         {
-                            DateTime dt = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).BuchungsDatum;
+                            DateTime dt = ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current.BuchungsDatum;
                             dt = dt.ToLocalTime();
                             callbackValue.ValueString = dt.ToString(dateFormatText);
                         }
@@ -1662,11 +1662,11 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 case ProcessDataCode.Belegnummer:
                     if (this.actualPrintState == ActualPrintState.OPEntstehungsBuchung)
                     {
-                        callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BelegNummer.ToString();
+                        callbackValue.ValueString = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.BelegNummer.ToString();
                     }
                     else
                     {
-                        callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).BelegNummer.ToString();
+                        callbackValue.ValueString = ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current.BelegNummer.ToString();
                     }
                     Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                     break;
@@ -1674,11 +1674,11 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 case ProcessDataCode.PrintFirstBookText:
                     if (this.actualPrintState == ActualPrintState.OPEntstehungsBuchung)
                     {
-                        callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).BuchungsText;
+                        callbackValue.ValueString = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.BuchungsText;
                     }
                     else
                     {
-                        callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).BuchungsText;
+                        callbackValue.ValueString = ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current.BuchungsText;
                     }
 
                     Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
@@ -1705,11 +1705,11 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 case ProcessDataCode.SteuersatzID:
                     if (this.actualPrintState == ActualPrintState.OPEntstehungsBuchung)
                     {
-                        callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current).SteuersatzID;
+                        callbackValue.ValueString = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current.SteuersatzID;
                     }
                     else
                     {
-                        callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).SteuersatzID;
+                        callbackValue.ValueString = ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current.SteuersatzID;
                     }
                     Helper.Reporting.SendValueBack(this.dbReportDataStoreCallback, callbackValue);
                     break;
@@ -1848,7 +1848,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     {
                         // For offsetting rows the currency code comes from the contra account. An
                         // unknown contra account yields an empty string rather than null.
-                        var GegenKonto = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).GegenKontoID;
+                        var GegenKonto = ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current.GegenKontoID;
                         callbackValue.ValueString = ((Belvara.Addin.Reporting.ReportData.Konto)this.reportData[ProcessDataTable.Konto]).Records.Where(konto => konto.KontoID == GegenKonto).Select(item => item.FremdwaehrungKuerzel).FirstOrDefault() ?? string.Empty;
                     }
                     else if (this.actualPrintState == ActualPrintState.OPEntstehungsBuchung)
@@ -2084,7 +2084,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 return callbackValue;
             }
 
-            if (!((Buchung)((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current).HatKostenstellenBuchung)
+            if (!((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current.HatKostenstellenBuchung)
             {
                 return callbackValue;
             }
@@ -2099,14 +2099,14 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 // The cost centre table is positioned again only when the same position is asked
                 // for twice in a row. The position seen last is stored below for the next
                 // comparison.
-                if (this.positioinOfKostenstelleItemBuchungen == ((Buchung)((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current).Position)
+                if (this.positioinOfKostenstelleItemBuchungen == ((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current.Position)
                 {
                     ((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).SetPositionByChild(this.reportData[ProcessDataTable.OPGegenBuchungen]);
-                    callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current).KontoID;
+                    callbackValue.ValueString = ((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current.KontoID;
                 }
                 else
                 {
-                    callbackValue.ValueString = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current).KontoID;
+                    callbackValue.ValueString = ((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current.KontoID;
                 }
             }
             else
@@ -2114,7 +2114,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 return callbackValue;
             }
 
-            this.positioinOfKostenstelleItemBuchungen = ((Buchung)((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current).Position;
+            this.positioinOfKostenstelleItemBuchungen = ((Buchungen)this.reportData[ProcessDataTable.KostenstelleBuchungen]).Current.Position;
             return callbackValue;
         }
 
@@ -2142,7 +2142,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 return callbackValue;
             }
 
-            decimal betrag = ((Buchung)buchung.Current).NettoBetragLeitwaehrung;
+            decimal betrag = buchung.Current.NettoBetragLeitwaehrung;
             // Parameter 0 is the net lead-currency amount, 1 is the gross foreign amount, 2 is the
             // gross foreign amount falling back to net lead when the foreign amount is 0, and 3 is
             // the tax amount. Except for 1, a zero amount is also given an empty text so the cell
@@ -2159,14 +2159,14 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     break;
 
                 case 1:
-                    betrag = ((Buchung)buchung.Current).BruttoBetragFremdwaehrung;
+                    betrag = buchung.Current.BruttoBetragFremdwaehrung;
                     betrag = KrediKorrektur(buchung.Current, betrag);
                     callbackValue.ValueZahl = betrag;
                     break;
 
                 case 2:
-                    betrag = ((Buchung)buchung.Current).BruttoBetragFremdwaehrung;
-                    betrag = betrag == 0 ? ((Buchung)buchung.Current).NettoBetragLeitwaehrung : ((Buchung)buchung.Current).BruttoBetragFremdwaehrung;
+                    betrag = buchung.Current.BruttoBetragFremdwaehrung;
+                    betrag = betrag == 0 ? buchung.Current.NettoBetragLeitwaehrung : buchung.Current.BruttoBetragFremdwaehrung;
                     betrag = KrediKorrektur(buchung.Current, betrag);
                     callbackValue.ValueZahl = betrag;
                     if (callbackValue.ValueZahl == 0)
@@ -2176,7 +2176,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     break;
 
                 case 3:
-                    betrag = ((Buchung)buchung.Current).SteuerBetragLeitwaehrung;
+                    betrag = buchung.Current.SteuerBetragLeitwaehrung;
                     betrag = KrediKorrektur(buchung.Current, betrag);
                     callbackValue.ValueZahl = betrag;
                     if (callbackValue.ValueZahl == 0)
@@ -2219,7 +2219,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 return callbackValue;
             }
 
-            decimal betrag = ((Buchung)buchung.Current).SteuerBetragLeitwaehrung;
+            decimal betrag = buchung.Current.SteuerBetragLeitwaehrung;
             // The ledger sign correction is applied only for parameters above 10. Lower values
             // return the raw tax amount.
             if (Convert.ToInt32(parameter) > 10)
@@ -2285,24 +2285,24 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             switch (parameterToInt32)
             {
                 case 10:
-                    callbackValue.ValueZahl = ((Buchung)buchungen.Current).NettoBetragLeitwaehrung;
+                    callbackValue.ValueZahl = buchungen.Current.NettoBetragLeitwaehrung;
                     break;
 
                 case 1: 
                 case 11:
-                    callbackValue.ValueZahl = ((Buchung)buchungen.Current).BruttoBetragFremdwaehrung;
+                    callbackValue.ValueZahl = buchungen.Current.BruttoBetragFremdwaehrung;
                     break;
 
                 case 2: 
                 case 12:
-                    callbackValue.ValueZahl = ((Buchung)buchungen.Current).BruttoBetragFremdwaehrung == 0 ? ((Buchung)buchungen.Current).NettoBetragLeitwaehrung
-                        : ((Buchung)buchungen.Current).BruttoBetragFremdwaehrung;
+                    callbackValue.ValueZahl = buchungen.Current.BruttoBetragFremdwaehrung == 0 ? buchungen.Current.NettoBetragLeitwaehrung
+                        : buchungen.Current.BruttoBetragFremdwaehrung;
                     break;
 
                 case 3:
-                    if (((Buchung)buchungen.Current).BuchungsTyp == BuchungsTyp.Steuerbuchung)
+                    if (buchungen.Current.BuchungsTyp == BuchungsTyp.Steuerbuchung)
                     {
-                        callbackValue.ValueZahl = ((Buchung)buchungen.Current).SteuerBetragLeitwaehrung;
+                        callbackValue.ValueZahl = buchungen.Current.SteuerBetragLeitwaehrung;
                     }
                     break;
 
@@ -2316,7 +2316,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             // example, 1234.5 on a credit booking gives "1,234.50 H" under an en-US culture.
             if (parameterToInt32 >= 10 && parameterToInt32 <= 12)
             {
-                if (((Buchung)buchungen.Current).IstHabenBuchung)
+                if (buchungen.Current.IstHabenBuchung)
                 {
                     callbackValue.ValueString = callbackValue.ValueZahl.ToString("N") + " H";
                 }
@@ -2397,7 +2397,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             switch (Convert.ToInt32(parameter))
             {
                 case 0:
-                    if (string.IsNullOrEmpty(((Buchung)buchung.Current).OpID))
+                    if (string.IsNullOrEmpty(buchung.Current.OpID))
                     {
                         result = ProcessDataResult.FalseConditionalBlock;
                     }
@@ -2408,7 +2408,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     break;
 
                 case 1:
-                    if (string.IsNullOrEmpty(((Buchung)buchung.Current).OpID))
+                    if (string.IsNullOrEmpty(buchung.Current.OpID))
                     {
                         result = ProcessDataResult.Successful;
                     }
@@ -2829,14 +2829,14 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             // on a customer report and stays 100 on a supplier report.
             if (this.reportOptions.IstKrediModus)
             {
-                if (!((Buchung)buchung).IstSollBuchung)
+                if (!buchung.IstSollBuchung)
                 {
                     betrag = -betrag;
                 }
             }
             else
             {
-                if (((Buchung)buchung).IstSollBuchung)
+                if (buchung.IstSollBuchung)
                 {
                     betrag = -betrag;
                 }
@@ -2918,10 +2918,10 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 Buchung buchung = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current;
 
                 // Tax is summed over both sides, but only debit net amounts go into RechSum.
-                this.buchungRecap.TotalMWST += ((Buchung)buchung).SteuerBetragLeitwaehrung;
-                if (((Buchung)buchung).IstSollBuchung)
+                this.buchungRecap.TotalMWST += buchung.SteuerBetragLeitwaehrung;
+                if (buchung.IstSollBuchung)
                 {
-                    this.buchungRecap.RechSum += ((Buchung)buchung).NettoBetragLeitwaehrung;
+                    this.buchungRecap.RechSum += buchung.NettoBetragLeitwaehrung;
                 }
 
                 result = this.reportData[ProcessDataTable.OPEntstehungsBuchungen].Next();
@@ -2939,10 +2939,10 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
             {
                 Buchung buchung = ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current;
 
-                this.buchungRecap.TotalMWST += ((Buchung)buchung).SteuerBetragLeitwaehrung;
-                if (((Buchung)buchung).IstSollBuchung)
+                this.buchungRecap.TotalMWST += buchung.SteuerBetragLeitwaehrung;
+                if (buchung.IstSollBuchung)
                 {
-                    this.buchungRecap.RechSum += ((Buchung)buchung).NettoBetragLeitwaehrung;
+                    this.buchungRecap.RechSum += buchung.NettoBetragLeitwaehrung;
                 }
 
                 result = this.reportData[ProcessDataTable.OPGegenBuchungen].Next();
@@ -2982,17 +2982,17 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 }
 
                 Buchung buchung = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current;
-                Belvara.Business.Domain.Konto xKonto = ((Belvara.Addin.Reporting.ReportData.Konto)this.reportData[ProcessDataTable.Konto]).Records.Where(_konto => _konto.KontoID == ((Buchung)buchung).KontoID).FirstOrDefault();
+                Belvara.Business.Domain.Konto xKonto = ((Belvara.Addin.Reporting.ReportData.Konto)this.reportData[ProcessDataTable.Konto]).Records.Where(_konto => _konto.KontoID == buchung.KontoID).FirstOrDefault();
 
                 // One recap entry per account ID, created the first time the account appears.
                 // Later bookings only add to counts and sums on their debit or credit side.
-                KontoRecap xRecap = this.kontoRecap.Find(recap => recap.KontoId == ((Buchung)buchung).KontoID);
-                decimal amount = ((Buchung)buchung).NettoBetragLeitwaehrung;
-                decimal fwAmount = ((Buchung)buchung).BruttoBetragFremdwaehrung;
+                KontoRecap xRecap = this.kontoRecap.Find(recap => recap.KontoId == buchung.KontoID);
+                decimal amount = buchung.NettoBetragLeitwaehrung;
+                decimal fwAmount = buchung.BruttoBetragFremdwaehrung;
 
                 if (xRecap != null)
                 {
-                    if (((Buchung)buchung).IstSollBuchung)
+                    if (buchung.IstSollBuchung)
                     {
                         xRecap.SollCnt++;
                         xRecap.SollBetrag += amount;
@@ -3008,7 +3008,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 else
                 {
                     xRecap = new KontoRecap();
-                    xRecap.KontoId = ((Buchung)buchung).KontoID;
+                    xRecap.KontoId = buchung.KontoID;
                     // A new entry reads the account master data, so every booked account must be
                     // present in the Konto table.
                     xRecap.KontoBezeichung = xKonto.BezeichnungOhneZeilenumbruch;
@@ -3024,7 +3024,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         xRecap.Fremdwaehrungskuerzel = string.Empty;
                     }
 
-                    if (((Buchung)buchung).IstSollBuchung)
+                    if (buchung.IstSollBuchung)
                     {
                         xRecap.SollCnt++;
                         xRecap.SollBetrag += amount;
@@ -3093,7 +3093,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                 }
 
                 Buchung buchung = ((Buchungen)this.reportData[ProcessDataTable.OPEntstehungsBuchungen]).Current;
-                Belvara.Business.Domain.Konto xKonto = ((Belvara.Addin.Reporting.ReportData.Konto)this.reportData[ProcessDataTable.Konto]).Records.Where(_konto => _konto.KontoID == ((Buchung)buchung).KontoID).FirstOrDefault();
+                Belvara.Business.Domain.Konto xKonto = ((Belvara.Addin.Reporting.ReportData.Konto)this.reportData[ProcessDataTable.Konto]).Records.Where(_konto => _konto.KontoID == buchung.KontoID).FirstOrDefault();
 
                 // An account without a currency code counts as lead currency and is left out. Only
                 // real foreign currencies get a recap entry.
@@ -3103,32 +3103,32 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     FremdwaehrungRecap xRecap = this.fwRecap.Find(recap => recap.FWKuerzel == sWaehrungKuerzel);
                     if (xRecap != null)
                     {
-                        if (((Buchung)buchung).IstSollBuchung)
+                        if (buchung.IstSollBuchung)
                         {
-                            xRecap.SollBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
+                            xRecap.SollBetrag += buchung.BruttoBetragFremdwaehrung;
                             // Soll and Haben collect gross foreign amounts. The total adds an
                             // amount when it lies on the account's normal side and subtracts it
                             // otherwise. For example, a Soll of 80 on a Haben account adds 80 to
                             // Soll and -80 to the total.
                             if (xKonto.IstSollKonto)
                             {
-                                xRecap.TotalBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
+                                xRecap.TotalBetrag += buchung.BruttoBetragFremdwaehrung;
                             }
                             else
                             {
-                                xRecap.TotalBetrag += (-1 * ((Buchung)buchung).BruttoBetragFremdwaehrung);
+                                xRecap.TotalBetrag += (-1 * buchung.BruttoBetragFremdwaehrung);
                             }
                         }
                         else
                         {
-                            xRecap.HabenBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
+                            xRecap.HabenBetrag += buchung.BruttoBetragFremdwaehrung;
                             if (xKonto.IstHabenKonto)
                             {
-                                xRecap.TotalBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
+                                xRecap.TotalBetrag += buchung.BruttoBetragFremdwaehrung;
                             }
                             else
                             {
-                                xRecap.TotalBetrag += (-1 * ((Buchung)buchung).BruttoBetragFremdwaehrung);
+                                xRecap.TotalBetrag += (-1 * buchung.BruttoBetragFremdwaehrung);
                             }
                         }
                     }
@@ -3137,28 +3137,28 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                         xRecap = new FremdwaehrungRecap();
                         xRecap.FWKuerzel = sWaehrungKuerzel;
 
-                        if (((Buchung)buchung).IstSollBuchung)
+                        if (buchung.IstSollBuchung)
                         {
-                            xRecap.SollBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
+                            xRecap.SollBetrag += buchung.BruttoBetragFremdwaehrung;
                             if (xKonto.IstSollKonto)
                             {
-                                xRecap.TotalBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
+                                xRecap.TotalBetrag += buchung.BruttoBetragFremdwaehrung;
                             }
                             else
                             {
-                                xRecap.TotalBetrag += (-1 * ((Buchung)buchung).BruttoBetragFremdwaehrung);
+                                xRecap.TotalBetrag += (-1 * buchung.BruttoBetragFremdwaehrung);
                             }
                         }
                         else
                         {
-                            xRecap.HabenBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
+                            xRecap.HabenBetrag += buchung.BruttoBetragFremdwaehrung;
                             if (xKonto.IstHabenKonto)
                             {
-                                xRecap.TotalBetrag += ((Buchung)buchung).BruttoBetragFremdwaehrung;
+                                xRecap.TotalBetrag += buchung.BruttoBetragFremdwaehrung;
                             }
                             else
                             {
-                                xRecap.TotalBetrag += (-1 * ((Buchung)buchung).BruttoBetragFremdwaehrung);
+                                xRecap.TotalBetrag += (-1 * buchung.BruttoBetragFremdwaehrung);
                             }
                         }
 
@@ -3212,20 +3212,20 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
 
                 Buchung buchung = ((Buchungen)this.reportData[ProcessDataTable.OPGegenBuchungen]).Current;
 
-                if (!string.IsNullOrEmpty(((Buchung)buchung).SteuersatzID))
+                if (!string.IsNullOrEmpty(buchung.SteuersatzID))
                 {
-                    decimal amount = ((Buchung)buchung).NettoBetragLeitwaehrung;
+                    decimal amount = buchung.NettoBetragLeitwaehrung;
                     // Debit amounts are negated for both net and tax. For example, a debit with
                     // net 100 and tax 8 adds -100 and -8. The tax also goes into the journal's
                     // TotalMWST.
-                    amount = ((Buchung)buchung).IstSollBuchung ? -1 * amount : amount;
+                    amount = buchung.IstSollBuchung ? -1 * amount : amount;
 
-                    decimal tax = ((Buchung)buchung).SteuerBetragLeitwaehrung;
-                    tax = ((Buchung)buchung).IstSollBuchung ? -1 * tax : tax;
+                    decimal tax = buchung.SteuerBetragLeitwaehrung;
+                    tax = buchung.IstSollBuchung ? -1 * tax : tax;
 
                     this.buchungRecap.TotalMWST += tax;
 
-                    MWSTRecap xRecap = this.MWSTRecap.Find(recap => recap.MWSTKuerzel == ((Buchung)buchung).SteuersatzID);
+                    MWSTRecap xRecap = this.MWSTRecap.Find(recap => recap.MWSTKuerzel == buchung.SteuersatzID);
                     if (xRecap != null)
                     {
                         xRecap.MWSTCount++;
@@ -3235,7 +3235,7 @@ namespace Belvara.Addin.Reporting.Query.DebiKrediGenerator.Classes
                     else
                     {
                         xRecap = new MWSTRecap();
-                        xRecap.MWSTKuerzel = ((Buchung)buchung).SteuersatzID;
+                        xRecap.MWSTKuerzel = buchung.SteuersatzID;
                         xRecap.MWSTCount++;
                         xRecap.NettoBetrag += amount;
                         xRecap.SteuerBetrag += tax;
