@@ -70,7 +70,7 @@ namespace Belvara.Addin.Reporting.ReportData
         private ProcessDataResult InterpretDataCode(ProcessDataCode code, string parameter)
         {
             logger.Debug($"Interpretiere {code}({(int) code}) {parameter}");
-            var result = (ProcessDataResult) 0;
+            var result = ProcessDataResult.Successful;
 
             var callbackValue = new CallbackValue();
 
@@ -89,7 +89,7 @@ namespace Belvara.Addin.Reporting.ReportData
                     // An empty parameter means no language filter, so the row is processed.
                     if (string.IsNullOrEmpty(parameter))
                     {
-                        return 0;
+                        return ProcessDataResult.Successful;
                     }
 
                     var sprachCode = Current.SprachCode;
@@ -102,20 +102,20 @@ namespace Belvara.Addin.Reporting.ReportData
                     }
 
                     return sprachCode == parameter || parameter == "*"
-                               ? (ProcessDataResult) 0
+                               ? ProcessDataResult.Successful
                                : (ProcessDataResult) (-1);
                 }
                 case ProcessDataCode.ZeileBearbeiteErsteOPZumPK:
                     return IstErsteOffenerPostenZumPersonenKonto()
-                               ? (ProcessDataResult) 0
+                               ? ProcessDataResult.Successful
                                : (ProcessDataResult) (-1);
                 case ProcessDataCode.ZeileBearbeiteNicntLetzteOPZumPK:
-                    return !IstLetzteOffenerPostenZumPersonenKonto() ? (ProcessDataResult) 0 : (ProcessDataResult) (-1);
+                    return !IstLetzteOffenerPostenZumPersonenKonto() ? ProcessDataResult.Successful : (ProcessDataResult) (-1);
 
                 case ProcessDataCode.ZeileBearbeiteLetzteOPZumPK:
-                    return !IstLetzteOffenerPostenZumPersonenKonto() ? (ProcessDataResult) (-1) : (ProcessDataResult) 0;
+                    return !IstLetzteOffenerPostenZumPersonenKonto() ? (ProcessDataResult) (-1) : ProcessDataResult.Successful;
                 case ProcessDataCode.ZeileBearbeiteNichtLetzte:
-                    return !IstLetzte() ? (ProcessDataResult) 0 : (ProcessDataResult) (-1);
+                    return !IstLetzte() ? ProcessDataResult.Successful : (ProcessDataResult) (-1);
                 case ProcessDataCode.ZeileBearbeiteNichtSeite1:
                     // Rows marked for pages after the first are always skipped here.
                     return (ProcessDataResult) (-1);
