@@ -24,7 +24,7 @@ using MessageBoxExt = cytarel.elm.data.common.MessageBoxExt;
 using Microsoft.Web.Services2;
 using Microsoft.Web.Services2.Policy;
 using Microsoft.Web.Services2.Security;
-using Happy = cytarel.elm.transmitter.gui.views.Properties.Resources;
+using Resources = cytarel.elm.transmitter.gui.views.Properties.Resources;
 
 
 namespace cytarel.elm.transmitter.gui.views.common
@@ -50,8 +50,8 @@ namespace cytarel.elm.transmitter.gui.views.common
     private void OnValidationFail(Exception e, string dateiname, SwissdecConnector connector)
     {
       string fullPathXml = Path.Combine(connector.DataExchange, dateiname);
-      OpenFile(Happy.FehlerBeimValidierenDesXmlSchemas + Environment.NewLine + Environment.NewLine
-        + e.Message + Environment.NewLine + Happy.WollenSieDieBetroffeneXmlDateiOeffnen,
+      OpenFile(Resources.FehlerBeimValidierenDesXmlSchemas + Environment.NewLine + Environment.NewLine
+        + e.Message + Environment.NewLine + Resources.WollenSieDieBetroffeneXmlDateiOeffnen,
         fullPathXml);
     }
 
@@ -67,7 +67,7 @@ namespace cytarel.elm.transmitter.gui.views.common
       {
         if (!File.Exists(fileName))
         {
-          MessageBoxExt.ShowError(Happy.DieDateiKonnteNichtGefundenWerden + Environment.NewLine + fileName);
+          MessageBoxExt.ShowError(Resources.DieDateiKonnteNichtGefundenWerden + Environment.NewLine + fileName);
           return;
         }
         try
@@ -130,7 +130,7 @@ namespace cytarel.elm.transmitter.gui.views.common
       }
       catch (DirectoryNotFoundException)
       {
-        MessageBoxExt.ShowError(Happy.FehlerUnterEinstellungenVerzeichnisElmFalsch);
+        MessageBoxExt.ShowError(Resources.FehlerUnterEinstellungenVerzeichnisElmFalsch);
         return null;
       }
 
@@ -201,7 +201,7 @@ namespace cytarel.elm.transmitter.gui.views.common
         {
           if (result == null)
           {
-            MessageBoxExt.ShowError(Happy.DieDeclareSalaryAnfrageErgibtEinenNullWert);
+            MessageBoxExt.ShowError(Resources.DieDeclareSalaryAnfrageErgibtEinenNullWert);
             return null;
           }
           rc = result.ResponseContext;
@@ -401,13 +401,13 @@ namespace cytarel.elm.transmitter.gui.views.common
         string message = fultEx.Message + Environment.NewLine + _errorMessageStatus;
 
         OpenFile(
-          Happy.DieElmUebermittlungLiefertEinenFehlerZurueck +
+          Resources.DieElmUebermittlungLiefertEinenFehlerZurueck +
           Environment.NewLine + message
           + Environment.NewLine
-          + Environment.NewLine + Happy.KompletteAntwortXmlDateiLaden, fileCommand);
+          + Environment.NewLine + Resources.KompletteAntwortXmlDateiLaden, fileCommand);
       }
       else
-        MessageBoxExt.ShowError(Happy.FehlerBeimAnfragenDerResultate + Environment.NewLine + Environment.NewLine +
+        MessageBoxExt.ShowError(Resources.FehlerBeimAnfragenDerResultate + Environment.NewLine + Environment.NewLine +
                                 ex.Message);
     }
 
@@ -426,7 +426,7 @@ namespace cytarel.elm.transmitter.gui.views.common
       if (files.Count > 0)
         return files[files.Count - 1].FullName;
 
-      MessageBoxExt.ShowError(String.Format(Happy.KeineXmlAntwort, type));
+      MessageBoxExt.ShowError(String.Format(Resources.KeineXmlAntwort, type));
       return null;
     }
 
@@ -483,7 +483,7 @@ namespace cytarel.elm.transmitter.gui.views.common
       }
       catch (Exception e)
       {
-        MessageBoxExt.ShowError(Happy.FehlerBeimUmbenennenDerDatei + Environment.NewLine + e.Message);
+        MessageBoxExt.ShowError(Resources.FehlerBeimUmbenennenDerDatei + Environment.NewLine + e.Message);
       }
     }
 
@@ -523,14 +523,14 @@ namespace cytarel.elm.transmitter.gui.views.common
         string message = fex.Message + Environment.NewLine + _errorMessageStatus;
 
         var msg =
-          Happy.DieStatusAbfrageLiefertEinenFehlerZurueck +
+          Resources.DieStatusAbfrageLiefertEinenFehlerZurueck +
           Environment.NewLine + Environment.NewLine + message + Environment.NewLine + Environment.NewLine +
-          Happy.KompletteAntwortXmlDateiLaden;
+          Resources.KompletteAntwortXmlDateiLaden;
 
         // When no response file was found, the offer to open it is left out of the message, and
         // OpenFile shows only an OK button.
         if (string.IsNullOrWhiteSpace(fileCommand))
-          msg = Happy.DieStatusAbfrageLiefertEinenFehlerZurueck + Environment.NewLine + Environment.NewLine + message;
+          msg = Resources.DieStatusAbfrageLiefertEinenFehlerZurueck + Environment.NewLine + Environment.NewLine + message;
 
         var tfex = e as FaultException<SalaryDeclarationFaultType>;
         if (tfex != null)
@@ -545,7 +545,7 @@ namespace cytarel.elm.transmitter.gui.views.common
       var webEx = e as WebException;
       if (webEx != null)
       {
-        MessageBoxExt.ShowError(Happy.FehlerDieVerbindungKonnteNichtHergestelltWerden + Environment.NewLine +
+        MessageBoxExt.ShowError(Resources.FehlerDieVerbindungKonnteNichtHergestelltWerden + Environment.NewLine +
                                 Environment.NewLine + webEx.Message);
         return true;
       }
@@ -554,7 +554,7 @@ namespace cytarel.elm.transmitter.gui.views.common
       if (ioex != null)
       {
         Trace.TraceError(location + " threw " + ioex.Message);
-        MessageBoxExt.ShowError(Happy.FehlerUnterEinstellungenVerzeichnisElmFalsch);
+        MessageBoxExt.ShowError(Resources.FehlerUnterEinstellungenVerzeichnisElmFalsch);
         return true;
       }
 
@@ -562,7 +562,7 @@ namespace cytarel.elm.transmitter.gui.views.common
       if (pvex != null)
       {
         Trace.TraceError(location + " threw " + pvex.Message);
-        MessageBoxExt.ShowError(Happy.FehlerDieAntwortIstNichtSigniert + Environment.NewLine + Environment.NewLine +
+        MessageBoxExt.ShowError(Resources.FehlerDieAntwortIstNichtSigniert + Environment.NewLine + Environment.NewLine +
                                 pvex.Message);
         return true;
       }
@@ -571,11 +571,11 @@ namespace cytarel.elm.transmitter.gui.views.common
       if (secEx != null)
       {
         Trace.TraceError(location + " threw " + secEx.Message);
-        MessageBoxExt.ShowError(Happy.FehlerDieAntwortsignaturIstNichtKorrekt);
+        MessageBoxExt.ShowError(Resources.FehlerDieAntwortsignaturIstNichtKorrekt);
         return true;
       }
 
-      MessageBoxExt.ShowError(Happy.FehlerWaehrendDerElmErstellung + Environment.NewLine + Environment.NewLine +
+      MessageBoxExt.ShowError(Resources.FehlerWaehrendDerElmErstellung + Environment.NewLine + Environment.NewLine +
                               e.Message);
       return true;
     }
@@ -948,7 +948,7 @@ namespace cytarel.elm.transmitter.gui.views.common
       if (exception is WebException webEx)
       {
         Trace.TraceError(name + " threw " + webEx.Message);
-        MessageBoxExt.ShowError(string.Concat(Happy.FehlerDieVerbindungKonnteNichtHergestelltWerden,
+        MessageBoxExt.ShowError(string.Concat(Resources.FehlerDieVerbindungKonnteNichtHergestelltWerden,
           Environment.NewLine, Environment.NewLine, webEx.Message));
         return true;
       }
@@ -957,7 +957,7 @@ namespace cytarel.elm.transmitter.gui.views.common
       if (ioex != null)
       {
         Trace.TraceError(name + " threw " + ioex.Message);
-        MessageBoxExt.ShowError(Happy.FehlerUnterEinstellungenVerzeichnisElmFalsch);
+        MessageBoxExt.ShowError(Resources.FehlerUnterEinstellungenVerzeichnisElmFalsch);
         return true;
       }
 
@@ -965,7 +965,7 @@ namespace cytarel.elm.transmitter.gui.views.common
       if (pvex != null)
       {
         Trace.TraceError(name + " threw " + pvex.Message);
-        MessageBoxExt.ShowError(Happy.FehlerDieAntwortIstNichtSigniert + Environment.NewLine + Environment.NewLine +
+        MessageBoxExt.ShowError(Resources.FehlerDieAntwortIstNichtSigniert + Environment.NewLine + Environment.NewLine +
                                 pvex.Message);
         return true;
       }
@@ -974,7 +974,7 @@ namespace cytarel.elm.transmitter.gui.views.common
       if (secEx != null)
       {
         Trace.TraceError(name + " threw " + secEx.Message);
-        MessageBoxExt.ShowError(Happy.FehlerDieAntwortsignaturIstNichtKorrekt);
+        MessageBoxExt.ShowError(Resources.FehlerDieAntwortsignaturIstNichtKorrekt);
         return true;
       }
 
@@ -1019,7 +1019,7 @@ namespace cytarel.elm.transmitter.gui.views.common
         return true;
       }
 
-      MessageBoxExt.ShowError(Happy.FehlerWaehrendDerElmErstellung + Environment.NewLine + Environment.NewLine +
+      MessageBoxExt.ShowError(Resources.FehlerWaehrendDerElmErstellung + Environment.NewLine + Environment.NewLine +
                               exception.Message);
       return true;
     }
@@ -1034,9 +1034,9 @@ namespace cytarel.elm.transmitter.gui.views.common
       sb.Append(state.Code);
       sb.Append(Environment.NewLine);
 
-      BuildMessageFrom(sb, state.Error, Happy.Error);
-      BuildMessageFrom(sb, state.Warning, Happy.Warnungen);
-      BuildMessageFrom(sb, state.Info, Happy.Information);
+      BuildMessageFrom(sb, state.Error, Resources.Error);
+      BuildMessageFrom(sb, state.Warning, Resources.Warnungen);
+      BuildMessageFrom(sb, state.Info, Resources.Information);
 
       return sb.ToString();
     }
