@@ -39,13 +39,13 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
             // empty list nothing is selected and the detail-bound commands stay disabled.
             if (this.Data.Meldungen.Any<ElmItem>())
                 this.Data.SelectedObject = this.Data.Meldungen.First<ElmItem>();
-            this.SubstitutionCommand = (ICommand)new RelayCommand((Action<object>)(o => this.DoSubstitution()), (Predicate<object>)(o => this.CanDoSubstitution()));
-            this.GetFileCommand = (ICommand)new RelayCommand((Action<object>)(o => this.GetFile()), (Predicate<object>)(o => this.Data.IsValidObjectSelected));
-            this.DeleteCommand = (ICommand)new RelayCommand((Action<object>)(o => this.Delete()), (Predicate<object>)(o => this.Data.IsValidObjectSelected));
-            this.SaveCommand = (ICommand)new RelayCommand((Action<object>)(o => this.Save()), (Predicate<object>)(o => this.CanDoSave()));
-            this.BrowserCommand = (ICommand)new RelayCommand((Action<object>)(o => this.OpenBrowseOrFragebogen()), (Predicate<object>)(o => this.CanDoBrowser()));
-            this.ResultCommand = (ICommand)new RelayCommand((Action<object>)(o => this.GetResult()), (Predicate<object>)(o => this.CanDoResult()));
-            this.StatusCommand = (ICommand)new RelayCommand((Action<object>)(o => this.GetStatus()), (Predicate<object>)(o => this.CanDoStatus()));
+            this.SubstitutionCommand = new RelayCommand(o => this.DoSubstitution(), o => this.CanDoSubstitution());
+            this.GetFileCommand = new RelayCommand(o => this.GetFile(), o => this.Data.IsValidObjectSelected);
+            this.DeleteCommand = new RelayCommand(o => this.Delete(), o => this.Data.IsValidObjectSelected);
+            this.SaveCommand = new RelayCommand(o => this.Save(), o => this.CanDoSave());
+            this.BrowserCommand = new RelayCommand(o => this.OpenBrowseOrFragebogen(), o => this.CanDoBrowser());
+            this.ResultCommand = new RelayCommand(o => this.GetResult(), o => this.CanDoResult());
+            this.StatusCommand = new RelayCommand(o => this.GetStatus(), o => this.CanDoStatus());
         }
 
         public VerarbeitungModel Data { get; }
@@ -88,7 +88,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
         {
             try
             {
-                XmlDocument document = (XmlDocument)null;
+                XmlDocument document = null;
                 byte[] xmlFile = this.DatabaseAccess.GetXmlFile(id, XmlFileType.Summary);
                 // A missing or empty summary file yields a null document, which LoadNodes receives
                 // and turns into the root node.
@@ -97,7 +97,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                     document = new XmlDocument();
                     MemoryStream memoryStream = new MemoryStream(xmlFile);
                     memoryStream.Position = 0L;
-                    document.Load((Stream)memoryStream);
+                    document.Load(memoryStream);
                 }
                 this.Data.RootNode = this.Data.LoadNodes(document);
             }
@@ -119,12 +119,12 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                 if (this.Data.Details.Any<ElmDetail>())
                 {
                     // A null or empty detailId matches every entry, so the first detail is taken.
-                    this.Data.SelectedDetail = this.Data.Details.FirstOrDefault<ElmDetail>((Func<ElmDetail, bool>)(o => o.Id == detailId || string.IsNullOrEmpty(detailId)));
+                    this.Data.SelectedDetail = this.Data.Details.FirstOrDefault<ElmDetail>(o => o.Id == detailId || string.IsNullOrEmpty(detailId));
                     if (this.Data.SelectedDetail == null)
                         this.Data.SelectedDetail = this.Data.Details.First<ElmDetail>();
                 }
                 else
-                    this.Data.SelectedDetail = (ElmDetail)null;
+                    this.Data.SelectedDetail = null;
             }
             catch (Exception ex)
             {
@@ -143,7 +143,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
             {
                 this.Data.Meldungen = this.DatabaseAccess.GetElmItems(this.Data.IsBvg).ToObservableCollection<ElmItem>();
                 ObservableCollection<ElmItem> meldungen = this.Data.Meldungen;
-                ElmItem elmItem = meldungen.FirstOrDefault<ElmItem>((Func<ElmItem, bool>)(o => o.Id == id));
+                ElmItem elmItem = meldungen.FirstOrDefault<ElmItem>(o => o.Id == id);
                 if (elmItem == null)
                     elmItem = meldungen.FirstOrDefault<ElmItem>();
                 this.Data.SelectedObject = elmItem;
@@ -154,7 +154,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
             }
         }
 
-        private VerarbeitungModel InitData(bool isBvg) => new VerarbeitungModel(isBvg, (ISelectedObjectChanged)this)
+        private VerarbeitungModel InitData(bool isBvg) => new VerarbeitungModel(isBvg, this)
         {
             Details = new ObservableCollection<ElmDetail>(),
             Meldungen = this.DatabaseAccess.GetElmItems(isBvg).ToObservableCollection<ElmItem>()
@@ -279,19 +279,19 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                         this.SetFreigegeben(detail);
                         using (new WaitCursor())
                         {
-                            new SalaryDeclarationProcessor((BaseModel)null).GetResult(item, detail);
+                            new SalaryDeclarationProcessor(null).GetResult(item, detail);
                             return replyDialogResponse.Dialog;
                         }
                     }
                 }
                 using (new WaitCursor())
-                    return new SalaryDeclarationProcessor((BaseModel)null).GetDialogMessage(item, detail)?.Dialog;
+                    return new SalaryDeclarationProcessor(null).GetDialogMessage(item, detail)?.Dialog;
             }
             catch (Exception ex)
             {
                 MessageBoxExt.Show(ex);
             }
-            return (cytarel.elm.data.DialogType)null;
+            return null;
         }
 
         /// <summary>
@@ -319,7 +319,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                     break;
                 if (DialogTypeHelper.GetIsSuccess(dialog))
                     this.SetFreigegeben(detail);
-                if (MessageBoxExt.Show(Resources.DieAntwortWurdeEmpfangen, (string)null, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+                if (MessageBoxExt.Show(Resources.DieAntwortWurdeEmpfangen, null, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
                     break;
             }
         }
@@ -331,13 +331,13 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
         private static DialogMessageType[] CreatePollDialogMessage(string previous)
         {
             if (string.IsNullOrWhiteSpace(previous))
-                return (DialogMessageType[])null;
+                return null;
             DialogMessageType[] pollDialogMessage = new DialogMessageType[1]
             {
         new DialogMessageType()
             };
             pollDialogMessage[0].Previous = new PreviousType();
-            pollDialogMessage[0].Previous.Item = (object)previous;
+            pollDialogMessage[0].Previous.Item = previous;
             pollDialogMessage[0].Creation = DateTime.Now;
             pollDialogMessage[0].StoryID = VerarbeitungViewModel.CreateStoryId();
             pollDialogMessage[0].StandardDialogID = "0000.0002.0001-001";
@@ -345,7 +345,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
             pollDialogMessage[0].Description = "Polling of a DialogMessage in ProcessingState";
             pollDialogMessage[0].Paragraph = new ParagraphType[1];
             pollDialogMessage[0].Paragraph[0] = new ParagraphType();
-            pollDialogMessage[0].Paragraph[0].ID = (short)100;
+            pollDialogMessage[0].Paragraph[0].ID = 100;
             pollDialogMessage[0].Paragraph[0].Label = "StoryID of DialogMessage to poll";
             // This second assignment overwrites the label set on the previous line, so the label
             // holds the polled story id. GetStoryId reads it back from there.
@@ -369,7 +369,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                     return dialogResult[0].Paragraph[0].Label;
                 return dialogResult[0].StoryID;
             }
-            return (string)null;
+            return null;
         }
 
         /// <summary>
@@ -380,13 +380,13 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
         private cytarel.elm.data.DialogType GetDialogFromDatabase(ElmDetail detail)
         {
             byte[] xmlFile = this.DatabaseAccess.GetXmlFile(detail.Id, XmlFileType.DialogMessageExecutingBodyType);
-            return xmlFile == null || !xmlFile.Any<byte>() ? (cytarel.elm.data.DialogType)null : Helpers.Deserialize<cytarel.elm.data.DialogType>(xmlFile);
+            return xmlFile == null || !xmlFile.Any<byte>() ? null : Helpers.Deserialize<cytarel.elm.data.DialogType>(xmlFile);
         }
 
         private DialogMessageType[] GetDialogReplyFromDatabase(ElmDetail detail)
         {
             byte[] xmlFile = this.DatabaseAccess.GetXmlFile(detail.Id, XmlFileType.DialogMessageType);
-            return xmlFile == null || !xmlFile.Any<byte>() ? (DialogMessageType[])null : Helpers.Deserialize<DialogMessageType[]>(xmlFile);
+            return xmlFile == null || !xmlFile.Any<byte>() ? null : Helpers.Deserialize<DialogMessageType[]>(xmlFile);
         }
 
         protected virtual cytarel.elm.data.DialogType ProcessDialogMessage(
@@ -404,12 +404,12 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                 // The answer is chained to the story it replies to, then given a fresh story id of
                 // its own.
                 answers[0].Previous = new PreviousType();
-                answers[0].Previous.Item = (object)answers[0].StoryID;
+                answers[0].Previous.Item = answers[0].StoryID;
                 answers[0].StoryID = VerarbeitungViewModel.CreateStoryId();
                 ReplyDialogResponse replyDialogResponse = VerarbeitungViewModel.DoReplyDialog(item, detail, answers);
                 return replyDialogResponse?.Dialog;
             }
-            return (cytarel.elm.data.DialogType)null;
+            return null;
         }
 
         public static ReplyDialogResponse DoReplyDialog(
@@ -418,10 +418,10 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
           DialogMessageType[] answers)
         {
             if (answers == null)
-                return (ReplyDialogResponse)null;
+                return null;
             try
             {
-                SalaryDeclarationProcessor declarationProcessor = new SalaryDeclarationProcessor((BaseModel)null);
+                SalaryDeclarationProcessor declarationProcessor = new SalaryDeclarationProcessor(null);
                 using (new WaitCursor())
                     return declarationProcessor.SendReplyDialog(item, detail, answers);
             }
@@ -429,7 +429,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
             {
                 MessageBoxExt.Show(ex);
             }
-            return (ReplyDialogResponse)null;
+            return null;
         }
 
         private void GetStatus()
@@ -458,7 +458,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                         {
                             using (new WaitCursor())
                             {
-                                Dictionary<string, GetResultFromDeclareSalaryResponse> results = new SalaryDeclarationProcessor((BaseModel)null).GetResults(item, new ElmDetail[]
+                                Dictionary<string, GetResultFromDeclareSalaryResponse> results = new SalaryDeclarationProcessor(null).GetResults(item, new ElmDetail[]
                 {
                   detail
                 });
@@ -473,7 +473,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                 }
                 else
                 {
-                    SalaryDeclarationProcessor salaryDeclarationProcessor = new SalaryDeclarationProcessor((BaseModel)null);
+                    SalaryDeclarationProcessor salaryDeclarationProcessor = new SalaryDeclarationProcessor(null);
                     using (new WaitCursor())
                     {
                         if (salaryDeclarationProcessor.GetStatus(item, status) != null)
@@ -523,7 +523,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
           Dictionary<string, GetResultFromDeclareSalaryResponse> results)
         {
             ResultProcessor resultProcessor = new ResultProcessor();
-            foreach (ElmDetail detail in (IEnumerable<ElmDetail>)details)
+            foreach (ElmDetail detail in details)
             {
                 GetResultFromDeclareSalaryResponse declareSalaryResponse;
                 // Details with no entry in the result dictionary are left unchanged.
@@ -559,7 +559,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
         {
             if (!this.CanDoSubstitution())
                 return;
-            if (MessageBoxExt.Show(Resources.WollenSieDieseMeldungWirklichAlsErsatzmeldungVersenden, (string)null, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+            if (MessageBoxExt.Show(Resources.WollenSieDieseMeldungWirklichAlsErsatzmeldungVersenden, null, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
                 return;
             LohnmeldungenModel selectionForSubstitution = this.Data.GetSelectionForSubstitution();
             // The substitute declaration takes its test-run flag from the current base model.
@@ -605,7 +605,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
                 return;
             string path2;
             this.GetFileFromDb(selectedObject, XmlFileType.Response, out path2);
-            MessageBoxExt.Show(Resources.ElmDateiGeladenUndInDatenaustauschAbgelegt, (string)null, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+            MessageBoxExt.Show(Resources.ElmDateiGeladenUndInDatenaustauschAbgelegt, null, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             VerarbeitungViewModel.OpenDirectory(path1);
         }
 
@@ -635,7 +635,7 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
 
         private void Delete()
         {
-            if (!this.Data.IsValidObjectSelected || MessageBoxExt.Show(Resources.DeleteQuestion, (string)null, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+            if (!this.Data.IsValidObjectSelected || MessageBoxExt.Show(Resources.DeleteQuestion, null, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
                 return;
             try
             {
