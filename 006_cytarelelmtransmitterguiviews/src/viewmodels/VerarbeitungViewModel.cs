@@ -226,16 +226,16 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
 
         private void OpenBrowser(ElmDetail detail)
         {
-            string str1 = detail.Url;
-            string str2 = "";
-            int num = str1.IndexOf("?");
-            if (num != -1)
+            string address = detail.Url;
+            string query = "";
+            int queryStart = address.IndexOf("?");
+            if (queryStart != -1)
             {
-                str2 = "&" + str1.Substring(num + 1);
-                str1 = str1.Substring(0, num);
+                query = "&" + address.Substring(queryStart + 1);
+                address = address.Substring(0, queryStart);
             }
             // Key and password are escaped so reserved characters cannot break the query string.
-            string url = str1 + "?key=" + Uri.EscapeDataString(detail.Key) + "&password=" + Uri.EscapeDataString(detail.Pwd) + str2;
+            string url = address + "?key=" + Uri.EscapeDataString(detail.Key) + "&password=" + Uri.EscapeDataString(detail.Pwd) + query;
             try
             {
                 // Process.Start with a URL hands it to the default browser through the shell.
@@ -395,10 +395,10 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
           cytarel.elm.data.DialogType dialog)
         {
             DialogMessage dialogMessage = new DialogMessage(dialog);
-            bool? nullable = Controls.ShowDialog<DialogMessage>(dialogMessage, new double?(800.0), new double?(700.0));
+            bool? dialogResult = Controls.ShowDialog<DialogMessage>(dialogMessage, new double?(800.0), new double?(700.0));
             // Only a dialog confirmed with true and carrying the expected view model sends
             // answers; cancel or close returns null and ends the questionnaire loop.
-            if (nullable.HasValue && nullable.GetValueOrDefault() && dialogMessage.DataContext is DialogMessageViewModel dataContext)
+            if (dialogResult.HasValue && dialogResult.GetValueOrDefault() && dialogMessage.DataContext is DialogMessageViewModel dataContext)
             {
                 DialogMessageType[] answers = dataContext.Data.Answers;
                 // The answer is chained to the story it replies to, then given a fresh story id of
@@ -539,13 +539,13 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
             // status is known and not offline.
             if ((this.Data.Details?.Count ?? 0) > 0)
             {
-                int num = 0;
+                int finishedCount = 0;
                 for (int index = 0; index < this.Data.Details.Count; ++index)
                 {
                     if (this.Data.Details[index].FreigabeStatus == ElmDetail.ReleaseState.Released || this.Data.Details[index].FreigabeStatus == ElmDetail.ReleaseState.CANCELED)
-                        ++num;
+                        ++finishedCount;
                 }
-                return this.Data.Details.Count != num;
+                return this.Data.Details.Count != finishedCount;
             }
             if (!this.Data.IsValidObjectSelected)
                 return false;
@@ -565,9 +565,9 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
             // The substitute declaration takes its test-run flag from the current base model.
             selectionForSubstitution.IsTestLauf = this._getBaseModel().IsTestLauf;
             KontaktInfoModel substitutionKontactInfo = this.Data.GetKontaktInfoForSubstitution();
-            string xmlSource = "tododeclarationid";
+            string predecessorDeclarationId = "tododeclarationid";
             SalaryDeclarationProcessor declarationProcessor = new SalaryDeclarationProcessor(selectionForSubstitution);
-            SalaryDeclarationProcessor.SendResult sendResult = declarationProcessor.Senden(substitutionKontactInfo, xmlSource);
+            SalaryDeclarationProcessor.SendResult sendResult = declarationProcessor.Senden(substitutionKontactInfo, predecessorDeclarationId);
             // A null send result means nothing was sent, so the list is kept as it is.
             if (sendResult == null)
                 return;
@@ -598,15 +598,15 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
             if (!this.Data.IsValidObjectSelected)
                 return;
             ElmItem selectedObject = this.Data.SelectedObject;
-            string path1;
+            string requestPath;
             // Stops if the request file cannot be written; a missing status file does not stop the
             // export.
-            if (!this.GetFileFromDb(selectedObject, XmlFileType.ForwardDeclaration, out path1))
+            if (!this.GetFileFromDb(selectedObject, XmlFileType.ForwardDeclaration, out requestPath))
                 return;
-            string path2;
-            this.GetFileFromDb(selectedObject, XmlFileType.Response, out path2);
+            string statusPath;
+            this.GetFileFromDb(selectedObject, XmlFileType.Response, out statusPath);
             MessageBoxExt.Show(Resources.ElmDateiGeladenUndInDatenaustauschAbgelegt, null, MessageBoxButton.OK, MessageBoxImage.Asterisk);
-            VerarbeitungViewModel.OpenDirectory(path1);
+            VerarbeitungViewModel.OpenDirectory(requestPath);
         }
 
         private static void OpenDirectory(string path)
