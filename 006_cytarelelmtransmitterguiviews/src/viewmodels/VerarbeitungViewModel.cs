@@ -550,9 +550,8 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
             if (!this.Data.IsValidObjectSelected)
                 return false;
             bool? isOffline = this.Data?.RootNode?.FirstOrDefault<TreeNode>()?.JobStatus?.IsOffline;
-            bool flag = false;
-            // A missing job status gives a null isOffline, and HasValue makes that false.
-            return isOffline.GetValueOrDefault() == flag & isOffline.HasValue;
+            // A missing job status gives a null isOffline, which is not equal to false.
+            return isOffline == false;
         }
 
         private void DoSubstitution()
