@@ -171,9 +171,9 @@ namespace cytarel.elm.transmitter.gui.views.common
 
     private void GetXmlFileInfo(out string auswahl, out string bezeichnung)
     {
-      var budgetInfo = DatabaseAccess.GetBereichInfo(_selection.BereichId);
-      auswahl = budgetInfo != null ? budgetInfo.Id.EmptyIfNull() : null;
-      bezeichnung = budgetInfo != null ? budgetInfo.Text.EmptyIfNull() : null;
+      var bereichInfo = DatabaseAccess.GetBereichInfo(_selection.BereichId);
+      auswahl = bereichInfo != null ? bereichInfo.Id.EmptyIfNull() : null;
+      bezeichnung = bereichInfo != null ? bereichInfo.Text.EmptyIfNull() : null;
     }
 
     public SendResult Senden(KontaktInfoModel kontakt, string subtitutionId = null)
