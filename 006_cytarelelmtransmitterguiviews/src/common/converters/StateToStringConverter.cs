@@ -100,14 +100,14 @@ namespace cytarel.elm.transmitter.gui.views.common.converters
 
             // The unboxing cast works only for enums whose base type is int; other enums and
             // non-enum values throw here. Null becomes -1 and takes the fallback path.
-            var objectCode = value == null ? (int) -1 : (int) value;
+            var objectCode = value == null ? -1 : (int) value;
 
             if (translations.TryGetValue(objectCode, out var text))
                 return text;
 
             // Unknown codes fall back to the -1 text, for example a response state added later
             // with no entry.
-            if (translations.TryGetValue((int) -1, out text))
+            if (translations.TryGetValue(-1, out text))
                 return text;
 
             return string.Empty;
