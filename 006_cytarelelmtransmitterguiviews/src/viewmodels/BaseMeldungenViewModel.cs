@@ -26,9 +26,9 @@ namespace cytarel.elm.transmitter.gui.views.viewmodels
     {
       // Keys are BvgMode values: 0 shows nothing, 1 salary declaration, 2 pre-reconciliation.
       Dictionary<int, string> bvgTexts = new() {
-          { 0,  string.Empty},
-          { 2,  Properties.Resources.Vorabgleich},
-          { 1,  Properties.Resources.Lohnmeldung}};
+          { (int)ElmItem.BvgMode.None,  string.Empty},
+          { (int)ElmItem.BvgMode.BVG_P,  Properties.Resources.Vorabgleich},
+          { (int)ElmItem.BvgMode.BVG_1,  Properties.Resources.Lohnmeldung}};
       StateToStringConverter.AddTranslations(typeof(ElmItem.BvgMode), bvgTexts);
 
     }
