@@ -71,10 +71,9 @@ namespace cytarel.elm.transmitter.gui.views.common
         /// <returns>Darzustellender Header für den Lohnstatus</returns>
         private static string GetTitle(JobStatus status)
         {
-            string isOffline = Resources.Offline;
             // The timestamp uses a fixed dd.MM.yyyy HH:mm:ss pattern regardless of culture, e.g.
             // "07.03.2024 14:05:09".
-            return Resources.LohnmeldungVom + " " + status.Timestamp.ToString("dd.MM.yyyy HH:mm:ss") + (status.IsOffline ? " (" + isOffline + ")" : string.Empty);
+            return Resources.LohnmeldungVom + " " + status.Timestamp.ToString("dd.MM.yyyy HH:mm:ss") + (status.IsOffline ? " (" + Resources.Offline + ")" : string.Empty);
         }
 
         /// <summary>
