@@ -94,8 +94,8 @@ namespace cytarel.elm.transmitter.gui.views.common.response
                 // Every branch total gets the same fixed label; the entries are told apart only by
                 // their position and their child totals.
                 var code = AddNode(node, Resources.UvgCode, TreeNode.ItemType.Info);
-                AddSexyTotal(code, branchTotal.FemaleTotals, Resources.TotalFrauen);
-                AddSexyTotal(code, branchTotal.MaleTotals, Resources.TotalMaenner);
+                AddSexTotal(code, branchTotal.FemaleTotals, Resources.TotalFrauen);
+                AddSexTotal(code, branchTotal.MaleTotals, Resources.TotalMaenner);
             }
         }
 
@@ -103,7 +103,7 @@ namespace cytarel.elm.transmitter.gui.views.common.response
         /// A missing total for one sex is skipped, so a branch node may have one child, two or
         /// none.
         /// </summary>
-        private void AddSexyTotal(TreeNode root, UVGLAAGenericTotalType totals, string label)
+        private void AddSexTotal(TreeNode root, UVGLAAGenericTotalType totals, string label)
         {
             if (totals == null)
             {
