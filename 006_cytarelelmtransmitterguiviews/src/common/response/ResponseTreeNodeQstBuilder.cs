@@ -295,25 +295,25 @@ namespace cytarel.elm.transmitter.gui.views.common.response
 				return;
 			}
 
-			TreeNode alt = AddNode(korrektur, label, TreeNode.ItemType.Info);
+			TreeNode stateNode = AddNode(korrektur, label, TreeNode.ItemType.Info);
 			// The category code is added to the correction node, not under the old/new node;
 			// TaxAtSourceCategory itself must be non-null here.
 			AddNode(korrektur, Resources.QstCode,
 			        state.TaxAtSourceCategory.Item != null ? state.TaxAtSourceCategory.Item.ToString() : null,
 			        TreeNode.ItemType.Info);
-			AddNode(alt, Resources.SteuerbaresEinkommen, state.TaxableEarning.ToStringExt(), TreeNode.ItemType.Info);
-			AddNode(alt, Resources.SatzbestimmenderLohn, state.AscertainedTaxableEarning.ToStringExt(),
+			AddNode(stateNode, Resources.SteuerbaresEinkommen, state.TaxableEarning.ToStringExt(), TreeNode.ItemType.Info);
+			AddNode(stateNode, Resources.SatzbestimmenderLohn, state.AscertainedTaxableEarning.ToStringExt(),
 			        TreeNode.ItemType.Info);
 			if (state.SporadicBenefitsSpecified)
 			{
-				AddNode(alt, Resources.UnregelmaessigeLeistungen, state.SporadicBenefits.ToStringExt(),
+				AddNode(stateNode, Resources.UnregelmaessigeLeistungen, state.SporadicBenefits.ToStringExt(),
 				        TreeNode.ItemType.Info);
 			}
-			AddNode(alt, Resources.Quellensteuer, state.TaxAtSource.ToStringExt(), TreeNode.ItemType.Info);
+			AddNode(stateNode, Resources.Quellensteuer, state.TaxAtSource.ToStringExt(), TreeNode.ItemType.Info);
 			if (state.GrantTaxAtSourceCode != null)
 			{
 				// Only the presence of a granted code is shown; its value is not displayed.
-				AddNode(alt, Resources.BewilligterQstCode, TreeNode.ItemType.Info);
+				AddNode(stateNode, Resources.BewilligterQstCode, TreeNode.ItemType.Info);
 			}
 		}
 	}
