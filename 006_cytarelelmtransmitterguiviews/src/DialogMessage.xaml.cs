@@ -35,9 +35,9 @@ namespace cytarel.elm.transmitter.gui.views
         // The offset is the height the parent adds around this control (frame, title) plus a small
         // margin of 4.
         double offset = (fe.ActualHeight - this.ActualHeight) + 4;
-        // Without a questionnaire the TroubleMaker area is subtracted, so the parent shrinks to
+        // Without a questionnaire its scroll area is subtracted, so the parent shrinks to
         // fit the remaining grid.
-        double newHeight = (this.Grid.ActualHeight + offset) - this.TroubleMaker.ActualHeight;
+        double newHeight = (this.Grid.ActualHeight + offset) - this.FragebogenScrollViewer.ActualHeight;
         if (newHeight > maxheight) newHeight = maxheight;
         // Only ever shrinks the parent; a window already smaller than the computed height is left
         // alone.
