@@ -69,7 +69,7 @@ namespace cytarel.elm.transmitter.gui.views.common {
                     return receiver;
                 }
 
-                if (ParseFakingResult(salaryResult, receiver)) {
+                if (ParseFakResult(salaryResult, receiver)) {
                     return receiver;
                 }
 
@@ -165,7 +165,7 @@ namespace cytarel.elm.transmitter.gui.views.common {
             return false;
         }
 
-        private static bool ParseFakingResult(SalaryResultType salaryResult, ReceiverResult receiver) {
+        private static bool ParseFakResult(SalaryResultType salaryResult, ReceiverResult receiver) {
             if (salaryResult.Item is FAKCAFSalaryResultType result) {
                 if (result.Item is FAKCAFSuccessType) {
                     receiver.ResultStatus = ResultStatusType.DataPlausible;

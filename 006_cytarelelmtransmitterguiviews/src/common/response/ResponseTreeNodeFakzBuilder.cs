@@ -65,12 +65,12 @@ namespace cytarel.elm.transmitter.gui.views.common.response
                 }
                 else if (item is FAKCAFTotalsConsumerType t)
                 {
-                    ProcessFakingTotals(success, t);
+                    ProcessFakTotals(success, t);
                 }
             }
         }
 
-        private void ProcessFakingTotals(TreeNode root, FAKCAFTotalsConsumerType ct)
+        private void ProcessFakTotals(TreeNode root, FAKCAFTotalsConsumerType ct)
         {
             // With no per-canton totals the whole totals group is left out.
             if (ct.TotalFAKCAFPerCanton is not { Length: > 0 })
