@@ -693,8 +693,8 @@ namespace ELBELOR
 			// The first call passes no buffer and a size of zero only to learn the size needed.
 			// 234 (more data) is the one expected result; any other code, such as for a drive that
 			// is not mapped, is logged and gives null.
-			int num2 = global::ELBELOR.NetworkPathHelper.WNetGetUniversalName(localPath, 1, global::System.IntPtr.Zero, ref num);
-			if (num2 != 234)
+			int num2 = global::ELBELOR.NetworkPathHelper.WNetGetUniversalName(localPath, UNIVERSAL_NAME_INFO_LEVEL, global::System.IntPtr.Zero, ref num);
+			if (num2 != ERROR_MORE_DATA)
 			{
 				global::ELBELOR.Log.Error("Error while converting local path to network for client number detection.", Array.Empty<object>());
 				global::ELBELOR.Log.Error("Unable to determine buffer size.", Array.Empty<object>());
@@ -706,8 +706,8 @@ namespace ELBELOR
 			string uniname;
 			try
 			{
-				num2 = global::ELBELOR.NetworkPathHelper.WNetGetUniversalName(localPath, 1, intPtr, ref num);
-				if (num2 != 0)
+				num2 = global::ELBELOR.NetworkPathHelper.WNetGetUniversalName(localPath, UNIVERSAL_NAME_INFO_LEVEL, intPtr, ref num);
+				if (num2 != NO_ERROR)
 				{
 					global::ELBELOR.Log.Error("Error while converting local path to network for client number detection.", Array.Empty<object>());
 					global::ELBELOR.Log.Error("Conversion failed. Not a network path?", Array.Empty<object>());
