@@ -689,39 +689,39 @@ namespace ELBELOR
 			// GetFullPath resolves a relative path against the current directory and throws for an
 			// invalid path, before any Windows call is made.
 			localPath = global::System.IO.Path.GetFullPath(localPath);
-			int num = 0;
+			int bufferSize = 0;
 			// The first call passes no buffer and a size of zero only to learn the size needed.
 			// 234 (more data) is the one expected result; any other code, such as for a drive that
 			// is not mapped, is logged and gives null.
-			int num2 = global::ELBELOR.NetworkPathHelper.WNetGetUniversalName(localPath, UNIVERSAL_NAME_INFO_LEVEL, global::System.IntPtr.Zero, ref num);
-			if (num2 != ERROR_MORE_DATA)
+			int result = global::ELBELOR.NetworkPathHelper.WNetGetUniversalName(localPath, UNIVERSAL_NAME_INFO_LEVEL, global::System.IntPtr.Zero, ref bufferSize);
+			if (result != ERROR_MORE_DATA)
 			{
 				global::ELBELOR.Log.Error("Error while converting local path to network for client number detection.", Array.Empty<object>());
 				global::ELBELOR.Log.Error("Unable to determine buffer size.", Array.Empty<object>());
-				global::ELBELOR.Log.Error("Error code: {0}", new object[] { num2 });
+				global::ELBELOR.Log.Error("Error code: {0}", new object[] { result });
 				return null;
 			}
 			// The size in bytes comes from the first call.
-			global::System.IntPtr intPtr = global::System.Runtime.InteropServices.Marshal.AllocHGlobal(num);
+			global::System.IntPtr buffer = global::System.Runtime.InteropServices.Marshal.AllocHGlobal(bufferSize);
 			string uniname;
 			try
 			{
-				num2 = global::ELBELOR.NetworkPathHelper.WNetGetUniversalName(localPath, UNIVERSAL_NAME_INFO_LEVEL, intPtr, ref num);
-				if (num2 != NO_ERROR)
+				result = global::ELBELOR.NetworkPathHelper.WNetGetUniversalName(localPath, UNIVERSAL_NAME_INFO_LEVEL, buffer, ref bufferSize);
+				if (result != NO_ERROR)
 				{
 					global::ELBELOR.Log.Error("Error while converting local path to network for client number detection.", Array.Empty<object>());
 					global::ELBELOR.Log.Error("Conversion failed. Not a network path?", Array.Empty<object>());
-					global::ELBELOR.Log.Error("Error code: {0}", new object[] { num2 });
+					global::ELBELOR.Log.Error("Error code: {0}", new object[] { result });
 					return null;
 				}
 				// The structure's string pointer points into this same unmanaged buffer, so the
 				// string must be copied out here, before the finally block frees it.
-				global::ELBELOR.NetworkPathHelper.UNIVERSAL_NAME_INFO universal_NAME_INFO = global::System.Runtime.InteropServices.Marshal.PtrToStructure<global::ELBELOR.NetworkPathHelper.UNIVERSAL_NAME_INFO>(intPtr);
-				uniname = universal_NAME_INFO.lpUniversalName;
+				global::ELBELOR.NetworkPathHelper.UNIVERSAL_NAME_INFO nameInfo = global::System.Runtime.InteropServices.Marshal.PtrToStructure<global::ELBELOR.NetworkPathHelper.UNIVERSAL_NAME_INFO>(buffer);
+				uniname = nameInfo.lpUniversalName;
 			}
 			finally
 			{
-				global::System.Runtime.InteropServices.Marshal.FreeHGlobal(intPtr);
+				global::System.Runtime.InteropServices.Marshal.FreeHGlobal(buffer);
 			}
 			return uniname;
 		}
