@@ -315,22 +315,22 @@ namespace ELBELOR
 			}
 
 			// Read the version number from the node.
-			int versionNometa;
+			int versionNumber;
 			XmlAttribute versionAttr = versionNode.Attributes["version"];
 			if (versionAttr == null)
 			{
 				// Absence of the version attribute implies initial version, i.e. 0.
-				versionNometa = 0;
+				versionNumber = 0;
 			}
 			else
 			{
 				// A non-numeric version makes Int32.Parse throw a FormatException.
-				versionNometa = Int32.Parse(versionAttr.Value);
+				versionNumber = Int32.Parse(versionAttr.Value);
 			}
 
 			// Invoke the method for the next version until we get to the target version level.
 			const int TargetVersion = 1;
-			int currentVersion = versionNometa;
+			int currentVersion = versionNumber;
 			// Each pass raises the document by exactly one level. A version above the target skips
 			// the loop.
 			while (currentVersion < TargetVersion)
