@@ -53,121 +53,121 @@ internal partial class DalWrapperInterop {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper;
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
         keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).InitLocalStorage((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper, (Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).InitLocalStorage(recordWrapper, keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_ClearLocalStorage(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbRecordData* recordData, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper;
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
         keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ClearLocalStorage((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper, (Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ClearLocalStorage(recordWrapper, keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_ReadFirst(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbRecordData* recordData, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper;
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
         keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadFirst((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper, (Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadFirst(recordWrapper, keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_ReadLast(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbRecordData* recordData, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper;
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
         keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadLast((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper, (Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadLast(recordWrapper, keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_ReadEqual(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbRecordData* recordData, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper;
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
         keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadEqual((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper, (Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadEqual(recordWrapper, keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_ReadNext(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbRecordData* recordData, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper;
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
         keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadNext((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper, (Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadNext(recordWrapper, keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_ReadPrevious(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbRecordData* recordData, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper;
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
         keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadPrevious((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper, (Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadPrevious(recordWrapper, keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_ReadGreater(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbRecordData* recordData, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper;
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
         keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadGreater((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper, (Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadGreater(recordWrapper, keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_ReadGreaterOrEqual(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbRecordData* recordData, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper;
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
         keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadGreaterOrEqual((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper, (Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadGreaterOrEqual(recordWrapper, keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_ReadLess(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbRecordData* recordData, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper;
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
         keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadLess((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper, (Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadLess(recordWrapper, keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_ReadLessOrEqual(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbRecordData* recordData, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper;
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
         keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadLessOrEqual((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper, (Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadLessOrEqual(recordWrapper, keyWrapper);
     }
     /// <summary>
     /// Key-only calls wrap just the key buffer. No record buffer is passed.
     /// </summary>
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_KeyFirst(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyFirst((Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyFirst(keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_KeyLast(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyLast((Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyLast(keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_KeyEqual(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyEqual((Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyEqual(keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_KeyNext(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyNext((Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyNext(keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_KeyPrevious(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyPrevious((Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyPrevious(keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_KeyGreater(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyGreater((Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyGreater(keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_KeyGreaterOrEqual(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyGreaterOrEqual((Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyGreaterOrEqual(keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_KeyLess(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyLess((Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyLess(keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_KeyLessOrEqual(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyLessOrEqual((Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).KeyLessOrEqual(keyWrapper);
     }
     /// <summary>
     /// Update, insert and delete take only the record buffer.
     /// </summary>
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_Update(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbRecordData* recordData) {
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).Update((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).Update(recordWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_Insert(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbRecordData* recordData) {
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).Insert((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).Insert(recordWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_Delete(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbRecordData* recordData) {
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).Delete((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).Delete(recordWrapper);
     }
     /// <summary>
     /// The transaction calls pass no buffers. Their order (begin, then commit or rollback) is left
@@ -190,13 +190,13 @@ internal partial class DalWrapperInterop {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper;
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
         keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadRecordAtPosition((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper, (Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper, position);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadRecordAtPosition(recordWrapper, keyWrapper, position);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_ReadRecordWithId(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_DAL_Wrapper.IDbRecordData* recordData, Belvara_DAL_Wrapper.IDbKeyData* keyData) {
         Belvara_DAL_Wrapper.DbKeyDataWrapper keyWrapper;
         Belvara_DAL_Wrapper.DbRecordDataWrapper recordWrapper = new Belvara_DAL_Wrapper.DbRecordDataWrapper(recordData);
         keyWrapper = new Belvara_DAL_Wrapper.DbKeyDataWrapper(keyData);
-        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadRecordWithId((Belvara.DAL.Btrieve.Wrapper.IDbRecordData)recordWrapper, (Belvara.DAL.Btrieve.Wrapper.IDbKeyData)keyWrapper);
+        return (Belvara_DAL_Wrapper.DbStatusCode)GetBtrieveWrapper((BtrieveWrapperRoot*)((nint)self + 4)).ReadRecordWithId(recordWrapper, keyWrapper);
     }
     internal static unsafe Belvara_DAL_Wrapper.DbStatusCode BtrieveWrapper_CreateTable(Belvara_DAL_Wrapper.BtrieveWrapperWrapper* self, Belvara_Components_Wrapper.DbTableType dbTableType, int tableID) {
         // The table type and ID are passed to the managed wrapper unchanged.
@@ -221,7 +221,7 @@ internal partial class DalWrapperInterop {
         Belvara.DAL.DbAccess.IDbAccess dbAccess = Belvara.DAL.DbAccess.DbAccessFactory.TryCreateDbAccess(ToManagedString(mandatePath));
         // A null result from the factory is passed on to native code as a null pointer. No memory
         // is allocated in that case.
-        if (null == (object)dbAccess) {
+        if (null == dbAccess) {
             return null;
         }
         // The 24 bytes hold one 4-byte field at offset 0, the handle root at 4, and cached native
@@ -244,7 +244,7 @@ internal partial class DalWrapperInterop {
             if (!constructed) {
                 // The size here must match the @new call above. A sized delete with a different
                 // size is undefined behaviour.
-                delete((void*)memory, 24u);
+                delete(memory, 24u);
             }
         }
         return (Belvara_DAL_Wrapper.IDbAccess*)wrapper;
@@ -348,7 +348,7 @@ internal partial class DalWrapperInterop {
             wrapperConstructed = true;
         } finally {
             if (!wrapperConstructed) {
-                delete((void*)wrapperMemory, 8u);
+                delete(wrapperMemory, 8u);
             }
         }
         // The outer finder is built around the inner wrapper created above. It uses the same
@@ -363,7 +363,7 @@ internal partial class DalWrapperInterop {
             finderConstructed = true;
         } finally {
             if (!finderConstructed) {
-                delete((void*)finderMemory, 8u);
+                delete(finderMemory, 8u);
             }
         }
         return finder;
@@ -451,7 +451,7 @@ internal partial class DalWrapperInterop {
         Belvara.DAL.Writer.IBlobData blobData = Belvara.DAL.DbAccess.DalObjectFactory.CreateBlobData(Belvara_DAL_Wrapper.DbAccessUtility.MarshalIDbAccessAsDbAccess(dbAccess), (Belvara.Components.DbTableType)dbTableType);
         // A null blob object from the factory becomes a null native pointer, and nothing is
         // allocated.
-        if (null == (object)blobData) {
+        if (null == blobData) {
             return null;
         }
         // The 8 bytes hold one 4-byte slot and the handle root at offset 4, which GetBlobData
@@ -466,7 +466,7 @@ internal partial class DalWrapperInterop {
             constructed = true;
         } finally {
             if (!constructed) {
-                delete((void*)memory, 8u);
+                delete(memory, 8u);
             }
         }
         return (Belvara_DAL_Wrapper.IBlobData*)wrapper;
