@@ -7,14 +7,14 @@ internal partial class DalWrapperInterop {
     // half of this DLL, which is not in this repository.
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe Belvara_DAL_Wrapper.DbAccessWrapper* DbAccessWrapper_Construct(Belvara_DAL_Wrapper.DbAccessWrapper* p0, Belvara.DAL.DbAccess.IDbAccess p1);
+    internal static extern unsafe Belvara_DAL_Wrapper.DbAccessWrapper* DbAccessWrapper_Construct(Belvara_DAL_Wrapper.DbAccessWrapper* self, Belvara.DAL.DbAccess.IDbAccess dbAccess);
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe Belvara_DAL_Wrapper.ZahlungslaufFinderWrapper* ZahlungslaufFinderWrapper_Construct(Belvara_DAL_Wrapper.ZahlungslaufFinderWrapper* p0, Belvara.DAL.Finder.IZahlungslaufEintragFinder p1);
+    internal static extern unsafe Belvara_DAL_Wrapper.ZahlungslaufFinderWrapper* ZahlungslaufFinderWrapper_Construct(Belvara_DAL_Wrapper.ZahlungslaufFinderWrapper* self, Belvara.DAL.Finder.IZahlungslaufEintragFinder finder);
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe Belvara_DAL_Wrapper.ZahlungslaufFinder* ZahlungslaufFinder_Construct(Belvara_DAL_Wrapper.ZahlungslaufFinder* p0, Belvara_DAL_Wrapper.ZahlungslaufFinderWrapper* p1);
+    internal static extern unsafe Belvara_DAL_Wrapper.ZahlungslaufFinder* ZahlungslaufFinder_Construct(Belvara_DAL_Wrapper.ZahlungslaufFinder* self, Belvara_DAL_Wrapper.ZahlungslaufFinderWrapper* finderWrapper);
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe Belvara_DAL_Wrapper.BlobDataWrapper* BlobDataWrapper_Construct(Belvara_DAL_Wrapper.BlobDataWrapper* p0, Belvara.DAL.Writer.IBlobData p1);
+    internal static extern unsafe Belvara_DAL_Wrapper.BlobDataWrapper* BlobDataWrapper_Construct(Belvara_DAL_Wrapper.BlobDataWrapper* self, Belvara.DAL.Writer.IBlobData blobData);
 }

@@ -1,22 +1,22 @@
 internal partial class DalWrapperInterop {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void delete(void* p0, uint p1);
+    internal static extern unsafe void delete(void* block, uint size);
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged | System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void* @new(uint p0);
+    internal static extern unsafe void* @new(uint size);
     [System.Runtime.InteropServices.DllImport("mfc140.dll", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe sbyte* GetString(ATL.CSimpleString* p0);
+    internal static extern unsafe sbyte* GetString(ATL.CSimpleString* str);
     [System.Runtime.InteropServices.DllImport("mfc140.dll", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int GetLength(ATL.CSimpleString* p0);
+    internal static extern unsafe int GetLength(ATL.CSimpleString* str);
     [System.Runtime.InteropServices.DllImport("mfc140.dll", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.ThisCall)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int ExitInstanceBase(CWinApp* p0);
+    internal static extern unsafe int ExitInstanceBase(CWinApp* app);
     internal static unsafe Belvara_DAL_Wrapper.DbAccessMode BtrieveWrapperProperties_GetDbAccessMode(Belvara_DAL_Wrapper.BtrieveWrapperPropertiesWrapper* self) {
         // Every wrapper keeps its managed-object root at offset 4. The native enum and the managed
         // enum are cast by number, so both must keep the same underlying values.
