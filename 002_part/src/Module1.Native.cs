@@ -376,7 +376,7 @@ internal partial class Module1
 		if (lpszNewName != null)
 		{
 			// The path string lives at offset 12 of the file object.
-			StringAssign((ATL.k*)((byte*)file + 12), lpszNewName);
+			StringAssign((ATL.CString*)((byte*)file + 12), lpszNewName);
 		}
 		else
 		{
@@ -485,7 +485,7 @@ internal partial class Module1
 		NotifyThreadProc(ptr);
 		// The result text is copied back into the rule before the arguments are destroyed, because
 		// the text lives inside the argument block.
-		StringAssign((ATL.k*)((byte*)rule + 36), (ATL.k*)((byte*)ptr + 48));
+		StringAssign((ATL.CString*)((byte*)rule + 36), (ATL.CString*)((byte*)ptr + 48));
 		// This null check comes after ptr has already been used by the two calls above.
 		if (ptr != null)
 		{
@@ -590,7 +590,7 @@ internal partial class Module1
 		if (num >= 0)
 		{
 			NotifyThreadProcArgs* ptr = qv(dialog, Rule);
-			StringAssign((ATL.k*)((byte*)ptr + 48), (ATL.k*)((byte*)Rule + 36));
+			StringAssign((ATL.CString*)((byte*)ptr + 48), (ATL.CString*)((byte*)Rule + 36));
 			*(int*)((byte*)ptr + 52) = num;
 			// Only rules of kind 0 are queued for the background scan. Other kinds are only
 			// listed.
@@ -653,7 +653,7 @@ internal partial class Module1
 		rq(dialog);
 	}
 
-	internal unsafe static void TheDlgUpdateRuleText(CTheDlg* dialog, NotifyThreadProcArgs* pArgs, ATL.k* _pText)
+	internal unsafe static void TheDlgUpdateRuleText(CTheDlg* dialog, NotifyThreadProcArgs* pArgs, ATL.CString* _pText)
 	{
 		CListBox* ptr = (CListBox*)GetDlgItem((CWnd*)dialog, 20001);
 		int num = ListBoxGetCount(ptr);
@@ -666,16 +666,16 @@ internal partial class Module1
 				NotifyThreadProcArgs* ptr3 = (NotifyThreadProcArgs*)SendMessageA(*(HWND__**)((byte*)ptr + 32), 409u, (uint)i, 0);
 				// A row matches when both strings, at offsets 12 and 28, equal those in pArgs.
 				// Only the first match is updated.
-				if (ptr3 != null && StringCompare((ATL.k*)((byte*)ptr3 + 12), StringGetString((ATL.l*)((byte*)pArgs + 12))) == 0 && StringCompare((ATL.k*)((byte*)ptr3 + 28), StringGetString((ATL.l*)((byte*)pArgs + 28))) == 0)
+				if (ptr3 != null && StringCompare((ATL.CString*)((byte*)ptr3 + 12), StringGetString((ATL.CSimpleString*)((byte*)pArgs + 12))) == 0 && StringCompare((ATL.CString*)((byte*)ptr3 + 28), StringGetString((ATL.CSimpleString*)((byte*)pArgs + 28))) == 0)
 				{
 					// When no text is given, the text at offset 48 of pArgs is used.
 					if (_pText != null)
 					{
-						StringAssign((ATL.k*)((byte*)ptr3 + 48), _pText);
+						StringAssign((ATL.CString*)((byte*)ptr3 + 48), _pText);
 					}
 					else
 					{
-						StringAssign((ATL.k*)((byte*)ptr3 + 48), (ATL.k*)((byte*)pArgs + 48));
+						StringAssign((ATL.CString*)((byte*)ptr3 + 48), (ATL.CString*)((byte*)pArgs + 48));
 					}
 					break;
 				}
@@ -695,9 +695,9 @@ internal partial class Module1
 	internal unsafe static void TheDlgFillBrowser(CTheDlg* dialog, void* data)
 	{
 		// The columns are filled from offsets 12, 8 and 48 of the row data, in that order.
-		BrowserSetText((CM_Browser*)dialog, 0, StringGetString((ATL.l*)((byte*)data + 12)));
-		BrowserSetText((CM_Browser*)dialog, 1, StringGetString((ATL.l*)((byte*)data + 8)));
-		BrowserSetText((CM_Browser*)dialog, 2, StringGetString((ATL.l*)((byte*)data + 48)));
+		BrowserSetText((CM_Browser*)dialog, 0, StringGetString((ATL.CSimpleString*)((byte*)data + 12)));
+		BrowserSetText((CM_Browser*)dialog, 1, StringGetString((ATL.CSimpleString*)((byte*)data + 8)));
+		BrowserSetText((CM_Browser*)dialog, 2, StringGetString((ATL.CSimpleString*)((byte*)data + 48)));
 	}
 
 	internal unsafe static void TheDlgUpdateControls(CTheDlg* dialog)
@@ -1411,7 +1411,7 @@ internal partial class Module1
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringAppend(ATL.k* str, sbyte* text);
+	internal static extern unsafe ATL.CString* StringAppend(ATL.CString* str, sbyte* text);
 
 	[DllImport("USER32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1426,7 +1426,7 @@ internal partial class Module1
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StringGetString(ATL.l* str);
+	internal static extern unsafe sbyte* StringGetString(ATL.CSimpleString* str);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1441,17 +1441,17 @@ internal partial class Module1
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int StringLoad(ATL.k* str, uint id);
+	internal static extern unsafe int StringLoad(ATL.CString* str, uint id);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StringDestruct(ATL.k* str);
+	internal static extern unsafe void StringDestruct(ATL.CString* str);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringConstruct(ATL.k* str);
+	internal static extern unsafe ATL.CString* StringConstruct(ATL.CString* str);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -1474,7 +1474,7 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static extern unsafe bool StringIsEmpty(ATL.l* str);
+	internal static extern unsafe bool StringIsEmpty(ATL.CSimpleString* str);
 
 	[DllImport("USER32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1604,7 +1604,7 @@ internal partial class Module1
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringAssign(ATL.k* str, sbyte* text);
+	internal static extern unsafe ATL.CString* StringAssign(ATL.CString* str, sbyte* text);
 
 	[DllImport("ImportAgent.exe", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1619,7 +1619,7 @@ internal partial class Module1
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StringSetString(ATL.l* str, sbyte* text);
+	internal static extern unsafe void StringSetString(ATL.CSimpleString* str, sbyte* text);
 
 	[DllImport("USER32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1762,12 +1762,12 @@ internal partial class Module1
 	[DllImport("ImportAgent.exe", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void ReadAppDirectory(ATL.k* path);
+	internal static extern unsafe void ReadAppDirectory(ATL.CString* path);
 
 	[DllImport("ImportAgent.exe", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* GetAppDataDirectory(ATL.k* path);
+	internal static extern unsafe ATL.CString* GetAppDataDirectory(ATL.CString* path);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1777,17 +1777,17 @@ internal partial class Module1
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringConstruct(ATL.k* str, sbyte* text);
+	internal static extern unsafe ATL.CString* StringConstruct(ATL.CString* str, sbyte* text);
 
 	[DllImport("ImportAgent.exe", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void AppendPath(ATL.k* path, ATL.k* part);
+	internal static extern unsafe void AppendPath(ATL.CString* path, ATL.CString* part);
 
 	[DllImport("ImportAgent.exe", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* GetKnownFolderPath(ATL.k* path, PathUtility.KnownFolder folder);
+	internal static extern unsafe ATL.CString* GetKnownFolderPath(ATL.CString* path, PathUtility.KnownFolder folder);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1829,32 +1829,32 @@ internal partial class Module1
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringLeft(ATL.k* str, ATL.k* result, int count);
+	internal static extern unsafe ATL.CString* StringLeft(ATL.CString* str, ATL.CString* result, int count);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringRight(ATL.k* str, ATL.k* result, int count);
+	internal static extern unsafe ATL.CString* StringRight(ATL.CString* str, ATL.CString* result, int count);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int StringFindChar(ATL.k* str, sbyte ch);
+	internal static extern unsafe int StringFindChar(ATL.CString* str, sbyte ch);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.IAtlStringMgr* StringGetManager(ATL.k* str);
+	internal static extern unsafe ATL.IAtlStringMgr* StringGetManager(ATL.CString* str);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringConstruct(ATL.k* str, ATL.IAtlStringMgr* manager);
+	internal static extern unsafe ATL.CString* StringConstruct(ATL.CString* str, ATL.IAtlStringMgr* manager);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StringConcatenate(ATL.l* result, sbyte* first, int firstLength, sbyte* second, int secondLength);
+	internal static extern unsafe void StringConcatenate(ATL.CSimpleString* result, sbyte* first, int firstLength, sbyte* second, int secondLength);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1895,17 +1895,17 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static extern unsafe bool FileExists(ATL.k* path);
+	internal static extern unsafe bool FileExists(ATL.CString* path);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringAssign(ATL.k* str, ATL.k* other);
+	internal static extern unsafe ATL.CString* StringAssign(ATL.CString* str, ATL.CString* other);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int StringGetLength(ATL.l* str);
+	internal static extern unsafe int StringGetLength(ATL.CSimpleString* str);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1960,7 +1960,7 @@ internal partial class Module1
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int StringCompare(ATL.k* str, sbyte* text);
+	internal static extern unsafe int StringCompare(ATL.CString* str, sbyte* text);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -1985,17 +1985,17 @@ internal partial class Module1
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void StringReleaseBuffer(ATL.l* str, int newLength);
+	internal static extern unsafe void StringReleaseBuffer(ATL.CSimpleString* str, int newLength);
 
 	[DllImport("ImportAgent.exe", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* ReadAppString(ATL.k* pValue, sbyte* pSubKey, sbyte* pEntry, sbyte* pDefault);
+	internal static extern unsafe ATL.CString* ReadAppString(ATL.CString* pValue, sbyte* pSubKey, sbyte* pEntry, sbyte* pDefault);
 
 	[DllImport("ImportAgent.exe", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* HookRuleGetText(HookRule* rule, ATL.k* result);
+	internal static extern unsafe ATL.CString* HookRuleGetText(HookRule* rule, ATL.CString* result);
 
 	[DllImport("ImportAgent.exe", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -2195,7 +2195,7 @@ internal partial class Module1
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StringGetBuffer(ATL.l* str, int minLength);
+	internal static extern unsafe sbyte* StringGetBuffer(ATL.CSimpleString* str, int minLength);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -2215,7 +2215,7 @@ internal partial class Module1
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int WndGetDlgItemText(CWnd* wnd, int id, ATL.k* text);
+	internal static extern unsafe int WndGetDlgItemText(CWnd* wnd, int id, ATL.CString* text);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -2245,42 +2245,42 @@ internal partial class Module1
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte* StringGetBufferSetLength(ATL.l* str, int length);
+	internal static extern unsafe sbyte* StringGetBufferSetLength(ATL.CSimpleString* str, int length);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringMid(ATL.k* str, ATL.k* result, int first);
+	internal static extern unsafe ATL.CString* StringMid(ATL.CString* str, ATL.CString* result, int first);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringTrim(ATL.k* str);
+	internal static extern unsafe ATL.CString* StringTrim(ATL.CString* str);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringMakeUpper(ATL.k* str);
+	internal static extern unsafe ATL.CString* StringMakeUpper(ATL.CString* str);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int StringFind(ATL.k* str, sbyte* text, int start);
+	internal static extern unsafe int StringFind(ATL.CString* str, sbyte* text, int start);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringAssign(ATL.k* str, sbyte ch);
+	internal static extern unsafe ATL.CString* StringAssign(ATL.CString* str, sbyte ch);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringConstruct(ATL.k* str, sbyte ch, int repeat);
+	internal static extern unsafe ATL.CString* StringConstruct(ATL.CString* str, sbyte ch, int repeat);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe sbyte StringGetAt(ATL.l* str, int index);
+	internal static extern unsafe sbyte StringGetAt(ATL.CSimpleString* str, int index);
 
 	[DllImport("ImportAgent.exe", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -2321,17 +2321,17 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static extern unsafe bool EnsureDirectory(ATL.k* path);
+	internal static extern unsafe bool EnsureDirectory(ATL.CString* path);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringConstruct(ATL.k* str, ATL.k* other);
+	internal static extern unsafe ATL.CString* StringConstruct(ATL.CString* str, ATL.CString* other);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringAppend(ATL.k* str, sbyte ch);
+	internal static extern unsafe ATL.CString* StringAppend(ATL.CString* str, sbyte ch);
 
 	[DllImport("ImportAgent.exe", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -2341,7 +2341,7 @@ internal partial class Module1
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringMid(ATL.k* str, ATL.k* result, int first, int count);
+	internal static extern unsafe ATL.CString* StringMid(ATL.CString* str, ATL.CString* result, int first, int count);
 
 	[DllImport("OLEAUT32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -2408,7 +2408,7 @@ internal partial class Module1
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe ATL.k* StringAppend(ATL.k* str, ATL.l* other);
+	internal static extern unsafe ATL.CString* StringAppend(ATL.CString* str, ATL.CSimpleString* other);
 
 	[DllImport("mfc140.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -2453,7 +2453,7 @@ internal partial class Module1
 	[DllImport("ImportAgent.exe", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe int DoImport(ATL.k* first, ATL.k* second, ATL.k* third, ATL.k* fourth, ATL.k* fifth, int option, HWND__* owner, int flags, ATL.k* result);
+	internal static extern unsafe int DoImport(ATL.CString* first, ATL.CString* second, ATL.CString* third, ATL.CString* fourth, ATL.CString* fifth, int option, HWND__* owner, int flags, ATL.CString* result);
 
 	[DllImport("KERNEL32.dll", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -2463,7 +2463,7 @@ internal partial class Module1
 	[DllImport("DravaLio_Wrapper.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void WriteLog(ATL.k* source, ATL.k* message, DravaLio_Wrapper.LogLevel level);
+	internal static extern unsafe void WriteLog(ATL.CString* source, ATL.CString* message, DravaLio_Wrapper.LogLevel level);
 
 	[DllImport("VCRUNTIME140.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]

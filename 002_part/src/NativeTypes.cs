@@ -72,8 +72,8 @@ internal struct bn { }
 
 namespace ATL
 {
-	internal struct k { }
-	internal struct l { }
+	internal struct CString { }
+	internal struct CSimpleString { }
 	internal struct IAtlStringMgr { }
 	internal struct CAtlComModule { }
 	internal struct CAtlTransactionManager { }
