@@ -887,22 +887,22 @@ internal partial class Module1
 
 	internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
 	{
-		throw new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+		throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
 	}
 
 	internal static void ThrowModuleLoadException(string errorMessage)
 	{
-		throw new b.ModuleLoadException(errorMessage);
+		throw new CrtImplementationDetails.ModuleLoadException(errorMessage);
 	}
 
 	internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
 	{
-		throw new b.ModuleLoadException(errorMessage, innerException);
+		throw new CrtImplementationDetails.ModuleLoadException(errorMessage, innerException);
 	}
 
 	internal static void RegisterModuleUninitializer(EventHandler handler)
 	{
-		b.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
+		CrtImplementationDetails.ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
 	}
 
 	[SecuritySafeCritical]
@@ -969,26 +969,26 @@ internal partial class Module1
 
 	internal static void ResetInitProgressPerAppDomain()
 	{
-		initProgressPerAppDomain = default(b.Progress);
+		initProgressPerAppDomain = default(CrtImplementationDetails.Progress);
 	}
 
 	internal static void ResetInitProgressPerProcess()
 	{
-		initProgressPerProcess = default(b.Progress);
+		initProgressPerProcess = default(CrtImplementationDetails.Progress);
 	}
 
 	internal static void ResetInitProgressVtables()
 	{
-		initProgressVtables = default(b.Progress);
+		initProgressVtables = default(CrtImplementationDetails.Progress);
 	}
 
 	internal static void ResetInitProgressNative()
 	{
-		initProgressNative = default(b.Progress);
+		initProgressNative = default(CrtImplementationDetails.Progress);
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static void InitializeDefaultDomain(b.LanguageSupport* support)
+	internal unsafe static void InitializeDefaultDomain(CrtImplementationDetails.LanguageSupport* support)
 	{
 		SetGcRootMessage((bn*)support, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		ug();
@@ -996,7 +996,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void InitializeUninitializer(b.LanguageSupport* support)
+	internal unsafe static void InitializeUninitializer(CrtImplementationDetails.LanguageSupport* support)
 	{
 		SetGcRootMessage((bn*)support, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterModuleUninitializer(DomainUnload);
@@ -1048,7 +1048,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[SecurityCritical]
-	internal unsafe static void Cleanup(b.LanguageSupport* support, Exception innerException)
+	internal unsafe static void Cleanup(CrtImplementationDetails.LanguageSupport* support, Exception innerException)
 	{
 		try
 		{
@@ -1072,14 +1072,14 @@ internal partial class Module1
 	}
 
 	[SecurityCritical]
-	internal unsafe static b.LanguageSupport* LanguageSupportConstruct(b.LanguageSupport* support)
+	internal unsafe static CrtImplementationDetails.LanguageSupport* LanguageSupportConstruct(CrtImplementationDetails.LanguageSupport* support)
 	{
 		AllocGcRoot((bn*)support);
 		return support;
 	}
 
 	[SecurityCritical]
-	internal unsafe static void LanguageSupportDestruct(b.LanguageSupport* support)
+	internal unsafe static void LanguageSupportDestruct(CrtImplementationDetails.LanguageSupport* support)
 	{
 		FreeGcRoot((bn*)support);
 	}
@@ -1087,7 +1087,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[SecurityCritical]
-	internal unsafe static void LanguageSupportInitialize(b.LanguageSupport* support)
+	internal unsafe static void LanguageSupportInitialize(CrtImplementationDetails.LanguageSupport* support)
 	{
 		bool flag = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
@@ -1391,7 +1391,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static ModuleHandle GetThisModuleHandle()
 	{
-		return typeof(b.ThisModule).Module.ModuleHandle;
+		return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
 	}
 
 	[DebuggerStepThrough]

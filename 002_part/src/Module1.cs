@@ -22,23 +22,23 @@ internal partial class Module1
 	internal static unsafe delegate*<void>* __onexitbegin_app_domain;
 
 	[FixedAddressValueType]
-	internal static b.Progress initProgressVtables;
+	internal static CrtImplementationDetails.Progress initProgressVtables;
 
 	[FixedAddressValueType]
 	internal static int uninitialized;
 
 	[FixedAddressValueType]
-	internal static b.Progress initProgressNative;
+	internal static CrtImplementationDetails.Progress initProgressNative;
 
 	[FixedAddressValueType]
 	internal static int initialized;
 
 	[FixedAddressValueType]
-	internal static b.Progress initProgressPerProcess;
+	internal static CrtImplementationDetails.Progress initProgressPerProcess;
 
 	[FixedAddressValueType]
 	internal static bool isDefaultDomain;
 
 	[FixedAddressValueType]
-	internal static b.Progress initProgressPerAppDomain;
+	internal static CrtImplementationDetails.Progress initProgressPerAppDomain;
 }

@@ -99,9 +99,10 @@ namespace PathUtility
 	internal enum KnownFolder { }
 }
 
-// <CrtImplementationDetails>, the managed start-up support that the C++ compiler puts into every
-// mixed-mode image (the decompiler named the namespace "b"): the members this code calls.
-namespace b
+// <CrtImplementationDetails> (without the angle brackets, which C# does not take), the managed
+// start-up support that the C++ compiler puts into every mixed-mode image: the members this code
+// calls.
+namespace CrtImplementationDetails
 {
 	internal enum Progress { }
 
