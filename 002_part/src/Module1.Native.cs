@@ -136,7 +136,7 @@ internal partial class Module1
 		return oa();
 	}
 
-	internal unsafe static ELBELOR.ISPISecurity* SecurityPtrDeref(aq* ptr)
+	internal unsafe static ELBELOR.ISPISecurity* SecurityPtrDeref(ISPISecurityPtr* ptr)
 	{
 		// The smart pointer keeps its interface pointer in its first 4 bytes, so this code assumes
 		// a 32-bit process.
@@ -152,7 +152,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool MandatePtrIsSet(ap* ptr, int @null)
+	internal unsafe static bool MandatePtrIsSet(IDalMandatePtr* ptr, int @null)
 	{
 		// A nonzero argument is treated as a comparison against something other than null, and it
 		// raises E_POINTER.
@@ -165,7 +165,7 @@ internal partial class Module1
 		return num != 0;
 	}
 
-	internal unsafe static Belvara_Components.IDalMandate* MandatePtrDeref(ap* ptr)
+	internal unsafe static Belvara_Components.IDalMandate* MandatePtrDeref(IDalMandatePtr* ptr)
 	{
 		int num = *(int*)ptr;
 		if (num != 0)
@@ -990,7 +990,7 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static void InitializeDefaultDomain(CrtImplementationDetails.LanguageSupport* support)
 	{
-		SetGcRootMessage((bn*)support, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		SetGcRootMessage((StringRoot*)support, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		ug();
 	}
 
@@ -998,7 +998,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static void InitializeUninitializer(CrtImplementationDetails.LanguageSupport* support)
 	{
-		SetGcRootMessage((bn*)support, "The C++ module failed to load during registration for the unload events.\n");
+		SetGcRootMessage((StringRoot*)support, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterModuleUninitializer(DomainUnload);
 	}
 
@@ -1074,14 +1074,14 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static CrtImplementationDetails.LanguageSupport* LanguageSupportConstruct(CrtImplementationDetails.LanguageSupport* support)
 	{
-		AllocGcRoot((bn*)support);
+		AllocGcRoot((StringRoot*)support);
 		return support;
 	}
 
 	[SecurityCritical]
 	internal unsafe static void LanguageSupportDestruct(CrtImplementationDetails.LanguageSupport* support)
 	{
-		FreeGcRoot((bn*)support);
+		FreeGcRoot((StringRoot*)support);
 	}
 
 	[DebuggerStepThrough]
@@ -1093,7 +1093,7 @@ internal partial class Module1
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			SetGcRootMessage((bn*)support, "The C++ module failed to load.\n");
+			SetGcRootMessage((StringRoot*)support, "The C++ module failed to load.\n");
 			// The increment sits in a finally block of a constrained region, so it cannot be cut
 			// off by a thread abort after it starts. That keeps flag and lq in step.
 			RuntimeHelpers.PrepareConstrainedRegions();
@@ -1116,7 +1116,7 @@ internal partial class Module1
 				Cleanup(support, innerException);
 			}
 			// The message thrown is the latest one set, which names the step that failed.
-			ThrowModuleLoadException(GetGcRootMessage((bn*)support), innerException);
+			ThrowModuleLoadException(GetGcRootMessage((StringRoot*)support), innerException);
 		}
 		catch
 		{
@@ -1124,12 +1124,12 @@ internal partial class Module1
 			{
 				Cleanup(support, null);
 			}
-			ThrowModuleLoadException(GetGcRootMessage((bn*)support), null);
+			ThrowModuleLoadException(GetGcRootMessage((StringRoot*)support), null);
 		}
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static string GetGcRootMessage(bn* root)
+	internal unsafe static string GetGcRootMessage(StringRoot* root)
 	{
 		// The handle is kept as a 32-bit int in the first field of the root.
 		IntPtr value = new IntPtr(*(int*)root);
@@ -1139,7 +1139,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static bn* SetGcRootMessage(bn* root, string message)
+	internal unsafe static StringRoot* SetGcRootMessage(StringRoot* root, string message)
 	{
 		IntPtr value = new IntPtr(*(int*)root);
 		GCHandle gCHandle = (GCHandle)value;
@@ -1149,7 +1149,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void FreeGcRoot(bn* root)
+	internal unsafe static void FreeGcRoot(StringRoot* root)
 	{
 		IntPtr value = new IntPtr(*(int*)root);
 		GCHandle gCHandle = (GCHandle)value;
@@ -1159,7 +1159,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static bn* AllocGcRoot(bn* root)
+	internal unsafe static StringRoot* AllocGcRoot(StringRoot* root)
 	{
 		// A null handle is allocated now, and its target is filled in later by SetGcRootMessage.
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);

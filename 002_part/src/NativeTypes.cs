@@ -53,7 +53,7 @@ internal struct AFX_MSGMAP { }
 internal struct AFX_MODULE_STATE { }
 internal struct AFX_EXCEPTION_LINK { }
 
-// The program's own native classes (the names without meaning are the decompiler's)
+// The program's own native classes
 internal struct CTheApp { }
 internal struct CTheDlg { }
 internal struct CAboutDlg { }
@@ -66,9 +66,11 @@ internal struct CM_Browser { }
 internal struct HookRule { }
 internal struct NotifyThreadProcArgs { }
 internal struct Mandate { }
-internal struct ap { }
-internal struct aq { }
-internal struct bn { }
+// The COM smart pointers (_com_ptr_t) of IDalMandate and ISPISecurity, as #import names them
+internal struct IDalMandatePtr { }
+internal struct ISPISecurityPtr { }
+// gcroot<System::String^>: the GCHandle of a string, kept as a 32-bit int
+internal struct StringRoot { }
 
 namespace ATL
 {
