@@ -33,9 +33,9 @@ internal partial class Module1
 
 	internal static unsafe AFX_MSGMAP* AboutDlgGetMessageMap(CAboutDlg* dialog)
 	{
-		// Returns the message map built by mr, so the about dialog routes commands through that
-		// table rather than the base dialog's.
-		return mr();
+		// Returns the about dialog's own message map, so it routes commands through that table
+		// rather than the base dialog's.
+		return AboutDlgGetThisMessageMap();
 	}
 
 	internal unsafe static void EnableWnd(CWnd* wnd)
@@ -75,7 +75,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* CommanderGetMessageMap(MCommander* commander)
 	{
-		return nd();
+		return CommanderGetThisMessageMap();
 	}
 
 	internal unsafe static void CommanderOnDestroy(MCommander* commander)
@@ -133,7 +133,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* TheAppGetMessageMap(CTheApp* app)
 	{
-		return oa();
+		return TheAppGetThisMessageMap();
 	}
 
 	internal unsafe static ELBELOR.ISPISecurity* SecurityPtrDeref(ISPISecurityPtr* ptr)
@@ -286,7 +286,7 @@ internal partial class Module1
 			{
 				// The old data is released before the new block is allocated, so the target is
 				// left empty if allocation fails.
-				pf((void*)old);
+				BstrDataRelease((void*)old);
 				*(int*)t = 0;
 			}
 			_bstr_t.Data_t* ptr = (_bstr_t.Data_t*)@new(12u);
@@ -354,9 +354,9 @@ internal partial class Module1
 		int num = *(int*)t;
 		if (num != 0)
 		{
-			// Drops this reference through pf and clears the slot, so a second release does not
-			// free the data twice.
-			pf((void*)num);
+			// Drops this reference through BstrDataRelease and clears the slot, so a second release
+			// does not free the data twice.
+			BstrDataRelease((void*)num);
 			*(int*)t = 0;
 		}
 	}
@@ -368,7 +368,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* LogDlgGetMessageMap(MLogDlg* dialog)
 	{
-		return pl();
+		return LogDlgGetThisMessageMap();
 	}
 
 	internal unsafe static void FileSetFilePath(CFile* file, sbyte* lpszNewName)
@@ -452,7 +452,7 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* TheDlgGetMessageMap(CTheDlg* dialog)
 	{
-		return qs();
+		return TheDlgGetThisMessageMap();
 	}
 
 	internal unsafe static void TheDlgSetRule(CTheDlg* dialog, HookRule* pRule, int _DonTAddRule)
@@ -470,7 +470,7 @@ internal partial class Module1
 	{
 		// The destructor body always runs. The memory is freed only when bit 0 of flags is set, as
 		// in a scalar deleting destructor.
-		qx(args);
+		NotifyArgsDestruct(args);
 		if ((flags & 1) != 0)
 		{
 			delete((void*)args, 60u);
@@ -480,7 +480,7 @@ internal partial class Module1
 
 	internal unsafe static void TheDlgRunRuleNow(CTheDlg* dialog, HookRule* rule)
 	{
-		NotifyThreadProcArgs* ptr = qv(dialog, rule);
+		NotifyThreadProcArgs* ptr = TheDlgCreateNotifyArgs(dialog, rule);
 		// Runs the scan on this thread, not in the background, and waits for it to finish.
 		NotifyThreadProc(ptr);
 		// The result text is copied back into the rule before the arguments are destroyed, because
@@ -489,14 +489,14 @@ internal partial class Module1
 		// This null check comes after ptr has already been used by the two calls above.
 		if (ptr != null)
 		{
-			qx(ptr);
+			NotifyArgsDestruct(ptr);
 			delete((void*)ptr, 60u);
 		}
 	}
 
 	internal unsafe static void TheDlgQueueRule(CTheDlg* dialog, HookRule* rule, int ruleID)
 	{
-		NotifyThreadProcArgs* ptr = qv(dialog, rule);
+		NotifyThreadProcArgs* ptr = TheDlgCreateNotifyArgs(dialog, rule);
 		*(int*)((byte*)ptr + 52) = ruleID;
 		// The block is appended at the current count (offset 8 of the array), which means it is
 		// added at the end. The array now owns the block.
@@ -531,9 +531,9 @@ internal partial class Module1
 			// Escape is swallowed so it does not close the dialog.
 			case 27u:
 				return 1;
-			// The Insert key adds a rule through rm.
+			// The Insert key adds a rule through TheDlgOnAddRule.
 			case 45u:
-				rm(dialog);
+				TheDlgOnAddRule(dialog);
 				return 1;
 			}
 			// Delete removes the selected rule. If nothing is selected it beeps. In both cases the
@@ -589,7 +589,7 @@ internal partial class Module1
 		int num = TheDlgNextRuleId(dialog);
 		if (num >= 0)
 		{
-			NotifyThreadProcArgs* ptr = qv(dialog, Rule);
+			NotifyThreadProcArgs* ptr = TheDlgCreateNotifyArgs(dialog, Rule);
 			StringAssign((ATL.CString*)((byte*)ptr + 48), (ATL.CString*)((byte*)Rule + 36));
 			*(int*)((byte*)ptr + 52) = num;
 			// Only rules of kind 0 are queued for the background scan. Other kinds are only
@@ -615,14 +615,14 @@ internal partial class Module1
 
 	internal unsafe static int TheDlgNextRuleId(CTheDlg* dialog)
 	{
-		int num = ia + 1;
+		int num = lastRuleId + 1;
 		// Catches the counter wrapping past int.MaxValue and returns -1 without changing the
 		// counter.
-		if (num < ia)
+		if (num < lastRuleId)
 		{
 			return -1;
 		}
-		ia = num;
+		lastRuleId = num;
 		return num;
 	}
 
@@ -637,8 +637,8 @@ internal partial class Module1
 			NotifyThreadProcArgs* ptr2 = (NotifyThreadProcArgs*)SendMessageA(*(HWND__**)((byte*)ptr + 32), 409u, (uint)num, 0);
 			// The queued entry for this rule ID is removed before the block is freed, so the queue
 			// never holds a freed pointer.
-			rb(dialog, *(int*)((byte*)ptr2 + 52));
-			qx(ptr2);
+			TheDlgUnqueueRule(dialog, *(int*)((byte*)ptr2 + 52));
+			NotifyArgsDestruct(ptr2);
 			delete((void*)ptr2, 60u);
 			// LB_DELETESTRING (386) comes after the free. The list item has to go too, or it would
 			// point at freed memory.
@@ -750,12 +750,12 @@ internal partial class Module1
 
 	internal unsafe static AFX_MSGMAP* OptionsDlgGetMessageMap(MOptionsDlg* dialog)
 	{
-		return sr();
+		return OptionsDlgGetThisMessageMap();
 	}
 
 	internal unsafe static AFX_MSGMAP* RuleDlgGetMessageMap(MRuleDlg* dialog)
 	{
-		return ta();
+		return RuleDlgGetThisMessageMap();
 	}
 
 	internal unsafe static _bstr_t* BstrConstruct(_bstr_t* t, sbyte* s)
@@ -991,7 +991,7 @@ internal partial class Module1
 	internal unsafe static void InitializeDefaultDomain(CrtImplementationDetails.LanguageSupport* support)
 	{
 		SetGcRootMessage((StringRoot*)support, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		ug();
+		DefaultDomainInitialize();
 	}
 
 	[SecurityCritical]
@@ -1034,13 +1034,13 @@ internal partial class Module1
 		// than one thread. It runs only after initialization is complete.
 		if (initialized != 0 && Interlocked.Exchange(ref uninitialized, 1) == 0)
 		{
-			// Process-wide cleanup (ux) runs only when the last user of the shared count lq goes
-			// away. The app-domain callbacks always run.
-			bool flag = Interlocked.Decrement(ref lq) == 0;
+			// Process-wide cleanup (UninitializeDefaultDomain) runs only when the last user of the
+			// shared count domainCount goes away. The app-domain callbacks always run.
+			bool flag = Interlocked.Decrement(ref domainCount) == 0;
 			RunAppExitCallback();
 			if (flag)
 			{
-				ux();
+				UninitializeDefaultDomain();
 			}
 		}
 	}
@@ -1054,11 +1054,11 @@ internal partial class Module1
 		{
 			// The same decrement and callback as DomainUnload. Any failure here is wrapped
 			// together with the original load error.
-			bool num = Interlocked.Decrement(ref lq) == 0;
+			bool num = Interlocked.Decrement(ref domainCount) == 0;
 			RunAppExitCallback();
 			if (num)
 			{
-				ux();
+				UninitializeDefaultDomain();
 			}
 		}
 		catch (Exception innerException2)
@@ -1095,17 +1095,17 @@ internal partial class Module1
 		{
 			SetGcRootMessage((StringRoot*)support, "The C++ module failed to load.\n");
 			// The increment sits in a finally block of a constrained region, so it cannot be cut
-			// off by a thread abort after it starts. That keeps flag and lq in step.
+			// off by a thread abort after it starts. That keeps flag and domainCount in step.
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
 			}
 			finally
 			{
-				Interlocked.Increment(ref lq);
+				Interlocked.Increment(ref domainCount);
 				flag = true;
 			}
-			uu(support);
+			LanguageSupportInitializeCore(support);
 		}
 		catch (Exception innerException)
 		{
@@ -1185,7 +1185,7 @@ internal partial class Module1
 	internal unsafe static void SetLockObject(object value)
 	{
 		lockHandle = null;
-		vk(value);
+		StoreLockObject(value);
 	}
 
 	[SecurityCritical]
@@ -1193,7 +1193,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsLockCreated()
 	{
-		int num2 = vl() == null ? 0 : 1;
+		int num2 = GetLockObject() == null ? 0 : 1;
 		return (byte)num2 != 0;
 	}
 
@@ -1218,7 +1218,7 @@ internal partial class Module1
 		// The lock object is dropped when the last reference is released.
 		if (lockRefCount == 0)
 		{
-			vm();
+			DestroyLockObject();
 		}
 	}
 
@@ -1226,14 +1226,14 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static void EnterLock()
 	{
-		Monitor.Enter(vl());
+		Monitor.Enter(GetLockObject());
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
 	internal static void ExitLock()
 	{
-		Monitor.Exit(vl());
+		Monitor.Exit(GetLockObject());
 	}
 
 	[DebuggerStepThrough]
@@ -1364,9 +1364,9 @@ internal partial class Module1
 			// 128 bytes holds 32 four-byte entries, which matches the size of 32. Begin and end
 			// start out equal, so the list is empty.
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			mg = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
-			mk = mg;
-			mh = 32u;
+			__onexitbegin_m = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size = 32u;
 			result = 1;
 		}
 		return result;

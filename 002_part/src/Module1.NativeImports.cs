@@ -3,10 +3,11 @@ using System.Security;
 
 // The functions and globals of this mixed-mode image that the managed code calls and reads but
 // that live in its native half (the program's own code and the C++ runtime's start-up code), which
-// is not in this repository. The short names are the decompiler's.
+// is not in this repository. The short names left are the decompiler's; their use here does not
+// show what they stand for.
 internal partial class Module1
 {
-	internal static int ia;
+	internal static int lastRuleId;
 
 	internal static bool lp;
 
@@ -16,13 +17,13 @@ internal partial class Module1
 
 	internal static bool lt;
 
-	internal static int lq;
+	internal static int domainCount;
 
-	internal static unsafe delegate*<void>* mg;
+	internal static unsafe delegate*<void>* __onexitbegin_m;
 
-	internal static unsafe delegate*<void>* mk;
+	internal static unsafe delegate*<void>* __onexitend_m;
 
-	internal static uint mh;
+	internal static uint __exit_list_size;
 
 	internal static uint __scrt_native_dllmain_reason;
 
@@ -34,19 +35,19 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe NotifyThreadProcArgs* qv(CTheDlg* dialog, HookRule* rule);
+	internal static extern unsafe NotifyThreadProcArgs* TheDlgCreateNotifyArgs(CTheDlg* dialog, HookRule* rule);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void qx(NotifyThreadProcArgs* args);
+	internal static extern unsafe void NotifyArgsDestruct(NotifyThreadProcArgs* args);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void rm(CTheDlg* dialog);
+	internal static extern unsafe void TheDlgOnAddRule(CTheDlg* dialog);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void rb(CTheDlg* dialog, int ruleID);
+	internal static extern unsafe void TheDlgUnqueueRule(CTheDlg* dialog, int ruleID);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -58,35 +59,35 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe AFX_MSGMAP* mr();
+	internal static extern unsafe AFX_MSGMAP* AboutDlgGetThisMessageMap();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe AFX_MSGMAP* nd();
+	internal static extern unsafe AFX_MSGMAP* CommanderGetThisMessageMap();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe AFX_MSGMAP* oa();
+	internal static extern unsafe AFX_MSGMAP* TheAppGetThisMessageMap();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe AFX_MSGMAP* pl();
+	internal static extern unsafe AFX_MSGMAP* LogDlgGetThisMessageMap();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe AFX_MSGMAP* qs();
+	internal static extern unsafe AFX_MSGMAP* TheDlgGetThisMessageMap();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe AFX_MSGMAP* sr();
+	internal static extern unsafe AFX_MSGMAP* OptionsDlgGetThisMessageMap();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe AFX_MSGMAP* ta();
+	internal static extern unsafe AFX_MSGMAP* RuleDlgGetThisMessageMap();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void pf(void* data);
+	internal static extern unsafe void BstrDataRelease(void* data);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
@@ -118,27 +119,27 @@ internal partial class Module1
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void ug();
+	internal static extern void DefaultDomainInitialize();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern unsafe void uu(CrtImplementationDetails.LanguageSupport* support);
+	internal static extern unsafe void LanguageSupportInitializeCore(CrtImplementationDetails.LanguageSupport* support);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void ux();
+	internal static extern void UninitializeDefaultDomain();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void vk(object value);
+	internal static extern void StoreLockObject(object value);
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern object vl();
+	internal static extern object GetLockObject();
 
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal static extern void vm();
+	internal static extern void DestroyLockObject();
 }
 
 internal enum __scrt_native_startup_state
