@@ -942,7 +942,7 @@ internal partial class Module1
 	{
 		// Native startup is needed in two cases: when uc holds and lp is unset, or when ud holds,
 		// lw is unset and native startup has not begun.
-		int num = ((uc() && !lp) || (ud() && !lw && (int)__scrt_current_native_startup_state == 0)) ? 1 : 0;
+		int num = ((uc() && !lp) || (ud() && !lw && __scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_native_startup_state___uninitialized)) ? 1 : 0;
 		return (byte)num != 0;
 	}
 
