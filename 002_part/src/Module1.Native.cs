@@ -161,8 +161,7 @@ internal partial class Module1
 			_com_issue_error(-2147467261);
 		}
 		// True when the stored interface pointer is set.
-		int num = (*(int*)ptr == 0) ? 0 : 1;
-		return num != 0;
+		return *(int*)ptr != 0;
 	}
 
 	internal unsafe static Belvara_Components.IDalMandate* MandatePtrDeref(IDalMandatePtr* ptr)
@@ -942,8 +941,7 @@ internal partial class Module1
 	{
 		// Native startup is needed in two cases: when uc holds and lp is unset, or when ud holds,
 		// lw is unset and native startup has not begun.
-		int num = ((uc() && !lp) || (ud() && !lw && __scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_native_startup_state___uninitialized)) ? 1 : 0;
-		return (byte)num != 0;
+		return (uc() && !lp) || (ud() && !lw && __scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_native_startup_state___uninitialized);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -1193,8 +1191,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsLockCreated()
 	{
-		int num2 = GetLockObject() == null ? 0 : 1;
-		return (byte)num2 != 0;
+		return GetLockObject() != null;
 	}
 
 	[DebuggerStepThrough]
@@ -1357,9 +1354,8 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static int _initatexit_m()
 	{
-		bool ar = true;
 		int result = 0;
-		if (AcquireLock() == ar)
+		if (AcquireLock())
 		{
 			// 128 bytes holds 32 four-byte entries, which matches the size of 32. Begin and end
 			// start out equal, so the list is empty.
@@ -1376,8 +1372,7 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static int _initatexit_app_domain()
 	{
-		bool ar = true;
-		if (AcquireLock() == ar)
+		if (AcquireLock())
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
 			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
