@@ -740,11 +740,11 @@ internal partial class Module1
 
 	internal unsafe static int AnimateSeek(CAnimateCtrl* animate, uint nTo)
 	{
-		HWND__* num = *(HWND__**)((byte*)animate + 32);
-		ushort num2 = (ushort)nTo;
+		HWND__* hWnd = *(HWND__**)((byte*)animate + 32);
+		ushort frame = (ushort)nTo;
 		// ACM_PLAY (1125) played once (wParam 1), with the same frame as both start and end. Frame
 		// 5 gives lParam 0x00050005, which shows just that frame.
-		return SendMessageA(num, 1125u, 1u, (int)((uint)num2 << 16) | num2);
+		return SendMessageA(hWnd, 1125u, 1u, (int)((uint)frame << 16) | frame);
 	}
 
 	internal unsafe static AFX_MSGMAP* OptionsDlgGetMessageMap(MOptionsDlg* dialog)
@@ -1034,9 +1034,9 @@ internal partial class Module1
 		{
 			// Process-wide cleanup (UninitializeDefaultDomain) runs only when the last user of the
 			// shared count domainCount goes away. The app-domain callbacks always run.
-			bool flag = Interlocked.Decrement(ref domainCount) == 0;
+			bool lastDomain = Interlocked.Decrement(ref domainCount) == 0;
 			RunAppExitCallback();
-			if (flag)
+			if (lastDomain)
 			{
 				UninitializeDefaultDomain();
 			}
@@ -1052,9 +1052,9 @@ internal partial class Module1
 		{
 			// The same decrement and callback as DomainUnload. Any failure here is wrapped
 			// together with the original load error.
-			bool num = Interlocked.Decrement(ref domainCount) == 0;
+			bool lastDomain = Interlocked.Decrement(ref domainCount) == 0;
 			RunAppExitCallback();
-			if (num)
+			if (lastDomain)
 			{
 				UninitializeDefaultDomain();
 			}
