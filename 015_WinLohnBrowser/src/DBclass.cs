@@ -1841,7 +1841,7 @@ namespace WinLohnBrowser
 
 
         #region  UpdateQSTStatus
-        public int UpdateQSTStatus(int key, char newTypeype = (char)0, char NewStatus = (char)0)
+        public int UpdateQSTStatus(int key, char NewTyp = (char)0, char NewStatus = (char)0)
         {
             Type type = typeof(CTStruct.QST_REC2);
             int rwidth = Marshal.SizeOf(type);
@@ -1856,8 +1856,8 @@ namespace WinLohnBrowser
                 CTStruct.QST_REC2 QST = (CTStruct.QST_REC2)Marshal.PtrToStructure(resPtr, type);
                 // A zero character leaves that field unchanged; the record is rewritten only when
                 // it was found, and the method always returns 0.
-                if (newTypeype != 0)
-                    QST.Typ = newTypeype;
+                if (NewTyp != 0)
+                    QST.Typ = NewTyp;
                 if (NewStatus != 0)
                     QST.Status = NewStatus;
                 Marshal.StructureToPtr(QST, resPtr, true);
