@@ -146,7 +146,7 @@ namespace WinLohnBrowser
 
             // Column 1 holds the highest severity reached for the row and is only ever raised,
             // never lowered, so an earlier error is not overwritten by a later info message.
-            if ((int)SeverityNr > System.Convert.ToInt32((String)GR.Cells[1].Value.ToString().Trim()))
+            if ((int)SeverityNr > System.Convert.ToInt32(GR.Cells[1].Value.ToString().Trim()))
                 GR.Cells[1].Value = System.Convert.ToInt32(SeverityNr).ToString();
 
             // Icon in Statuszeile darstellen

@@ -4,7 +4,6 @@ using Belvara.Components.Utility;
 using Belvara.DataModel.DataDictionary;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Belvara.Business.Extension
 {
@@ -123,7 +122,7 @@ namespace Belvara.Business.Extension
             // assigned a partial dictionary. Later reads then skip initialization and see only the
             // entries built so far.
             columnListCache = new Dictionary<DbTableType, string[]>();
-            foreach (var tableType in ((DbTableType[])Enum.GetValues(typeof(DbTableType))).Cast<DbTableType>())
+            foreach (var tableType in (DbTableType[])Enum.GetValues(typeof(DbTableType)))
             {
                 // Unbekannt has no table, so it is never cached, and looking it up without a
                 // columnList fails.
