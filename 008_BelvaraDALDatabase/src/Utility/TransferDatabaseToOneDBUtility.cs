@@ -292,8 +292,8 @@ namespace Belvara.DAL.Database.Utility
             var sourceDatabaseObjects = sqlServer.Databases[sourceDatabase];
 
             // Prefetch objects for scripting into cache (relatively smaller read ops)
-            sourceDatabaseObjects.PrefetchObjects();   var result = GetTables(sourceDatabaseObjects);
-            return result;
+            sourceDatabaseObjects.PrefetchObjects();
+            return GetTables(sourceDatabaseObjects);
         }
 
         private void ModifyScriptsForFinancialYear(Dictionary<string, string> createTablesScripts, string targetDatabaseName, int targetYear)
