@@ -195,15 +195,13 @@ namespace Belvara.Business.Steuer
         private static Steuersaetze GetSteuersaetze(DbAccess dbAccess)
         {
             var steuersatzFinder = DalObjectFactory.CreateSteuersatzFinder(dbAccess);
-            var steuersaetze = steuersatzFinder.FindAll(true);
-            return steuersaetze;
+            return steuersatzFinder.FindAll(true);
         }
 
         private static List<Buchung> GetBuchungen(IFilter localFilter, DbAccess dbAccess)
         {
             var buchungFinder = DalObjectFactory.CreateBuchungFinder(dbAccess);
-            var buchungen = buchungFinder.FindAll(localFilter);
-            return buchungen;
+            return buchungFinder.FindAll(localFilter);
         }
 
         #endregion
@@ -263,8 +261,7 @@ namespace Belvara.Business.Steuer
 
         private Konto GetSteuerKonto(Steuersatz steuersatz)
         {
-            var steuerKonto = steuersatz.SteuerKonto;
-            return steuerKonto;
+            return steuersatz.SteuerKonto;
         }
 
         private void CalculateNettoAndSteuerBetrag(
