@@ -297,8 +297,7 @@ namespace WinLohnBrowser
         public string GetMessage(int number, params string[] parameters)
         {
             string status = "";
-            string MsgTxt = ELM_Glob.GetMessage(number, ref status, parameters);
-            return MsgTxt;
+            return ELM_Glob.GetMessage(number, ref status, parameters);
         }
 
 

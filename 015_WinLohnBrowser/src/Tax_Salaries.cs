@@ -777,8 +777,7 @@ namespace WinLohnBrowser
             t = dat % 100;
             m = (dat / 100) % 100;
             j = dat / 10000;
-            string s = t.ToString("00") + "." + m.ToString("00") + "." + j.ToString("0000");
-            return s;
+            return t.ToString("00") + "." + m.ToString("00") + "." + j.ToString("0000");
         }
 
         /// <summary>
