@@ -23,17 +23,17 @@ namespace Belvara.Business.Command.MandateBackupRestore
 
 		public override void Execute()
 		{
-			DbmsConfiguration[] array = (DbmsConfiguration[])ServiceRegistry.ConfigurationService.GetValue(ConfigurationConstants.DbmsConfigurations);
+			DbmsConfiguration[] dbmsConfigurations = (DbmsConfiguration[])ServiceRegistry.ConfigurationService.GetValue(ConfigurationConstants.DbmsConfigurations);
 			// With no DBMS configured, the command returns without showing the dialog or setting
 			// the timeout flag.
-			if (array.Length < 1)
+			if (dbmsConfigurations.Length < 1)
 			{
 				return;
 			}
 
 			// Only the first configured DBMS is probed. A 2-second connect timeout keeps each
 			// failed attempt short.
-			string cs = new SqlConnectionStringBuilder(array[0].ConnectionString)
+			string cs = new SqlConnectionStringBuilder(dbmsConfigurations[0].ConnectionString)
 			{
 				ConnectTimeout = 2
 			}.ConnectionString;
