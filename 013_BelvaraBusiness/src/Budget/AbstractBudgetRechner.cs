@@ -99,7 +99,7 @@ namespace Belvara.Business.Budget
 				// cover the filtered cost centre.
 				if (!string.IsNullOrEmpty(filterKostenstelleId))
 				{
-					// PKION3546: Im Auswertungsfilter sind alle Budget-Einträge, deren Kostenstellen-ID ungleich dem Filterwert sind, aus der Berechnung auszuschließen.
+					// Im Auswertungsfilter sind alle Budget-Einträge, deren Kostenstellen-ID ungleich dem Filterwert sind, aus der Berechnung auszuschließen.
 					budget.RemoveBudgetEintraegeExceptKostenstelle(filterKostenstelleId);
 				}
 
@@ -161,7 +161,7 @@ namespace Belvara.Business.Budget
 			if (eintraege.Count > 0)
 			{
 				IFilterCriteria filterKstAktiv = null;
-				// PKION3546: Der Filter für die Kostenstelle muss jetzt auch anhand des Budgeteintrags greifen, nicht nur anhand der Buchung.
+				// Der Filter für die Kostenstelle muss jetzt auch anhand des Budgeteintrags greifen, nicht nur anhand der Buchung.
 				if (filter != null)
 				{
 					filterKstAktiv = FilterUtility.SearchFilterCriteria(filter, Components.DatenfilterTyp.KST_AKTIV);

@@ -125,7 +125,7 @@ namespace Belvara.Business.BuecherNeuAufbauen
                 // postings of the other subledger are ignored.
                 if ((buchung.BuchungsUrsprung == buchungsUrsprung) || (buchung.BuchungsUrsprung == BuchungsUrsprung.Hauptbuchhaltung))
                 {
-                    //PKION4363: die Umsatzberechnung/Kontocheck in den Personenkonten orientiert sich an den
+                    //die Umsatzberechnung/Kontocheck in den Personenkonten orientiert sich an den
                     //Entstehungsbuchungen der OP's, ist diese in Hand nicht dementsprechend nach Ursprung gesetzt,
                     //werden die auszugleichenden Buchungen falsch berechnet
                     if (buchung.IstEntstehungsbuchungOP)
@@ -414,7 +414,7 @@ namespace Belvara.Business.BuecherNeuAufbauen
             Bankverbindung stdBankverbindung = debitorKreditor.CreateStandardBankverbindung(pkID);
 
             nebenbuecherTyp = debitorKreditor.ToNebenbuecherTyp();
-            //PKION4363: S65455: PK09bTest08: BankverbindungWriter für jede Verabeitung neu erzeugen,
+            //BankverbindungWriter für jede Verabeitung neu erzeugen,
             //da z.B. nach der Ausführung der Nebenbücheraufbau via Datenbankfunktionen die geänderten Tabellen evtl. nicht neu erkannt werden.
             var bankverbindungWriter = DalObjectFactory.CreateBankverbindungWriter(model.DbAccess, nebenbuecherTyp);
             bankverbindungWriter.CreateStandardBankverbindung(stdBankverbindung);
@@ -506,7 +506,7 @@ namespace Belvara.Business.BuecherNeuAufbauen
             //Daten persistieren
             if (personenkonto.IsDirty)
             {
-                personenkonto.TimestampDatumZeitUTC = DateTime.UtcNow; // PKION4363: das Datum muss am Update-Objekt aktualisiert werden
+                personenkonto.TimestampDatumZeitUTC = DateTime.UtcNow; // das Datum muss am Update-Objekt aktualisiert werden
                 var pkResult = personenkontoWriter.Update(personenkonto, tableProperties);
 
                 // A failed save is reported but not thrown, so processing continues with the next
