@@ -24,8 +24,7 @@ namespace Belvara.DAL.Database.Utility
         public const int TotalProgressSteps = 150;
         private string _connectionString;
         private IList<Table> _tables;
-        private readonly List<(string TableName, string TableSchema, string ForeignKeyName, string ReferencedSchema, string ReferencedTable, string Script)> _foreignKeyScripts =
-            new List<(string TableName, string TableSchema, string ForeignKeyName, string ReferencedSchema, string ReferencedTable, string Script)>();
+        private readonly List<(Table Table, ForeignKey ForeignKey, string Script)> _foreignKeyScripts = new List<(Table Table, ForeignKey ForeignKey, string Script)>();
 
         private IReadOnlyCollection<string> TablesToIgnore = new List<string>
         {
@@ -204,14 +203,15 @@ namespace Belvara.DAL.Database.Utility
 
         private void CreateForeignKeys(string targetDatabaseName, int targetYear)
         {
-            foreach (var (tableName, tableSchema, foreignKeyName, referencedSchema, referencedTable, script) in _foreignKeyScripts)
+            foreach (var (table, foreignKey, script) in _foreignKeyScripts)
             {
                 CancellationToken?.ThrowIfCancellationRequested();
+                var referencedTable = foreignKey.ReferencedTable;
                 var referencedName = TablesToIncludeWithoutYearPostFix.Contains(referencedTable) ? referencedTable : referencedTable + targetYear;
                 var foreignKeyScript = script
-                    .Replace($"[{foreignKeyName}]", $"[{foreignKeyName}{targetYear}]")
-                    .Replace($"[{referencedSchema}].[{referencedTable}]", $"[{targetDatabaseName}].[{referencedSchema}].[{referencedName}]")
-                    .Replace($"[{tableSchema}].[{tableName}]", $"[{targetDatabaseName}].[{tableSchema}].[{tableName}{targetYear}]");
+                    .Replace($"[{foreignKey.Name}]", $"[{foreignKey.Name}{targetYear}]")
+                    .Replace($"[{foreignKey.ReferencedTableSchema}].[{referencedTable}]", $"[{targetDatabaseName}].[{foreignKey.ReferencedTableSchema}].[{referencedName}]")
+                    .Replace($"[{table.Schema}].[{table.Name}]", $"[{targetDatabaseName}].[{table.Schema}].[{table.Name}{targetYear}]");
                 ExecuteNonQuery(foreignKeyScript);
             }
         }
@@ -261,7 +261,7 @@ namespace Belvara.DAL.Database.Utility
                         CancellationToken?.ThrowIfCancellationRequested();
                         if (!TablesToIncludeWithoutYearPostFix.Contains(table.Name))
                         {
-                            _foreignKeyScripts.Add((table.Name, table.Schema, foreignKeyItem.Name, foreignKeyItem.ReferencedTableSchema, foreignKeyItem.ReferencedTable, foreignKeyScript));
+                            _foreignKeyScripts.Add((table, foreignKeyItem, foreignKeyScript));
                             continue;
                         }
                         stringBuilder.AppendLine(foreignKeyScript);
