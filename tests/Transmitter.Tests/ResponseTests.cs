@@ -8,6 +8,7 @@ using cytarel.elm.data.data;
 using cytarel.elm.transmitter.gui.views.common;
 using cytarel.elm.transmitter.gui.views.common.response;
 using cytarel.elm.transmitter.gui.views.data;
+using cytarel.elm.transmitter.gui.views.Properties;
 using Xunit;
 
 namespace Transmitter.Tests
@@ -119,6 +120,31 @@ namespace Transmitter.Tests
         }
 
         static System.Collections.Generic.IEnumerable<TreeNode> Flatten(TreeNode n) => new[] { n }.Concat(n.Items.SelectMany(Flatten));
+
+        [Fact]
+        public void Success_result_trees_tell_each_total_by_its_label_canton_and_branch()
+        {
+            System.Collections.Generic.List<string> Texts(string inner) => Flatten(new ResponseTreeNodeBuilder().LoadNodes(Read<GetResultFromDeclareSalaryResponse>(
+                $@"<GetResultFromDeclareSalaryResponse xmlns=""{Sdc}""><SalaryResult>{inner}</SalaryResult></GetResultFromDeclareSalaryResponse>")).Root).Select(n => n.Text).ToList();
+
+            var ahv = Texts(@"<AHV-AVS><Success><AHV-AVS-QuittanceWithoutCompletion>
+  <TotalAHVAVSIncomes>100</TotalAHVAVSIncomes><TotalAHVAVSOpen>10</TotalAHVAVSOpen><TotalALVACIncomes>90</TotalALVACIncomes><TotalALVZACSIncomes>0</TotalALVZACSIncomes><TotalALVACOpen>20</TotalALVACOpen>
+</AHV-AVS-QuittanceWithoutCompletion></Success></AHV-AVS>");
+            Assert.Single(ahv, t => t.StartsWith(Resources.TotalAhvFreieLohnsummen + ": "));
+            Assert.Single(ahv, t => t.StartsWith(Resources.TotalAlvFreieLohnsummen + ": "));
+
+            var fak = Texts(@"<FAK-CAF><Success><FAK-CAF-QuittanceWithoutCompletion>
+  <TotalFAK-CAF-PerCanton><Canton>ZH</Canton><TotalFAKCAFContributorySalary>100</TotalFAKCAFContributorySalary></TotalFAK-CAF-PerCanton>
+  <TotalFAK-CAF-PerCanton><Canton>BE</Canton><TotalFAKCAFContributorySalary>50</TotalFAKCAFContributorySalary></TotalFAK-CAF-PerCanton>
+</FAK-CAF-QuittanceWithoutCompletion></Success></FAK-CAF>");
+            Assert.Contains(Resources.Kanton + ": ZH", fak);
+            Assert.Contains(Resources.Kanton + ": BE", fak);
+
+            var uvg = Texts(@"<UVG-LAA><Success><UVGLAAQuittanceWithoutCompletion>
+  <UVG-LAA-BranchTotals><UVG-LAA-Code>A1</UVG-LAA-Code><MaleTotals><BUAPTotal>5</BUAPTotal></MaleTotals></UVG-LAA-BranchTotals>
+</UVGLAAQuittanceWithoutCompletion></Success></UVG-LAA>");
+            Assert.Contains(Resources.UvgCode + ": A1", uvg);
+        }
 
         [Fact]
         public void Analyser_summarises_plausibility_and_fault_texts()

@@ -255,6 +255,7 @@ namespace cytarel.elm.data
 
     public class FAKCAFTotalPerCantonType
     {
+        public string Canton { get; set; }
         public decimal TotalFAKCAFContributorySalary { get; set; }
         public decimal TotalFAKCAFFamilyIncomeSupplement { get; set; }
     }
@@ -277,6 +278,7 @@ namespace cytarel.elm.data
 
     public class UVGLAABranchTotalType
     {
+        [XmlElement("UVG-LAA-Code")] public string UVGLAACode { get; set; }
         public UVGLAAGenericTotalType FemaleTotals { get; set; }
         public UVGLAAGenericTotalType MaleTotals { get; set; }
     }

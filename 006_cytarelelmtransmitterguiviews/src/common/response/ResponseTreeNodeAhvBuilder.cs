@@ -177,15 +177,11 @@ namespace cytarel.elm.transmitter.gui.views.common.response
             }
         }
 
-        /// <summary>
-        /// TotalAlvFreieLohnsummen labels both the old-age open total and the unemployment open
-        /// total, so two nodes can carry the same text.
-        /// </summary>
         private void ProcessAhvTotale(TreeNode root, AHVAVSTotalsConsumerType cons)
         {
             TreeNode summar = AddNode(root, Resources.Quittierung, ItemType.Info);
             AddNode(summar, Resources.TotalAhvLohn, cons.TotalAHVAVSIncomes.ToStringExt(), ItemType.None);
-            AddNode(summar, Resources.TotalAlvFreieLohnsummen, cons.TotalAHVAVSOpen.ToStringExt(), ItemType.None);
+            AddNode(summar, Resources.TotalAhvFreieLohnsummen, cons.TotalAHVAVSOpen.ToStringExt(), ItemType.None);
 
             AddNode(summar, Resources.TotalAlvLohn, cons.TotalALVACIncomes.ToStringExt(), ItemType.None);
             AddNode(summar, Resources.TotalAlvzLohn, cons.TotalALVZACSIncomes.ToStringExt(), ItemType.None);

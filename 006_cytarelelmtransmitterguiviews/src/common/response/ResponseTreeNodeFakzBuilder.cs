@@ -79,9 +79,7 @@ namespace cytarel.elm.transmitter.gui.views.common.response
             var totalProKanton = AddNode(root, Resources.TotalFakProKanton, TreeNode.ItemType.Info);
             foreach (var c in ct.TotalFAKCAFPerCanton)
             {
-                // The canton node carries only the label, without a canton value, so the
-                // per-canton entries are told apart by their order alone.
-                var kanton = AddNode(totalProKanton, Resources.Kanton, TreeNode.ItemType.Info);
+                var kanton = AddNode(totalProKanton, Resources.Kanton, c.Canton, TreeNode.ItemType.Info);
                 AddNode(kanton, Resources.TotalFakingLohn, Helpers.ToStringExt(c.TotalFAKCAFContributorySalary));
                 AddNode(kanton, Resources.TotalFamilienzulagen, Helpers.ToStringExt(c.TotalFAKCAFFamilyIncomeSupplement));
             }

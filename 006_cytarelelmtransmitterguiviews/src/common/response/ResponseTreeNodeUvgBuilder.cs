@@ -91,9 +91,7 @@ namespace cytarel.elm.transmitter.gui.views.common.response
             var node = AddNode(root, Resources.UvgBetriebsteilTotale, TreeNode.ItemType.Info);
             foreach (var branchTotal in branchTotals)
             {
-                // Every branch total gets the same fixed label; the entries are told apart only by
-                // their position and their child totals.
-                var code = AddNode(node, Resources.UvgCode, TreeNode.ItemType.Info);
+                var code = AddNode(node, Resources.UvgCode, branchTotal.UVGLAACode, TreeNode.ItemType.Info);
                 AddSexTotal(code, branchTotal.FemaleTotals, Resources.TotalFrauen);
                 AddSexTotal(code, branchTotal.MaleTotals, Resources.TotalMaenner);
             }
