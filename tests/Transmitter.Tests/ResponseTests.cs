@@ -144,6 +144,10 @@ namespace Transmitter.Tests
   <UVG-LAA-BranchTotals><UVG-LAA-Code>A1</UVG-LAA-Code><MaleTotals><BUAPTotal>5</BUAPTotal></MaleTotals></UVG-LAA-BranchTotals>
 </UVGLAAQuittanceWithoutCompletion></Success></UVG-LAA>");
             Assert.Contains(Resources.UvgCode + ": A1", uvg);
+            var uvgz = Texts(@"<UVGZ-LAAC><Success><UVGZLAACQuittanceWithoutCompletion>
+  <UVGZ-LAAC-CategoryTotals><CategoryCode>B2</CategoryCode><FemaleTotal>7</FemaleTotal></UVGZ-LAAC-CategoryTotals>
+</UVGZLAACQuittanceWithoutCompletion></Success></UVGZ-LAAC>");
+            Assert.Contains(Resources.KategorieCode + ": B2", uvgz);
         }
 
         [Fact]

@@ -82,8 +82,7 @@ namespace cytarel.elm.transmitter.gui.views.common.response
 
             foreach (var categoryTotal in categoryTotals)
             {
-                // Every category node gets the same fixed label; only the order tells them apart.
-                var node = AddNode(root, Resources.KategorieCode, TreeNode.ItemType.Info);
+                var node = AddNode(root, Resources.KategorieCode, categoryTotal.CategoryCode, TreeNode.ItemType.Info);
                 AddNode(node, Resources.TotalFrauen, categoryTotal.FemaleTotal.ToStringExt(), TreeNode.ItemType.Info);
                 AddNode(node, Resources.TotalMaenner, categoryTotal.MaleTotal.ToStringExt(), TreeNode.ItemType.Info);
             }
