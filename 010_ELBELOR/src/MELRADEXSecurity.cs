@@ -561,7 +561,7 @@ namespace ELBELOR
 					{
 						return true;
 					}
-					else if (this.xmlContents.SelectSingleNode("/rgts").OuterXml.IndexOf(sIDFunction, StringComparison.OrdinalIgnoreCase) >0
+					else if (this.xmlContents.SelectSingleNode("/rgts")?.OuterXml.IndexOf(sIDFunction, StringComparison.OrdinalIgnoreCase) >0
                              && this.melradexUserDatabase.XmlDocument.SelectSingleNode("/Licences/Licence/rgts/rgt[@id='0']").OuterXml.IndexOf(sIDFunction, StringComparison.OrdinalIgnoreCase) > 0)
 					{
 						chechRights.Add(sIDFunction,sIDFunction);

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using ELBELOR;
 using Microsoft.Win32;
 using Torrovel.Privolia.Foundation.Service;
@@ -63,6 +64,16 @@ namespace Security.Tests
             Assert.Equal("3", security.MELRADEXLogin("", "Revisor", "revisor", MELRADEXApplication.Rewe, false));
             Assert.True(security.MELRADEXHasRights(StartRight));
             Assert.False(security.MELRADEXHasRights("{3C2E8F44-7B1D-4E0A-A2C9-0D6B5E9F1A22}"));
+        }
+
+        [Fact]
+        public void AUserWithoutARightsFileHasNoRights()
+        {
+            File.Delete(Path.Combine(demo.LicenceFolder, "2.Lic"));
+            ISPISecurity security = LoadUserDatabase();
+
+            Assert.Equal("2", security.MELRADEXLogin("", "Demo", "demo", MELRADEXApplication.Rewe, false));
+            Assert.False(security.MELRADEXHasRights(StartRight));
         }
 
         [Fact]
