@@ -798,7 +798,7 @@ namespace ELBELOR
 							sRz = sRz + nod.Attributes.GetNamedItem("name").Value + "\t";
 						}
 					}
-					if (sRz.Substring(sRz.Length - 1, 1) == "\t")
+					if (sRz.EndsWith("\t"))
 						sRz = sRz.Substring(0, sRz.Length - 1);
 					break;
 				case -2:

@@ -122,6 +122,12 @@ namespace Security.Tests
             Assert.Equal("Admin\tDemo\tRevisor", security.MELRADEXGetInfo(-3, 1000, 0));
             Assert.Equal("Fibu Standard", security.MELRADEXGetInfo(3, 5, 0));
             Assert.Equal("", security.MELRADEXGetInfo(3, 4711, 0));
+
+            foreach (string id in new[] { "1", "2", "3" })
+            {
+                File.WriteAllText(Path.Combine(demo.LicenceFolder, id + ".Lic"), "<rgts />");
+            }
+            Assert.Equal("", security.MELRADEXGetInfo(-3, 1000, 0));
         }
 
         [Fact]
