@@ -1593,7 +1593,7 @@ namespace ELBELOR
 
 			string userExternalIdentity;
 			MELRADEXExternalIdentityType userExternalIdentityType;
-			var authenticatedUserName = this.melradexAuthorizationUserName;
+			var authenticatedRightsPath = this.m_xsltRightsPath;
 
 			foreach (var userName in userNames)
 			{
@@ -1616,7 +1616,7 @@ namespace ELBELOR
 
 			this.xmlContents = null;
 			this.chechRights.Clear();
-			this.ConfigureAuthorizationTree(authenticatedUserName);
+			this.m_xsltRightsPath = authenticatedRightsPath;
 
 			// Remove trailing delimiter.
 			allUserExternalIdentitiesWithDelimiter = allUserExternalIdentitiesWithDelimiter.TrimEnd("<%>".ToCharArray());

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Xml;
 using ELBELOR;
 using Microsoft.Win32;
 using Torrovel.Privolia.Foundation.Service;
@@ -153,6 +154,28 @@ namespace Security.Tests
 
             Assert.True(security.MELRADEXDeleteExternalIdentity());
             Assert.False(LoadUserDatabase().MELRADEXIsUserNameLinkedWithExternalIdentity("Admin"));
+        }
+
+        [Fact]
+        public void ListingTheExternalIdentitiesKeepsTheRightsOfAFirmUser()
+        {
+            var database = new MELRADEXUserDatabase(demo.RsaKey, File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "rights.xml")));
+            database.LoadUserDatabase(Path.Combine(demo.LicenceFolder, "Users.Lic"));
+            var user = (XmlElement)database.GetUserNode("Demo");
+            user.SetAttribute("firmRight", "yes");
+            user.InnerXml += "<firms><firm name='MAND1' enabled='yes'><rgts Ref='%USER%.Lic' /></firm></firms>";
+            ((XmlElement)user.ParentNode.ParentNode).InnerXml += "<firmsElements><firmsElement enabled='yes' status='free' Application='2000' id='MAND1'>MAND1</firmsElement></firmsElements>";
+            database.SaveUserDatabase(Path.Combine(demo.LicenceFolder, "Users.Lic"));
+            ISPISecurity security = LoadUserDatabase();
+            Assert.Equal("2", security.MELRADEXLogin("MAND1", "Demo", "demo", MELRADEXApplication.Auftrag, false));
+            Assert.True(security.MELRADEXHasRights(StartRight));
+            Assert.False(security.MELRADEXHasRights(ManageUsersRight));
+
+            security.MELRADEXGetAllUserExternalIdentities(out string all);
+
+            Assert.Equal("demo-cloud-id", all);
+            Assert.True(security.MELRADEXHasRights(StartRight));
+            Assert.False(security.MELRADEXHasRights(ManageUsersRight));
         }
 
         [Fact]
