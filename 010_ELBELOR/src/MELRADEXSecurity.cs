@@ -1243,7 +1243,7 @@ namespace ELBELOR
 						return;
 					}
 
-					sMainPath = sMainPath.Replace("Prog", "MigrationWizard");
+					sMainPath = Regex.Replace(sMainPath, "Prog(?!.*Prog)", "MigrationWizard");
 					var sMainPathConfig = Path.Combine(sMainPath, "One50Migrator.MigrationWizard.App.dll.config");
 					var wizardAppExePath = Path.Combine(sMainPath, "One50Migrator.MigrationWizard.App.exe");
 
