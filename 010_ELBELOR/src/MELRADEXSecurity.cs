@@ -787,7 +787,9 @@ namespace ELBELOR
 						if (Idx2 == 1000)
 						{
 							var xmlUser = new XmlDocument();
-							xmlUser.Load(Path.Combine(this.sMainPath, nod.SelectSingleNode("id").InnerText + ".Lic"));
+							var sUserRights = Path.Combine(this.sMainPath, nod.SelectSingleNode("id").InnerText + ".Lic");
+							if (File.Exists(sUserRights))
+								xmlUser.Load(sUserRights);
 							if (xmlUser.OuterXml.IndexOf("{AF90352A-9BA3-42AD-8A45-96EA6BAF7D01}") > 0)
 							{
 								sRz = sRz + nod.Attributes.GetNamedItem("name").Value + "\t";

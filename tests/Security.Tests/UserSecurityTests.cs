@@ -123,6 +123,9 @@ namespace Security.Tests
             Assert.Equal("Admin\tDemo\tRevisor", security.MELRADEXGetInfo(-3, 1000, 0));
             Assert.Equal("Fibu Standard", security.MELRADEXGetInfo(3, 5, 0));
             Assert.Equal("", security.MELRADEXGetInfo(3, 4711, 0));
+            // A user without a rights file holds no right, as in MELRADEXHasRights.
+            File.Delete(Path.Combine(demo.LicenceFolder, "3.Lic"));
+            Assert.Equal("Admin\tDemo", security.MELRADEXGetInfo(-3, 1000, 0));
 
             foreach (string id in new[] { "1", "2", "3" })
             {
