@@ -84,6 +84,24 @@ namespace Reporting.Tests
         }
 
         [Fact]
+        public void BudgetVergleichEvaluatesEachPeriodsBudgetOverItsOwnDatesTheLaterPeriodAsMain()
+        {
+            const string ID = "50", Budget = "65", VergleichsBudget = "70";
+            System.Func<int, System.DateTime> monat = m => new System.DateTime(demo.JahresEnde.Year, m, 1, 0, 0, 0, System.DateTimeKind.Local).ToUniversalTime();
+            var rows = demo.Run("BudgetVergleich", new Dictionary<string, object>
+            {
+                { "Fixpunkt", 2 }, { "BudgetVergleichBudgetIDPeriode1", 1 }, { "BudgetVergleichBudgetIDPeriode2", 2 },
+                { "BudgetPeriode1VonDatumUTC", monat(1) }, { "BudgetPeriode1BisDatumUTC", monat(2).AddSeconds(-1) },
+                { "BudgetPeriode2VonDatumUTC", monat(2) }, { "BudgetPeriode2BisDatumUTC", monat(3).AddSeconds(-1) },
+            }, ID, Budget, VergleichsBudget);
+
+            // Period 2 (February, budget 2) is the later one and drives the main columns; period 1 (January, budget 1) is the comparison.
+            var warenertrag = rows.First(row => row.ContainsKey(ID) && row[ID] == "3200");
+            Assert.Equal(demo.Summe("select sum(m_M02) from BudgetEintrag where m_BudgetId = 2 and m_KtoId = '3200'"), Zahl(warenertrag[Budget]));
+            Assert.Equal(demo.Summe("select sum(m_M01) from BudgetEintrag where m_BudgetId = 1 and m_KtoId = '3200'"), Zahl(warenertrag[VergleichsBudget]));
+        }
+
+        [Fact]
         public void JournalListsTheBookingsInJournalLineOrderMarkedAsJournalised()
         {
             const string Beleg = "52", Journalisiert = "53";

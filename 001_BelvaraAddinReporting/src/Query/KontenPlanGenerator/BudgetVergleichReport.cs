@@ -68,13 +68,12 @@ namespace Belvara.Addin.Reporting.Query.KontenPlanGenerator
                     }
                     else
                     {
-                        // Without forecast, the id for period 1 is paired with the dates of period
-                        // 2, so the later dates drive the main parser and the ids and date ranges
-                        // are crossed.
-                        ok = this.dataCollector.CollectMainKontenplanParser_BudgetVergleich(DataStore.ReportData, budgetIDPeriode1, KontenPlanReportOptions.BudgetPeriode2VonDatumUTC, KontenPlanReportOptions.BudgetPeriode2BisDatumUTC);
+                        // Without forecast, period 2 with its own budget id drives the main parser,
+                        // and period 1 with its own id is the comparison.
+                        ok = this.dataCollector.CollectMainKontenplanParser_BudgetVergleich(DataStore.ReportData, budgetIDPeriode2, KontenPlanReportOptions.BudgetPeriode2VonDatumUTC, KontenPlanReportOptions.BudgetPeriode2BisDatumUTC);
                         if (ok)
                         {
-                            ok = this.dataCollector.CollectVergleichsKontenplanParser_BudgetVergleich(DataStore.ReportData, budgetIDPeriode2, KontenPlanReportOptions.BudgetPeriode1VonDatumUTC, KontenPlanReportOptions.BudgetPeriode1BisDatumUTC);
+                            ok = this.dataCollector.CollectVergleichsKontenplanParser_BudgetVergleich(DataStore.ReportData, budgetIDPeriode1, KontenPlanReportOptions.BudgetPeriode1VonDatumUTC, KontenPlanReportOptions.BudgetPeriode1BisDatumUTC);
                         }
                     }
                 }
