@@ -58,6 +58,22 @@ namespace ReportingPart2.Tests
             }
         }
 
+        [Fact]
+        public void OPListenWithTheCutOffDateShowTheOpenAmountOfAReceivableAndOfAPayable()
+        {
+            // With the cut-off at the year end no booking lies after it: each item's amount by date is its open amount.
+            foreach (var liste in new[] { new[] { "OPListe", "412:1" }, new[] { "OPListeNachFaelligkeit", "412:1" }, new[] { "OPListeNachPK", "407:2" } })
+            {
+                var rows = demo.Run(liste[0], new Dictionary<string, object> { { "OPDateBis", demo.JahresEnde }, { "UseStichDatum", true } }, OPID, liste[1]);
+                Assert.Equal(demo.Summe("select m_Saldo from OffenerPostenDebitor where m_OpId = 'R-1003'"), Zahl(rows.First(row => row.ContainsKey(OPID) && row[OPID] == "R-1003")[liste[1]]));
+            }
+            var kreditoren = demo.Run("OPListeNachFaelligkeit", new Dictionary<string, object>
+            {
+                { "OPDateBis", demo.JahresEnde }, { "UseStichDatum", true }, { "IsKredi", true }, { "Nebenbuch", 2 }, { "MitOPInZahlungslauf", true },
+            }, OPID, "412:1");
+            Assert.Equal(demo.Summe("select m_Saldo from OffenerPostenKreditor where m_OpId = 'E-2001'"), Zahl(kreditoren.First(row => row.ContainsKey(OPID) && row[OPID] == "E-2001")["412:1"]));
+        }
+
 
         [Fact]
         public void UmsatzlistenSumTheRevenueOfEachDebtorsInvoicesPerPeriod()

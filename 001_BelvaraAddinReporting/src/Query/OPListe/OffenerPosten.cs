@@ -149,7 +149,8 @@ namespace Belvara.Addin.Reporting.Query.OPListe
             decimal fwBetragSoll = this.TotalSollBuchungenFremdwaehrung;
 
             // An empty list leaves the totals untouched, so the balance becomes the
-            // carried-forward balance minus the full debit total plus the full credit total.
+            // carried-forward balance plus the full debit total minus the full credit total
+            // (the other way round for payables).
             foreach (Buchung buchung in buchungenPerOp)
             {
                 if (buchung.IstSollBuchung)
@@ -164,18 +165,18 @@ namespace Belvara.Addin.Reporting.Query.OPListe
                 }
             }
 
-            // Receivables count debits as reducing the carried-forward balance; payables reverse
-            // the signs. Example for a receivable: carried forward 1000, remaining debit 300,
-            // remaining credit 100 gives 1000 - 300 + 100 = 800.
+            // Receivables add debits to the carried-forward balance and subtract credits; payables
+            // reverse the signs. Example for a receivable: carried forward 1000, remaining debit
+            // 300, remaining credit 100 gives 1000 + 300 - 100 = 1200.
             if (this.NebenbuecherTyp == NebenbuecherTyp.Debitoren)
             {
-                this.saldoLwByDate = this.BruttoSaldoVortragLeitwaehrung - lwBetragSoll + lwBetragHaben;
-                this.saldoFwByDate = this.BruttoSaldoVortragFremdwaehrung - fwBetragSoll + fwBetragHaben;
+                this.saldoLwByDate = this.BruttoSaldoVortragLeitwaehrung + lwBetragSoll - lwBetragHaben;
+                this.saldoFwByDate = this.BruttoSaldoVortragFremdwaehrung + fwBetragSoll - fwBetragHaben;
             }
             else
             {
-                this.saldoLwByDate = this.BruttoSaldoVortragLeitwaehrung - lwBetragHaben + lwBetragSoll;
-                this.saldoFwByDate = this.BruttoSaldoVortragFremdwaehrung - fwBetragHaben + fwBetragSoll;
+                this.saldoLwByDate = this.BruttoSaldoVortragLeitwaehrung + lwBetragHaben - lwBetragSoll;
+                this.saldoFwByDate = this.BruttoSaldoVortragFremdwaehrung + fwBetragHaben - fwBetragSoll;
             }
         }
 

@@ -210,7 +210,7 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
         /// Rebuilds the balance as of the cut-off date by taking back the bookings in
         /// buchungenPerOp from the booking totals. Example for a receivable with Vortrag 100, total
         /// debit 500, total credit 200, and 150 credit booked after the date: credit becomes 50 and
-        /// the balance is 100 - 500 + 50 = -350.
+        /// the balance is 100 + 500 - 50 = 550.
         /// </summary>
         public void CalcSaldoByDatePerOp(IList<Buchung> buchungenPerOp, ReportOptions OPListeReportOptions)
         {
@@ -240,13 +240,13 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachFaelligkeit
             // side, credit minus debit otherwise.
             if (this.NebenbuecherTyp == NebenbuecherTyp.Debitoren)
             {
-                this.saldoLwByDate = this.BruttoSaldoVortragLeitwaehrung - sollBetragLw + habenBetragLw;
-                this.saldoFwByDate = this.BruttoSaldoVortragFremdwaehrung - sollBetragFw + habenBetragFw;
+                this.saldoLwByDate = this.BruttoSaldoVortragLeitwaehrung + sollBetragLw - habenBetragLw;
+                this.saldoFwByDate = this.BruttoSaldoVortragFremdwaehrung + sollBetragFw - habenBetragFw;
             }
             else
             {
-                this.saldoLwByDate = this.BruttoSaldoVortragLeitwaehrung - habenBetragLw + sollBetragLw;
-                this.saldoFwByDate = this.BruttoSaldoVortragFremdwaehrung - habenBetragFw + sollBetragFw;
+                this.saldoLwByDate = this.BruttoSaldoVortragLeitwaehrung + habenBetragLw - sollBetragLw;
+                this.saldoFwByDate = this.BruttoSaldoVortragFremdwaehrung + habenBetragFw - sollBetragFw;
             }
         }
 

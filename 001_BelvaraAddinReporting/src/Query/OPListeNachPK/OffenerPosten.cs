@@ -181,18 +181,18 @@ namespace Belvara.Addin.Reporting.Query.OPListeNachPK
                 }
             }
 
-            // Debit items subtract the debit side and add back the credit side. Example:
-            // carry-forward 100, debit 30, credit 10 gives 100 - 30 + 10 = 80.
+            // Debit items add the debit side and subtract the credit side. Example:
+            // carry-forward 100, debit 30, credit 10 gives 100 + 30 - 10 = 120.
             if (this.NebenbuecherTyp == NebenbuecherTyp.Debitoren)
             {
-                saldoLwByDate = BruttoSaldoVortragLeitwaehrung - totalSollLw + totalHabenLw;
-                saldoFwByDate = BruttoSaldoVortragFremdwaehrung - totalSollFw + totalHabenFw;
+                saldoLwByDate = BruttoSaldoVortragLeitwaehrung + totalSollLw - totalHabenLw;
+                saldoFwByDate = BruttoSaldoVortragFremdwaehrung + totalSollFw - totalHabenFw;
             }
             else
             {
                 // Every other ledger type, credit side included, uses the opposite signs.
-                saldoLwByDate = BruttoSaldoVortragLeitwaehrung - totalHabenLw + totalSollLw;
-                saldoFwByDate = BruttoSaldoVortragFremdwaehrung - totalHabenFw + totalSollFw;
+                saldoLwByDate = BruttoSaldoVortragLeitwaehrung + totalHabenLw - totalSollLw;
+                saldoFwByDate = BruttoSaldoVortragFremdwaehrung + totalHabenFw - totalSollFw;
             }
         }
 
