@@ -15,6 +15,9 @@ using System.Windows.Forms;
 using Xunit;
 using KontoBuchungenOptions = Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes.ReportOptions;
 using KontenRaffen = Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes.KontenRaffen;
+using BuchungslisteDataStore = Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes.DataStore;
+using BuchungslisteOptions = Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes.ReportOptions;
+using BuchungslisteReportData = Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes.ReportData;
 
 namespace Reporting.Tests
 {
@@ -112,6 +115,17 @@ namespace Reporting.Tests
             }
             Assert.Equal(new[] { "A GruppenTitel", "AL GruppenTitel", "AL GruppenTotal", "AU GruppenTitel", "1020 Konto", "AF GruppenTitel", "1100 Konto",
                 "AF GruppenTotal", "AU GruppenTotal", "A GruppenTotal" }, zeilen);
+        }
+
+        [Fact]
+        public void BuchungslisteGivesTheTimestampWithItsUserAndTheExactTimeOnTheTwentyFourHourClock()
+        {
+            var stempel = new DateTime(2026, 3, 2, 15, 4, 5, DateTimeKind.Local).ToUniversalTime();
+            var daten = new BuchungslisteReportData { ReportOptions = new BuchungslisteOptions(new KeyValueStore()),
+                Records = new List<Buchung> { new Buchung { Benutzername = "anna", TimestampDatumZeitUTC = stempel, BuchungsDatumZeitUTC = stempel } } };
+
+            var zeile = new ReportingPart2.Tests.Engine(new BuchungslisteDataStore(null) { ReportData = daten }).Rows(new[] { "51:1", "51:4" }).Single();
+            Assert.Equal(new[] { "anna 03/02/2026 15:04", "02.03.26 15:04:05" }, new[] { zeile["51:1"], zeile["51:4"] });
         }
 
         [Fact]

@@ -676,8 +676,7 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
                     break;
 
                 case 1:
-                    // Only the millisecond component is sent, a number from 0 to 999.
-                    callbackValue.ValueString = buchung.BuchungsDatumZeitLocalTime.Millisecond.ToString();
+                    callbackValue.ValueString = buchung.TimestampUserAndDatumLocalTime;
                     break;
 
                 case 2:
@@ -686,7 +685,7 @@ namespace Belvara.Addin.Reporting.Query.BuchungslisteGenerator.Classes
 
                 // Parameter 3 and any unlisted value fall through and send an empty value.
                 case 4:
-                    callbackValue.ValueString = buchung.TimestampDatumLocalTime.ToString("dd.MM.yy hh:mm:ss");
+                    callbackValue.ValueString = buchung.TimestampDatumLocalTime.ToString("dd.MM.yy HH:mm:ss");
                     break;
             }
 
