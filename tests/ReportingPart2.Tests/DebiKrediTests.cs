@@ -51,6 +51,17 @@ namespace ReportingPart2.Tests
         }
 
         [Fact]
+        public void PKAuszugMarksTheFirstRowOfEveryAccountButTheFirstOfTheRun()
+        {
+            const string ErsteZeileDesKontos = "85", ErsteZeileAusserAmAnfang = "86";
+            var rows = demo.Run("PKAuszug", null, PKID, ErsteZeileDesKontos, ErsteZeileAusserAmAnfang);
+
+            var ersteZeilen = Enumerable.Range(0, rows.Count).Where(i => rows[i].ContainsKey(ErsteZeileDesKontos)).ToList();
+            Assert.True(ersteZeilen.Count > 1 && ersteZeilen[0] == 0);
+            Assert.Equal(ersteZeilen.Skip(1), Enumerable.Range(0, rows.Count).Where(i => rows[i].ContainsKey(ErsteZeileAusserAmAnfang)));
+        }
+
+        [Fact]
         public void PKSaldoKeepsAnAccountWhosePostingsAllLieBeforeThePeriod()
         {
             const string Saldo = "304:1";

@@ -313,6 +313,15 @@ namespace Belvara.Addin.Reporting.ReportData
                         returnValue = ProcessDataResult.Successful;
                     }
                     break;
+                case ProcessDataCode.WennErsteBuchungEinesKontosUndNichtErsterDatensatzNeuerSeite_86:
+                    returnValue = ProcessDataResult.FalseConditionalBlock;
+                    // First row of an account that is not the first record of the run.
+                    if (this.Current.FirstData &&
+                    !Convert.ToBoolean(this.dataStore.GetValueOfDictionary(Query.DebiKrediGenerator.Classes.DataStore.DictionaryKey.FirstData))/*Not First record*/)
+                    {
+                        returnValue = ProcessDataResult.Successful;
+                    }
+                    break;
                 case ProcessDataCode.BearbeitenWennNichtLetzterDatensatzEinerAuswertung_87:
                     returnValue = ProcessDataResult.FalseConditionalBlock;
                     // Despite its name this also requires FirstData, so it is Met only on the
