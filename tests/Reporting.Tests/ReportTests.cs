@@ -1,3 +1,5 @@
+using Belvara.DAL.Database;
+using Belvara.DAL.DbAccess;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -44,6 +46,33 @@ namespace Reporting.Tests
         public void AnUnknownReportNameGivesNoReport()
         {
             Assert.Null(demo.Run("Kassabuch", null, KontoID));
+        }
+
+        [Fact]
+        public void ValutaAusgleichslisteLeavesOutASecretForeignCurrencyAccountWhenSecretAccountsAreNotAsked()
+        {
+            var ohneGeheime = new Dictionary<string, object> { { "MitGeheimSaldoKontiKST", false } };
+            System.Func<IDictionary<string, object>, bool> zeigtBankEur = optionen =>
+                (demo.Run("ValutaAusgleichsliste", optionen, KontoID) ?? new List<Dictionary<string, string>>()).Any(row => row.ContainsKey(KontoID) && row[KontoID] == "1025");
+            System.Action<int> geheim = wert =>
+            {
+                using (var dbAccess = DbAccessFactory.CreateDbAccess(demo.Mandant))
+                {
+                    DatabaseObjectFactory.Execute(dbAccess, "update Konto set m_Secret = @Geheim where m_KtoId = '1025'", "@Geheim", wert);
+                }
+            };
+
+            Assert.True(zeigtBankEur(ohneGeheime));
+            geheim(1);
+            try
+            {
+                Assert.False(zeigtBankEur(ohneGeheime));
+                Assert.True(zeigtBankEur(null));
+            }
+            finally
+            {
+                geheim(0);
+            }
         }
 
         [Fact]

@@ -679,9 +679,9 @@ namespace Belvara.Addin.Reporting.Query.KontoBuchungenGenerator.Classes
             // A reporting addin can use the AdditionalShouldSkipKontoCondition as a Func delegate to skip irrelevant konti.
             if (AdditionalShouldSkipKontoCondition != null)
             {
-                // When the delegate is set, its result replaces every earlier decision, including
-                // the skips for secret or empty kontos.
-                res = AdditionalShouldSkipKontoCondition(konto);
+                // The delegate can only skip further kontos; kontos skipped above, such as secret
+                // or empty ones, stay skipped.
+                res = res || AdditionalShouldSkipKontoCondition(konto);
             }
 
             return res;
